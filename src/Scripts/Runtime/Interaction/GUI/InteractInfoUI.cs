@@ -1,0 +1,13 @@
+namespace _Project.Scripts.Runtime.Interaction.GUI
+{
+    using RenvaVo;
+    using InteractionType = RenvaVo.SydaRix.Code.Runtime.Input.InteractionType;
+
+    /// <summary>
+    /// Prompt panel for Interact. The display UI selects it by this type.
+    /// </summary>
+    public sealed class InteractInfoUI : InteractableInfoDisplayer
+    {
+        public override InteractionType GetInteractionType() => InteractionType.Interact;
+    }
+}

@@ -1,0 +1,27 @@
+using RenvaVo;
+using _Project.Scripts.Runtime.Sleep;
+using RenvaVo.SydaRix.Code.Runtime.Character;
+using UnityEngine;
+
+namespace _Project.Scripts.Runtime.Vitals
+{
+    public class TimeBasedEnergySubtract : CharacterBehaviour
+    {
+        [SerializeField]
+        private float _subtractAmount;
+        [SerializeField]
+        private float _timeSubtractDelay;
+        
+        private IEnergyManager _energyManager;
+        private ISleepHandler _sleepHandler;
+        
+        private float _elapsedTime;
+        
+        protected override void OnBehaviourEnabled()
+        {
+            // Both modules are looked up each time the behaviour is enabled.
+            _energyManager = GetModule<IEnergyManager>();
+            _sleepHandler = GetModule<ISleepHandler>();
+        }
+    }
+}
