@@ -1,0 +1,64 @@
+using System;
+using System.Globalization;
+using UnityEngine;
+
+namespace Host
+{
+    /// <summary>
+    /// Plays the engine's part: loads the scene, runs frames and prints what the screen shows.
+    /// </summary>
+    public static class Program
+    {
+        private const float FrameTime = 1f / 30f;
+
+        public static int Main(string[] args)
+        {
+            float seconds = 10f;
+            float printEvery = 1f;
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = i + 1 < args.Length ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--seconds":
+                        seconds = float.Parse(value, CultureInfo.InvariantCulture);
+                        i++;
+                        break;
+                    case "--seed":
+                        UnityEngine.Random.InitState(int.Parse(value, CultureInfo.InvariantCulture));
+                        i++;
+                        break;
+                    case "--save":
+                        Application.persistentDataPath = value;
+                        i++;
+                        break;
+                    case "--print-every":
+                        printEvery = float.Parse(value, CultureInfo.InvariantCulture);
+                        i++;
+                        break;
+                    default:
+                        Console.Error.WriteLine("usage: host [--seconds N] [--seed N] [--save DIR] [--print-every N]");
+                        return 2;
+                }
+            }
+
+            GameScene scene = GameScene.Build();
+            string last = null;
+            for (float t = 0f; t < seconds && !EngineLoop.QuitRequested; t += printEvery)
+            {
+                EngineLoop.Run(printEvery, FrameTime);
+                string hud = scene.Hud();
+                if (hud != last)
+                {
+                    Console.WriteLine("[" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s] " + hud);
+                    last = hud;
+                }
+            }
+
+            Application.Quit();
+            EngineLoop.Frame(FrameTime);
+            GameScene.Unload();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace RenvaVo.SaveSystem
+{
+    /// <summary>
+    /// Marks an object whose ISaveableComponent members the save system keeps.
+    /// </summary>
+    public class SaveableObject : MonoBehaviour
+    {
+    }
+}

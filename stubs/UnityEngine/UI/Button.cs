@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine: Button. A click is onClick.Invoke() on an interactable, active button.
+using System;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+    public class Button : Selectable
+    {
+        [Serializable]
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        [SerializeField] private ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+        public ButtonClickedEvent onClick
+        {
+            get => m_OnClick;
+            set => m_OnClick = value;
+        }
+
+        /// <summary>What a click of the pointer does: nothing unless the button is active and interactable.</summary>
+        public void Click()
+        {
+            if (IsActive() && IsInteractable())
+            {
+                m_OnClick.Invoke();
+            }
+        }
+    }
+}
