@@ -16,6 +16,13 @@ namespace Host
         public static GameScene Build()
         {
             var scene = new GameScene();
+            EngineLoop.LoadScene(scene.Populate);
+            return scene;
+        }
+
+        private void Populate()
+        {
+            GameScene scene = this;
             NewObject("UpdateManager").AddComponent<UpdateManager>();
 
             NewObject("CurrencyManager").AddComponent<CurrencyManager>();
@@ -24,7 +31,6 @@ namespace Host
             GameObject money = NewObject("MoneyText", canvas.transform);
             scene.MoneyText = money.AddComponent<TextMeshProUGUI>();
             Set(money.AddComponent<CurrencyAmountViewer>(), "_textAmount", scene.MoneyText);
-            return scene;
         }
 
         /// <summary>The HUD's lines as the screen shows them.</summary>

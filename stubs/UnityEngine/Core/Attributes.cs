@@ -105,7 +105,10 @@ namespace UnityEngine
     {
         public DefaultExecutionOrder(int order)
         {
+            this.order = order;
         }
+
+        public int order { get; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

@@ -24,6 +24,57 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        internal static bool Loading { get; private set; }
+
+        /// <summary>
+        /// Loads a scene as Unity does: the objects that the build makes wake together once it is done, every Awake
+        /// and OnEnable sorted by the scripts' DefaultExecutionOrder.
+        /// </summary>
+        public static void LoadScene(Action build)
+        {
+            Loading = true;
+            try
+            {
+                build();
+            }
+            finally
+            {
+                Loading = false;
+            }
+
+            var batch = new List<MonoBehaviour>();
+            foreach (GameObject go in Objects.ToArray())
+            {
+                if (go.transform.parent == null && go.activeInHierarchy)
+                {
+                    go.GetComponentsInChildren(false, batch);
+                    foreach (MonoBehaviour mb in batch.ToArray())
+                    {
+                        AwakeOrder.Add(mb);
+                    }
+                }
+            }
+
+            MonoBehaviour[] sorted = AwakeOrder.OrderBy(ExecutionOrder).ToArray();
+            AwakeOrder.Clear();
+            foreach (MonoBehaviour mb in sorted)
+            {
+                if (mb && mb.gameObject.activeInHierarchy)
+                {
+                    mb.gameObject.WasActivated = true;
+                    ActivateComponent(mb);
+                }
+            }
+        }
+
+        private static readonly List<MonoBehaviour> AwakeOrder = new List<MonoBehaviour>();
+
+        private static int ExecutionOrder(MonoBehaviour mb)
+        {
+            var attribute = (DefaultExecutionOrder)Attribute.GetCustomAttribute(mb.GetType(), typeof(DefaultExecutionOrder), true);
+            return attribute?.order ?? 0;
+        }
+
         internal static IEnumerable<GameObject> SceneObjects()
         {
             return Objects.Where(o => !o.IsDestroyed).ToArray();
@@ -238,6 +289,11 @@ namespace UnityEngine
 
         internal static void Activate(GameObject go)
         {
+            if (Loading)
+            {
+                return;
+            }
+
             go.WasActivated = true;
             foreach (Component c in go.ComponentList.ToArray())
             {
@@ -258,6 +314,11 @@ namespace UnityEngine
 
         internal static void ActivateComponent(Component c)
         {
+            if (Loading)
+            {
+                return;
+            }
+
             c.gameObject.WasActivated = true;
             if (!(c is MonoBehaviour mb) || mb.IsDestroyed)
             {
