@@ -43,15 +43,31 @@ namespace Host
             }
 
             GameScene scene = GameScene.Build();
-            string last = null;
+            string lastHud = null;
+            string lastHour = null;
+            bool? lastNight = null;
             for (float t = 0f; t < seconds && !EngineLoop.QuitRequested; t += printEvery)
             {
                 EngineLoop.Run(printEvery, FrameTime);
-                string hud = scene.Hud();
-                if (hud != last)
+                string stamp = "[" + scene.Clock() + "] ";
+                string hour = scene.Clock().Substring(0, scene.Clock().IndexOf(':'));
+                if (hour != lastHour)
                 {
-                    Console.WriteLine("[" + Time.time.ToString("0.0", CultureInfo.InvariantCulture) + "s] " + hud);
-                    last = hud;
+                    Console.WriteLine(stamp + "clock");
+                    lastHour = hour;
+                }
+
+                if (lastNight != scene.NightLights.activeSelf)
+                {
+                    Console.WriteLine(stamp + (scene.NightLights.activeSelf ? "night falls: the night lights go on" : "day breaks: the night lights go off"));
+                    lastNight = scene.NightLights.activeSelf;
+                }
+
+                string hud = scene.Hud();
+                if (hud != lastHud)
+                {
+                    Console.WriteLine(stamp + hud);
+                    lastHud = hud;
                 }
             }
 

@@ -1,4 +1,5 @@
 using System;
+using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
 using UnityEngine;
 
 namespace RenvaVo.InventorySystem

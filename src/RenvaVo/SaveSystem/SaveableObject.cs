@@ -1,11 +1,309 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace RenvaVo.SaveSystem
 {
     /// <summary>
-    /// Marks an object whose ISaveableComponent members the save system keeps.
+    /// Marks an object whose ISaveableComponent members the save system keeps. When the game quits,
+    /// the members of every such object of the scene are written to save.json under
+    /// Application.persistentDataPath. When the scene starts and that file exists, each object
+    /// loads its members back in its own Awake, which runs before the other scripts' Awake.
+    /// An object is known by its hierarchy path with sibling indices as the scene was built, and
+    /// each component by its type name. Objects made after the scene started are neither saved nor
+    /// loaded.
     /// </summary>
+    [DefaultExecutionOrder(-1000)]
     public class SaveableObject : MonoBehaviour
     {
+        private const string FileName = "save.json";
+
+        private static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings
+        {
+            TypeNameHandling = TypeNameHandling.Auto,
+            ContractResolver = new FieldContractResolver(),
+            ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
+            ObjectCreationHandling = ObjectCreationHandling.Replace
+        });
+
+        private static List<SaveableObject> s_SceneObjects;
+        private static Dictionary<string, Dictionary<string, object[]>> s_Save;
+
+        private string _key;
+        private bool _awake;
+
+        private static string SavePath => Path.Combine(Application.persistentDataPath, FileName);
+
+        private void Awake()
+        {
+            if (s_SceneObjects == null)
+                StartScene();
+
+            _awake = true;
+            if (_key != null && s_Save != null && s_Save.TryGetValue(_key, out Dictionary<string, object[]> components))
+                Load(components);
+        }
+
+        private static void StartScene()
+        {
+            s_SceneObjects = new List<SaveableObject>(FindObjectsOfType<SaveableObject>(true));
+            foreach (SaveableObject saveable in s_SceneObjects)
+                saveable._key = GetPath(saveable.transform);
+
+            s_Save = ReadSave();
+
+            Application.quitting -= SaveScene;
+            Application.quitting += SaveScene;
+            SceneManager.sceneUnloaded -= OnSceneUnloaded;
+            SceneManager.sceneUnloaded += OnSceneUnloaded;
+        }
+
+        private static void OnSceneUnloaded(Scene scene)
+        {
+            s_SceneObjects = null;
+            s_Save = null;
+        }
+
+        /// <summary>
+        /// For example "Managers[0]/CurrencyManager[2]": each name with its index among its
+        /// siblings, or among the scene's roots for the first.
+        /// </summary>
+        private static string GetPath(Transform transform)
+        {
+            Transform parent = transform.parent;
+            if (parent == null)
+            {
+                int rootIndex = Array.IndexOf(transform.gameObject.scene.GetRootGameObjects(), transform.gameObject);
+                return transform.name + "[" + rootIndex + "]";
+            }
+
+            return GetPath(parent) + "/" + transform.name + "[" + transform.GetSiblingIndex() + "]";
+        }
+
+        private void Load(Dictionary<string, object[]> components)
+        {
+            foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
+            {
+                string name = component.GetType().FullName;
+                if (!components.TryGetValue(name, out object[] members))
+                    continue;
+
+                try
+                {
+                    component.LoadMembers(members);
+                }
+                catch (Exception exception)
+                {
+                    Debug.LogError("Save: " + name + " on " + _key + " could not load its members: " + exception.Message);
+                }
+            }
+        }
+
+        private Dictionary<string, object[]> Save()
+        {
+            var components = new Dictionary<string, object[]>();
+            foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
+            {
+                string name = component.GetType().FullName;
+                try
+                {
+                    components[name] = component.SaveMembers();
+                }
+                catch (Exception exception)
+                {
+                    Debug.LogError("Save: " + name + " on " + _key + " could not save its members: " + exception.Message);
+                }
+            }
+
+            return components;
+        }
+
+        /// <summary>
+        /// An object that never woke up this session keeps what the last save had for it.
+        /// </summary>
+        private static void SaveScene()
+        {
+            if (s_SceneObjects == null)
+                return;
+
+            var save = new JObject();
+            foreach (SaveableObject saveable in s_SceneObjects)
+            {
+                if (!saveable)
+                    continue;
+
+                Dictionary<string, object[]> components = null;
+                if (saveable._awake)
+                    components = saveable.Save();
+                else
+                    s_Save?.TryGetValue(saveable._key, out components);
+
+                if (components == null)
+                    continue;
+
+                var entry = new JObject();
+                foreach (KeyValuePair<string, object[]> component in components)
+                    entry[component.Key] = WriteMembers(component.Value);
+
+                save[saveable._key] = entry;
+            }
+
+            string path = SavePath;
+            try
+            {
+                Directory.CreateDirectory(Application.persistentDataPath);
+                string temporaryPath = path + ".tmp";
+                File.WriteAllText(temporaryPath, save.ToString(Formatting.Indented));
+                File.Move(temporaryPath, path, true);
+            }
+            catch (Exception exception)
+            {
+                Debug.LogError("Save: the save file " + path + " could not be written: " + exception.Message);
+            }
+        }
+
+        /// <summary>
+        /// Null when there is no save file, or when it cannot be read, which is reported.
+        /// </summary>
+        private static Dictionary<string, Dictionary<string, object[]>> ReadSave()
+        {
+            string path = SavePath;
+            if (!File.Exists(path))
+                return null;
+
+            try
+            {
+                var save = new Dictionary<string, Dictionary<string, object[]>>();
+                foreach (KeyValuePair<string, JToken> entry in JObject.Parse(File.ReadAllText(path)))
+                {
+                    var components = new Dictionary<string, object[]>();
+                    foreach (KeyValuePair<string, JToken> component in (JObject)entry.Value)
+                        components[component.Key] = ReadMembers((JArray)component.Value);
+
+                    save[entry.Key] = components;
+                }
+
+                return save;
+            }
+            catch (Exception exception)
+            {
+                Debug.LogError("Save: the save file " + path + " could not be read, a new game starts: " + exception.Message);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Each member keeps its type name, so an int comes back as an int and a struct as that
+        /// struct.
+        /// </summary>
+        private static JArray WriteMembers(object[] members)
+        {
+            var array = new JArray();
+            foreach (object member in members ?? Array.Empty<object>())
+            {
+                if (member == null)
+                {
+                    array.Add(JValue.CreateNull());
+                    continue;
+                }
+
+                array.Add(new JObject
+                {
+                    ["type"] = GetTypeName(member.GetType()),
+                    ["value"] = JToken.FromObject(member, Serializer)
+                });
+            }
+
+            return array;
+        }
+
+        private static object[] ReadMembers(JArray array)
+        {
+            var members = new object[array.Count];
+            for (int i = 0; i < members.Length; i++)
+            {
+                JToken member = array[i];
+                if (member.Type == JTokenType.Null)
+                    continue;
+
+                Type type = Type.GetType((string)member["type"], true);
+                members[i] = member["value"].ToObject(type, Serializer);
+            }
+
+            return members;
+        }
+
+        private static string GetTypeName(Type type)
+        {
+            return Regex.Replace(type.AssemblyQualifiedName, @", (Version|Culture|PublicKeyToken)=[^,\]]+", string.Empty);
+        }
+
+        /// <summary>
+        /// Saves what Unity would serialize: public fields and fields with SerializeField or
+        /// SerializeReference, never properties, delegates or engine objects. Objects without a
+        /// parameterless constructor are made without one, and the game's own enumerable classes
+        /// are saved by their fields.
+        /// </summary>
+        private sealed class FieldContractResolver : DefaultContractResolver
+        {
+            private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+            protected override JsonContract CreateContract(Type objectType)
+            {
+                if (objectType.IsClass && objectType.Assembly == typeof(SaveableObject).Assembly && typeof(IEnumerable).IsAssignableFrom(objectType))
+                    return CreateObjectContract(objectType);
+
+                return base.CreateContract(objectType);
+            }
+
+            protected override JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                JsonObjectContract contract = base.CreateObjectContract(objectType);
+                if (!objectType.IsValueType && !objectType.IsAbstract && objectType.GetConstructor(FieldFlags & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) == null)
+                {
+                    contract.DefaultCreator = () => RuntimeHelpers.GetUninitializedObject(objectType);
+                    contract.DefaultCreatorNonPublic = false;
+                }
+
+                return contract;
+            }
+
+            protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
+            {
+                var properties = new List<JsonProperty>();
+                for (Type current = type; current != null && current != typeof(object) && current != typeof(ValueType); current = current.BaseType)
+                {
+                    foreach (FieldInfo field in current.GetFields(FieldFlags))
+                    {
+                        if (!IsSaved(field))
+                            continue;
+
+                        JsonProperty property = CreateProperty(field, memberSerialization);
+                        property.Readable = true;
+                        property.Writable = true;
+                        properties.Add(property);
+                    }
+                }
+
+                return properties;
+            }
+
+            private static bool IsSaved(FieldInfo field)
+            {
+                return !field.IsNotSerialized && !field.IsInitOnly
+                    && (field.IsPublic || field.IsDefined(typeof(SerializeField)) || field.IsDefined(typeof(SerializeReference)))
+                    && !typeof(Delegate).IsAssignableFrom(field.FieldType)
+                    && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType);
+            }
+        }
     }
 }

@@ -88,7 +88,8 @@ namespace UnityEngine
         /// <summary>Runs frames of the given length until the given span of unscaled time has passed.</summary>
         public static void Run(float seconds, float deltaTime)
         {
-            for (float t = 0f; t < seconds - 1e-6f && !QuitRequested; t += deltaTime)
+            int frames = Mathf.RoundToInt(seconds / deltaTime);
+            for (int i = 0; i < frames && !QuitRequested; i++)
             {
                 Frame(deltaTime);
             }

@@ -27,5 +27,7 @@ namespace UnityEngine.UI
         }
 
         public Type type { get; set; }
+
+        public float alphaHitTestMinimumThreshold { get; set; }
     }
 }

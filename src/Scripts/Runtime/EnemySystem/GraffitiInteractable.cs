@@ -2,7 +2,6 @@ using System;
 using RenvaVo;
 using RenvaVo.SydaRix.Code.Runtime.Input;
 using RenvaVo.UISystem;
-using _Project.Scripts.Runtime.GUi.Controller.Utilities;
 using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.LocatorServices;
 using UnityEngine;

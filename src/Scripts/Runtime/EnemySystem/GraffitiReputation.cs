@@ -1,5 +1,3 @@
-using _Project.Scripts.Runtime.Common.Data;
-using _Project.Scripts.Runtime.Common.Utilites.Strings;
 using _Project.Scripts.Runtime.LocatorServices;
 using RenvaVo;
 using UnityEngine;

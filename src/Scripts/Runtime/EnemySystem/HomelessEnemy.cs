@@ -5,7 +5,6 @@ using RenvaVo;
 using _Project.Scripts.Runtime.Common.Utilites;
 using _Project.Scripts.Runtime.Common.Utilites.Materials;
 using _Project.Scripts.Runtime.GUi.Utilities;
-using _Project.Scripts.Runtime.Interaction.Vehicle;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
 using UnityEngine;
@@ -299,7 +298,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
             _foundedVehicleOnLot = true;
 
-            if (_damageData.Type == DamageType.Wheel)
+            if (_damageData.Type == CarDamageType.WheelDamage)
             {
                 // Assumes four wheels; Random.Range(0, 4) returns 0 to 3.
                 _damageable = _necessaryLot.ParkedVehicle.WheelsTr.Wheels[UnityEngine.Random.Range(0, 4)];
@@ -349,7 +348,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
                 _necessaryLot.ParkedVehicle.Damage(transform.position, _damageData);
                 
-                if (_damageData.Type == DamageType.Wheel)
+                if (_damageData.Type == CarDamageType.WheelDamage)
                 {
                     _wheelView.Enable();
                 }

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using _Project.Scripts.Runtime.AudioSystem;
 using _Project.Scripts.Runtime.Common.Utilites;
 using _Project.Scripts.Runtime.Common.Utilites.TimeUtils;
-using _Project.Scripts.Runtime.EnemiesSpawning;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ReputationSystem;

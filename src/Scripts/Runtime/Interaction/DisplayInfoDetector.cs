@@ -28,7 +28,7 @@ namespace _Project.Scripts.Runtime.Interaction
             base.OnBehaviourEnabled();
             TryGetModule(out _buildingController);
             // Registered here and removed only in OnDestroy.
-            RenvaVo.UpdateManager.AddFixedUpdate(UpdateDetection);
+            UpdateManager.AddFixedUpdate(UpdateDetection);
         }
 
         private void UpdateDetection()
@@ -68,7 +68,7 @@ namespace _Project.Scripts.Runtime.Interaction
 
         private void OnDestroy()
         {
-            RenvaVo.UpdateManager.RemoveFixedUpdate(UpdateDetection);
+            UpdateManager.RemoveFixedUpdate(UpdateDetection);
         }
     }
 }

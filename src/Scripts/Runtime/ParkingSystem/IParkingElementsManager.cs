@@ -1,13 +1,14 @@
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
+using Template.Scripts.LocatorServices;
 
 namespace _Project.Scripts.Runtime.ParkingSystem
 {
-  public interface IParkingElementsManager
-  {
-    /// <summary>
-    /// Does nothing if the vehicle belongs to no active element.
-    /// </summary>
-    public void DestroyVehicle(VehicleElement vehicle);
-    bool AnyVehicleExitFromParking();
-  }
+    public interface IParkingElementsManager : IGameService
+    {
+        bool AnyVehicleExitFromParking();
+        /// <summary>
+        /// Does nothing if the vehicle belongs to no active element.
+        /// </summary>
+        void DestroyVehicle(VehicleElement vehicle);
+    }
 }

@@ -1,24 +1,19 @@
+using Template.Scripts.LocatorServices;
+
 namespace _Project.Scripts.Runtime.ParkingSystem
 {
-  public interface IParkingLotManager
-  {
-    /// <summary>
-    /// Adding twice or removing an unknown lot is ignored.
-    /// </summary>
-    public void AddParkingLot(ParkingLot parkingLot);
-
-    public void RemoveParkingLot(ParkingLot parkingLot);
-
-    public bool ExistsAvailableLot();
-
-    public bool ExistsOccupiedLot();
-
-    public ParkingLot GetAvailableLot();
-
-    public ParkingLot GetOccupiedLot();
-
-    public ParkingLot GetRandomAvailableLot();
-
-    public bool TryGetParkingLotById(int lotID, out ParkingLot parkingLot);
-  }
+    public interface IParkingLotManager : IGameService
+    {
+        /// <summary>
+        /// Adding twice or removing an unknown lot is ignored.
+        /// </summary>
+        void AddParkingLot(ParkingLot parkingLot);
+        void RemoveParkingLot(ParkingLot parkingLot);
+        bool ExistsAvailableLot();
+        bool ExistsOccupiedLot();
+        ParkingLot GetAvailableLot();
+        ParkingLot GetOccupiedLot();
+        ParkingLot GetRandomAvailableLot();
+        bool TryGetParkingLotById(int lotID, out ParkingLot parkingLot);
+    }
 }

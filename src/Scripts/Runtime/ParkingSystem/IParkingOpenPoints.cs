@@ -1,10 +1,12 @@
+using Template.Scripts.LocatorServices;
+
 namespace _Project.Scripts.Runtime.ParkingSystem
 {
-  public interface IParkingOpenPoints
-  {
-    /// <summary>
-    /// Points of the highest purchased area.
-    /// </summary>
-    public ParkingPoint GetLastParkingPoints();
-  }
+    public interface IParkingOpenPoints : IGameService
+    {
+        /// <summary>
+        /// Points of the highest purchased area.
+        /// </summary>
+        ParkingPoint GetLastParkingPoints();
+    }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using _Project.Scripts.Runtime.LocatorServices;
+using _Project.Scripts.Runtime.QuestSystem.Quests;
 using Template.Scripts.LocatorServices;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using System;
-using RenvaVo.UserInterface;
 using UnityEngine;
 
 namespace _Project.Scripts.Runtime.ReputationSystem

@@ -5,7 +5,6 @@ using System.Linq;
 using _Project.Scripts.Runtime.Common.Utilites;
 using _Project.Scripts.Runtime.GUi.Currency;
 using _Project.Scripts.Runtime.LocatorServices;
-using _Project.Scripts.Runtime.SaveLoad;
 using _Project.Scripts.Runtime.ParkingSystem;
 using RenvaVo;
 using RenvaVo.InventorySystem;

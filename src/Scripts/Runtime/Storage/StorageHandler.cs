@@ -2,7 +2,6 @@ using System;
 using RenvaVo;
 using RenvaVo.InputSystem;
 using RenvaVo.SydaRix.Code.Runtime.Character;
-using RenvaVo.SydaRix.Code.Runtime.Shooting.Wieldables;
 using UnityEngine;
 
 namespace _Project.Scripts.Runtime.Storage

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using _Project.Scripts.Runtime.GUi.AbilitiesSelector;
 using _Project.Scripts.Runtime.Weldable.Abilities;
 using _Project.Scripts.Runtime.Wieldables.Managers;
-using _Project.Scripts.Runtime.Wieldables.Weldable;
 using _Project.Scripts.Weldable;
 using RenvaVo;
 using RenvaVo.InputSystem;

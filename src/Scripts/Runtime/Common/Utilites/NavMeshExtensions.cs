@@ -21,7 +21,7 @@ namespace _Project.Scripts.Runtime.Common.Utilites
         /// Builds one area mask that allows every named area; a name that is not found is logged
         /// and skipped.
         /// </summary>
-        public static void SetNavMeshAgentLayers(NavMeshAgent agent, List<string> layers)
+        public static void SetNavMeshAgentLayers(this NavMeshAgent agent, List<string> layers)
         {
             var areaMask = 0;
             for (int i = 0; i < layers.Count; i++)
@@ -46,7 +46,7 @@ namespace _Project.Scripts.Runtime.Common.Utilites
         /// Replaces the mask with the single named area; for an unknown name the agent's mask stays
         /// as it was.
         /// </summary>
-        public static void UpdateLayer(NavMeshAgent agent, string layerName)
+        public static void UpdateLayer(this NavMeshAgent agent, string layerName)
         {
             var area = NavMesh.GetAreaFromName(layerName);
             if (area == -1)

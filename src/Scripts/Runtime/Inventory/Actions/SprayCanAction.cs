@@ -1,5 +1,4 @@
 using RenvaVo;
-using _Project.Scripts.Runtime.Utilities;
 using RenvaVo.InventorySystem;
 using UnityEngine;
 using System;

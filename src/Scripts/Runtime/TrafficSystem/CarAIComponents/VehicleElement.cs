@@ -11,7 +11,6 @@ using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
 using _Project.Scripts.Runtime.TrafficSystem.Utils.StateMachine;
 using Plugins.EditorAttributes;
-using Plugins.MonoCache;
 using UnityEngine;
 using UnityEngine.Playables;
 using Random = UnityEngine.Random;
@@ -316,7 +315,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents
             _damageData = damageData;
             IsDamaged = true;
 
-            if (_damageData.Type == CarDamageType.Wheel)
+            if (_damageData.Type == CarDamageType.WheelDamage)
             {
                 OnWheelDamage(position);
                 return;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using _Project.Scripts.Runtime.TrashSystem;
-using _Project.Scripts.Runtime.Vehicle;
 using UnityEngine;
 
 namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing

@@ -1,4 +1,3 @@
-using _Project.Scripts.Runtime.Building.Buildables.BuildablesLogic;
 using _Project.Scripts.Runtime.Building.Controllers;
 using _Project.Scripts.Runtime.LocatorServices;
 using RenvaVo;

@@ -1,0 +1,4 @@
+namespace RenvaVo.InventorySystem
+{
+    public delegate void ItemSlotChangedDelegate(ItemSlot.CallbackContext context);
+}

@@ -1,0 +1,8 @@
+namespace RenvaVo
+{
+    public enum MovementStateType
+    {
+        Idle,
+        Crouch
+    }
+}

@@ -1,0 +1,19 @@
+namespace RenvaVo.ProceduralMotion
+{
+    /// <summary>
+    /// The curve a tween follows from its start value to its end value.
+    /// </summary>
+    public enum EaseType
+    {
+        Linear,
+        SineIn,
+        SineOut,
+        SineInOut,
+        QuadIn,
+        QuadOut,
+        QuadInOut,
+        CubicIn,
+        CubicOut,
+        CubicInOut
+    }
+}

@@ -1,0 +1,4 @@
+namespace RenvaVo.SydaRix.Code.Runtime.Inventory.Item
+{
+    public delegate void PropertyChangedCallback(IItemProperty property);
+}

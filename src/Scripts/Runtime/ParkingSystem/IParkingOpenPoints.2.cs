@@ -1,9 +1,0 @@
-using Template.Scripts.LocatorServices;
-
-namespace _Project.Scripts.Runtime.ParkingSystem
-{
-    public interface IParkingOpenPoints : IGameService
-    {
-        ParkingPoint GetLastParkingPoints();
-    }
-}

@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine: AnimatorOverrideController, a controller that swaps some clips of another one.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AnimatorOverrideController : RuntimeAnimatorController
+    {
+        private readonly Dictionary<AnimationClip, AnimationClip> _overrides = new Dictionary<AnimationClip, AnimationClip>();
+        private RuntimeAnimatorController _controller;
+
+        public AnimatorOverrideController()
+        {
+        }
+
+        public AnimatorOverrideController(RuntimeAnimatorController controller)
+        {
+            runtimeAnimatorController = controller;
+        }
+
+        public RuntimeAnimatorController runtimeAnimatorController
+        {
+            get => _controller;
+            set
+            {
+                _controller = value;
+                _overrides.Clear();
+            }
+        }
+
+        public AnimationClip this[string name]
+        {
+            get => this[OriginalClip(name)];
+            set
+            {
+                AnimationClip original = OriginalClip(name);
+                if (original != null)
+                {
+                    this[original] = value;
+                }
+            }
+        }
+
+        public AnimationClip this[AnimationClip clip]
+        {
+            get => clip != null && _overrides.TryGetValue(clip, out AnimationClip replacement) ? replacement : clip;
+            set
+            {
+                if (clip == null || _controller == null || !_controller.animationClips.Contains(clip))
+                {
+                    return;
+                }
+
+                if (value == null)
+                {
+                    _overrides.Remove(clip);
+                }
+                else
+                {
+                    _overrides[clip] = value;
+                }
+            }
+        }
+
+        public override AnimationClip[] animationClips =>
+            _controller == null ? new AnimationClip[0] : _controller.animationClips.Select(c => this[c]).ToArray();
+
+        private AnimationClip OriginalClip(string name)
+        {
+            return _controller == null ? null : _controller.animationClips.FirstOrDefault(c => c != null && c.name == name);
+        }
+    }
+}

@@ -1,0 +1,216 @@
+// Stand-in for the Input System package: InputAction and its CallbackContext. The host or a test drives an action with Press, Release and SetValue; an enabled action raises started, performed and canceled at once, and WasPressedThisFrame/triggered hold during the next frame.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.InputSystem
+{
+    public class InputAction
+    {
+        private const float PressPoint = 0.5f;
+
+        private static readonly HashSet<InputAction> Touched = new HashSet<InputAction>();
+
+        private readonly string _name;
+        private object _value;
+        private bool _inProgress;
+        private int _pressedFrame = -1;
+        private int _performedFrame = -1;
+
+        static InputAction()
+        {
+            EngineLoop.SceneReset += ResetAll;
+        }
+
+        public InputAction(string name = null)
+        {
+            _name = name;
+        }
+
+        public event Action<CallbackContext> started;
+
+        public event Action<CallbackContext> performed;
+
+        public event Action<CallbackContext> canceled;
+
+        public string name => _name;
+
+        public bool enabled { get; private set; }
+
+        public bool triggered => _performedFrame == Time.frameCount;
+
+        public void Enable()
+        {
+            enabled = true;
+        }
+
+        /// <summary>Disables the action; an action in progress is canceled first.</summary>
+        public void Disable()
+        {
+            if (!enabled)
+            {
+                return;
+            }
+
+            if (_inProgress)
+            {
+                ChangeValue(null);
+            }
+
+            enabled = false;
+        }
+
+        /// <summary>Presses the action as a button (value 1): started and performed on an idle action.</summary>
+        public void Press()
+        {
+            SetValue(1f);
+        }
+
+        /// <summary>Releases the action: canceled if it was in progress.</summary>
+        public void Release()
+        {
+            SetValue(null);
+        }
+
+        /// <summary>
+        /// Sets the control's value (float, bool, int, Vector2, Vector3; null is the rest value). From rest to an actuated
+        /// value raises started then performed; a change while actuated raises performed; back to rest raises canceled.
+        /// A disabled action ignores its control.
+        /// </summary>
+        public void SetValue(object value)
+        {
+            if (enabled)
+            {
+                ChangeValue(value);
+            }
+        }
+
+        public TValue ReadValue<TValue>() where TValue : struct
+        {
+            return Convert<TValue>(_value);
+        }
+
+        public bool IsPressed()
+        {
+            return Magnitude(_value) >= PressPoint;
+        }
+
+        public bool WasPressedThisFrame()
+        {
+            return _pressedFrame == Time.frameCount;
+        }
+
+        private void ChangeValue(object value)
+        {
+            Touched.Add(this);
+            bool wasPressed = IsPressed();
+            _value = value;
+            if (!wasPressed && IsPressed())
+            {
+                _pressedFrame = Time.frameCount + 1;
+            }
+
+            bool actuated = Magnitude(value) > 0f;
+            if (actuated)
+            {
+                _performedFrame = Time.frameCount + 1;
+                if (!_inProgress)
+                {
+                    _inProgress = true;
+                    started?.Invoke(new CallbackContext(this, 1, value));
+                }
+
+                performed?.Invoke(new CallbackContext(this, 2, value));
+            }
+            else if (_inProgress)
+            {
+                _inProgress = false;
+                canceled?.Invoke(new CallbackContext(this, 3, value));
+            }
+        }
+
+        private static float Magnitude(object value)
+        {
+            switch (value)
+            {
+                case null:
+                    return 0f;
+                case bool b:
+                    return b ? 1f : 0f;
+                case float f:
+                    return Mathf.Abs(f);
+                case double d:
+                    return (float)Math.Abs(d);
+                case int i:
+                    return Math.Abs(i);
+                case Vector2 v2:
+                    return v2.magnitude;
+                case Vector3 v3:
+                    return v3.magnitude;
+                default:
+                    return 1f;
+            }
+        }
+
+        private static TValue Convert<TValue>(object value) where TValue : struct
+        {
+            switch (value)
+            {
+                case null:
+                    return default;
+                case TValue typed:
+                    return typed;
+                case bool b when typeof(TValue) == typeof(float):
+                    return (TValue)(object)(b ? 1f : 0f);
+                case IConvertible _ when typeof(TValue).IsPrimitive:
+                    return (TValue)System.Convert.ChangeType(value, typeof(TValue));
+                default:
+                    throw new InvalidOperationException("Cannot read a value of type " + typeof(TValue).Name + " from an action whose value is a " + value.GetType().Name);
+            }
+        }
+
+        private static void ResetAll()
+        {
+            foreach (InputAction action in Touched)
+            {
+                action._value = null;
+                action._inProgress = false;
+                action._pressedFrame = -1;
+                action._performedFrame = -1;
+            }
+
+            Touched.Clear();
+        }
+
+        public struct CallbackContext
+        {
+            private readonly InputAction _action;
+            private readonly int _phase;
+            private readonly object _value;
+
+            internal CallbackContext(InputAction action, int phase, object value)
+            {
+                _action = action;
+                _phase = phase;
+                _value = value;
+            }
+
+            public InputAction action => _action;
+
+            public bool started => _phase == 1;
+
+            public bool performed => _phase == 2;
+
+            public bool canceled => _phase == 3;
+
+            public TValue ReadValue<TValue>() where TValue : struct
+            {
+                return Convert<TValue>(_value);
+            }
+
+            public bool ReadValueAsButton()
+            {
+                return Magnitude(_value) >= PressPoint;
+            }
+        }
+    }
+}
