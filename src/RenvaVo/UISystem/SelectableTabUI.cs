@@ -11,33 +11,25 @@ namespace RenvaVo.UISystem
         [SerializeField]
         private GameObject _panel;
 
-        private bool _selected;
-
         public void OnSelect(BaseEventData eventData)
         {
-            if (transform.parent != null)
+            Transform parent = transform.parent;
+            if (parent != null)
             {
-                foreach (SelectableTabUI tab in transform.parent.GetComponentsInChildren<SelectableTabUI>(true))
+                for (int i = 0; i < parent.childCount; i++)
                 {
-                    if (tab != this && tab.transform.parent == transform.parent)
+                    if (parent.GetChild(i).TryGetComponent(out SelectableTabUI tab) && tab != this)
                     {
                         tab.Deselect();
                     }
                 }
             }
 
-            _selected = true;
             _panel.SetActive(true);
         }
 
         public void Deselect()
         {
-            if (!_selected)
-            {
-                return;
-            }
-
-            _selected = false;
             _panel.SetActive(false);
         }
     }

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: the physics step run after each fixed step: bodies move (wheels drive them), then trigger messages.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
