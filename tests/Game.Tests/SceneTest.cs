@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -8,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Builds the host's scene for each test and tears it down after.
+    /// Builds the host's scene for each test, with a save folder of its own, and tears it down after.
     /// </summary>
     public abstract class SceneTest : IDisposable
     {
@@ -16,19 +17,42 @@ namespace Game.Tests
 
         protected SceneTest()
         {
+            SaveFolder = Path.Combine(Path.GetTempPath(), "parking-test-" + Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = SaveFolder;
             Scene = GameScene.Build();
         }
 
-        protected GameScene Scene { get; }
+        protected GameScene Scene { get; private set; }
+
+        protected string SaveFolder { get; }
 
         protected static void Run(float seconds)
         {
             EngineLoop.Run(seconds, Frame);
         }
 
+        /// <summary>Quits the game, as the player would, and starts it again with the same save folder.</summary>
+        protected void QuitAndStartAgain()
+        {
+            Application.Quit();
+            EngineLoop.Frame(Frame);
+            StartAgain();
+        }
+
+        /// <summary>Tears the scene down and builds it again, without quitting first.</summary>
+        protected void StartAgain()
+        {
+            GameScene.Unload();
+            Scene = GameScene.Build();
+        }
+
         public void Dispose()
         {
             GameScene.Unload();
+            if (Directory.Exists(SaveFolder))
+            {
+                Directory.Delete(SaveFolder, true);
+            }
         }
     }
 }
