@@ -11,7 +11,7 @@ namespace Host
     /// <summary>
     /// The game's scene, built as the editor would hold it: the managers, the world, the HUD and their links.
     /// </summary>
-    public sealed class GameScene
+    public sealed partial class GameScene
     {
         public const float DayCycleMinutes = 24f;
 
@@ -36,7 +36,9 @@ namespace Host
             NewObject("UpdateManager").AddComponent<UpdateManager>();
             NewObject("CurrencyManager").AddComponent<CurrencyManager>();
             BuildWorld();
+            BuildPlayer();
             BuildHud();
+            BuildSettings();
         }
 
         private void BuildWorld()

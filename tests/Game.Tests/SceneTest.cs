@@ -19,6 +19,7 @@ namespace Game.Tests
         {
             SaveFolder = Path.Combine(Path.GetTempPath(), "parking-test-" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = SaveFolder;
+            PlayerPrefs.DeleteAll();
             Scene = GameScene.Build();
         }
 

@@ -259,7 +259,7 @@ namespace RenvaVo.SaveSystem
 
             protected override JsonContract CreateContract(Type objectType)
             {
-                if (objectType.IsClass && objectType.Assembly == typeof(SaveableObject).Assembly && typeof(IEnumerable).IsAssignableFrom(objectType))
+                if (objectType.IsClass && !objectType.IsArray && objectType.Assembly == typeof(SaveableObject).Assembly && typeof(IEnumerable).IsAssignableFrom(objectType))
                     return CreateObjectContract(objectType);
 
                 return base.CreateContract(objectType);

@@ -146,7 +146,7 @@ namespace UnityEngine
         public static void Unload()
         {
             SceneManagement.SceneManager.RaiseUnloaded();
-            foreach (GameObject go in Objects.ToArray())
+            foreach (GameObject go in Objects.ToArray().Reverse())
             {
                 if (!go.IsDestroyed && go.transform.parent == null)
                 {
@@ -457,14 +457,14 @@ namespace UnityEngine
 
         private static void DestroyTree(GameObject go)
         {
-            foreach (Transform child in go.transform.Children.ToArray())
-            {
-                DestroyTree(child.gameObject);
-            }
-
             foreach (Component c in go.ComponentList.ToArray())
             {
                 DestroyComponent(c);
+            }
+
+            foreach (Transform child in go.transform.Children.ToArray())
+            {
+                DestroyTree(child.gameObject);
             }
 
             go.IsDestroyed = true;
