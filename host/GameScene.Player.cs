@@ -19,6 +19,7 @@ namespace Host
         private void BuildPlayer()
         {
             EscapeAction = new InputAction("Escape");
+            Actions.Add("Escape", EscapeAction);
             Set(NewObject("InputManager").AddComponent<InputManager>(), "_escapeInput", InputActionReference.Create(EscapeAction));
 
             GameObject player = NewObject("Player");

@@ -22,6 +22,8 @@ namespace Host
 
         public TextMeshProUGUI SettingsTitle { get; private set; }
 
+        public TextMeshProUGUI LanguageLabel { get; private set; }
+
         private void BuildSettings()
         {
             NewObject("LocalizationManager").AddComponent<LocalizationManager>();
@@ -31,7 +33,7 @@ namespace Host
             SettingsTitle = title.AddComponent<TextMeshProUGUI>();
             Set(title.AddComponent<LocalizedReceiver>(), "_data", Localized("Settings", "Настройки", "Ajustes", "Paramètres", "Einstellungen"));
             GameObject languageLabel = NewObject("LanguageLabel", menu.transform);
-            languageLabel.AddComponent<TextMeshProUGUI>();
+            LanguageLabel = languageLabel.AddComponent<TextMeshProUGUI>();
             Set(languageLabel.AddComponent<LocalizedReceiver>(), "_data", Localized("Language", "Язык", "Idioma", "Langue", "Sprache"));
 
             SyncToggle = NewObject("VSync", menu.transform).AddComponent<Toggle>();
@@ -56,6 +58,16 @@ namespace Host
             {
                 AddTo(settings, "_languageData", NewNested(typeof(SettingsUI), "LocalizationLanguageData", ("Language", language)));
             }
+        }
+
+        private string SettingsLine()
+        {
+            return SettingsTitle.text + " | " + LanguageLabel.text + ": " + Text("LanguageValue") + " | " + Text("QualityValue") + " | " + Text("ResolutionValue") + " | vSync " + QualitySettings.vSyncCount;
+        }
+
+        private static string Text(string name)
+        {
+            return GameObject.Find("SettingsMenu/" + name).GetComponent<TextMeshProUGUI>().text;
         }
 
         private static Slider WholeSlider(GameObject menu, string name, int max)

@@ -1,9 +1,14 @@
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.GUi.Currency;
 using _Project.Scripts.Runtime.World;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.InputSystem;
+using UnityEngine.UI;
 using static Host.SceneTools;
 
 namespace Host
@@ -14,6 +19,9 @@ namespace Host
     public sealed partial class GameScene
     {
         public const float DayCycleMinutes = 24f;
+
+        /// <summary>The player's input actions by name, for the host's scripted actions.</summary>
+        public Dictionary<string, InputAction> Actions { get; } = new Dictionary<string, InputAction>();
 
         public TextMeshProUGUI MoneyText { get; private set; }
 
@@ -68,17 +76,60 @@ namespace Host
             Set(money.AddComponent<CurrencyAmountViewer>(), "_textAmount", MoneyText);
         }
 
-        /// <summary>The HUD's lines as the screen shows them.</summary>
-        public string Hud()
-        {
-            return MoneyText.text;
-        }
-
-        /// <summary>The sky clock as the player sees the world: the hour, and whether the night lights are on.</summary>
+        /// <summary>The sky clock: the day and the time, and whether it is day or night.</summary>
         public string Clock()
         {
             EnviroTime time = EnviroSky.instance.GameTime;
-            return "day " + time.Days + " " + time.Hours.ToString("00") + ":" + time.Minutes.ToString("00") + (NightLights.activeSelf ? " night" : " day");
+            return "day " + time.Days + " " + time.Hours.ToString("00") + ":" + time.Minutes.ToString("00") + (EnviroSkyMgr.instance.IsNight() ? " night" : " day");
+        }
+
+        /// <summary>What the screen shows, line by line: the HUD, the open screens, and what the world shows.</summary>
+        public IEnumerable<KeyValuePair<string, string>> Screen()
+        {
+            yield return Line("hour", Clock().Substring(0, Clock().IndexOf(':')) + ":00");
+            yield return Line("night lights", NightLights.activeSelf ? "on" : "off");
+            yield return Line("money", MoneyText.text);
+            yield return Line("player", Player.transform.position + " looking " + Player.ViewTransform.forward);
+            yield return Line("settings", SettingsLine());
+        }
+
+        private static KeyValuePair<string, string> Line(string name, string text)
+        {
+            return new KeyValuePair<string, string>(name, text);
+        }
+
+        /// <summary>
+        /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
+        /// button, "press ACTION" presses and releases an input action, "quit" quits.
+        /// </summary>
+        public void Act(string command)
+        {
+            string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            switch (words[0])
+            {
+                case "slider":
+                    GameObject.Find(words[1]).GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                    break;
+                case "toggle":
+                    Toggle toggle = GameObject.Find(words[1]).GetComponent<Toggle>();
+                    toggle.isOn = !toggle.isOn;
+                    break;
+                case "click":
+                    GameObject.Find(words[1]).GetComponent<Button>().Click();
+                    break;
+                case "press":
+                    InputAction action = Actions[words[1]];
+                    action.Press();
+                    EngineLoop.Frame(1f / 30f);
+                    action.Release();
+                    break;
+                case "quit":
+                    Application.Quit();
+                    break;
+                default:
+                    Console.Error.WriteLine("unknown action: " + command);
+                    break;
+            }
         }
     }
 }
