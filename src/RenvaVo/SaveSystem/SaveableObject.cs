@@ -39,7 +39,7 @@ namespace RenvaVo.SaveSystem
         private static Dictionary<string, Dictionary<string, object[]>> s_Save;
 
         private string _key;
-        private bool _awake;
+        private bool _awoken;
 
         private static string SavePath => Path.Combine(Application.persistentDataPath, FileName);
 
@@ -48,7 +48,7 @@ namespace RenvaVo.SaveSystem
             if (s_SceneObjects == null)
                 StartScene();
 
-            _awake = true;
+            _awoken = true;
             if (_key != null && s_Save != null && s_Save.TryGetValue(_key, out Dictionary<string, object[]> components))
                 Load(components);
         }
@@ -142,7 +142,7 @@ namespace RenvaVo.SaveSystem
                     continue;
 
                 Dictionary<string, object[]> components = null;
-                if (saveable._awake)
+                if (saveable._awoken)
                     components = saveable.Save();
                 else
                     s_Save?.TryGetValue(saveable._key, out components);
@@ -299,7 +299,7 @@ namespace RenvaVo.SaveSystem
 
             private static bool IsSaved(FieldInfo field)
             {
-                return !field.IsNotSerialized && !field.IsInitOnly
+                return !field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute))
                     && (field.IsPublic || field.IsDefined(typeof(SerializeField)) || field.IsDefined(typeof(SerializeReference)))
                     && !typeof(Delegate).IsAssignableFrom(field.FieldType)
                     && !typeof(UnityEngine.Object).IsAssignableFrom(field.FieldType);

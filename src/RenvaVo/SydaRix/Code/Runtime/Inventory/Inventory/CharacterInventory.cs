@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using RenvaVo.InventorySystem;
+using RenvaVo.SydaRix.Code.Runtime.Character;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Container;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
 using UnityEngine;
@@ -7,10 +8,10 @@ using UnityEngine;
 namespace RenvaVo.SydaRix.Code.Runtime.Inventory.Inventory
 {
     /// <summary>
-    /// The character's inventory: containers made from the startup generators the first time
-    /// they are needed.
+    /// The character's inventory module: containers made from the startup generators the first
+    /// time they are needed.
     /// </summary>
-    public class CharacterInventory : MonoBehaviour, IInventory
+    public class CharacterInventory : MonoBehaviour, IInventory, ICharacterModule
     {
         [SerializeField]
         private ContainerGenerator[] _startupContainers;
