@@ -1,3 +1,4 @@
+using _Project.Scripts.Runtime;
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.GUi.Currency;
 using _Project.Scripts.Runtime.World;
@@ -43,6 +44,7 @@ namespace Host
         {
             NewObject("UpdateManager").AddComponent<UpdateManager>();
             NewObject("CurrencyManager").AddComponent<CurrencyManager>();
+            NewObject("FastEquipment").AddComponent<FastEquipment>();
             BuildWorld();
             BuildPlayer();
             BuildHud();
@@ -100,7 +102,7 @@ namespace Host
 
         /// <summary>
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
-        /// button, "press ACTION" presses and releases an input action, "quit" quits.
+        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -116,6 +118,12 @@ namespace Host
                     break;
                 case "click":
                     GameObject.Find(words[1]).GetComponent<Button>().Click();
+                    break;
+                case "key":
+                    var key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                    Input.Press(key);
+                    EngineLoop.Frame(1f / 30f);
+                    Input.Release(key);
                     break;
                 case "press":
                     InputAction action = Actions[words[1]];
