@@ -1,6 +1,7 @@
 using _Project.Scripts.Runtime;
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.GUi.Currency;
+using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.World;
 using System;
 using System.Collections.Generic;
@@ -10,6 +11,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using static Host.SceneTools;
 
 namespace Host
@@ -49,6 +51,8 @@ namespace Host
             BuildPlayer();
             BuildHud();
             BuildSettings();
+            BuildReputation();
+            BuildVitals();
         }
 
         private void BuildWorld()
@@ -93,6 +97,11 @@ namespace Host
             yield return Line("money", MoneyText.text);
             yield return Line("player", Player.transform.position + " looking " + Player.ViewTransform.forward);
             yield return Line("settings", SettingsLine());
+            yield return Line("reputation", ReputationLine());
+            yield return Line("new level", NewLevelLine());
+            yield return Line("parking lots", ParkingLotsLine());
+            yield return Line("energy", EnergyLine());
+            yield return Line("sleep", SleepLine());
         }
 
         private static KeyValuePair<string, string> Line(string name, string text)
@@ -102,7 +111,8 @@ namespace Host
 
         /// <summary>
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
-        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "quit" quits.
+        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "interact PATH"
+        /// uses the object as the player's interaction would, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -130,6 +140,12 @@ namespace Host
                     action.Press();
                     EngineLoop.Frame(1f / 30f);
                     action.Release();
+                    break;
+                case "interact":
+                    GameObject.Find(words[1]).GetComponent<IInteractable>().OnInteract(InteractionType.Interact, Player);
+                    break;
+                case "place":
+                    Place(words[1], words[2]);
                     break;
                 case "quit":
                     Application.Quit();

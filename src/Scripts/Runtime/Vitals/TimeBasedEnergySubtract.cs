@@ -23,5 +23,22 @@ namespace _Project.Scripts.Runtime.Vitals
             _energyManager = GetModule<IEnergyManager>();
             _sleepHandler = GetModule<ISleepHandler>();
         }
+
+        /// <summary>
+        /// Each _timeSubtractDelay seconds awake takes _subtractAmount from the energy; time asleep
+        /// does not count.
+        /// </summary>
+        private void Update()
+        {
+            if (_sleepHandler.SleepActive)
+                return;
+
+            _elapsedTime += Time.deltaTime;
+            if (_elapsedTime < _timeSubtractDelay)
+                return;
+
+            _elapsedTime -= _timeSubtractDelay;
+            _energyManager.Energy -= _subtractAmount;
+        }
     }
 }
