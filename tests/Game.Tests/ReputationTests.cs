@@ -1,6 +1,10 @@
+using System.Collections.Generic;
 using _Project.Scripts.Runtime.EnemySystem;
+using _Project.Scripts.Runtime.GUi.Utilities;
+using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ReputationSystem;
+using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrashSystem;
 using Host;
 using TMPro;
@@ -48,6 +52,16 @@ namespace Game.Tests
             Assert.True(Scene.GraffitiRow.IsActive);
             Assert.Equal("14", Scene.ReputationAmountText.text);
             Assert.False(Scene.DamageRow.IsActive);
+
+            var driver = new GameObject("Driver");
+            var loan = driver.AddComponent<CharacterLoanWaiting>();
+            SceneTools.Set(loan, "_collider", driver.AddComponent<BoxCollider>());
+            SceneTools.Set(loan, "_exclamation", new GameObject("Exclamation").AddComponent<View>());
+            SceneTools.Set(loan, "_reputationIncomeDatabase", Scene.ReputationIncomeDatabase);
+            SceneTools.Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
+            loan.Enable(null, 150);
+            Assert.Equal("-10", ((TextMeshProUGUI)SceneTools.Get(Scene.DamageRow, "_amount")).text);
+            Assert.Equal("4", Scene.ReputationAmountText.text);
         }
 
         [Fact]
