@@ -48,6 +48,8 @@ namespace Host
             BuildWorld();
             BuildPlayer();
             BuildHud();
+            BuildHudParts();
+            BuildAudio();
             BuildSettings();
         }
 
@@ -91,6 +93,11 @@ namespace Host
             yield return Line("hour", Clock().Substring(0, Clock().IndexOf(':')) + ":00");
             yield return Line("night lights", NightLights.activeSelf ? "on" : "off");
             yield return Line("money", MoneyText.text);
+            foreach (KeyValuePair<string, string> line in HudLines())
+            {
+                yield return line;
+            }
+
             yield return Line("player", Player.transform.position + " looking " + Player.ViewTransform.forward);
             yield return Line("settings", SettingsLine());
         }

@@ -9,7 +9,7 @@ namespace _Project.Scripts.Runtime.GUi.Notifications
 {
     /// <summary>
     /// Holds up to maxNotificationCount notifications in fixed slots; new ones fill from the last
-    /// slot backwards and eviction takes the first occupied slot.
+    /// slot backwards and eviction takes the oldest one.
     /// </summary>
     public class NotificationsManager : MonoBehaviour, INotificationsManager, IGameService
     {
@@ -31,8 +31,8 @@ namespace _Project.Scripts.Runtime.GUi.Notifications
 
         public void ShowNotification(NotificationUI notificationPrefab, NotificationSender sender, string message = "", bool autoDestroy = true)
         {
-            // When every slot is taken the lowest-index notification is dropped to make room, so
-            // the count never exceeds the limit.
+            // When every slot is taken the oldest notification is dropped to make room, so the
+            // count never exceeds the limit.
             if (IsFull())
                 RemoveLastNotification();
 
@@ -113,18 +113,22 @@ namespace _Project.Scripts.Runtime.GUi.Notifications
 
         private NotificationUI Remove()
         {
-            // Returns null on an empty array; the caller only runs when the array is full.
+            // Returns null on an empty array; the caller only runs when the array is full. Freed
+            // slots are refilled, so the slot order is not the age order: the oldest is found by
+            // its DestroyTime.
+            var oldest = -1;
             for (var i = 0; i < maxNotificationCount; i++)
             {
-                if (_activeNotifications[i] == null)
-                    continue;
-
-                var removed = _activeNotifications[i];
-                _activeNotifications[i] = null;
-                return removed;
+                if (_activeNotifications[i] != null && (oldest < 0 || _activeNotifications[i].DestroyTime <= _activeNotifications[oldest].DestroyTime))
+                    oldest = i;
             }
 
-            return null;
+            if (oldest < 0)
+                return null;
+
+            var removed = _activeNotifications[oldest];
+            _activeNotifications[oldest] = null;
+            return removed;
         }
     }
 }
