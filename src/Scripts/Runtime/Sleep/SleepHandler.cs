@@ -79,14 +79,14 @@ namespace _Project.Scripts.Runtime.Sleep
         {
             IFadeManager fadeManager = ServiceLocator.Get<IFadeManager>();
 
-            fadeManager?.ToggleFadeValue(_fadeDuration, true);
+            fadeManager.ToggleFadeValue(_fadeDuration, true);
             yield return new WaitForSeconds(_fadeDuration);
 
             ServiceLocator.Get<ISleepingUIHandler>().DisableUI();
             MoveClockOn(hours);
             _energyManager.Energy = _energyManager.MaxEnergy;
 
-            fadeManager?.ToggleFadeValue(_fadeDuration, false);
+            fadeManager.ToggleFadeValue(_fadeDuration, false);
             yield return new WaitForSeconds(_fadeDuration);
 
             _sleepRoutine = null;
