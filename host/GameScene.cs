@@ -51,9 +51,9 @@ namespace Host
             BuildPlayer();
             BuildHud();
             BuildHudParts();
-            BuildAudio();
             BuildSettings();
             BuildReputation();
+            BuildAudio();
             BuildVitals();
         }
 
