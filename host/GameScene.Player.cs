@@ -29,6 +29,8 @@ namespace Host
             view.tag = "MainCamera";
             view.AddComponent<Camera>();
             Player = player.AddComponent<Player>();
+            player.AddComponent<CapsuleCollider>().center = Vector3.up;
+            player.AddComponent<Rigidbody>().isKinematic = true;
             Set(Player, "_viewTransform", view.transform);
             player.AddComponent<CharacterInventory>();
             NewObject("Wieldables", player.transform).AddComponent<WieldablesController>();

@@ -55,6 +55,7 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildStreet();
         }
 
         private void BuildWorld()
@@ -109,6 +110,10 @@ namespace Host
             yield return Line("parking lots", ParkingLotsLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            foreach (KeyValuePair<string, string> line in StreetLines())
+            {
+                yield return line;
+            }
         }
 
         private static KeyValuePair<string, string> Line(string name, string text)
