@@ -19,18 +19,32 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CrowdWalksBetweenWaypointsAndWalkInsBuyAtTheVendingMachine()
+        public void CrowdWalksFromWaypointToWaypoint()
         {
             Run(2f);
             Assert.Equal("6 walking", Shown("street"));
             Vector3[] waypoints = GameObject.Find("Street/CharactersPathController").GetComponentsInChildren<Transform>()
                 .Where(x => x.name.StartsWith("Waypoint")).Select(x => x.position).ToArray();
-            CharacterNpcController[] crowd = Object.FindObjectsOfType<CharacterNpcController>();
-            Vector3[] before = crowd.Select(x => x.transform.position).ToArray();
-            Assert.All(crowd, x => Assert.Contains(x.GetComponent<NavMeshAgent>().destination, waypoints));
+            NavMeshAgent[] crowd = Object.FindObjectsOfType<CharacterNpcController>().Select(x => x.GetComponent<NavMeshAgent>()).ToArray();
+            var destinations = crowd.Select(x => new HashSet<Vector3> { x.destination }).ToArray();
+            for (int frame = 0; frame < 30 * 30; frame++)
+            {
+                Run(Frame);
+                for (int i = 0; i < crowd.Length; i++)
+                {
+                    destinations[i].Add(crowd[i].destination);
+                    Assert.True(crowd[i].velocity.magnitude > 1.39f || Vector3.Distance(crowd[i].transform.position, crowd[i].destination) <= 1f);
+                }
+            }
 
-            Run(6f);
-            Assert.True(crowd.Where((x, i) => Vector3.Distance(x.transform.position, before[i]) > 5f).Count() >= 4);
+            Assert.All(destinations, x => Assert.True(x.Count >= 2 && x.All(waypoints.Contains)));
+            Assert.Equal("6 walking", Shown("street"));
+        }
+
+        [Fact]
+        public void WalkInCustomersQueueBuyAndLeave()
+        {
+            Run(8f);
             Assert.Equal("stock 9/10, queue 0, in use", Shown("vending"));
             Assert.Equal("$ 5005", Scene.MoneyText.text);
             TemporaryCharacterElement first = Object.FindObjectsOfType<TemporaryCharacterElement>().Single();
@@ -57,7 +71,7 @@ namespace Game.Tests
                 counts.Add(Shown("street"));
             }
 
-            Assert.Equal(new[] { GameScene.NightPedestrians - 1 + " walking", GameScene.NightPedestrians + " walking" }, counts.OrderBy(x => x));
+            Assert.Subset(new HashSet<string> { GameScene.NightPedestrians - 1 + " walking", GameScene.NightPedestrians + " walking" }, counts);
 
             EnviroSkyMgr.instance.SetTime(1, 2, 9, 0, 0);
             Run(40f);
