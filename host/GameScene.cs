@@ -55,6 +55,7 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildParking();
         }
 
         private void BuildWorld()
@@ -107,6 +108,7 @@ namespace Host
             yield return Line("reputation", ReputationLine());
             yield return Line("new level", NewLevelLine());
             yield return Line("parking lots", ParkingLotsLine());
+            yield return Line("parking", ParkingLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
         }

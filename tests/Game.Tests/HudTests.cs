@@ -2,6 +2,7 @@ using _Project.Scripts.Runtime.GUi.Notifications;
 using _Project.Scripts.Runtime.GUi.Popups;
 using _Project.Scripts.Runtime.GUi.Subtitles;
 using _Project.Scripts.Runtime.LocatorServices;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -34,7 +35,7 @@ namespace Game.Tests
             Run(0.1f);
 
             Assert.Equal("Delivery arrived | Vehicle wrecked (20$)", GameScene.Shown(Scene.NotificationsPanel));
-            Assert.Equal(new[] { "notification", "notification" }, Scene.SoundsStarted);
+            Assert.Equal(new[] { "notification", "notification" }, Scene.SoundsStarted.Where(x => !x.StartsWith("car_")));
             Run(4f);
             Assert.Equal("Vehicle wrecked (20$)", GameScene.Shown(Scene.NotificationsPanel));
             Run(1f);

@@ -416,9 +416,9 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
             // Without a manual gate the state is treated as Closed, but every check below also
             // requires a manual gate, so the method returns false.
             var gateState=_manualFenceGate!=null ? _manualFenceGate.CurrentGateState : FenceGateState.Closed;
-            // Time since queuing that the player was last in range; with the 10 s and 20 s limits,
-            // a player who stayed near for 20 s breaks a closed gate.
-            var isTimeOverOutOfRange=_lasTimePlayerInRange - _startCheckTime;
+            // Time since the player was last in range; with the 10 s and 20 s limits, a closed gate
+            // left alone for 20 s breaks.
+            var isTimeOverOutOfRange=Time.time - _lasTimePlayerInRange;
             // Total wait since the newest vehicle joined; each join resets it, so a growing queue
             // delays breaking.
             var elapedTime=Time.time - _startCheckTime;

@@ -28,11 +28,11 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadSystem
 		 }
          
 		 /// <summary>
-		 /// Throws KeyNotFoundException for a road that is not an entry of any junction.
+		 /// Null for a road that is not an entry of any junction, such as a dead-end despawn road.
 		 /// </summary>
 		 public Intersection GetEntryIntersectionForSpline(Spline spline)
 		 {
-			 return _entryIntersections[spline];
+			 return _entryIntersections.TryGetValue(spline, out Intersection intersection) ? intersection : null;
 		 }
 		 
 	    /// <summary>
