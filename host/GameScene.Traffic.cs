@@ -71,6 +71,7 @@ namespace Host
             Junction(roads, "AisleCorner", new Vector3(-26f, 0f, 2f), entryLane, Aisle);
             Junction(roads, "ExitCorner", new Vector3(28f, 0f, 2f), Aisle, exitLane);
             Junction(roads, "StreetExit", new Vector3(28f, 0f, -38f), exitLane, despawnStreet);
+            spawnStreet.splinePoints[0].transform.rotation = Quaternion.LookRotation(Vector3.right);
             TrafficPoints = new TrafficGlobalPoints
             {
                 SpawnPoint = spawnStreet.splinePoints[0],

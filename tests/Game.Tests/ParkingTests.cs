@@ -126,6 +126,7 @@ namespace Game.Tests
         [Fact]
         public void DamagedCarsDriverWaitsUntilThePlayerPaysForTheDamage()
         {
+            LeaveOneBayFree(3);
             RunUntil(() => Scene.Cars.Count == 1, 2f);
             ParkingElement car = Scene.Cars[0];
             RunUntil(() => car.CurrentState == ParkingElementState.ParkWaiting, 60f);
