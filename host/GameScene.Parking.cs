@@ -56,7 +56,7 @@ namespace Host
             Set(CharactersFabric, "_characters", new List<CharacterElement> { DriverPrefab(prefabs.transform, 0) });
 
             Transform wander = NewObject("WanderPoints").transform;
-            foreach (Vector3 position in new[] { new Vector3(-30f, 0f, 16f), new Vector3(8f, 0f, 22f), new Vector3(34f, 0f, 12f) })
+            foreach (Vector3 position in new[] { new Vector3(-20f, 0f, 18f), new Vector3(0f, 0f, 20f), new Vector3(14f, 0f, 16f) })
             {
                 GameObject point = NewObject("WanderPoint" + WanderPoints.Count, wander);
                 point.transform.position = position;

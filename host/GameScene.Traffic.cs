@@ -10,6 +10,7 @@ using _Project.Scripts.Runtime.ParkingSystem;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.Utils;
+using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrafficSystem.RoadPassing;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
@@ -115,8 +116,8 @@ namespace Host
 
         /// <summary>
         /// A customer car: a body of 1200 kg on four wheels (front steering, rear driven, all braking), its AI states,
-        /// a sensor ahead that brakes for other cars, the driver seen through the window, the door, sounds, and the
-        /// prompt for taking the fee at the gate.
+        /// a sensor ahead that brakes for other cars, the driver seen through the window, the door, sounds, the
+        /// prompt for taking the fee at the gate, and the solid that a ray gun highlights.
         /// </summary>
         private VehicleElement CarPrefab(string name, int index)
         {
@@ -155,6 +156,14 @@ namespace Host
             var box = solid.AddComponent<BoxCollider>();
             box.center = new Vector3(0f, 0.7f, 0f);
             box.size = new Vector3(1.8f, 1.4f, 4.4f);
+            var highlight = ScriptableObject.CreateInstance<MaterialEffectInfo>();
+            highlight.name = "CarHighlight";
+            Set(highlight, "_material", new Material(Shader.Find("Standard")) { name = "Highlight" });
+            var effect = car.AddComponent<MaterialEffect>();
+            Set(effect, "_defaultEffect", highlight);
+            Set(effect, "_renderers", new Renderer[] { renderer });
+            var hit = solid.AddComponent<VehicleCollider>();
+            Set(hit, "_materialEffect", effect);
 
             GameObject sensorObject = NewObject("Sensor", car.transform);
             sensorObject.transform.localPosition = new Vector3(0f, 0.7f, 2.5f);
@@ -181,7 +190,7 @@ namespace Host
             GameObject door = NewObject("Door", car.transform);
             door.transform.localPosition = new Vector3(-0.9f, 0.7f, 0.6f);
             GameObject driverView = NewObject("DriverView", car.transform);
-            var character = Set(driverView.AddComponent<_Project.Scripts.Runtime.TrafficSystem.CharacterControllers.CharacterView>(), "_index", 0);
+            var character = Set(driverView.AddComponent<CharacterView>(), "_index", 0);
             driverView.SetActive(false);
 
             var director = car.AddComponent<UnityEngine.Playables.PlayableDirector>();
@@ -223,8 +232,9 @@ namespace Host
             });
             Set(vehicle, "_wheelsTr", new VehicleWheels { Wheels = new List<Transform> { car.transform.Find("WheelFL"), car.transform.Find("WheelFR"), car.transform.Find("WheelRL"), car.transform.Find("WheelRR") } });
             Set(vehicle, "_doorView", door.AddComponent<View>());
-            Set(vehicle, "_characterViews", new List<_Project.Scripts.Runtime.TrafficSystem.CharacterControllers.CharacterView> { character });
+            Set(vehicle, "_characterViews", new List<CharacterView> { character });
             Set(vehicle, "_vehicleCollider", solid);
+            Set(hit, "_vehicleElement", vehicle);
             return vehicle;
         }
 

@@ -54,6 +54,9 @@ namespace Game.Tests
             Assert.InRange(Vector3.Distance(new Vector3(parked.x, 0f, parked.z), bay.GetParkPosition().position), 0f, 1f);
             Assert.InRange(Vector3.Angle(car.Vehicle.transform.forward, Vector3.back), 0f, 15f);
             Assert.True(car.Character.gameObject.activeSelf);
+            RunUntil(() => !car.Character.gameObject.activeSelf, 15f);
+            Assert.Contains(Scene.WanderPoints, x => Vector3.Distance(x.position, car.Character.transform.position) <= 1f);
+            Assert.True(Scene.GarbageRow.IsActive);
 
             int before = Money;
             RunUntil(() => car.CurrentState == ParkingElementState.MoveToPool, 90f);
