@@ -10,6 +10,7 @@ using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
 using _Project.Scripts.Runtime.TrashSystem;
 using _Project.Scripts.Runtime.VendingMachines;
 using RenvaVo;
+using RenvaVo.SaveSystem;
 using UnityEngine;
 using UnityEngine.AI;
 using static Host.SceneTools;
@@ -66,6 +67,7 @@ namespace Host
             BuildBaySockets();
 
             GameObject manager = NewObject("ParkingElementsManager");
+            manager.AddComponent<SaveableObject>();
             ParkingElements = manager.AddComponent<ParkingElementsManager>();
             Set(ParkingElements, "_vehiclesApparitionRate", new VehiclesApparitionRate { MinimumRate = CarsPerMinute });
             Set(ParkingElements, "_vehiclesWaitingRate", new VehiclesWaitingRate { MinimumWaiting = ShortestStayHours });

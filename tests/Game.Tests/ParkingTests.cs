@@ -159,6 +159,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ParkedCarIsBackInItsBayAfterQuittingAndItsDriverComesBackForIt()
+        {
+            LeaveOneBayFree(1);
+            RunUntil(() => Scene.Cars.Count == 1, 2f);
+            ParkingElement car = Scene.Cars[0];
+            RunUntil(() => car.CurrentState == ParkingElementState.ParkWaiting, 60f);
+            Run(2f);
+            Vector3 parked = car.Vehicle.transform.position;
+
+            QuitAndStartAgain();
+            LeaveOneBayFree(1);
+            Run(1.1f);
+            ParkingElement restored = Scene.Cars.Single(x => x.CurrentState == ParkingElementState.ParkWaiting);
+            Assert.Equal(1, restored.Lot.Index);
+            Assert.Same(restored.Vehicle, restored.Lot.ParkedVehicle);
+            Assert.Equal(parked, restored.Vehicle.transform.position);
+            Assert.False(restored.Character.gameObject.activeSelf);
+
+            int before = Money;
+            RunUntil(() => restored.CurrentState == ParkingElementState.MoveToPool, 90f);
+            float hours = (float)SceneTools.Get(restored.Vehicle, "_waitedHours");
+            Assert.Equal(before + (int)(restored.Lot.GetCostPerHour() * hours), Money);
+            Assert.True(Money > before);
+        }
+
+        [Fact]
         public void FeeIsTheBaysHourlyRateTimesTheHoursTruncated()
         {
             Run(0.1f);
