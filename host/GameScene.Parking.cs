@@ -96,10 +96,15 @@ namespace Host
             for (int i = 0; i < BayX.Length; i++)
             {
                 GameObject socketObject = i == 0 ? GameObject.Find("ParkingArea/Ground/LotSocket") : NewObject("LotSocket" + i, ground.transform);
+                if (i > 0)
+                {
+                    Set(socketObject.AddComponent<Socket>(), "_socketData", new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 201 } });
+                    socketObject.AddComponent<ParkingLotSocket>();
+                }
+
                 socketObject.transform.position = new Vector3(BayX[i], 0f, 10f);
-                sockets[i] = socketObject.GetComponent<Socket>() ?? Set(socketObject.AddComponent<Socket>(), "_socketData",
-                    new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 201 } });
-                var lotSocket = socketObject.GetComponent<ParkingLotSocket>() ?? socketObject.AddComponent<ParkingLotSocket>();
+                sockets[i] = socketObject.GetComponent<Socket>();
+                var lotSocket = socketObject.GetComponent<ParkingLotSocket>();
                 SplinePoint entry = Aisle.splinePoints.First(x => Mathf.Approximately(x.transform.position.x, BayX[i] + 4f));
                 Set(lotSocket, "_index", i);
                 Set(lotSocket, "_entryPoint", entry);
@@ -125,8 +130,7 @@ namespace Host
             }
 
             points.Add(new Vector3(bayX, 0f, 10f));
-            Spline spline = Road(socket, "ParkingSpline", ParkingSpeed, points.ToArray());
-            return spline;
+            return Road(socket, "ParkingSpline", ParkingSpeed, points.ToArray());
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
@@ -38,7 +39,7 @@ namespace Game.Tests
             }
         }
 
-        private static int Money => ServiceLocator.Get<_Project.Scripts.Runtime.CurrencySystem.ICurrencyManager>().GetCurrencyAmount();
+        private static int Money => ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount();
 
         [Fact]
         public void CarParksInAFreeBayAndPaysItsStayAtTheGateThenDrivesOff()
