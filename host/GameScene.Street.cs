@@ -158,11 +158,6 @@ namespace Host
             Set(TrafficLight, "currentState", TrafficLight.State.Red);
             Set(TrafficLight, "_redCollider", redLine);
 
-            if (Object.FindObjectOfType<TrafficManager>() == null)
-            {
-                NewObject("TrafficManager").AddComponent<TrafficManager>();
-            }
-
             GameObject crossing = NewObject("Crossing", street);
             crossing.transform.position = new Vector3(-10f, 0f, -15f);
             Crossing = crossing.AddComponent<Intersection>();

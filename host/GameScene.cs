@@ -55,6 +55,7 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildParking();
             BuildStreet();
         }
 
@@ -108,6 +109,7 @@ namespace Host
             yield return Line("reputation", ReputationLine());
             yield return Line("new level", NewLevelLine());
             yield return Line("parking lots", ParkingLotsLine());
+            yield return Line("parking", ParkingLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
             foreach (KeyValuePair<string, string> line in StreetLines())
