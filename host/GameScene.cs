@@ -55,6 +55,7 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildBuilding();
         }
 
         private void BuildWorld()
@@ -109,6 +110,10 @@ namespace Host
             yield return Line("parking lots", ParkingLotsLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            foreach (KeyValuePair<string, string> line in BuildingLines())
+            {
+                yield return line;
+            }
         }
 
         private static KeyValuePair<string, string> Line(string name, string text)
@@ -119,7 +124,7 @@ namespace Host
         /// <summary>
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
         /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "interact PATH"
-        /// uses the object as the player's interaction would, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
+        /// uses the object as the player's interaction would, "collect PATH" picks it up, "look PATH" turns the view to it, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -150,6 +155,12 @@ namespace Host
                     break;
                 case "interact":
                     GameObject.Find(words[1]).GetComponent<IInteractable>().OnInteract(InteractionType.Interact, Player);
+                    break;
+                case "collect":
+                    Collect(words[1]);
+                    break;
+                case "look":
+                    Look(words[1]);
                     break;
                 case "place":
                     Place(words[1], words[2]);

@@ -9,6 +9,7 @@ namespace _Project.Tests.Scripts
     {
         private List<InventoryOpenPanel> _openPanels;
 
+        [UnityEngine.SerializeField]
         private InventoryInspectManager _inventoryInspectManager;
 
         /// <summary>
