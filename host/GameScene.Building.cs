@@ -10,6 +10,8 @@ using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.Inventory.Actions;
 using _Project.Scripts.Runtime.Inventory.Controllers;
 using _Project.Scripts.Runtime.OfficeComputer;
+using _Project.Scripts.Runtime.TrashSystem;
+using _Project.Scripts.Runtime.UISystem.Building;
 using _Project.Scripts.Runtime.Weldable;
 using _Project.Scripts.Runtime.Weldable.Abilities;
 using _Project.Scripts.Runtime.Wieldables.Managers;
@@ -24,7 +26,6 @@ using RenvaVo.SydaRix.Code.Runtime.Inventory.Inventory;
 using RenvaVo.UISystem;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
 using static Host.SceneTools;
@@ -50,10 +51,10 @@ namespace Host
 
         public InputAction PlaceAction { get; private set; }
 
+        public InputAction DropAction { get; private set; }
+
         /// <summary>The HUD's hint that building is on (how to leave it), faded in and out by the building.</summary>
         public CanvasGroup BuildingHint { get; private set; }
-
-        public InputAction DropAction { get; private set; }
 
         /// <summary>The test scene's wieldable that opens the inventory view when equipped.</summary>
         public RapidInventoryWeldable RapidInventoryPrefab { get; private set; }
@@ -91,7 +92,7 @@ namespace Host
 
             GameObject carrying = NewObject("TrashCarrying", _buildingPrefabs.transform);
             GameObject trashView = NewObject("TrashView", carrying.transform);
-            Set(trashView.AddComponent<_Project.Scripts.Runtime.TrashSystem.TrashViewData>(), "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
+            Set(trashView.AddComponent<TrashViewData>(), "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
             trashView.SetActive(false);
             var carryingContext = ScriptableObject.CreateInstance<InputContextGroup>();
             Set(carryingContext, "_actions", new[] { InputActionReference.Create(DropAction), InputActionReference.Create(EscapeAction) });
@@ -146,7 +147,7 @@ namespace Host
             }
 
             Set(ItemDefinition.GetWithId(102), "m_Weight", 1f);
-            Set(BuildablePrefabs["Bench"].gameObject.AddComponent<FreeBuildableDismount>(), "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
+            AddDismount<FreeBuildableDismount>(BuildablePrefabs["Bench"].gameObject);
             GameObject lampLight = NewObject("Light", BuildablePrefabs["LotLamp"].transform);
             var lightning = BuildablePrefabs["LotLamp"].gameObject.AddComponent<BuildableLightningEvent>();
             Set(lightning, "_light", lampLight.AddComponent<Light>());
@@ -170,7 +171,7 @@ namespace Host
             GameObject hint = NewObject("BuildingExitHint", GameObject.Find("HUD").transform);
             BuildingHint = hint.AddComponent<CanvasGroup>();
             BuildingHint.alpha = 0f;
-            Set(hint.AddComponent<_Project.Scripts.Runtime.UISystem.Building.BuildableExitUI>(), "canvasGroup", BuildingHint);
+            Set(hint.AddComponent<BuildableExitUI>(), "canvasGroup", BuildingHint);
 
             BuildProps();
             BuildInventoryPanel();

@@ -73,7 +73,7 @@ namespace Host
             var lensCamera = lens.AddComponent<UnityEngine.Camera>();
             lensCamera.enabled = false;
             Set(prefab.AddComponent<VideoCamera>(), "_camera", lensCamera);
-            Set(prefab.AddComponent<StructureBuildableDismount>(), "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
+            AddDismount<StructureBuildableDismount>(prefab);
         }
 
         private void VendingMachinePrefab(GameObject prefab)
@@ -88,12 +88,20 @@ namespace Host
             Set(machine, "_supplyDefinition", new DataIdReference<ItemDefinition>(SnacksItem));
             Set(machine, "_vendingPlace", place.transform);
             Set(machine, "_cameraPoint", NewObject("CameraPoint", prefab.transform).transform);
-            Set(machine, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Interact), Interaction(InteractionType.Collect) });
+            Set(machine, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Interact) });
             GameObject seller = NewObject("Seller", prefab.transform);
             seller.AddComponent<Animator>();
             seller.SetActive(false);
             Set(prefab.AddComponent<VendingMachineSeller>(), "_seller", seller);
-            Set(prefab.AddComponent<FreeBuildableDismount>(), "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
+            AddDismount<FreeBuildableDismount>(prefab);
+        }
+
+        /// <summary>The collect interaction that takes the piece back, with the inventory-full notification.</summary>
+        private void AddDismount<T>(GameObject piece) where T : Interactable
+        {
+            var dismount = piece.AddComponent<T>();
+            Set(dismount, "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
+            Set(dismount, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Collect) });
         }
 
         private static InteractionData Interaction(InteractionType type)
@@ -161,7 +169,9 @@ namespace Host
             GameObject crate = NewObject("Crate", world);
             crate.transform.position = new Vector3(-1f, 0f, -4f);
             crate.AddComponent<BoxCollider>();
-            Set(crate.AddComponent<CarriablePickup>(), "m_Definition", new DataIdReference<CarriableDefinition>(301));
+            var cratePickup = crate.AddComponent<CarriablePickup>();
+            Set(cratePickup, "m_Definition", new DataIdReference<CarriableDefinition>(301));
+            Set(cratePickup, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Collect) });
 
             VisitorPrefab = NewObject("Visitor", _buildingPrefabs.transform);
             VisitorPrefab.AddComponent<CapsuleCollider>();
