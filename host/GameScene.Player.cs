@@ -34,6 +34,7 @@ namespace Host
             Set(Player, "_viewTransform", view.transform);
             player.AddComponent<CharacterInventory>();
             NewObject("Wieldables", player.transform).AddComponent<WieldablesController>();
+            AddBuildingModules(player);
         }
     }
 }

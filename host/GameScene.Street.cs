@@ -91,11 +91,11 @@ namespace Host
             Set(soda, "m_Id", 150);
             Set(soda, "m_ItemName", "Soda");
             var definition = ScriptableObject.CreateInstance<BuildableDefinition>();
-            definition.name = "VendingMachine";
+            definition.name = "SodaMachine";
             Set(definition, "m_Id", 250);
-            Set(definition, "m_BuildableName", "VendingMachine");
+            Set(definition, "m_BuildableName", "SodaMachine");
 
-            GameObject machine = NewObject("VendingMachine", prefabs);
+            GameObject machine = NewObject("SodaMachine", prefabs);
             var buildable = machine.AddComponent<FreeBuildable>();
             Set(buildable, "_definition", new DataIdReference<BuildableDefinition>(250));
             Set(definition, "m_Prefab", buildable);
@@ -111,7 +111,7 @@ namespace Host
             Set(vending, "_maxQuantity", 10);
             Set(vending, "_additiveQuantity", 10);
             Set(vending, "_interactionData", new List<InteractionData> { new InteractionData() });
-            BuildablePrefabs.Add("VendingMachine", buildable);
+            BuildablePrefabs.Add("SodaMachine", buildable);
 
             GameObject sidewalk = NewObject("Sidewalk", street);
             sidewalk.transform.position = new Vector3(10f, 0f, -11f);
@@ -119,7 +119,7 @@ namespace Host
             var surfaceData = ScriptableObject.CreateInstance<FreeBuildableSurfaceData>();
             surfaceData.BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 250 };
             Set(sidewalk.AddComponent<FreeBuildableSurface>(), "_surfaceData", surfaceData);
-            StreetVendingMachine = Place("VendingMachine", "Street/Sidewalk").GetComponent<VendingMachine>();
+            StreetVendingMachine = Place("SodaMachine", "Street/Sidewalk").GetComponent<VendingMachine>();
             StreetVendingMachine.AddSupplies();
 
             GameObject customer = NewObject("VendingCustomer", prefabs);
@@ -263,7 +263,7 @@ namespace Host
         private IEnumerable<KeyValuePair<string, string>> StreetLines()
         {
             yield return Line("street", StreetLine());
-            yield return Line("vending", VendingLine());
+            yield return Line("street vending", VendingLine());
             yield return Line("traffic light", TrafficLightLine());
             yield return Line("street events", StreetEventsLine());
         }

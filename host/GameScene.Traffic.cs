@@ -265,14 +265,14 @@ namespace Host
         /// </summary>
         private void BuildExitGate()
         {
-            var manualPrefab = GatePrefab("ManualFenceGate", 211, true);
-            var automaticPrefab = GatePrefab("AutomaticFenceGate", 212, false);
+            var manualPrefab = GatePrefab("ManualFenceGate", 221, true);
+            var automaticPrefab = GatePrefab("AutomaticFenceGate", 222, false);
 
             GameObject gate = NewObject("ExitGate");
             gate.transform.position = new Vector3(28f, 0f, -12f);
             GameObject socketObject = NewObject("GateSocket", gate.transform);
             var socket = socketObject.AddComponent<Socket>();
-            Set(socket, "_socketData", new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 211, 212 } });
+            Set(socket, "_socketData", new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 221, 222 } });
             Set(gate.AddComponent<SocketsStructure>(), "_sockets", new[] { socket });
             GateExitPoint = NewObject("ExitPoint", gate.transform).transform;
             GateExitPoint.localPosition = new Vector3(0f, 0f, -4f);

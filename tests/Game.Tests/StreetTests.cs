@@ -45,13 +45,13 @@ namespace Game.Tests
         public void WalkInCustomersQueueBuyAndLeave()
         {
             Run(8f);
-            Assert.Equal("stock 9/10, queue 0, in use", Shown("vending"));
+            Assert.Equal("stock 9/10, queue 0, in use", Shown("street vending"));
             Assert.Equal("$ 5005", Scene.MoneyText.text);
             TemporaryCharacterElement first = Object.FindObjectsOfType<TemporaryCharacterElement>().Single();
             Assert.True(Vector3.Distance(first.transform.position, Scene.StreetVendingMachine.VendingPlace.position) <= 1.01f);
 
             Run(10f);
-            Assert.Equal("stock 8/10, queue 1, in use", Shown("vending"));
+            Assert.Equal("stock 8/10, queue 1, in use", Shown("street vending"));
             Assert.Equal("$ 5010", Scene.MoneyText.text);
 
             Run(4f);
