@@ -32,6 +32,7 @@ namespace Host
             Set(Player, "_viewTransform", view.transform);
             player.AddComponent<CharacterInventory>();
             NewObject("Wieldables", player.transform).AddComponent<WieldablesController>();
+            AddPlayerModules(player);
         }
     }
 }

@@ -55,6 +55,8 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildInteraction();
+            BuildTools();
         }
 
         private void BuildWorld()
@@ -109,6 +111,15 @@ namespace Host
             yield return Line("parking lots", ParkingLotsLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            foreach (KeyValuePair<string, string> line in InteractionLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in ToolLines())
+            {
+                yield return line;
+            }
         }
 
         private static KeyValuePair<string, string> Line(string name, string text)
@@ -118,8 +129,9 @@ namespace Host
 
         /// <summary>
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
-        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "interact PATH"
-        /// uses the object as the player's interaction would, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
+        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action,
+        /// "hold ACTION SECONDS" holds an input action down for that long, "look PATH" turns the player toward an object,
+        /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" uses the object as the player's interaction would, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -147,6 +159,18 @@ namespace Host
                     action.Press();
                     EngineLoop.Frame(1f / 30f);
                     action.Release();
+                    break;
+                case "hold":
+                    InputAction held = Actions[words[1]];
+                    held.Press();
+                    EngineLoop.Run(float.Parse(words[2], CultureInfo.InvariantCulture), 1f / 30f);
+                    held.Release();
+                    break;
+                case "look":
+                    Look(words[1]);
+                    break;
+                case "walk":
+                    Walk(words[1]);
                     break;
                 case "interact":
                     GameObject.Find(words[1]).GetComponent<IInteractable>().OnInteract(InteractionType.Interact, Player);

@@ -91,7 +91,10 @@ namespace RenvaVo
                 }
 
                 StartEquip(wieldable);
-                EndEquip();
+                if (wieldable != null)
+                {
+                    EndEquip();
+                }
             }
             else if (_activeWieldable != null)
             {

@@ -1,5 +1,6 @@
 using System;
 using RenvaVo;
+using RenvaVo.InputSystem;
 using RenvaVo.InputSystem.Behaviours;
 using RenvaVo.SydaRix.Code.Runtime.Input;
 using UnityEngine;
@@ -10,7 +11,8 @@ namespace _Project.Scripts.Runtime.Interaction
     /// <summary>
     /// Casts a ray from the character's view each frame to find the hoverable in front of it, and
     /// runs the interact and collect inputs on it: a press held for the interaction's hold duration
-    /// calls OnInteract once. It works only while the character's interaction input is enabled.
+    /// calls OnInteract once. It works only while the character's interaction input is enabled; the
+    /// inputs are registered with the InputManager, so its active context can turn them off.
     /// </summary>
     public class InteractionHandler : CharacterInputBehaviour, IInteractionHandler
     {
@@ -39,12 +41,16 @@ namespace _Project.Scripts.Runtime.Interaction
 
         protected override void OnInputEnabled()
         {
+            InputHelper.RegisterStarted(_interactInput, OnInteractStarted);
+            InputHelper.RegisterStarted(_collectInput, OnCollectStarted);
             _interactionEnabled = true;
             InteractionEnabledChanged?.Invoke(true);
         }
 
         protected override void OnInputDisabled()
         {
+            InputHelper.UnregisterStarted(_interactInput, OnInteractStarted);
+            InputHelper.UnregisterStarted(_collectInput, OnCollectStarted);
             _interactionEnabled = false;
             StopHold();
             InteractionEnabledChanged?.Invoke(false);
@@ -93,45 +99,48 @@ namespace _Project.Scripts.Runtime.Interaction
         }
 
         /// <summary>
-        /// A hold starts on a fresh press and ends when its input is released, when the hover
-        /// changes, or when the hold duration is reached and the interaction runs.
+        /// A hold starts when its input is pressed, and ends when the input is released, when the
+        /// hover changes, or when the hold duration is reached and the interaction runs.
         /// </summary>
         private void UpdateInteraction()
         {
-            if (_heldInteractable != null)
+            if (_heldInteractable == null)
             {
-                if (!GetInput(_heldType).action.IsPressed())
-                {
-                    StopHold();
-                    return;
-                }
-
-                _heldTime += Time.deltaTime;
-                UpdateHold();
                 return;
             }
 
-            if (!TryStartHold(InteractionType.Interact))
+            if (!GetInput(_heldType).action.IsPressed())
             {
-                TryStartHold(InteractionType.Collect);
+                StopHold();
+                return;
             }
+
+            _heldTime += Time.deltaTime;
+            UpdateHold();
         }
 
-        private bool TryStartHold(InteractionType interactionType)
+        private void OnInteractStarted(InputAction.CallbackContext context)
         {
-            var input = GetInput(interactionType);
+            TryStartHold(InteractionType.Interact);
+        }
 
-            if (input == null || !input.action.WasPressedThisFrame()
-                              || !TryGetInteractable(interactionType, out var interactable))
+        private void OnCollectStarted(InputAction.CallbackContext context)
+        {
+            TryStartHold(InteractionType.Collect);
+        }
+
+        private void TryStartHold(InteractionType interactionType)
+        {
+            if (!_interactionEnabled || _character == null || _heldInteractable != null
+                || !TryGetInteractable(interactionType, out var interactable))
             {
-                return false;
+                return;
             }
 
             _heldInteractable = interactable;
             _heldType = interactionType;
             _heldTime = 0f;
             UpdateHold();
-            return true;
         }
 
         private void UpdateHold()

@@ -1,0 +1,79 @@
+using System.Linq;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class InteractionTests : SceneTest
+    {
+        [Fact]
+        public void LookingAtTheSleepingBagHighlightsItAndShowsItsPromptAndInteractUsesIt()
+        {
+            Run(0.1f);
+            Scene.Act("walk World/SleepingBag");
+            Assert.Equal("SleepingBag (highlighted)", Scene.Shows("looking at"));
+            Assert.Equal("Interact: Sleep", Scene.Shows("prompt"));
+
+            Scene.Act("look World/VendingMachine");
+            Run(0.2f);
+            Assert.Equal("nothing", Scene.Shows("looking at"));
+            Assert.Equal("none", Scene.Shows("prompt"));
+            Assert.Equal("SleepingBag", GameObject.Find("World/SleepingBag").GetComponent<Renderer>().sharedMaterial.name);
+
+            Scene.Act("look World/SleepingBag");
+            Scene.Act("press Interact");
+            Assert.Equal("open, 0 h, sleep disabled", Scene.Shows("sleep"));
+        }
+
+        [Fact]
+        public void CollectRunsOnlyOnceHeldForItsHoldTime()
+        {
+            Run(0.1f);
+            Scene.Act("walk World/Litter/Trash1");
+            Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
+
+            Scene.Act("hold Collect 0.2");
+            Assert.Equal("Collect: Pick up 40%", Scene.Shows("prompt"));
+            Run(0.1f);
+            Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
+            Assert.True(GameObject.Find("World/Litter/Trash1"));
+            Assert.Empty(Scene.SoundsStarted);
+        }
+
+        [Fact(Skip = "needs the trash carry module (h9b)")]
+        public void HoldingCollectForItsHoldTimePicksTheTrashUp()
+        {
+            Run(0.1f);
+            Scene.Act("walk World/Litter/Trash1");
+            Scene.Act("hold Collect 0.6");
+            Run(0.1f);
+            Assert.False(GameObject.Find("World/Litter/Trash1"));
+            Assert.Equal(new[] { "pick_up" }, Scene.SoundsStarted);
+        }
+
+        [Fact(Skip = "needs the building controller (h9b)")]
+        public void LookingAtABayOrTheVendingMachineShowsItsInfoCard()
+        {
+            Run(0.1f);
+            Scene.Act("place ParkingLot ParkingArea/Ground/LotSocket");
+            Scene.Act("look ParkingArea/Ground/LotSocket");
+            Assert.Equal("bay: total 12$/h | base 12$/h | staff 0$/h | decor 0$/h", Scene.Shows("info card"));
+
+            Scene.Act("look World/VendingMachine");
+            Assert.Equal("vending machine: name Vending Machine | income 5$ | stock 0/100", Scene.Shows("info card"));
+
+            Scene.Act("look World/Vandal");
+            Assert.Equal("none", Scene.Shows("info card"));
+        }
+    }
+
+    internal static class ScreenReading
+    {
+        /// <summary>The text of one line of the screen, as the host prints it.</summary>
+        public static string Shows(this GameScene scene, string line)
+        {
+            return scene.Screen().First(x => x.Key == line).Value;
+        }
+    }
+}
