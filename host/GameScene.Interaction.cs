@@ -19,7 +19,7 @@ namespace Host
 {
     /// <summary>
     /// What the player looks at: the interaction handler with the interact and collect inputs, the highlight of the
-    /// hovered object and its prompts on the HUD, and the look-at info cards of the bays and the vending machine.
+    /// hovered object and its prompts on the HUD, and the look-at info cards of the bays and the vending machines.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -78,7 +78,10 @@ namespace Host
             BuildPrompts();
             BuildInfoCards();
             AddInfoCollider(BuildablePrefabs["ParkingLot"].transform, new Vector3(3f, 1f, 5f));
-            BuildVendingMachine();
+            if (BuildablePrefabs.TryGetValue("VendingMachine", out Buildable vendingMachine))
+            {
+                AddInfoCollider(vendingMachine.transform, new Vector3(1.2f, 2f, 1.2f));
+            }
         }
 
         /// <summary>A mesh with its own material that the highlight replaces while the player looks at it.</summary>
@@ -159,25 +162,6 @@ namespace Host
             box.size = size;
             box.isTrigger = true;
             info.AddComponent<DisplayInfoCollider>();
-        }
-
-        /// <summary>A vending machine standing in the world, as a built piece with its definition's name.</summary>
-        private void BuildVendingMachine()
-        {
-            var definition = ScriptableObject.CreateInstance<BuildableDefinition>();
-            definition.name = "VendingMachine";
-            Set(definition, "m_Id", 260);
-            Set(definition, "m_BuildableName", "Vending Machine");
-
-            GameObject machine = NewObject("VendingMachine", GameObject.Find("World").transform);
-            machine.transform.position = new Vector3(-4f, 0f, 0f);
-            machine.AddComponent<BoxCollider>().size = new Vector3(1f, 2f, 1f);
-            Set(machine.AddComponent<StructureBuildable>(), "_definition", new DataIdReference<BuildableDefinition>(260));
-            var vendingMachine = machine.AddComponent<VendingMachine>();
-            Set(vendingMachine, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Restock", 0f) });
-            Set(vendingMachine, "_cameraPoint", NewObject("CameraPoint", machine.transform).transform);
-            Set(vendingMachine, "_vendingPlace", NewObject("VendingPlace", machine.transform).transform);
-            AddInfoCollider(machine.transform, new Vector3(1.2f, 2f, 1.2f));
         }
 
         /// <summary>Turns the player toward the object (the centre of its collider when it has one), then a frame passes.</summary>

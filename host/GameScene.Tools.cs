@@ -40,7 +40,8 @@ namespace Host
         /// <summary>The abilities the wheel offers, in its order; the starting abilities are all but Main.</summary>
         public static readonly AbilityId[] WheelAbilities = { AbilityId.Main, AbilityId.Inventory, AbilityId.PoliceBat, AbilityId.SellGun, AbilityId.TrashBin, AbilityId.Flashlight };
 
-        public const int TrashItemId = 104;
+        /// <summary>The item that picked-up litter gives: the scene's Trash item.</summary>
+        public const int TrashItemId = 115;
 
         private Transform _toolPrefabs;
         private InputContextGroup _trashBinContext;
@@ -50,8 +51,6 @@ namespace Host
         public GameObject Blur { get; private set; }
 
         public GameObject InventoryView { get; private set; }
-
-        public ItemDefinition TrashItem { get; private set; }
 
         /// <summary>The player's modules for interaction and tools, added to the player object.</summary>
         private void AddPlayerModules(GameObject player)
@@ -64,8 +63,8 @@ namespace Host
             Set(abilitiesObject.AddComponent<WeldableAbilitiesManager>(), "abilitiesContext", NewContext("AbilitiesContext", abilities));
             Set(abilitiesObject.AddComponent<FPSWeldableAbilitiesInput>(), "_weldableAbilitiesInput", InputActionReference.Create(abilities));
             Set(NewObject("UseInput", player.transform).AddComponent<FPSWieldableUseInput>(), "_useInput", InputActionReference.Create(use));
-            Set(NewObject("InventoryInspection", player.transform).AddComponent<InventoryInspectManager>(), "_inventoryContext", NewContext("InventoryContext"));
-            Set(NewObject("Motor", player.transform).AddComponent<CharacterMotor>(), "_crouchInput", InputActionReference.Create(NewAction("Crouch")));
+            var inventoryInspection = player.GetComponent<InventoryInspectManager>() ?? player.AddComponent<InventoryInspectManager>();
+            Set(inventoryInspection, "_inventoryContext", NewContext("InventoryContext"));
             _trashBinContext = NewContext("TrashBinContext", use, abilities, Actions["Interact"]);
         }
 
@@ -89,10 +88,6 @@ namespace Host
             GameObject prefabs = NewObject("ToolPrefabs");
             prefabs.SetActive(false);
             _toolPrefabs = prefabs.transform;
-            TrashItem = ScriptableObject.CreateInstance<ItemDefinition>();
-            TrashItem.name = "Trash";
-            Set(TrashItem, "m_Id", TrashItemId);
-            Set(TrashItem, "m_ItemName", "Trash");
 
             var links = new List<AbilityIDLink>
             {
@@ -112,7 +107,7 @@ namespace Host
             BuildInventoryScreen(hud);
 
             GameObject vandal = NewObject("Vandal", GameObject.Find("World").transform);
-            vandal.transform.position = new Vector3(3f, 0f, -8f);
+            vandal.transform.position = new Vector3(17f, 0f, -4f);
             vandal.AddComponent<CapsuleCollider>();
             var sounds = vandal.AddComponent<EnemySounds>();
             Set(sounds, "_hitClips", new List<AudioClip> { AudioClip.Create("vandal_hit", 22050, 1, 44100, false) });
@@ -124,7 +119,7 @@ namespace Host
             for (int i = 0; i < sizes.Length; i++)
             {
                 GameObject trash = NewTrash("Trash" + (i + 1), litter.transform, sizes[i]).gameObject;
-                trash.transform.position = new Vector3(-1f - 1.5f * i, 0.15f, -8f);
+                trash.transform.position = new Vector3(9f + 1.5f * i, 0.15f, -7f);
             }
         }
 
@@ -239,7 +234,7 @@ namespace Host
         {
             yield return Line("wheel", WheelLine());
             yield return Line("tool", ToolLine());
-            yield return Line("inventory", InventoryView.activeSelf ? "open" : "closed");
+            yield return Line("inventory screen", InventoryView.activeSelf ? "open" : "closed");
             yield return Line("cursor", Cursor.lockState == CursorLockMode.Locked ? "locked" : "free");
             yield return Line("background", Blur.activeSelf ? "blurred" : "clear");
         }

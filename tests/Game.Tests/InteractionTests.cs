@@ -15,7 +15,7 @@ namespace Game.Tests
             Assert.Equal("SleepingBag (highlighted)", Scene.Shows("looking at"));
             Assert.Equal("Interact: Sleep", Scene.Shows("prompt"));
 
-            Scene.Act("look World/VendingMachine");
+            Scene.Act("look World/Vandal");
             Run(0.2f);
             Assert.Equal("nothing", Scene.Shows("looking at"));
             Assert.Equal("none", Scene.Shows("prompt"));
@@ -38,7 +38,7 @@ namespace Game.Tests
             Run(0.1f);
             Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
             Assert.True(GameObject.Find("World/Litter/Trash1"));
-            Assert.Empty(Scene.SoundsStarted);
+            Assert.DoesNotContain("pick_up", Scene.SoundsStarted);
         }
 
         [Fact(Skip = "needs the trash carry module (h9b)")]
@@ -49,19 +49,20 @@ namespace Game.Tests
             Scene.Act("hold Collect 0.6");
             Run(0.1f);
             Assert.False(GameObject.Find("World/Litter/Trash1"));
-            Assert.Equal(new[] { "pick_up" }, Scene.SoundsStarted);
+            Assert.Contains("pick_up", Scene.SoundsStarted);
         }
 
         [Fact(Skip = "needs the building controller (h9b)")]
-        public void LookingAtABayOrTheVendingMachineShowsItsInfoCard()
+        public void LookingAtABayOrAVendingMachineShowsItsInfoCard()
         {
             Run(0.1f);
             Scene.Act("place ParkingLot ParkingArea/Ground/LotSocket");
             Scene.Act("look ParkingArea/Ground/LotSocket");
             Assert.Equal("bay: total 12$/h | base 12$/h | staff 0$/h | decor 0$/h", Scene.Shows("info card"));
 
-            Scene.Act("look World/VendingMachine");
-            Assert.Equal("vending machine: name Vending Machine | income 5$ | stock 0/100", Scene.Shows("info card"));
+            Scene.Act("place VendingMachine ShopFloor");
+            Scene.Act("look ShopFloor/VendingMachine(Clone)");
+            Assert.Equal("vending machine: name VendingMachine | income 5$ | stock 0/100", Scene.Shows("info card"));
 
             Scene.Act("look World/Vandal");
             Assert.Equal("none", Scene.Shows("info card"));

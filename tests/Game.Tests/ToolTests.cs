@@ -11,6 +11,8 @@ namespace Game.Tests
     {
         private const string NeedsCarriableHandler = "needs the carriable handler (h9b)";
 
+        private const string NeedsCarriableHandlerAndMotor = "needs the carriable handler and the character motor (h9b)";
+
         [Fact(Skip = NeedsCarriableHandler)]
         public void TheWheelOffersTheStartingAbilitiesAndEquipsThePickedTool()
         {
@@ -37,19 +39,21 @@ namespace Game.Tests
         {
             Pick("PoliceBat");
             Scene.Act("walk World/Vandal");
+            int before = Scene.SoundsStarted.Count;
             Scene.Act("press Use");
-            Assert.Equal(new[] { "bat", "vandal_hit", "hit", "vandals_threatening" }, Scene.SoundsStarted);
+            Assert.Equal(new[] { "bat", "vandal_hit", "hit", "vandals_threatening" }, Scene.SoundsStarted.Skip(before));
         }
 
         [Fact(Skip = NeedsCarriableHandler)]
         public void TheFlashlightTogglesItsLight()
         {
             Pick("Flashlight");
+            int before = Scene.SoundsStarted.Count;
             Scene.Act("press Use");
             Assert.Equal("Flashlight, light on", Scene.Shows("tool"));
             Scene.Act("press Use");
             Assert.Equal("Flashlight, light off", Scene.Shows("tool"));
-            Assert.Equal(new[] { "flashlight", "flashlight" }, Scene.SoundsStarted);
+            Assert.Equal(new[] { "flashlight", "flashlight" }, Scene.SoundsStarted.Skip(before));
         }
 
         [Fact(Skip = "needs the carriable handler (h9b) and the cars (h7a)")]
@@ -78,7 +82,7 @@ namespace Game.Tests
             Assert.Equal(drivers - 1, Object.FindObjectsOfType<CharacterElement>(true).Length);
         }
 
-        [Fact(Skip = NeedsCarriableHandler)]
+        [Fact(Skip = NeedsCarriableHandlerAndMotor)]
         public void TheTrashBinCollectsTrashUntilFullThenDropsABag()
         {
             Pick("TrashBin");
@@ -99,16 +103,16 @@ namespace Game.Tests
         public void TheInventoryToolOpensTheInventoryAndClosingItPutsTheToolAway()
         {
             Pick("Inventory");
-            Assert.Equal("open", Scene.Shows("inventory"));
+            Assert.Equal("open", Scene.Shows("inventory screen"));
             Assert.Equal("free", Scene.Shows("cursor"));
 
             Scene.Act("click HUD/InventoryScreen/View/Close");
-            Assert.Equal("closed", Scene.Shows("inventory"));
+            Assert.Equal("closed", Scene.Shows("inventory screen"));
             Assert.Equal("none", Scene.Shows("tool"));
             Assert.Equal("locked", Scene.Shows("cursor"));
         }
 
-        [Fact(Skip = NeedsCarriableHandler)]
+        [Fact(Skip = NeedsCarriableHandlerAndMotor)]
         public void TheTrashBinLeavesTrashThatWouldOverflowIt()
         {
             Pick("TrashBin");
