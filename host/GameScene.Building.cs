@@ -261,12 +261,6 @@ namespace Host
             return button;
         }
 
-        /// <summary>Turns the player's view toward the object at the path, as the player would look at it.</summary>
-        public void Look(string path)
-        {
-            Player.ViewTransform.LookAt(GameObject.Find(path).transform.position);
-        }
-
         /// <summary>Picks up the object at the path: each of its interactables gets the collect interaction.</summary>
         public void Collect(string path)
         {

@@ -35,6 +35,7 @@ namespace Host
             player.AddComponent<CharacterInventory>();
             NewObject("Wieldables", player.transform).AddComponent<WieldablesController>();
             AddBuildingModules(player);
+            AddPlayerModules(player);
         }
     }
 }

@@ -58,6 +58,8 @@ namespace Host
             BuildParking();
             BuildStreet();
             BuildBuilding();
+            BuildInteraction();
+            BuildTools();
         }
 
         private void BuildWorld()
@@ -118,7 +120,17 @@ namespace Host
                 yield return line;
             }
 
+            foreach (KeyValuePair<string, string> line in InteractionLines())
+            {
+                yield return line;
+            }
+
             foreach (KeyValuePair<string, string> line in BuildingLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in ToolLines())
             {
                 yield return line;
             }
@@ -131,8 +143,10 @@ namespace Host
 
         /// <summary>
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
-        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action, "interact PATH"
-        /// uses the object as the player's interaction would, "collect PATH" picks it up, "look PATH" turns the view to it, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
+        /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action,
+        /// "hold ACTION SECONDS" holds an input action down for that long, "look PATH" turns the player toward an object,
+        /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" uses the object as the player's interaction
+        /// would, "collect PATH" picks it up, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -161,14 +175,23 @@ namespace Host
                     EngineLoop.Frame(1f / 30f);
                     action.Release();
                     break;
+                case "hold":
+                    InputAction held = Actions[words[1]];
+                    held.Press();
+                    EngineLoop.Run(float.Parse(words[2], CultureInfo.InvariantCulture), 1f / 30f);
+                    held.Release();
+                    break;
+                case "look":
+                    Look(words[1]);
+                    break;
+                case "walk":
+                    Walk(words[1]);
+                    break;
                 case "interact":
                     GameObject.Find(words[1]).GetComponent<IInteractable>().OnInteract(InteractionType.Interact, Player);
                     break;
                 case "collect":
                     Collect(words[1]);
-                    break;
-                case "look":
-                    Look(words[1]);
                     break;
                 case "place":
                     Place(words[1], words[2]);

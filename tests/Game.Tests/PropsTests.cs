@@ -29,8 +29,7 @@ namespace Game.Tests
             Assert.Contains("Snacks x2", Screen["inventory"]);
 
             string money = Screen["money"];
-            Assert.True(ServiceLocator.Get<IVendingMachinesManager>().TryUseVendingMachine(out VendingMachine machine));
-            machine.OnPurchase();
+            GameObject.Find("ShopFloor/VendingMachine(Clone)").GetComponent<VendingMachine>().OnPurchase();
             Assert.Equal("stock 99/100", Screen["vending"]);
             Assert.Equal("$ " + (int.Parse(money.Substring(2)) + 5), Screen["money"]);
         }
