@@ -26,12 +26,14 @@ namespace Host
             player.transform.position = new Vector3(0f, 0f, -5f);
             GameObject view = NewObject("Camera", player.transform);
             view.transform.localPosition = new Vector3(0f, 1.7f, 0f);
-            view.tag = "MainCamera";
-            view.AddComponent<Camera>();
+            GameObject mainCamera = NewObject("MainCamera", view.transform);
+            mainCamera.tag = "MainCamera";
+            mainCamera.AddComponent<Camera>();
             Player = player.AddComponent<Player>();
             Set(Player, "_viewTransform", view.transform);
             player.AddComponent<CharacterInventory>();
             NewObject("Wieldables", player.transform).AddComponent<WieldablesController>();
+            BuildOfficeModules();
         }
     }
 }

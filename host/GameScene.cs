@@ -55,6 +55,7 @@ namespace Host
             BuildReputation();
             BuildAudio();
             BuildVitals();
+            BuildOffice();
         }
 
         private void BuildWorld()
@@ -109,6 +110,10 @@ namespace Host
             yield return Line("parking lots", ParkingLotsLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            foreach (KeyValuePair<string, string> line in OfficeLines())
+            {
+                yield return line;
+            }
         }
 
         private static KeyValuePair<string, string> Line(string name, string text)
