@@ -12,9 +12,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class OfficeTests : SceneTest
+    /// <summary>A scene test that opens the office computer and reads the screen's lines.</summary>
+    public abstract class OfficeSceneTest : SceneTest
     {
-        private const string Parking = "ComputerUI/Screen/Parking/";
 
         /// <summary>What the screen shows on the named line.</summary>
         protected string Shown(string line)
@@ -37,7 +37,12 @@ namespace Game.Tests
 
         protected static int Money => ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount();
 
-        private static int Reputation => ServiceLocator.Get<IReputationManager>().GetCurrentReputationAmount();
+        protected static int Reputation => ServiceLocator.Get<IReputationManager>().GetCurrentReputationAmount();
+    }
+
+    public class OfficeTests : OfficeSceneTest
+    {
+        private const string Parking = "ComputerUI/Screen/Parking/";
 
         [Fact]
         public void TheComputerTakesTheViewToItsScreenAndEscapeOrCloseBringsItBack()

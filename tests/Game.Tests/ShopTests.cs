@@ -1,0 +1,87 @@
+using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.LocatorServices;
+using Host;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ShopTests : OfficeSceneTest
+    {
+        private const string Shop = "ComputerUI/Screen/Shop/";
+        private const string Row = Shop + "Cart/Items/CartRow(Clone)/";
+
+        [Fact]
+        public void TheShopShowsPricesAndLocksAndBuyingChargesEachRowAndStartsADelivery()
+        {
+            Run(0.1f);
+            OpenComputer();
+            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked", Shown("shop"));
+
+            Scene.Act("click " + Shop + "Bench/Add");
+            Scene.Act("click " + Shop + "Bench/Add");
+            Scene.Act("click " + Row + "Minus");
+            Scene.Act("click " + Row + "Plus");
+            Scene.Act("click " + Shop + "ParkingLot/Add");
+            Assert.Equal("Bench x2 $300, ParkingLot x1 $100 | total $400 [buy]", Shown("cart"));
+
+            Scene.Act("click " + Shop + "Cart/Buy");
+            Assert.Equal(4600, Money);
+            Assert.True(Scene.DeliveryManager.IsActiveDelivery());
+        }
+
+        [Fact]
+        public void TheCartTotalFollowsItsRowsAlsoAfterTheLastGoes()
+        {
+            Run(0.1f);
+            OpenComputer();
+            Scene.Act("click " + Shop + "ParkingLot/Add");
+            Scene.Act("click " + Row + "Plus");
+            Assert.Equal(200, Scene.ShoppingCart.TotalCost);
+            Scene.Act("click " + Row + "Remove");
+            Run(0.1f);
+            Assert.Equal(0, Scene.ShoppingCart.TotalCost);
+            Assert.Equal("empty | total $0 [buy]", Shown("cart"));
+
+            ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4850);
+            Scene.Act("click " + Shop + "Bench/Add");
+            Assert.Equal("ParkingLot $100 unaffordable, Bench $150 unaffordable, LotLamp $80 unaffordable LVL 2 locked", Shown("shop"));
+            Scene.Act("click " + Row + "Minus");
+            Run(0.1f);
+            Assert.Equal(0, Scene.ShoppingCart.TotalCost);
+            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked", Shown("shop"));
+        }
+
+        [Fact]
+        public void BuyingIsRefusedWithoutTheMoneyDuringADeliveryOrBeyondTheStorageWeight()
+        {
+            Run(1.5f);
+            OpenComputer();
+            for (int i = 0; i < 10; i++)
+            {
+                Scene.Act("click " + Shop + "ParkingLot/Add");
+            }
+
+            Assert.Equal("ParkingLot x10 $1000 | total $1000 [buy]", Shown("cart"));
+            Scene.Act("click " + Shop + "ParkingLot/Add");
+            Assert.Equal("ParkingLot x11 $1100 | total $1100 [buy disabled]", Shown("cart"));
+            Scene.Act("click " + Shop + "Cart/Buy");
+            Assert.Equal(5000, Money);
+            Scene.Act("click " + Row + "Remove");
+            Run(0.1f);
+
+            ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4900);
+            Scene.Act("click " + Shop + "Bench/Add");
+            Assert.Equal("Bench x1 $150 | total $150 [buy]", Shown("cart"));
+            Scene.Act("click " + Shop + "Cart/Buy");
+            Assert.Equal(100, Money);
+            Assert.False(Scene.DeliveryManager.IsActiveDelivery());
+
+            Scene.Act("key Mouse2");
+            SceneTools.Set(Scene.DeliveryManager, "_isDeliveryActive", true);
+            Scene.Act("click " + Shop + "Bench/Add");
+            Assert.Equal("Bench x2 $300 | total $300 [buy disabled]", Shown("cart"));
+            Scene.Act("click " + Shop + "Cart/Buy");
+            Assert.Equal(5100, Money);
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.LocatorServices;
+using Host;
+using RenvaVo;
+using RenvaVo.InventorySystem;
+using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class StorageTests : OfficeSceneTest
+    {
+        private const string View = "StorageUI/View/";
+
+        private static Item Stack(int itemId, int amount)
+        {
+            return new Item(DataDefinition<ItemDefinition>.GetWithId(itemId), amount);
+        }
+
+        [Fact]
+        public void TheStorageFollowsTheOfficeShowsItsFillAndItsScreenMovesAndSellsItems()
+        {
+            Run(1.5f);
+            Assert.Equal("0/100 kg | pallets 0/4 | doors closed", Shown("storage"));
+            Scene.Storage.AddItem(Stack(102, 2));
+            Assert.Equal("30/100 kg | pallets 1/4 | doors closed", Shown("storage"));
+
+            Scene.Place("Bench", "ParkingArea/DecorZone");
+            OpenComputer();
+            Scene.Act("click ComputerUI/Screen/Parking/Office/Level1/Unlocked/BuyView/Buy");
+            Scene.Act("press Escape");
+            Run(1f);
+            Assert.Equal("30/200 kg | pallets 1/4 | doors closed", Shown("storage"));
+
+            Scene.Act("interact World/Warehouse/Doors/Outside");
+            Run(1.5f);
+            Assert.Equal("30/200 kg | pallets 1/4 | doors open", Shown("storage"));
+            Assert.True(Quaternion.Angle(Quaternion.Euler(0f, 90f, 0f), GameObject.Find("World/Warehouse/Doors/Left").transform.localRotation) < 1f);
+            Scene.Act("interact World/Warehouse/Doors/Inside");
+            Run(1.5f);
+            Assert.Equal("30/200 kg | pallets 1/4 | doors closed", Shown("storage"));
+
+            Scene.Act("interact World/Warehouse/Shelf");
+            Run(0.1f);
+            Assert.Equal(CursorLockMode.None, Cursor.lockState);
+            Assert.Equal("storage 30/200 KG: Bench x2, -, -, -, -, - | backpack 0/30 KG: -, -, -, -", Shown("storage screen"));
+            Scene.Act("click " + View + "Storage/Slot0");
+            Assert.Equal("storage 30/200 KG: Bench x2, -, -, -, -, - | backpack 0/30 KG: -, -, -, - | to backpack 1 [move] [sell]", Shown("storage screen"));
+            Scene.Act("click " + View + "StorageTooltip/Move");
+            Assert.Equal("storage 15/200 KG: Bench x1, -, -, -, -, - | backpack 15/30 KG: Bench x1, -, -, - | to backpack 1 [move] [sell]", Shown("storage screen"));
+
+            Scene.Act("click " + View + "Backpack/Slot0");
+            Scene.Act("click " + View + "InventoryTooltip/Sell");
+            Assert.Equal(3575, Money);
+            Assert.Equal("storage 15/200 KG: Bench x1, -, -, -, -, - | backpack 0/30 KG: -, -, -, -", Shown("storage screen"));
+
+            Scene.Act("click " + View + "Close");
+            Assert.Equal("closed", Shown("storage screen"));
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+            Scene.Act("interact World/Warehouse/Shelf");
+            Scene.Act("press Escape");
+            Assert.Equal("closed", Shown("storage screen"));
+        }
+
+        [Fact]
+        public void AnItemWithNoShopEntryStaysWhenSold()
+        {
+            Run(1.5f);
+            Scene.Storage.AddItem(Stack(GameScene.ToolboxItemId, 1));
+            Scene.Act("interact World/Warehouse/Shelf");
+            Run(0.1f);
+            Scene.Act("click " + View + "Storage/Slot0");
+            Scene.Act("click " + View + "StorageTooltip/Sell");
+            Assert.Equal(5000, ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount());
+            Assert.Equal("storage 4/100 KG: Toolbox x1, -, -, -, -, - | backpack 0/30 KG: -, -, -, - | to backpack 1 [move] [sell]", Shown("storage screen"));
+        }
+
+        [Fact]
+        public void TheStorageTakesItemsUpToItsWeightLimit()
+        {
+            Run(1.5f);
+            Assert.True(Scene.Storage.CheckWeight(new List<IItem> { Stack(101, 5), Stack(102, 2), Stack(103, 4) }));
+            Assert.False(Scene.Storage.CheckWeight(new List<IItem> { Stack(101, 5), Stack(102, 2), Stack(103, 5) }));
+
+            Scene.Storage.AddItem(Stack(102, 6));
+            Assert.True(Scene.Storage.CheckWeight(new List<IItem> { Stack(101, 1) }));
+            Assert.False(Scene.Storage.CheckWeight(new List<IItem> { Stack(103, 3) }));
+
+            Scene.ParkingUpgrades.PurchaseOffice(2);
+            Assert.True(Scene.Storage.CheckWeight(new List<IItem> { Stack(101, 31) }));
+            Assert.False(Scene.Storage.CheckWeight(new List<IItem> { Stack(101, 32) }));
+        }
+    }
+}
