@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using _Project.Scripts.Runtime.Building;
 using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.IncomeSystem;
@@ -53,9 +52,7 @@ namespace Host
         /// <summary>Price, level and reputation of the second floor (id 0) and the basement (id 1).</summary>
         public static readonly (int price, int level, int reputation)[] FloorLevels = { (6000, 4, 20), (8000, 4, 20) };
 
-        private readonly List<(string name, ParkingUpgradeCategoryUI card)> _categoryCards = new List<(string, ParkingUpgradeCategoryUI)>();
-
-        private readonly List<(string name, ParkingUpgradeElementUI card)> _elementCards = new List<(string, ParkingUpgradeElementUI)>();
+        private readonly List<(string panel, string name, Component card)> _upgradeCards = new List<(string, string, Component)>();
 
         public ParkingUpgradesManager ParkingUpgrades { get; private set; }
 
@@ -323,20 +320,20 @@ namespace Host
                 var areaUI = panel.AddComponent<ParkingAreaUI>();
                 Set(areaUI, "areaID", id);
                 Set(areaUI, "label", NewObject("Label", panel.transform).AddComponent<TextMeshProUGUI>());
-                Set(areaUI, "category", CategoryCard(panel.transform, "Area", "area " + (id + 1)));
-                Set(areaUI, "groundElements", ElementCards(panel.transform, "Ground", "area " + (id + 1) + " ground ", 1, 2));
-                Set(areaUI, "roadElements", ElementCards(panel.transform, "Road", "area " + (id + 1) + " road ", 1, 2));
+                Set(areaUI, "category", CategoryCard(panel.transform, "Area", "area " + (id + 1), "area"));
+                Set(areaUI, "groundElements", ElementCards(panel.transform, "Ground", "area " + (id + 1), "ground ", 1, 2));
+                Set(areaUI, "roadElements", ElementCards(panel.transform, "Road", "area " + (id + 1), "road ", 1, 2));
                 panels.Add(areaUI);
             }
 
             GameObject officePanel = NewObject("Office", tab.transform);
-            Set(officePanel.AddComponent<OfficeUI>(), "levels", ElementCards(officePanel.transform, "Level", "office ", 1, 2));
+            Set(officePanel.AddComponent<OfficeUI>(), "levels", ElementCards(officePanel.transform, "Level", "office", "level ", 1, 2));
             GameObject sidewalkPanel = NewObject("Sidewalk", tab.transform);
-            Set(sidewalkPanel.AddComponent<SidewalkUI>(), "levels", ElementCards(sidewalkPanel.transform, "Level", "sidewalk ", 1, 2));
+            Set(sidewalkPanel.AddComponent<SidewalkUI>(), "levels", ElementCards(sidewalkPanel.transform, "Level", "sidewalk", "tier ", 1, 2));
             GameObject floorPanel = NewObject("Floors", tab.transform);
             var floors = floorPanel.AddComponent<ParkingFloorUI>();
-            Set(floors, "parkingFloor2", CategoryCard(floorPanel.transform, "SecondFloor", "second floor"));
-            Set(floors, "basement", CategoryCard(floorPanel.transform, "Basement", "basement"));
+            Set(floors, "parkingFloor2", CategoryCard(floorPanel.transform, "SecondFloor", "floors", "second floor"));
+            Set(floors, "basement", CategoryCard(floorPanel.transform, "Basement", "floors", "basement"));
             panels.AddRange(new ParkingUpgradeBaseUI[] { officePanel.GetComponent<OfficeUI>(), sidewalkPanel.GetComponent<SidewalkUI>(), floors });
             Set(parkingTab, "upgradeUIElements", panels);
 
@@ -353,7 +350,7 @@ namespace Host
         /// An area's or a floor's card: locked behind the one before, locked by the reputation level, for sale
         /// (its buy button), or bought; its price and level.
         /// </summary>
-        private ParkingUpgradeCategoryUI CategoryCard(Transform parent, string name, string label)
+        private ParkingUpgradeCategoryUI CategoryCard(Transform parent, string name, string panel, string label)
         {
             GameObject card = NewObject(name, parent);
             var ui = card.AddComponent<ParkingUpgradeCategoryUI>();
@@ -365,7 +362,7 @@ namespace Host
             Set(ui, "unlockedView", unlocked.AddComponent<View>());
             Set(ui, "openButton", NewObject("Buy", unlocked.transform).AddComponent<Button>());
             Set(ui, "openedView", NewObject("Opened", card.transform).AddComponent<View>());
-            _categoryCards.Add((label, ui));
+            _upgradeCards.Add((panel, label, ui));
             return ui;
         }
 
@@ -373,7 +370,7 @@ namespace Host
         /// A tier's card: its price, level and reputation, locked behind the tier before or not; the buy button
         /// shows while it is not bought and its level is reached.
         /// </summary>
-        private List<ParkingUpgradeElementUI> ElementCards(Transform parent, string name, string label, params int[] ids)
+        private List<ParkingUpgradeElementUI> ElementCards(Transform parent, string name, string panel, string label, params int[] ids)
         {
             var cards = new List<ParkingUpgradeElementUI>();
             foreach (int id in ids)
@@ -395,7 +392,7 @@ namespace Host
                 Set(ui, "openButtonView", buyView.AddComponent<View>());
                 Set(ui, "openButton", NewObject("Buy", buyView.transform).AddComponent<Button>());
                 Set(ui, "openedView", NewObject("Opened", card.transform).AddComponent<View>());
-                _elementCards.Add((label + id, ui));
+                _upgradeCards.Add((panel, label + id, ui));
                 cards.Add(ui);
             }
 
@@ -409,7 +406,11 @@ namespace Host
                 + " | view " + ComputerView.position.ToString("F1"));
             if (ComputerScreen.activeSelf)
             {
-                yield return Line("upgrades", string.Join(", ", _categoryCards.Select(x => CardLine(x.name, x.card)).Concat(_elementCards.Select(x => CardLine(x.name, x.card)))));
+                foreach (IGrouping<string, (string panel, string name, Component card)> panel in _upgradeCards.GroupBy(x => x.panel))
+                {
+                    yield return Line("upgrades " + panel.Key, string.Join(", ", panel.Select(x => CardLine(x.name, x.card))));
+                }
+
                 yield return Line("garbage service", GarbagePrice.text + (GarbageButton.interactable ? " [order]" : " [order disabled]"));
             }
 

@@ -7,7 +7,6 @@ using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.Storage;
 using _Project.Scripts.Runtime.UISystem.Storage;
 using RenvaVo;
-using RenvaVo.InventorySystem;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Container;
 using RenvaVo.SydaRix.Code.Runtime.UISystem.Storage;
 using TMPro;

@@ -1,5 +1,4 @@
 using System.Linq;
-using _Project.Scripts.Runtime.Building;
 using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.LocatorServices;
@@ -75,9 +74,9 @@ namespace Game.Tests
             Run(0.1f);
             ParkingLot bay = Scene.Place("ParkingLot", "ParkingArea/Ground/LotSocket").GetComponent<ParkingLot>();
             OpenComputer();
-            Assert.Contains("area 1 ground 1 $400 LVL 1 [buy]", Shown("upgrades"));
-            Assert.Contains("area 1 ground 2 $800 LVL 1 locked", Shown("upgrades"));
-            Assert.Contains("area 2 $1000 LVL 2 locked", Shown("upgrades"));
+            Assert.Equal("area $0 LVL 1 bought, ground 1 $400 LVL 1 [buy], ground 2 $800 LVL 1 locked, road 1 $200 LVL 1 [buy], road 2 $400 LVL 1 locked", Shown("upgrades area 1"));
+            Assert.Contains("area $1000 LVL 2 locked", Shown("upgrades area 2"));
+            Assert.Equal("level 1 $1500 LVL 2 level locked, level 2 $3000 LVL 3 locked", Shown("upgrades office"));
             Assert.False(GameObject.Find("ParkingArea/ExtraBays").GetComponent<SocketsStructure>().IsEnabled);
 
             Scene.Act("click " + Parking + "Area1/Ground1/Unlocked/BuyView/Buy");
@@ -87,7 +86,7 @@ namespace Game.Tests
             Assert.True(Shows("ParkingArea/Upgrades/Ground1/Asphalt1"));
             Assert.False(Shows("ParkingArea/Upgrades/Ground0/Asphalt0"));
             Assert.True(GameObject.Find("ParkingArea/ExtraBays").GetComponent<SocketsStructure>().IsEnabled);
-            Assert.Contains("area 1 ground 1 $400 LVL 1 bought, area 1 ground 2 $800 LVL 1 [buy]", Shown("upgrades"));
+            Assert.Contains("ground 1 $400 LVL 1 bought, ground 2 $800 LVL 1 [buy]", Shown("upgrades area 1"));
 
             foreach (string tier in new[] { "Ground2", "Road1", "Road2" })
             {
@@ -97,15 +96,15 @@ namespace Game.Tests
             Assert.Equal(3200, Money);
             Assert.Equal(20, Reputation);
             Assert.Equal(20f, bay.GetCostPerHour());
-            Assert.Contains("area 2 $1000 LVL 2 [buy]", Shown("upgrades"));
-            Assert.Contains("office 1 $1500 LVL 2 [buy]", Shown("upgrades"));
+            Assert.Contains("area $1000 LVL 2 [buy]", Shown("upgrades area 2"));
+            Assert.Contains("level 1 $1500 LVL 2 [buy]", Shown("upgrades office"));
 
             Scene.Act("click " + Parking + "Area2/Area/Unlocked/Buy");
             Assert.Equal(2200, Money);
             Assert.False(Shows("ParkingArea (1)/ForSale"));
             Assert.True(Shows("ParkingArea (1)/Entrance"));
             Assert.True(GameObject.Find("ParkingArea (1)/Ground").GetComponent<SocketsStructure>().IsEnabled);
-            Assert.Contains("area 2 $1000 LVL 2 bought", Shown("upgrades"));
+            Assert.Contains("area $1000 LVL 2 bought", Shown("upgrades area 2"));
 
             Scene.Act("click " + Parking + "Office/Level1/Unlocked/BuyView/Buy");
             Assert.Equal(700, Money);
@@ -114,13 +113,13 @@ namespace Game.Tests
             Assert.True(Shows("ParkingArea/Upgrades/Office1/Building1"));
             Assert.False(Shows("ParkingArea/Upgrades/Office0/Building0"));
 
-            Assert.Contains("sidewalk 1 $500 LVL 1 [buy]", Shown("upgrades"));
+            Assert.Contains("tier 1 $500 LVL 1 [buy]", Shown("upgrades sidewalk"));
             Scene.Act("click " + Parking + "Sidewalk/Level1/Unlocked/BuyView/Buy");
             Assert.Equal(200, Money);
             Assert.Equal(35, Reputation);
             Assert.Equal("Sidewalk1", GameObject.Find("ParkingArea/Upgrades/Sidewalk/Pavement").GetComponent<MeshRenderer>().sharedMaterial.name);
             Assert.True(GameObject.Find("ParkingArea/Upgrades/Sidewalk/BenchZone").GetComponent<BoxCollider>().enabled);
-            Assert.Contains("area 2 ground 1 $400 LVL 1 [buy disabled]", Shown("upgrades"));
+            Assert.Contains("ground 1 $400 LVL 1 [buy disabled]", Shown("upgrades area 2"));
 
             Scene.Act("click " + Parking + "Area2/Ground1/Unlocked/BuyView/Buy");
             Assert.Equal(200, Money);
@@ -150,8 +149,8 @@ namespace Game.Tests
                 }
             }
 
-            Assert.Contains("office 1 $1500 LVL 2 [buy]", Shown("upgrades"));
-            Assert.Contains("second floor $6000 LVL 4 locked", Shown("upgrades"));
+            Assert.Contains("level 1 $1500 LVL 2 [buy]", Shown("upgrades office"));
+            Assert.Contains("second floor $6000 LVL 4 locked", Shown("upgrades floors"));
             foreach (string card in new[] { "Office/Level1", "Office/Level2", "Sidewalk/Level1", "Sidewalk/Level2" })
             {
                 Scene.Act("click " + Parking + card + "/Unlocked/BuyView/Buy");
@@ -159,8 +158,8 @@ namespace Game.Tests
 
             Assert.Equal(110, Reputation);
             Assert.Equal(10800, Money);
-            Assert.Contains("second floor $6000 LVL 4 [buy]", Shown("upgrades"));
-            Assert.Contains("basement $8000 LVL 4 locked", Shown("upgrades"));
+            Assert.Contains("second floor $6000 LVL 4 [buy]", Shown("upgrades floors"));
+            Assert.Contains("basement $8000 LVL 4 locked", Shown("upgrades floors"));
 
             Scene.Act("click " + Parking + "Floors/SecondFloor/Unlocked/Buy");
             Assert.Equal(4800, Money);
@@ -168,8 +167,8 @@ namespace Game.Tests
             Assert.True(Shows("ParkingArea/Upgrades/SecondFloor/Open"));
             Assert.False(Shows("ParkingArea/Upgrades/SecondFloor/Closed"));
             Assert.True(GameObject.Find("ParkingArea/Upgrades/SecondFloor/Ground").GetComponent<SocketsStructure>().IsEnabled);
-            Assert.Contains("second floor $6000 LVL 4 bought", Shown("upgrades"));
-            Assert.Contains("basement $8000 LVL 4 locked", Shown("upgrades"));
+            Assert.Contains("second floor $6000 LVL 4 bought", Shown("upgrades floors"));
+            Assert.Contains("basement $8000 LVL 4 locked", Shown("upgrades floors"));
         }
 
         [Fact]
