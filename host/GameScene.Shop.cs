@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.Common;
 using _Project.Scripts.Runtime.Delivery;
 using _Project.Scripts.Runtime.GUi.Utilities;
@@ -16,9 +17,9 @@ using static Host.SceneTools;
 namespace Host
 {
     /// <summary>
-    /// The shop: the items' weights and their shop entries (price, sell price, level) in one category, an
-    /// item with no shop entry, the shop's rows on the computer screen, the cart with its row prefab, and the
-    /// delivery manager with the points its truck drives by.
+    /// The shop: the items' weights and their shop entries (price, sell price, level) in one category, the
+    /// buildables in theirs, an item with no shop entry, the shop's rows on the computer screen, the cart with its
+    /// row prefab, and the delivery manager with the points its truck drives by.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -65,6 +66,11 @@ namespace Host
             }
 
             Set(category, "m_Members", members.ToArray());
+            var buildables = ScriptableObject.CreateInstance<BuildableCategoryDefinition>();
+            buildables.name = "Parking";
+            Set(buildables, "m_Id", 500);
+            Set(buildables, "m_GroupName", "Parking");
+            Set(buildables, "m_Members", new[] { 201, 202, 203 }.Select(DataDefinition<BuildableDefinition>.GetWithId).ToArray());
             var toolbox = ScriptableObject.CreateInstance<ItemDefinition>();
             toolbox.name = "Toolbox";
             Set(toolbox, "m_Id", ToolboxItemId);
