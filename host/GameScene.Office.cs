@@ -426,7 +426,7 @@ namespace Host
         }
 
         /// <summary>A card as the player reads it: its name, price and level, and whether it is locked, for sale or bought.</summary>
-        public static string CardLine(string name, Component card)
+        private static string CardLine(string name, Component card)
         {
             Transform root = card.transform;
             string price = root.Find("Price").GetComponent<TextMeshProUGUI>().text;
