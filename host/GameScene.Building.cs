@@ -83,7 +83,6 @@ namespace Host
             player.AddComponent<CharacterMotor>();
             player.AddComponent<InventoryInspectManager>();
             Set(player.AddComponent<BasicVendingMachineHandler>(), "_camera", view);
-            Set(player.GetComponent<CharacterInventory>(), "_startupContainers", new[] { Backpack() });
 
             GameObject sprayCan = NewObject("SprayCan", _buildingPrefabs.transform);
             NewObject("Can", sprayCan.transform).AddComponent<Animator>();
@@ -116,15 +115,6 @@ namespace Host
             return action;
         }
 
-        private static ContainerGenerator Backpack()
-        {
-            var backpack = new ContainerGenerator();
-            Set(backpack, "m_Name", "Backpack");
-            Set(backpack, "m_Capacity", 10);
-            Set(backpack, "m_MaxWeight", 20f);
-            return backpack;
-        }
-
         /// <summary>
         /// The building manager's layers and placement materials, the hologram manager, the pieces the player
         /// builds, and the places and props they go with.
@@ -146,7 +136,6 @@ namespace Host
                 Set(piece, "_materialEffect", piece.gameObject.AddComponent<MaterialEffect>());
             }
 
-            Set(ItemDefinition.GetWithId(102), "m_Weight", 1f);
             AddDismount<FreeBuildableDismount>(BuildablePrefabs["Bench"].gameObject);
             GameObject lampLight = NewObject("Light", BuildablePrefabs["LotLamp"].transform);
             var lightning = BuildablePrefabs["LotLamp"].gameObject.AddComponent<BuildableLightningEvent>();

@@ -57,6 +57,7 @@ namespace Host
             BuildVitals();
             BuildParking();
             BuildStreet();
+            BuildOffice();
             BuildBuilding();
             BuildInteraction();
             BuildTools();
@@ -131,6 +132,11 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in ToolLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in OfficeLines())
             {
                 yield return line;
             }
