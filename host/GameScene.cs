@@ -61,6 +61,7 @@ namespace Host
             BuildBuilding();
             BuildInteraction();
             BuildTools();
+            BuildSaving();
         }
 
         private void BuildWorld()

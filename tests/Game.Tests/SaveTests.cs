@@ -1,12 +1,24 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.LocatorServices;
+using RenvaVo;
+using RenvaVo.InventorySystem;
+using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    public class SaveTests : SceneTest
+    public class SaveTests : OfficeSceneTest
     {
+        /// <summary>The screen's lines that the saved parts show.</summary>
+        private static readonly string[] SavedLines =
+        {
+            "money", "reputation", "parking lots", "energy", "vending", "trash cans", "cameras", "storage",
+        };
+
         [Fact]
         public void SavedBalanceComesBackOnTheNextStart()
         {
@@ -17,6 +29,51 @@ namespace Game.Tests
             Run(0.1f);
 
             Assert.Equal("$ 6234", Scene.MoneyText.text);
+        }
+
+        [Fact]
+        public void EveryPartIsBackAfterQuittingAndStartingAgain()
+        {
+            Run(1.5f);
+            Scene.Act("key Mouse2");
+            Scene.Act("key Alpha2");
+            Scene.Place("ParkingLot", "ParkingArea/Ground/LotSocket");
+            Scene.Place("LotLamp", "ParkingArea/Ground/LotSocket/ParkingLot(Clone)/LampSocket");
+            Scene.Place("LotLamp", "ParkingArea/Ground/LotSocket2/ParkingLot(Clone)/LampSocket");
+            Scene.Place("Bench", "ParkingArea/DecorZone");
+            Scene.Place("SecurityCamera", "CameraPole/CameraSocket");
+            Scene.Place("VendingMachine", "ShopFloor");
+            Scene.Act("interact ShopFloor/VendingMachine(Clone)");
+            Object.Instantiate(Scene.VisitorPrefab, GameObject.Find("World/TrashCan/Opening").transform.position, Quaternion.identity);
+            Scene.Act("collect World/Trash");
+            Scene.Storage.AddItem(new Item(DataDefinition<ItemDefinition>.GetWithId(102), 2));
+            Scene.SwitchExitGate("ManualFenceGate");
+            Scene.ExitGate.BreakGate();
+            OpenComputer();
+            Scene.Act("click ComputerUI/Screen/Parking/Area1/Ground1/Unlocked/BuyView/Buy");
+            Scene.Act("click ComputerUI/Screen/Shop/ParkingLot/Add");
+            Scene.Act("click ComputerUI/Screen/Shop/Cart/Buy");
+            string upgrades = Shown("upgrades area 1");
+            Scene.Act("press Escape");
+            Run(7f);
+            Dictionary<string, string> before = SavedLines.ToDictionary(x => x, Shown);
+            string clock = Scene.Clock();
+            Assert.Equal("level 2 | 30 | bar 33%", before["reputation"]);
+            Assert.Equal("bay 1 19$/h, bay 2 23$/h, bay 3 19$/h, bay 0 23$/h", before["parking lots"]);
+            Assert.Equal("stock 20/100", before["vending"]);
+            Assert.Equal("fill 25%", before["trash cans"]);
+            Assert.Equal("1, monitor on", before["cameras"]);
+            Assert.Equal("30/100 kg | pallets 1/4 | doors closed", before["storage"]);
+
+            QuitAndStartAgain();
+            Assert.Equal(clock, Scene.Clock());
+            Run(0.1f);
+            Assert.Equal(before, SavedLines.ToDictionary(x => x, Shown));
+            OpenComputer();
+            Assert.Equal(upgrades, Shown("upgrades area 1"));
+            Assert.Null(GameObject.Find("World/Trash"));
+            Assert.Contains("gate none", Shown("parking"));
+            Assert.True(Scene.DeliveryManager.IsActiveDelivery());
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
@@ -19,8 +20,10 @@ namespace RenvaVo.SaveSystem
     /// Application.persistentDataPath. When the scene starts and that file exists, each object
     /// loads its members back in its own Awake, which runs before the other scripts' Awake.
     /// An object is known by its hierarchy path with sibling indices as the scene was built, and
-    /// each component by its type name. Objects made after the scene started are neither saved nor
-    /// loaded.
+    /// each component by its type name. An object made after the scene started is saved under its
+    /// path when the game quits; one made while another object loads its members, as a piece that a
+    /// saved tree rebuilds, loads what was saved under its path once that object has loaded. An
+    /// object of the scene that was gone when the game quit is gone at the next start.
     /// </summary>
     [DefaultExecutionOrder(-1000)]
     public class SaveableObject : MonoBehaviour
@@ -36,6 +39,8 @@ namespace RenvaVo.SaveSystem
         });
 
         private static List<SaveableObject> s_SceneObjects;
+        private static List<SaveableObject> s_LaterObjects;
+        private static List<SaveableObject> s_Rebuilt;
         private static Dictionary<string, Dictionary<string, object[]>> s_Save;
 
         private string _key;
@@ -49,13 +54,27 @@ namespace RenvaVo.SaveSystem
                 StartScene();
 
             _awoken = true;
-            if (_key != null && s_Save != null && s_Save.TryGetValue(_key, out Dictionary<string, object[]> components))
-                Load(components);
+            if (_key == null)
+            {
+                s_LaterObjects.Add(this);
+                s_Rebuilt?.Add(this);
+            }
+            else if (s_Save != null && s_Save.TryGetValue(_key, out Dictionary<string, object[]> components))
+            {
+                if (components != null)
+                    Load(components);
+                else
+                {
+                    gameObject.SetActive(false);
+                    Destroy(gameObject);
+                }
+            }
         }
 
         private static void StartScene()
         {
             s_SceneObjects = new List<SaveableObject>(FindObjectsOfType<SaveableObject>(true));
+            s_LaterObjects = new List<SaveableObject>();
             foreach (SaveableObject saveable in s_SceneObjects)
                 saveable._key = GetPath(saveable.transform);
 
@@ -70,6 +89,8 @@ namespace RenvaVo.SaveSystem
         private static void OnSceneUnloaded(Scene scene)
         {
             s_SceneObjects = null;
+            s_LaterObjects = null;
+            s_Rebuilt = null;
             s_Save = null;
         }
 
@@ -91,6 +112,8 @@ namespace RenvaVo.SaveSystem
 
         private void Load(Dictionary<string, object[]> components)
         {
+            List<SaveableObject> outer = s_Rebuilt;
+            s_Rebuilt = new List<SaveableObject>();
             foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
             {
                 string name = component.GetType().FullName;
@@ -105,6 +128,14 @@ namespace RenvaVo.SaveSystem
                 {
                     Debug.LogError("Save: " + name + " on " + _key + " could not load its members: " + exception.Message);
                 }
+            }
+
+            List<SaveableObject> rebuilt = s_Rebuilt;
+            s_Rebuilt = outer;
+            foreach (SaveableObject saveable in rebuilt)
+            {
+                if (saveable && s_Save.TryGetValue(GetPath(saveable.transform), out Dictionary<string, object[]> saved))
+                    saveable.Load(saved);
             }
         }
 
@@ -136,10 +167,15 @@ namespace RenvaVo.SaveSystem
                 return;
 
             var save = new JObject();
-            foreach (SaveableObject saveable in s_SceneObjects)
+            foreach (SaveableObject saveable in s_SceneObjects.Concat(s_LaterObjects))
             {
                 if (!saveable)
+                {
+                    if (saveable._key != null && saveable._awoken)
+                        save[saveable._key] = JValue.CreateNull();
+
                     continue;
+                }
 
                 Dictionary<string, object[]> components = null;
                 if (saveable._awoken)
@@ -154,7 +190,7 @@ namespace RenvaVo.SaveSystem
                 foreach (KeyValuePair<string, object[]> component in components)
                     entry[component.Key] = WriteMembers(component.Value);
 
-                save[saveable._key] = entry;
+                save[saveable._key ?? GetPath(saveable.transform)] = entry;
             }
 
             string path = SavePath;
@@ -185,6 +221,12 @@ namespace RenvaVo.SaveSystem
                 var save = new Dictionary<string, Dictionary<string, object[]>>();
                 foreach (KeyValuePair<string, JToken> entry in JObject.Parse(File.ReadAllText(path)))
                 {
+                    if (entry.Value.Type == JTokenType.Null)
+                    {
+                        save[entry.Key] = null;
+                        continue;
+                    }
+
                     var components = new Dictionary<string, object[]>();
                     foreach (KeyValuePair<string, JToken> component in (JObject)entry.Value)
                         components[component.Key] = ReadMembers((JArray)component.Value);

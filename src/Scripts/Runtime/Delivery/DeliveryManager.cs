@@ -259,8 +259,8 @@ namespace _Project.Scripts.Runtime.Delivery
                 }
 
                 // A loaded delivery always starts again from the spawn point, whatever step it had
-                // reached when saved.
-                SendTruck();
+                // reached when saved, once the scene has woken.
+                Invoke(nameof(SendTruck), 0f);
             }
         }
 

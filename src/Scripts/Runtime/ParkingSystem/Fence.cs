@@ -51,8 +51,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
         CurrentHealth = CurrentHealth
       };
 
-      // The single element here is a FenceHealthData, not an array of them.
-      return new object[] { healthData };
+      return new object[] { new[] { healthData } };
     }
 
     [System.Serializable]

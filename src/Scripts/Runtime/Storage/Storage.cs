@@ -265,6 +265,7 @@ namespace _Project.Scripts.Runtime.Storage
             var containers = (List<IItemContainer>)members[0];
 
             RemoveAllContainers();
+            _itemContainer ??= new List<IItemContainer>();
             
             foreach (var container in containers)
             {

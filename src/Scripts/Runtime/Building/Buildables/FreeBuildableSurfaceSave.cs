@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using RenvaVo;
 using RenvaVo.SaveSystem;
 using UnityEngine;
@@ -60,6 +62,9 @@ namespace _Project.Scripts.Runtime.Building.Buildables
         {
             if (currentBuildableStates.Buildings != null)
             {
+                // The saved tree replaces the pieces the scene holds: one of the saved kind at the
+                // saved pose stays, and the others are taken off.
+                var held = new List<FreeBuildable>(freeBuildableSurface.SurfaceBuildables);
                 for (var index = 0; index < currentBuildableStates.Buildings.Length; index++)
                 {
                     BuildableData buildableData = currentBuildableStates.Buildings[index];
@@ -69,11 +74,17 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                     if(DataDefinition<BuildableDefinition>.GetWithId(buildableData.Buildable).Prefab is not FreeBuildable freeBuildable)
                         continue;
 
+                    FreeBuildable instantiatedBuildable = held.FirstOrDefault(x => x.Definition.Id == buildableData.Buildable.Id
+                        && x.transform.position == buildableData.Position);
+                    held.Remove(instantiatedBuildable);
+
                     // The parent given here is temporary; AddPart then reparents the piece to the
                     // surface it belongs to while keeping the world pose.
-                    FreeBuildable instantiatedBuildable = Instantiate(freeBuildable, buildableData.Position, buildableData.Rotation, transform);
-                    
-                    freeBuildableSurface.AddPart(instantiatedBuildable);
+                    if (!instantiatedBuildable)
+                    {
+                        instantiatedBuildable = Instantiate(freeBuildable, buildableData.Position, buildableData.Rotation, transform);
+                        freeBuildableSurface.AddPart(instantiatedBuildable);
+                    }
 
                     // Only pieces that have a surface read their child state.
                     if (currentBuildableStates.ChildStates != null && instantiatedBuildable.BuildableSurface)
@@ -82,6 +93,8 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                         LoadSaveDataRecursively(child, instantiatedBuildable.BuildableSurface);
                     }
                 }
+
+                held.ForEach(freeBuildableSurface.RemovePart);
             }
         }
 

@@ -92,6 +92,15 @@ namespace _Project.Scripts.Runtime.Building.Buildables
             if (currentBuildableStates.Buildings == null)
                 return;
 
+            // The saved tree replaces the parts the scene holds: a part of the saved kind already on
+            // its socket stays, and the others are taken off.
+            var saved = currentBuildableStates.Buildings;
+            foreach (var held in socketsStructure.Sockets.Where((x_, id) => x_.SocketBuildable && !saved.Any(b => b.SocketId == id
+                         && (int) b.Buildable == x_.SocketBuildable.Definition.Id)).ToArray())
+            {
+                socketsStructure.RemovePart(held.SocketBuildable);
+            }
+
             for (var i = 0; i < currentBuildableStates.Buildings.Length; i++)
             {
                 var buildableData = currentBuildableStates.Buildings[i];
@@ -100,24 +109,26 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 // Prefabs that are not a StructureBuildable become null here and are not spawned.
                 var structureBuildable = (object) buildableDefinition.Prefab as StructureBuildable;
 
-                StructureBuildable structureInstance = null;
+                var socket = socketsStructure.GetSocketWithID(buildableData.SocketId);
+                StructureBuildable structureInstance = socket.SocketBuildable;
 
-                if (structureBuildable != null)
+                if (structureBuildable != null && !structureInstance)
                 {
                     // Spawns at the saved world pose. AddPart then parents the instance to the
                     // socket and keeps that world pose.
                     structureInstance = Instantiate(structureBuildable, buildableData.Position,
                         buildableData.Rotation);
-                    var socket = socketsStructure.GetSocketWithID(buildableData.SocketId);
 
                     socketsStructure.AddPart(structureInstance, socket);
                 }
 
-                if (currentBuildableStates.ChildStates == null || !structureInstance.SocketsStructure)
+                // Looked up as the part's Awake does, since a part the scene holds has not woken yet.
+                var childStructure = structureInstance.GetComponentInChildren<SocketsStructure>();
+                if (currentBuildableStates.ChildStates == null || !childStructure)
                     continue;
 
                 var childState = currentBuildableStates.ChildStates[i];
-                LoadSaveDataRecursively(childState, structureInstance.SocketsStructure);
+                LoadSaveDataRecursively(childState, childStructure);
             }
         }
 
