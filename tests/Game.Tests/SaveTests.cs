@@ -44,7 +44,11 @@ namespace Game.Tests
             Scene.Place("SecurityCamera", "CameraPole/CameraSocket");
             Scene.Place("VendingMachine", "ShopFloor");
             Scene.Act("interact ShopFloor/VendingMachine(Clone)");
-            Object.Instantiate(Scene.VisitorPrefab, GameObject.Find("World/TrashCan/Opening").transform.position, Quaternion.identity);
+            Vector3 opening = GameObject.Find("World/TrashCan/Opening").transform.position;
+            Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
+            Run(0.1f);
+            Scene.Act("interact World/TrashCan");
+            Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
             Scene.Act("collect World/Trash");
             Scene.Storage.AddItem(new Item(DataDefinition<ItemDefinition>.GetWithId(102), 2));
             Scene.SwitchExitGate("ManualFenceGate");
@@ -58,6 +62,8 @@ namespace Game.Tests
             Run(7f);
             Dictionary<string, string> before = SavedLines.ToDictionary(x => x, Shown);
             string clock = Scene.Clock();
+            Vector3 bag = GameObject.Find("TrashBag(Clone)").transform.position;
+            Vector3 wreck = GameObject.Find("BrokenFenceGate(Clone)").transform.position;
             Assert.Equal("level 2 | 30 | bar 33%", before["reputation"]);
             Assert.Equal("bay 1 19$/h, bay 2 23$/h, bay 3 19$/h, bay 0 23$/h", before["parking lots"]);
             Assert.Equal("stock 20/100", before["vending"]);
@@ -72,6 +78,8 @@ namespace Game.Tests
             OpenComputer();
             Assert.Equal(upgrades, Shown("upgrades area 1"));
             Assert.Null(GameObject.Find("World/Trash"));
+            Assert.True(Vector3.Distance(bag, GameObject.Find("TrashBag(Clone)").transform.position) < 0.1f);
+            Assert.Equal(wreck, GameObject.Find("BrokenFenceGate(Clone)").transform.position);
             Assert.Contains("gate none", Shown("parking"));
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
         }

@@ -22,13 +22,16 @@ namespace RenvaVo.SaveSystem
     /// An object is known by its hierarchy path with sibling indices as the scene was built, and
     /// each component by its type name. An object made after the scene started is saved under its
     /// path when the game quits; one made while another object loads its members, as a piece that a
-    /// saved tree rebuilds, loads what was saved under its path once that object has loaded. An
-    /// object of the scene that was gone when the game quit is gone at the next start.
+    /// saved tree rebuilds, loads what was saved under its path once that object has loaded. A copy
+    /// of a prefab marked to be made again is saved with its prefab and pose, and made again once
+    /// the scene has woken. An object of the scene that was gone when the game quit is gone at the
+    /// next start.
     /// </summary>
     [DefaultExecutionOrder(-1000)]
     public class SaveableObject : MonoBehaviour
     {
         private const string FileName = "save.json";
+        private const string CopyEntry = "$copy";
 
         private static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings
         {
@@ -42,6 +45,12 @@ namespace RenvaVo.SaveSystem
         private static List<SaveableObject> s_LaterObjects;
         private static List<SaveableObject> s_Rebuilt;
         private static Dictionary<string, Dictionary<string, object[]>> s_Save;
+
+        [SerializeField, Tooltip("On a prefab whose copies the game makes while it runs: each copy is made again when the save loads.")]
+        private bool _madeAgainOnLoad;
+
+        [SerializeField, HideInInspector]
+        private string _prefabKey;
 
         private string _key;
         private bool _awoken;
@@ -76,14 +85,36 @@ namespace RenvaVo.SaveSystem
             s_SceneObjects = new List<SaveableObject>(FindObjectsOfType<SaveableObject>(true));
             s_LaterObjects = new List<SaveableObject>();
             foreach (SaveableObject saveable in s_SceneObjects)
+            {
                 saveable._key = GetPath(saveable.transform);
+                if (saveable._madeAgainOnLoad)
+                    saveable._prefabKey = saveable._key;
+            }
 
             s_Save = ReadSave();
 
             Application.quitting -= SaveScene;
             Application.quitting += SaveScene;
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+            SceneManager.sceneLoaded += OnSceneLoaded;
             SceneManager.sceneUnloaded -= OnSceneUnloaded;
             SceneManager.sceneUnloaded += OnSceneUnloaded;
+        }
+
+        private static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
+            if (s_Save == null)
+                return;
+
+            foreach (Dictionary<string, object[]> components in s_Save.Values)
+            {
+                if (components == null || !components.TryGetValue(CopyEntry, out object[] copy))
+                    continue;
+
+                SaveableObject prefab = s_SceneObjects.FirstOrDefault(x => x && x._key == (string)copy[0]);
+                if (prefab)
+                    Instantiate(prefab, (Vector3)copy[1], (Quaternion)copy[2]).Load(components);
+            }
         }
 
         private static void OnSceneUnloaded(Scene scene)
@@ -189,6 +220,9 @@ namespace RenvaVo.SaveSystem
                 var entry = new JObject();
                 foreach (KeyValuePair<string, object[]> component in components)
                     entry[component.Key] = WriteMembers(component.Value);
+
+                if (saveable._key == null && saveable._prefabKey != null)
+                    entry[CopyEntry] = WriteMembers(new object[] { saveable._prefabKey, saveable.transform.position, saveable.transform.rotation });
 
                 save[saveable._key ?? GetPath(saveable.transform)] = entry;
             }
