@@ -157,7 +157,7 @@ namespace RenvaVo.SaveSystem
                 }
                 catch (Exception exception)
                 {
-                    Debug.LogError("Save: " + name + " on " + _key + " could not load its members: " + exception.Message);
+                    Debug.LogError("Save: " + name + " on " + (_key ?? GetPath(transform)) + " could not load its members: " + exception.Message);
                 }
             }
 
@@ -182,7 +182,7 @@ namespace RenvaVo.SaveSystem
                 }
                 catch (Exception exception)
                 {
-                    Debug.LogError("Save: " + name + " on " + _key + " could not save its members: " + exception.Message);
+                    Debug.LogError("Save: " + name + " on " + (_key ?? GetPath(transform)) + " could not save its members: " + exception.Message);
                 }
             }
 
