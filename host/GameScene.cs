@@ -61,6 +61,7 @@ namespace Host
             BuildBuilding();
             BuildInteraction();
             BuildTools();
+            BuildEmployees();
         }
 
         private void BuildWorld()
@@ -137,6 +138,11 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in OfficeLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in EmployeeLines())
             {
                 yield return line;
             }
