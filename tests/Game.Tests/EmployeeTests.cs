@@ -185,6 +185,19 @@ namespace Game.Tests
             RunUntil(() => Shown("workers") == "guard #1 patrolling", 1f);
             RunUntil(() => !vandal.gameObject.activeSelf, 30f);
             Assert.True(Vector3.Distance(Scene.VandalHome.position, vandal.transform.position) <= 2f);
+
+            Scene.ParkingUpgrades.PurchaseParkingArea(1);
+            Vector3[] line = { GameObject.Find("ParkingArea (1)/PatrolStart").transform.position, GameObject.Find("ParkingArea (1)/PatrolEnd").transform.position };
+            RunUntil(() => line.Any(x => Vector3.Distance(guard.transform.position, x) < 0.5f), 40f);
+            Vector3 other = line.First(x => Vector3.Distance(guard.transform.position, x) > 0.5f);
+            RunUntil(() => Vector3.Distance(guard.transform.position, other) < 0.5f, 20f);
+
+            Clock(1, 16, 59, 55);
+            RunUntil(() => Shown("workers") == "guard #1 walking out", 10f);
+            Scene.LetInVandal(Vector3.Lerp(guard.transform.position, Scene.StaffDoor.position, 0.5f));
+            GameObject worker = guard.gameObject;
+            RunUntil(() => !worker, 40f);
+            Assert.Equal("none", Shown("workers"));
         }
 
         [Fact]

@@ -69,6 +69,7 @@ namespace _Project.Scripts.Runtime.Employee.GuardsSystem
 
         public void EndWork(Vector3 exitPosition, Action onFinish)
         {
+            _recognitionTrigger.Disable();
             _baseStateMachine.GetState<WorkerNavigationState>()
                 .Setup(exitPosition, onFinish);
             _baseStateMachine.SwitchState<WorkerNavigationState>();
