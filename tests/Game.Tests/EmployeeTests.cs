@@ -111,7 +111,7 @@ namespace Game.Tests
             Clock(1, 8, 29, 55);
             int before = Money;
             RunUntil(() => Shown("workers") != "none", 10f);
-            Assert.Equal("08:30", ServiceLocator.Get<_Project.Scripts.Runtime.World.ITimeManager>().GetTimeData().ToString());
+            Assert.StartsWith("day 1 08:30", Scene.Clock());
             Assert.Equal(before - 100, Money);
             Cleaner cleaner = Object.FindObjectOfType<Cleaner>();
             Assert.True(Vector3.Distance(Scene.StaffDoor.position, cleaner.transform.position) < 0.5f);
