@@ -61,6 +61,7 @@ namespace Host
             BuildBuilding();
             BuildInteraction();
             BuildTools();
+            BuildEmployees();
             BuildSaving();
         }
 
@@ -138,6 +139,11 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in OfficeLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in EmployeeLines())
             {
                 yield return line;
             }
