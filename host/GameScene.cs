@@ -61,6 +61,8 @@ namespace Host
             BuildBuilding();
             BuildInteraction();
             BuildTools();
+            BuildLitter();
+            BuildEnemies();
         }
 
         private void BuildWorld()
@@ -137,6 +139,12 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in OfficeLines())
+            {
+                yield return line;
+            }
+
+            yield return Line("litter", LitterLine());
+            foreach (KeyValuePair<string, string> line in EnemyLines())
             {
                 yield return line;
             }

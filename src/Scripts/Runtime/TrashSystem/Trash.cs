@@ -50,7 +50,8 @@ namespace _Project.Scripts.Runtime.TrashSystem
                 _multiplier = ServiceLocator.Get<IReputationManager>().GetMaxReputationLevel();
             }
 
-            // Looks up to 100 units straight down on the zone layers.
+            // Looks up to 100 units straight down on the zone layers, and counts in the first zone hit
+            // only, the one it is later removed from.
             var hits = Physics.RaycastAll(transform.position, Vector3.down, MaxDistance, _trashZoneMask);
             foreach (RaycastHit hit in hits)
             {
@@ -58,6 +59,7 @@ namespace _Project.Scripts.Runtime.TrashSystem
                 {
                     _trashZone = zone;
                     zone.AddTrash(this);
+                    break;
                 }
             }
         }

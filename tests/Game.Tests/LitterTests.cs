@@ -1,0 +1,39 @@
+using System;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LitterTests : SceneTest
+    {
+        private static void RunUntil(Func<bool> done, float maxSeconds)
+        {
+            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
+            {
+                EngineLoop.Frame(Frame);
+            }
+
+            Assert.True(done(), "still waiting after " + maxSeconds + " s");
+        }
+
+        [Fact]
+        public void ADriversLitterLowersTheReputationUntilThePlayerPicksItUp()
+        {
+            RunUntil(() => GameObject.Find("Litter(Clone)"), 60f);
+            Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
+            Run(1.1f);
+            Assert.Equal("level 1 | -3 | bar 0% | trash -3", Scene.Shows("reputation"));
+            Assert.Equal("bays 1, ground 0, road 0", Scene.Shows("litter"));
+
+            Scene.Act("walk Litter(Clone)");
+            Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
+            Scene.Act("hold Collect 0.6");
+            Run(0.1f);
+            Assert.False(GameObject.Find("Litter(Clone)"));
+            Assert.Equal("Trash, 0 carriable", Scene.Shows("carrying"));
+            Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
+            Assert.Equal("bays 0, ground 0, road 0", Scene.Shows("litter"));
+        }
+    }
+}
