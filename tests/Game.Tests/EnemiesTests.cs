@@ -84,7 +84,7 @@ namespace Game.Tests
         [Fact]
         public void AHomelessPersonWrecksAParkedCarWhoseDriverThenAsksToBePaid()
         {
-            RunUntil(() => Scene.Cars.Any(x => x.CurrentState == _Project.Scripts.Runtime.ParkingSystem.ParkingElementState.ParkWaiting), 60f);
+            RunUntil(() => Scene.Cars.Any(x => x.CurrentState == ParkingElementState.ParkWaiting), 60f);
             SpawnOnly(Scene.HomelessPrefab);
             RunUntil(() => Scene.Shows("enemy") == "homeless wrecking a car", 60f);
             Assert.Contains("car_alarm", Scene.SoundsStarted);
@@ -98,6 +98,21 @@ namespace Game.Tests
             Assert.True(Enemy.transform.Find("Hands/" + (wheel ? "CarriedWheel" : "CarriedDoor")).gameObject.activeSelf);
             RunUntil(() => Scene.Shows("enemy") == "none", 30f);
             RunUntil(() => Scene.Shows("parking").Contains("1 asking to be paid for damage"), 120f);
+        }
+
+        [Fact]
+        public void AHomelessPersonWhoseCarLeavesItsBayMidWreckLooksForAnother()
+        {
+            RunUntil(() => Scene.Cars.Count(x => x.CurrentState == ParkingElementState.ParkWaiting) >= 2, 60f);
+            SpawnOnly(Scene.HomelessPrefab);
+            RunUntil(() => Scene.Shows("enemy") == "homeless wrecking a car", 60f);
+            ParkingElement wrecked = Scene.Cars.OrderBy(x => Vector3.Distance(x.Vehicle.transform.position, Enemy.transform.position)).First();
+            wrecked.Lot.Release();
+            Run(0.1f);
+            Assert.Equal("homeless walking to a car", Scene.Shows("enemy"));
+
+            RunUntil(() => Scene.Shows("enemy") == "homeless leaving", 60f);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<VehicleElement>(), x => x.IsDamaged);
         }
 
         [Fact]

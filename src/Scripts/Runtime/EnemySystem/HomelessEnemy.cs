@@ -379,9 +379,10 @@ namespace _Project.Scripts.Runtime.EnemySystem
         {
             _sounds.StopAnySound();
             _agent.enabled = true;
-            // Runs on every exit, including the fallback when the car is gone, so ParkedVehicle
-            // may be null here.
-            _necessaryLot.ParkedVehicle.ToggleAlarm(false);
+            // Runs on every exit, including the fallback when the car is gone, so the alarm is
+            // stopped only on a car that is still there.
+            if (_necessaryLot.ParkedVehicle)
+                _necessaryLot.ParkedVehicle.ToggleAlarm(false);
             _animator.SetBool(WreckCar , false);
         }
 
