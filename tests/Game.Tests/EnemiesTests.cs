@@ -44,9 +44,14 @@ namespace Game.Tests
         [Fact]
         public void OneEnemyComesAtTheIntervalTheSecurityLevelSets()
         {
-            Run(0.2f);
-            Assert.Equal("38% yellow | enemies every 200 s", Scene.Shows("security bar"));
-            Run(199.5f);
+            for (int i = 0; i < GameScene.FencesBuilt; i++)
+            {
+                FenceAt(i).OnTakeDamage(100);
+            }
+
+            Run(1.2f);
+            Assert.Equal("0% red | enemies every 100 s", Scene.Shows("security bar"));
+            Run(98.5f);
             Assert.Equal("none", Scene.Shows("enemy"));
 
             Run(1f);
@@ -161,6 +166,11 @@ namespace Game.Tests
             Scene.Act("press Interact");
             Assert.Equal("none", Scene.Shows("graffiti"));
             Assert.False(GameObject.Find("World/GraffitiSpots/Spot2/Graffiti"));
+            Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
+
+            GameObject.Find("World/GraffitiSpots/Spot1").GetComponent<GraffitiData>().Draw();
+            ServiceLocator.Get<IParkingUpgradesManager>().PurchaseParkingArea(1);
+            Assert.Equal("none", Scene.Shows("graffiti"));
             Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
         }
 

@@ -5,6 +5,7 @@ using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
 using RenvaVo;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
 using View = _Project.Scripts.Runtime.GUi.Utilities.View;
@@ -54,11 +55,11 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
         private void OnUpgradeParking()
         {
-            // A parking upgrade clears any graffiti on this spot, but leaves the reputation entry
-            // registered.
+            // A parking upgrade clears any graffiti on this spot, as cleaning it would, its
+            // reputation entry with it.
             if (IsOccupied)
             {
-                OnDisableInteractable();
+                _interactable.OnInteract(InteractionType.Interact, null);
             }
         }
 
