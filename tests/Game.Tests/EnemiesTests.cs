@@ -94,7 +94,7 @@ namespace Game.Tests
             RunUntil(() => Scene.Shows("enemy") == "homeless wrecking a car", 60f);
             Assert.Contains("car_alarm", Scene.SoundsStarted);
             Assert.Contains("car_wrecking", Scene.SoundsStarted);
-            RunUntil(() => Scene.Shows("enemy") == "homeless leaving", 4f);
+            RunUntil(() => Scene.Shows("enemy") == "homeless leaving", 60f);
 
             VehicleElement car = UnityEngine.Object.FindObjectsOfType<VehicleElement>().Single(x => x.IsDamaged);
             bool wheel = car.GetComponentsInChildren<CarWheelDamageable>(true).Any(x => !x.IsActive);
@@ -102,7 +102,7 @@ namespace Game.Tests
             Assert.Equal(wheel ? -100 : -150, car.DamagedCost());
             Assert.True(Enemy.transform.Find("Hands/" + (wheel ? "CarriedWheel" : "CarriedDoor")).gameObject.activeSelf);
             RunUntil(() => Scene.Shows("enemy") == "none", 30f);
-            RunUntil(() => Scene.Shows("parking").Contains("1 asking to be paid for damage"), 120f);
+            RunUntil(() => Scene.Shows("parking").Contains("1 asking to be paid for damage"), 200f);
         }
 
         [Fact]

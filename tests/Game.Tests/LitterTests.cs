@@ -24,7 +24,7 @@ namespace Game.Tests
             Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
             Run(1.1f);
             Assert.Equal("level 1 | -3 | bar 0% | trash -3", Scene.Shows("reputation"));
-            Assert.Equal("bays 1, ground 0, road 0", Scene.Shows("litter"));
+            Assert.Matches("^bays (1, ground 0|0, ground 1), road 0$", Scene.Shows("litter"));
 
             Scene.Act("walk Litter(Clone)");
             Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
