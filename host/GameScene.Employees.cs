@@ -122,7 +122,7 @@ namespace Host
             Set(guardsManager, "_startWorkPosition", Point(guards, "Post", new Vector3(-20f, 0f, 0f)));
 
             VandalHome = Point(root.transform, "VandalHome", new Vector3(20f, 0f, 30f));
-            _vandalPrefab = VandalPrefab();
+            _vandalPrefab = GuardTestVandalPrefab();
             BuildEmployeeScreen(ComputerScreen.transform);
         }
 
@@ -186,7 +186,7 @@ namespace Host
         }
 
         /// <summary>A vandal of the game's enemy kind, with the parts the guard's chase reaches: its body, agent and triggers.</summary>
-        private VandalEnemy VandalPrefab()
+        private VandalEnemy GuardTestVandalPrefab()
         {
             GameObject vandal = NewObject("Vandal", _staffPrefabs);
             vandal.AddComponent<CapsuleCollider>();

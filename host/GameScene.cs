@@ -62,6 +62,8 @@ namespace Host
             BuildInteraction();
             BuildTools();
             BuildEmployees();
+            BuildLitter();
+            BuildEnemies();
             BuildSaving();
         }
 
@@ -144,6 +146,12 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in EmployeeLines())
+            {
+                yield return line;
+            }
+
+            yield return Line("litter", LitterLine());
+            foreach (KeyValuePair<string, string> line in EnemyLines())
             {
                 yield return line;
             }
