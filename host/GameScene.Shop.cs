@@ -6,7 +6,6 @@ using _Project.Scripts.Runtime.Delivery;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.OfficeComputer;
 using _Project.Scripts.Runtime.Shop;
-using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
 using RenvaVo;
 using RenvaVo.InventorySystem;
 using TMPro;
@@ -82,14 +81,11 @@ namespace Host
         /// <summary>The delivery manager and the route points of its truck, from where it comes in to the storage and back.</summary>
         private void BuildDelivery()
         {
-            GameObject points = NewObject("DeliveryPoints");
-            var route = points.AddComponent<DeliveryPoints>();
-            foreach (var (name, position) in new[] { ("SpawnPoint", -60f), ("StorageEntryPoint", -25f), ("StorageExitPoint", -15f), ("BasePoint", 60f) })
-            {
-                GameObject point = NewObject(name, points.transform);
-                point.transform.position = new Vector3(position, 0f, -12f);
-                Set(route, name, point.AddComponent<SplinePoint>());
-            }
+            var route = NewObject("DeliveryPoints").AddComponent<DeliveryPoints>();
+            Set(route, "SpawnPoint", TrafficPoints.SpawnPoint);
+            Set(route, "StorageEntryPoint", StorageEntryPoint);
+            Set(route, "StorageExitPoint", StorageExitRoad.splinePoints[0]);
+            Set(route, "BasePoint", TruckBasePoint);
 
             DeliveryManager = NewObject("DeliveryManager").AddComponent<DeliveryManager>();
         }

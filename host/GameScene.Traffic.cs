@@ -68,7 +68,8 @@ namespace Host
                 new Vector3(0f, 0f, 2f), new Vector3(4f, 0f, 2f), new Vector3(12f, 0f, 2f), new Vector3(24f, 0f, 2f));
             Spline exitLane = Road(roads, "ExitLane", LotSpeed, new Vector3(28f, 0f, -2f), new Vector3(28f, 0f, -8f), new Vector3(28f, 0f, -34f));
             Spline despawnStreet = Road(roads, "DespawnStreet", StreetSpeed, new Vector3(32f, 0f, -38f), new Vector3(60f, 0f, -38f), new Vector3(90f, 0f, -38f));
-            Junction(roads, "LotEntrance", new Vector3(-26f, 0f, -30f), spawnStreet, entryLane);
+            Spline storageRoad = BuildStorageRoads(roads);
+            Junction(roads, "LotEntrance", new Vector3(-26f, 0f, -30f), spawnStreet, entryLane, storageRoad);
             Junction(roads, "AisleCorner", new Vector3(-26f, 0f, 2f), entryLane, Aisle);
             Junction(roads, "ExitCorner", new Vector3(28f, 0f, 2f), Aisle, exitLane);
             Junction(roads, "StreetExit", new Vector3(28f, 0f, -38f), exitLane, despawnStreet);

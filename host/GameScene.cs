@@ -58,6 +58,7 @@ namespace Host
             BuildParking();
             BuildStreet();
             BuildOffice();
+            BuildTrucks();
             BuildBuilding();
             BuildInteraction();
             BuildTools();
@@ -137,6 +138,11 @@ namespace Host
             }
 
             foreach (KeyValuePair<string, string> line in OfficeLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in TruckLines())
             {
                 yield return line;
             }

@@ -27,6 +27,8 @@ namespace Game.Tests
             Scene.Act("click " + Shop + "Cart/Buy");
             Assert.Equal(4600, Money);
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
+            Run(0.1f);
+            Assert.Equal("empty | total $0 [buy disabled]", Shown("cart"));
         }
 
         [Fact]

@@ -163,6 +163,7 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             _items.Clear();
             CalculateTotalCost();
             _bottomBarVierw.Disable();
+            _purchaseButton.interactable = CheckWeight() && !_deliveryManager.IsActiveDelivery();
         }
         
         private bool CheckWeight()
