@@ -187,13 +187,14 @@ namespace Host
             return trash;
         }
 
-        /// <summary>1 gives the building pieces (benches, a camera, vending machines, markings, a bay and a lamp), 2 five vending supplies.</summary>
+        /// <summary>1 gives the building pieces (benches, a camera, vending machines, markings, a bay and a lamp), 2 five vending supplies, 3 a manual exit gate.</summary>
         private static void BuildFastEquipment()
         {
             var cheats = GameObject.Find("FastEquipment").GetComponent<FastEquipment>();
             AddTo(cheats, "_fastEquipItemsContainers",
                 EquipSet(KeyCode.Alpha1, (102, 2), (CameraItem, 1), (VendingItem, 2), (MarkingItem, 2), (101, 1), (103, 1)),
-                EquipSet(KeyCode.Alpha2, (SnacksItem, 5)));
+                EquipSet(KeyCode.Alpha2, (SnacksItem, 5)),
+                EquipSet(KeyCode.Alpha3, (ManualGateItem, 1)));
         }
 
         private static FastEquipItemsContainer EquipSet(KeyCode key, params (int item, int quantity)[] items)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using _Project.Scripts.Runtime.Audio;
 using _Project.Scripts.Runtime.Building.Buildables;
+using _Project.Scripts.Runtime.Common;
 using _Project.Scripts.Runtime.Common.Utilites;
 using _Project.Scripts.Runtime.Common.Utilites.Materials;
 using _Project.Scripts.Runtime.EnemySystem;
@@ -37,6 +38,9 @@ namespace Host
         public const float StreetSpeed = 8f;
         public const float LotSpeed = 4f;
         public const float ParkingSpeed = 2f;
+
+        /// <summary>The manual exit gate's item (the automatic gate's is 122); their buildables are 221 and 222.</summary>
+        public const int ManualGateItem = 121;
 
         private Transform _trafficPrefabs;
 
@@ -334,6 +338,9 @@ namespace Host
                 gate.AddComponent<AutomaticFenceGate>();
             }
 
+            NewItem(id - 100, name, 5f);
+            AddTo(Object.FindObjectOfType<ItemDatabase>(), "_databaseSlot", new ItemDatabaseSlot { ItemDefinition = id - 100, BuildableDefinition = id });
+            AddDismount<StructureBuildableDismount>(gate);
             return buildable;
         }
 
