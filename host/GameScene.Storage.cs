@@ -45,7 +45,7 @@ namespace Host
         private void BuildStorage()
         {
             GameObject warehouse = NewObject("Warehouse", GameObject.Find("World").transform);
-            warehouse.transform.position = new Vector3(0f, 0f, -44f);
+            warehouse.transform.position = new Vector3(0f, 0f, -46f);
             GameObject storageObject = NewObject("Storage", warehouse.transform);
             Storage = storageObject.AddComponent<Storage>();
             Set(Storage, "_startupContainers", new[] { Generator("Storage", StorageSlots, 100f) });
@@ -61,7 +61,7 @@ namespace Host
             Set(shelf.AddComponent<StoragePlace>(), "_interactionData", new List<InteractionData> { Interaction("Open storage") });
 
             GameObject doors = NewObject("Doors", warehouse.transform);
-            doors.transform.localPosition = new Vector3(0f, 0f, 10f);
+            doors.transform.localPosition = new Vector3(0f, 0f, 12f);
             var utils = new List<object>();
             foreach (var (name, angle) in new[] { ("Left", 90f), ("Right", -90f) })
             {

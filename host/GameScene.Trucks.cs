@@ -141,6 +141,9 @@ namespace Host
             var unloading = unload.AddComponent<InteractableEvent>();
             unloading.OnInteractEvent = new UnityEvent();
             Set(unloading, "_interactionData", new List<InteractionData> { Interaction("Unload") });
+            var hover = unload.AddComponent<Hoverable>();
+            Set(hover, "m_MaterialEffect", effect);
+            Set(hover, "_interactable", new List<Interactable> { unloading });
 
             Set(truck.AddComponent<CarFollowPathState>(), "carSensor", sensor);
             truck.AddComponent<CarIdleState>();
@@ -167,9 +170,9 @@ namespace Host
         /// <summary>
         /// A truck's body, as a customer car's: 3000 kg on four wheels (front steering, rear driven, all braking),
         /// a solid on the vehicle layer 6 m long, a sensor ahead that brakes for other vehicles, and the engine's
-        /// sounds; its highlight.
+        /// sounds; the highlight the unload prompt shows while the player looks at it.
         /// </summary>
-        private static CarSensor TruckBody(GameObject truck, out MaterialEffect effect)
+        private CarSensor TruckBody(GameObject truck, out MaterialEffect effect)
         {
             var body = truck.AddComponent<Rigidbody>();
             body.mass = 3000f;
@@ -200,11 +203,8 @@ namespace Host
             var box = solid.AddComponent<BoxCollider>();
             box.center = new Vector3(0f, 1.3f, 0f);
             box.size = new Vector3(2.2f, 2.6f, 6f);
-            var highlight = ScriptableObject.CreateInstance<MaterialEffectInfo>();
-            highlight.name = truck.name + "Highlight";
-            Set(highlight, "_material", new Material(Shader.Find("Standard")) { name = "Highlight" });
             effect = truck.AddComponent<MaterialEffect>();
-            Set(effect, "_defaultEffect", highlight);
+            Set(effect, "_defaultEffect", Highlight);
             Set(effect, "_renderers", new Renderer[] { renderer });
 
             GameObject sensorObject = NewObject("Sensor", truck.transform);

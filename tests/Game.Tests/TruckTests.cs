@@ -49,7 +49,10 @@ namespace Game.Tests
             RunUntilShown("delivery truck", "waiting to be unloaded, loaded [unload]", 15f);
             Assert.True(Vector3.Distance(new Vector3(0f, 0f, -40f), GameObject.Find("DeliveryTruck(Clone)").transform.position) < 0.5f);
 
-            Scene.Act("interact DeliveryTruck(Clone)/Unload");
+            Scene.Act("walk World/Warehouse/Shelf");
+            Scene.Act("look DeliveryTruck(Clone)/Unload");
+            Assert.Equal("Interact: Unload", Shown("prompt"));
+            Scene.Act("press Interact");
             Assert.Equal("15/100 kg | pallets 1/4 | doors open locked", Shown("storage"));
             Run(0.5f);
             Assert.Equal("leaving, empty", Shown("delivery truck"));
