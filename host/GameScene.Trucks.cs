@@ -1,8 +1,6 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using _Project.Scripts.Runtime.Audio;
-using _Project.Scripts.Runtime.Common.Utilites.Materials;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.Storage;
@@ -104,7 +102,7 @@ namespace Host
 
         /// <summary>
         /// From the stop on the storage road, a quarter circle back through the doors (at z = -34) and on to the
-        /// bay inside the warehouse, where the truck's back is by the shelf.
+        /// bay inside the warehouse, where the truck stands with its back to the shelf and room to stand between them.
         /// </summary>
         private static Spline StorageEnterSpline(Transform warehouse)
         {
