@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using _Project.Scripts.Runtime.Audio;
 using _Project.Scripts.Runtime.Building.Buildables;
+using _Project.Scripts.Runtime.Common;
 using _Project.Scripts.Runtime.Common.Utilites;
 using _Project.Scripts.Runtime.Common.Utilites.Materials;
 using _Project.Scripts.Runtime.EnemySystem;
@@ -38,6 +39,9 @@ namespace Host
         public const float LotSpeed = 4f;
         public const float ParkingSpeed = 2f;
 
+        /// <summary>The manual exit gate's item (the automatic gate's is 122); their buildables are 221 and 222.</summary>
+        public const int ManualGateItem = 121;
+
         private Transform _trafficPrefabs;
 
         public TrafficGlobalPoints TrafficPoints { get; private set; }
@@ -68,7 +72,8 @@ namespace Host
                 new Vector3(0f, 0f, 2f), new Vector3(4f, 0f, 2f), new Vector3(12f, 0f, 2f), new Vector3(24f, 0f, 2f));
             Spline exitLane = Road(roads, "ExitLane", LotSpeed, new Vector3(28f, 0f, -2f), new Vector3(28f, 0f, -8f), new Vector3(28f, 0f, -34f));
             Spline despawnStreet = Road(roads, "DespawnStreet", StreetSpeed, new Vector3(32f, 0f, -38f), new Vector3(60f, 0f, -38f), new Vector3(90f, 0f, -38f));
-            Junction(roads, "LotEntrance", new Vector3(-26f, 0f, -30f), spawnStreet, entryLane);
+            Spline storageRoad = BuildStorageRoads(roads);
+            Junction(roads, "LotEntrance", new Vector3(-26f, 0f, -30f), spawnStreet, entryLane, storageRoad);
             Junction(roads, "AisleCorner", new Vector3(-26f, 0f, 2f), entryLane, Aisle);
             Junction(roads, "ExitCorner", new Vector3(28f, 0f, 2f), Aisle, exitLane);
             Junction(roads, "StreetExit", new Vector3(28f, 0f, -38f), exitLane, despawnStreet);
@@ -333,6 +338,9 @@ namespace Host
                 gate.AddComponent<AutomaticFenceGate>();
             }
 
+            NewItem(id - 100, name, 5f);
+            AddTo(Object.FindObjectOfType<ItemDatabase>(), "_databaseSlot", new ItemDatabaseSlot { ItemDefinition = id - 100, BuildableDefinition = id });
+            AddDismount<StructureBuildableDismount>(gate);
             return buildable;
         }
 

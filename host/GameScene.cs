@@ -58,6 +58,7 @@ namespace Host
             BuildParking();
             BuildStreet();
             BuildOffice();
+            BuildTrucks();
             BuildBuilding();
             BuildInteraction();
             BuildTools();
@@ -152,6 +153,11 @@ namespace Host
 
             yield return Line("litter", LitterLine());
             foreach (KeyValuePair<string, string> line in EnemyLines())
+            {
+                yield return line;
+            }
+
+            foreach (KeyValuePair<string, string> line in TruckLines())
             {
                 yield return line;
             }
