@@ -26,7 +26,7 @@ namespace Host
         /// <summary>Item id, weight, buy price, sell price and level of the items the shop sells.</summary>
         public static readonly (int item, float weight, int buy, int sell, int level)[] ShopItems =
         {
-            (101, 10f, 100, 50, 1), (102, 15f, 150, 75, 1), (103, 5f, 80, 40, 2)
+            (101, 10f, 100, 50, 1), (102, 15f, 150, 75, 1), (103, 5f, 80, 40, 2), (PaintItem, 5f, 50, 25, 1)
         };
 
         /// <summary>The item with no shop entry, which can be stored but not sold.</summary>
@@ -50,6 +50,8 @@ namespace Host
             Set(category, "m_Id", 400);
             Set(category, "m_GroupName", "Parking");
             var members = new List<PurchasableDefinition>();
+            NewItem(PaintItem, "Paint", 5f);
+            slots.Add(new ItemDatabaseSlot { ItemDefinition = PaintItem });
             foreach (var (item, weight, buy, sell, level) in ShopItems)
             {
                 ItemDefinition definition = DataDefinition<ItemDefinition>.GetWithId(item);

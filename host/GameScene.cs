@@ -61,6 +61,7 @@ namespace Host
             BuildBuilding();
             BuildInteraction();
             BuildTools();
+            BuildQuests();
         }
 
         private void BuildWorld()
@@ -116,6 +117,7 @@ namespace Host
             yield return Line("parking", ParkingLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            yield return Line("quests", QuestLine());
             foreach (KeyValuePair<string, string> line in StreetLines())
             {
                 yield return line;

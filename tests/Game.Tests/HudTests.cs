@@ -35,7 +35,7 @@ namespace Game.Tests
             Run(0.1f);
 
             Assert.Equal("Delivery arrived | Vehicle wrecked (20$)", GameScene.Shown(Scene.NotificationsPanel));
-            Assert.Equal(new[] { "notification", "notification" }, Scene.SoundsStarted.Where(x => !x.StartsWith("car_")));
+            Assert.Equal(new[] { "notification", "notification" }, Scene.SoundsStarted.Where(x => !x.StartsWith("car_") && x != "introduction"));
             Run(4f);
             Assert.Equal("Vehicle wrecked (20$)", GameScene.Shown(Scene.NotificationsPanel));
             Run(1f);

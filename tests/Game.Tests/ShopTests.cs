@@ -15,7 +15,7 @@ namespace Game.Tests
         {
             Run(0.1f);
             OpenComputer();
-            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked", Shown("shop"));
+            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked, Paint $50", Shown("shop"));
 
             Scene.Act("click " + Shop + "Bench/Add");
             Scene.Act("click " + Shop + "Bench/Add");
@@ -44,11 +44,11 @@ namespace Game.Tests
 
             ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4850);
             Scene.Act("click " + Shop + "Bench/Add");
-            Assert.Equal("ParkingLot $100 unaffordable, Bench $150 unaffordable, LotLamp $80 unaffordable LVL 2 locked", Shown("shop"));
+            Assert.Equal("ParkingLot $100 unaffordable, Bench $150 unaffordable, LotLamp $80 unaffordable LVL 2 locked, Paint $50 unaffordable", Shown("shop"));
             Scene.Act("click " + Row + "Minus");
             Run(0.1f);
             Assert.Equal(0, Scene.ShoppingCart.TotalCost);
-            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked", Shown("shop"));
+            Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked, Paint $50", Shown("shop"));
         }
 
         [Fact]

@@ -10,6 +10,8 @@ namespace Game.Tests
         [Fact]
         public void AudioManagerPlaysWhatItsCallersAskFor()
         {
+            Run(13.5f);
+            Scene.SoundsStarted.Clear();
             IAudioManager audio = ServiceLocator.Get<IAudioManager>();
             int payHeard = 0;
             audio.OnEnablePaySound += () => payHeard++;

@@ -33,6 +33,7 @@ namespace Game.Tests
         [Fact]
         public void TheBatHitsTheVandalWithinReach()
         {
+            Run(13.5f);
             Pick("PoliceBat");
             Scene.Act("walk World/Vandal");
             int before = Scene.SoundsStarted.Count;

@@ -1,0 +1,122 @@
+using System.Reflection;
+using _Project.Scripts.Runtime.Delivery;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class TutorialTests : BuildingSceneTest
+    {
+        private const string Computer = "ComputerUI/Screen/";
+        private const string Storage = "StorageUI/View/";
+
+        [Fact]
+        public void TheIntroductionStartsTheNineQuestsThatAScriptedPlayerFollowsToTheEnd()
+        {
+            Run(1f);
+            Assert.Contains("introduction", Scene.SoundsStarted);
+            Assert.Equal("none", Screen["quests"]);
+            Run(13f);
+            Assert.Equal("Open the office computer", Screen["quests"]);
+            Assert.StartsWith("Welcome to your parking lot!", Screen["subtitle"]);
+
+            Scene.Act("interact World/Office/Computer");
+            Run(1f);
+            Assert.Equal("Open the office computer (done) | Buy the ground of area 1 on the parking tab | locked: shop", Screen["quests"]);
+
+            Scene.Act("click " + Computer + "Parking/Area1/Ground1/Unlocked/BuyView/Buy");
+            Run(2.5f);
+            Assert.Equal("Order paint in the shop | locked: parking", Screen["quests"]);
+            Assert.Contains("Order some paint.", Screen["subtitle"]);
+
+            Scene.Act("click " + Computer + "Shop/Paint/Add");
+            Scene.Act("click " + Computer + "Shop/Cart/Buy");
+            Scene.Act("press Escape");
+            Run(2.5f);
+            Assert.Equal("none", Screen["quests"]);
+            Assert.Contains("The truck is on its way to the storage.", Screen["subtitle"]);
+
+            TruckArrives();
+            Run(1f);
+            Assert.Equal("Open the storage doors and let the truck unload", Screen["quests"]);
+            Scene.Act("interact World/Warehouse/Doors/Outside");
+            Run(2f);
+            TruckIsUnloadedAndLeaves();
+            Run(1f);
+            Assert.Equal("Open the storage doors and let the truck unload (done)", Screen["quests"]);
+            Assert.Contains("Well done, the goods are in the storage.", Screen["subtitle"]);
+
+            Scene.Act("interact World/Warehouse/Shelf");
+            Run(0.1f);
+            Scene.Act("click " + Storage + "Storage/Slot0");
+            Scene.Act("click " + Storage + "StorageTooltip/Move");
+            Scene.Act("click " + Storage + "Close");
+            Run(0.5f);
+            Assert.Equal("You have the paint: with it you mark the parking bays. [OK]", Screen["popup"]);
+            Scene.Act("click HUD/Popups/Popup(Clone)/CloseButton");
+            Run(0.1f);
+            Assert.Contains("Paint the bays so that cars know where to park.", Screen["subtitle"]);
+            Scene.Act("place ParkingLot ParkingArea/Ground/LotSocket");
+            Run(1f);
+            Assert.Equal("Make a free parking bay (done)", Screen["quests"]);
+            Assert.Contains("Great, a bay is free for the next car.", Screen["subtitle"]);
+
+            Run(2f);
+            Assert.Equal("none", Screen["quests"]);
+            for (int second = 0; second < 30 && Screen["quests"] == "none"; second++)
+            {
+                Run(1f);
+            }
+
+            Assert.Equal("Let the car park and pay at the exit gate", Screen["quests"]);
+            Assert.Contains("Here comes your first customer!", Screen["subtitle"]);
+            int pays = Scene.SoundsStarted.FindAll(x => x == "pay").Count;
+            for (int second = 0; second < 60 && Scene.SoundsStarted.FindAll(x => x == "pay").Count == pays; second++)
+            {
+                Run(1f);
+            }
+
+            Run(0.1f);
+            Assert.Equal("Let the car park and pay at the exit gate (done) | Place three benches in the decor zone", Screen["quests"]);
+            Run(2f);
+
+            TakePieces();
+            Use("Bench", "Place");
+            PlaceAt("ParkingArea/DecorZone");
+            PlaceAt("ParkingArea/DecorZone");
+            Scene.Act("press Escape");
+            Run(1f);
+            Assert.Equal("Place three benches in the decor zone", Screen["quests"]);
+            Scene.Act("key Alpha1");
+            Use("Bench", "Place");
+            PlaceAt("ParkingArea/DecorZone");
+            Scene.Act("press Escape");
+            Run(1f);
+            Assert.Equal("Place three benches in the decor zone (done) | Reach reputation level 2 (done) | Save up $10000", Screen["quests"]);
+
+            Run(2f);
+            Assert.Equal("Save up $10000", Screen["quests"]);
+            Scene.Act("key Mouse2");
+            Scene.Act("key Mouse2");
+            Run(0.5f);
+            Assert.Equal("Save up $10000 (done)", Screen["quests"]);
+            Run(2f);
+            Assert.Equal("none", Screen["quests"]);
+            Assert.Equal(9, (int)SceneTools.Get(Scene.QuestsManager, "_currentQuest"));
+        }
+
+        /// <summary>What the delivery truck reports when it stops at the storage: the delivery manager's arrival.</summary>
+        private void TruckArrives()
+        {
+            SceneTools.Set(Scene.DeliveryManager, "_isArrivedAtPlace", true);
+        }
+
+        /// <summary>What the truck's unloading reports: the goods go into the storage and the truck drives off.</summary>
+        private void TruckIsUnloadedAndLeaves()
+        {
+            typeof(DeliveryManager).GetMethod("TryUnloadPackages", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Scene.DeliveryManager, null);
+            SceneTools.Set(Scene.DeliveryManager, "_isArrivedAtPlace", false);
+        }
+    }
+}
