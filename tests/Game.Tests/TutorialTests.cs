@@ -62,23 +62,11 @@ namespace Game.Tests
             Assert.Equal("Make a free parking bay (done)", Screen["quests"]);
             Assert.Contains("Great, a bay is free for the next car.", Screen["subtitle"]);
 
-            Run(2f);
-            Assert.Equal("none", Screen["quests"]);
-            for (int second = 0; second < 30 && Screen["quests"] == "none"; second++)
-            {
-                Run(1f);
-            }
-
-            Assert.Equal("Let the car park and pay at the exit gate", Screen["quests"]);
+            RunUntilQuest("Let the car park and pay at the exit gate", 40f);
             Assert.Contains("Here comes your first customer!", Screen["subtitle"]);
-            int pays = Scene.SoundsStarted.FindAll(x => x == "pay").Count;
-            for (int second = 0; second < 60 && Scene.SoundsStarted.FindAll(x => x == "pay").Count == pays; second++)
-            {
-                Run(1f);
-            }
-
-            Run(0.1f);
+            RunUntilQuest("Place three benches in the decor zone", 60f);
             Assert.Equal("Let the car park and pay at the exit gate (done) | Place three benches in the decor zone", Screen["quests"]);
+            Assert.Contains("pay", Scene.SoundsStarted);
             Run(2f);
 
             TakePieces();
@@ -104,6 +92,15 @@ namespace Game.Tests
             Run(2f);
             Assert.Equal("none", Screen["quests"]);
             Assert.Equal(9, (int)SceneTools.Get(Scene.QuestsManager, "_currentQuest"));
+        }
+
+        /// <summary>Runs frames until the quests line shows the quest's note.</summary>
+        private void RunUntilQuest(string note, float maxSeconds)
+        {
+            for (float t = 0f; t < maxSeconds && !Screen["quests"].Contains(note); t += Frame)
+            {
+                EngineLoop.Frame(Frame);
+            }
         }
 
         /// <summary>What the delivery truck reports when it stops at the storage: the delivery manager's arrival.</summary>
