@@ -65,6 +65,7 @@ namespace Host
             BuildEmployees();
             BuildLitter();
             BuildEnemies();
+            BuildQuests();
             BuildSaving();
         }
 
@@ -121,6 +122,7 @@ namespace Host
             yield return Line("parking", ParkingLine());
             yield return Line("energy", EnergyLine());
             yield return Line("sleep", SleepLine());
+            yield return Line("quests", QuestLine());
             foreach (KeyValuePair<string, string> line in StreetLines())
             {
                 yield return line;

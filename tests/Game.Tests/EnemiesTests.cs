@@ -139,6 +139,7 @@ namespace Game.Tests
         [Fact]
         public void ThePlayerReachingAVandalAtAFenceSendsItRunningAndTheFenceStands()
         {
+            Run(13.5f);
             SpawnOnly(Scene.VandalPrefab);
             Scene.Act("place Fence ParkingArea/Fences/FenceSocket3");
             RunUntil(() => Scene.Shows("enemy") == "vandal hitting a fence", 30f);
