@@ -16,7 +16,7 @@ namespace Host
 
         public static int Main(string[] args)
         {
-            float seconds = 120f;
+            float seconds = 240f;
             float printEvery = 1f;
             var actions = new List<(float time, string command)>();
             for (int i = 0; i + 1 < args.Length || i < args.Length && Fail(); i += 2)

@@ -148,7 +148,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.RaiseUnloaded();
             foreach (GameObject go in Objects.ToArray().Reverse())
             {
-                if (!go.IsDestroyed && go.transform.parent == null)
+                if (!go.IsDestroyed)
                 {
                     DestroyNow(go);
                 }
