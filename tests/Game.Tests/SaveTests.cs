@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
+using _Project.Scripts.Runtime.ParkingSystem;
 using RenvaVo;
 using RenvaVo.InventorySystem;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
@@ -16,7 +18,7 @@ namespace Game.Tests
         /// <summary>The screen's lines that the saved parts show.</summary>
         private static readonly string[] SavedLines =
         {
-            "money", "reputation", "parking lots", "energy", "vending", "trash cans", "cameras", "storage",
+            "money", "reputation", "parking lots", "energy", "vending", "trash cans", "cameras", "storage", "fences", "graffiti",
         };
 
         [Fact]
@@ -34,7 +36,7 @@ namespace Game.Tests
         [Fact]
         public void EveryPartIsBackAfterQuittingAndStartingAgain()
         {
-            Run(1.5f);
+            Run(14f);
             Scene.Act("key Mouse2");
             Scene.Act("key Alpha2");
             Scene.Place("ParkingLot", "ParkingArea/Ground/LotSocket");
@@ -55,21 +57,28 @@ namespace Game.Tests
             Scene.ExitGate.BreakGate();
             OpenComputer();
             Scene.Act("click ComputerUI/Screen/Parking/Area1/Ground1/Unlocked/BuyView/Buy");
+            Run(1f);
             Scene.Act("click ComputerUI/Screen/Shop/ParkingLot/Add");
             Scene.Act("click ComputerUI/Screen/Shop/Cart/Buy");
+            Run(1f);
             string upgrades = Shown("upgrades area 1");
+            Scene.ShiftButton("Cleaner", 2, "Employ/Hire").Click();
+            string staff = Shown("staff Cleaner");
             Scene.Act("press Escape");
+            GameObject.Find("ParkingArea/Fences/FenceSocket0").GetComponentInChildren<Fence>().OnTakeDamage(30);
+            GameObject.Find("World/GraffitiSpots/Spot1").GetComponent<GraffitiData>().Draw();
             Run(7f);
             Dictionary<string, string> before = SavedLines.ToDictionary(x => x, Shown);
             string clock = Scene.Clock();
             Vector3 bag = GameObject.Find("TrashBag(Clone)").transform.position;
             Vector3 wreck = GameObject.Find("BrokenFenceGate(Clone)").transform.position;
-            Assert.Equal("level 2 | 30 | bar 33%", before["reputation"]);
+            Assert.Equal("level 2 | 25 | bar 17% | graffiti -5", before["reputation"]);
             Assert.Equal("bay 1 19$/h, bay 2 23$/h, bay 3 19$/h, bay 0 23$/h", before["parking lots"]);
             Assert.Equal("stock 20/100", before["vending"]);
             Assert.Equal("fill 25%", before["trash cans"]);
             Assert.Equal("1, monitor on", before["cameras"]);
             Assert.Equal("30/100 kg | pallets 1/4 | doors closed", before["storage"]);
+            Assert.Equal("area 1 70 100 100 gap | Spot1 | #2 17:00-01:00 $100 booked [cancel] [repeat off]", before["fences"] + " | " + before["graffiti"] + " | " + staff.Split(", ")[1]);
 
             QuitAndStartAgain();
             Assert.Equal(clock, Scene.Clock());
@@ -77,11 +86,34 @@ namespace Game.Tests
             Assert.Equal(before, SavedLines.ToDictionary(x => x, Shown));
             OpenComputer();
             Assert.Equal(upgrades, Shown("upgrades area 1"));
+            Assert.Equal(staff, Shown("staff Cleaner"));
             Assert.Null(GameObject.Find("World/Trash"));
             Assert.True(Vector3.Distance(bag, GameObject.Find("TrashBag(Clone)").transform.position) < 0.1f);
             Assert.Equal(wreck, GameObject.Find("BrokenFenceGate(Clone)").transform.position);
             Assert.Contains("gate none", Shown("parking"));
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
+            Scene.Act("press Escape");
+            Run(14f);
+            for (float t = 0f; t < 40f && Shown("quests") == "none"; t += 1f)
+            {
+                Run(1f);
+            }
+
+            Run(1f);
+            Assert.Equal("Open the storage doors and let the truck unload", Shown("quests"));
+        }
+
+        [Fact]
+        public void AContinuedGameShowsItsSavedQuestOnceAfterTheIntroduction()
+        {
+            Run(14f);
+            OpenComputer();
+            Scene.Act("press Escape");
+
+            QuitAndStartAgain();
+            Run(15f);
+
+            Assert.Equal("Buy the ground of area 1 on the parking tab | locked: shop", Shown("quests"));
         }
 
         [Fact]

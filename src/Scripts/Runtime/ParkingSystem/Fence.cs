@@ -13,11 +13,15 @@ namespace _Project.Scripts.Runtime.ParkingSystem
     [SerializeField] private StructureBuildable _buildable;
     [SerializeField] private int _totalHealth = 100;
 
+    private bool _loaded;
+
     public int CurrentHealth { get; private set; }
 
     private void Awake()
     {
-      CurrentHealth = _totalHealth;
+      // A save loaded before Awake keeps its saved health.
+      if (!_loaded)
+        CurrentHealth = _totalHealth;
     }
 
     public void OnTakeDamage(int amount)
@@ -42,6 +46,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
       var fenceHealthData = allFenceHealthData.First();
 
       CurrentHealth = fenceHealthData.CurrentHealth;
+      _loaded = true;
     }
 
     public object[] SaveMembers()

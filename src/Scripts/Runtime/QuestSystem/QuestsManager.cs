@@ -23,6 +23,8 @@ namespace _Project.Scripts.Runtime.QuestSystem
         /// </summary>
         private int _currentQuest;
 
+        private bool _loaded;
+
         /// <summary>
         /// The collider stays off until StartFirstQuest enables it.
         /// </summary>
@@ -31,7 +33,11 @@ namespace _Project.Scripts.Runtime.QuestSystem
         public void StartFirstQuest()
         {
             _pcCollider.enabled = true;
-            
+
+            // A loaded chain has resumed its saved quest already, or is finished.
+            if (_loaded)
+                return;
+
             StartQuest();
         }
 
@@ -73,6 +79,7 @@ namespace _Project.Scripts.Runtime.QuestSystem
         public void LoadMembers(object[] members)
         {
             _currentQuest = (int)members[0];
+            _loaded = true;
 
             if (_currentQuest >= _quests.Count)
                 return;
