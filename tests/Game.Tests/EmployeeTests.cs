@@ -48,16 +48,6 @@ namespace Game.Tests
             }
         }
 
-        private static void RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
-            {
-                EngineLoop.Frame(Frame);
-            }
-
-            Assert.True(done(), "still waiting after " + maxSeconds + " s");
-        }
-
         private static void Clock(int day, int hour, int minute, int second)
         {
             EnviroSkyMgr.instance.SetTime(1, day, hour, minute, second);

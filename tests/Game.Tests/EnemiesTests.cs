@@ -15,16 +15,6 @@ namespace Game.Tests
 {
     public class EnemiesTests : SceneTest
     {
-        private static void RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
-            {
-                EngineLoop.Frame(Frame);
-            }
-
-            Assert.True(done(), "still waiting after " + maxSeconds + " s");
-        }
-
         /// <summary>Leaves only the given enemy in the fabric, and lets the wait for the next one run out.</summary>
         private void SpawnOnly(BasicEnemy prefab)
         {

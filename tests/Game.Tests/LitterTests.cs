@@ -7,16 +7,6 @@ namespace Game.Tests
 {
     public class LitterTests : SceneTest
     {
-        private static void RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
-            {
-                EngineLoop.Frame(Frame);
-            }
-
-            Assert.True(done(), "still waiting after " + maxSeconds + " s");
-        }
-
         [Fact]
         public void ADriversLitterLowersTheReputationUntilThePlayerPicksItUp()
         {

@@ -14,13 +14,6 @@ namespace Game.Tests
     /// <summary>A scene test that opens the office computer and reads the screen's lines.</summary>
     public abstract class OfficeSceneTest : SceneTest
     {
-
-        /// <summary>What the screen shows on the named line.</summary>
-        protected string Shown(string line)
-        {
-            return Scene.Screen().First(x => x.Key == line).Value;
-        }
-
         protected void OpenComputer()
         {
             Scene.Act("interact World/Office/Computer");
@@ -33,8 +26,6 @@ namespace Game.Tests
             int last = path.LastIndexOf('/');
             return GameObject.Find(path.Substring(0, last)).transform.Find(path.Substring(last + 1)).gameObject.activeSelf;
         }
-
-        protected static int Money => ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount();
 
         protected static int Reputation => ServiceLocator.Get<IReputationManager>().GetCurrentReputationAmount();
     }

@@ -38,16 +38,6 @@ namespace Game.Tests
             }
         }
 
-        private static void RunUntil(Func<bool> done, float maxSeconds)
-        {
-            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
-            {
-                EngineLoop.Frame(Frame);
-            }
-
-            Assert.True(done(), "still waiting after " + maxSeconds + " s");
-        }
-
         /// <summary>Takes every bay but the one at the given socket, so that one car at a time comes.</summary>
         private void LeaveOneBayFree(int socket)
         {
@@ -58,8 +48,6 @@ namespace Game.Tests
                 bay.Occupy(holder);
             }
         }
-
-        private static int Money => ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount();
 
         [Fact]
         public void CarParksInAFreeBayAndPaysItsStayAtTheGateThenDrivesOff()

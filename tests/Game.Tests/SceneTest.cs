@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
+using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.LocatorServices;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -28,9 +31,28 @@ namespace Game.Tests
 
         protected string SaveFolder { get; }
 
+        protected static int Money => ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount();
+
         protected static void Run(float seconds)
         {
             EngineLoop.Run(seconds, Frame);
+        }
+
+        /// <summary>Runs frames until the condition holds, failing the test if it doesn't within the time given.</summary>
+        protected static void RunUntil(Func<bool> done, float maxSeconds)
+        {
+            for (float t = 0f; t < maxSeconds && !done(); t += Frame)
+            {
+                EngineLoop.Frame(Frame);
+            }
+
+            Assert.True(done(), "still waiting after " + maxSeconds + " s");
+        }
+
+        /// <summary>The text of one line of the screen, as the host prints it.</summary>
+        protected string Shown(string line)
+        {
+            return Scene.Screen().First(x => x.Key == line).Value;
         }
 
         /// <summary>Quits the game, as the player would, and starts it again with the same save folder.</summary>

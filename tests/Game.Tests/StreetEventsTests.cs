@@ -8,11 +8,6 @@ namespace Game.Tests
 {
     public class StreetEventsTests : SceneTest
     {
-        private string Shown(string line)
-        {
-            return Scene.Screen().First(x => x.Key == line).Value;
-        }
-
         [Fact]
         public void PlayerWalkingIntoTheAlleySetsOffTheCitizenAndTheHomeless()
         {

@@ -13,11 +13,6 @@ namespace Game.Tests
 {
     public class StreetTests : SceneTest
     {
-        private string Shown(string line)
-        {
-            return Scene.Screen().First(x => x.Key == line).Value;
-        }
-
         [Fact]
         public void CrowdWalksFromWaypointToWaypoint()
         {
