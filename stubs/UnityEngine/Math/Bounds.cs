@@ -57,33 +57,11 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
-        public void Encapsulate(Bounds bounds)
-        {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
-        }
-
-        public void Expand(float amount)
-        {
-            amount *= .5f;
-            extents += new Vector3(amount, amount, amount);
-        }
-
-        public void Expand(Vector3 amount)
-        {
-            extents += amount * .5f;
-        }
-
         public bool Intersects(Bounds bounds)
         {
             return min.x <= bounds.max.x && max.x >= bounds.min.x &&
                 min.y <= bounds.max.y && max.y >= bounds.min.y &&
                 min.z <= bounds.max.z && max.z >= bounds.min.z;
-        }
-
-        public bool IntersectRay(Ray ray)
-        {
-            return IntersectRay(ray, out float _);
         }
 
         public bool IntersectRay(Ray ray, out float distance)
@@ -162,37 +140,6 @@ namespace UnityEngine
             return sqrDistance;
         }
 
-        public Vector3 ClosestPoint(Vector3 point)
-        {
-            Vector3 closest = point - m_Center;
-            bool outside = false;
-            for (int i = 0; i < 3; i++)
-            {
-                float ext = m_Extents[i];
-                if (closest[i] < -ext)
-                {
-                    closest[i] = -ext;
-                    outside = true;
-                }
-                else if (closest[i] > ext)
-                {
-                    closest[i] = ext;
-                    outside = true;
-                }
-            }
-            return outside ? closest + m_Center : point;
-        }
-
-        public static bool operator ==(Bounds lhs, Bounds rhs)
-        {
-            return lhs.center == rhs.center && lhs.extents == rhs.extents;
-        }
-
-        public static bool operator !=(Bounds lhs, Bounds rhs)
-        {
-            return !(lhs == rhs);
-        }
-
         public override bool Equals(object other)
         {
             return other is Bounds bounds && Equals(bounds);
@@ -211,11 +158,6 @@ namespace UnityEngine
         public override string ToString()
         {
             return ToString(null, null);
-        }
-
-        public string ToString(string format)
-        {
-            return ToString(format, null);
         }
 
         public string ToString(string format, IFormatProvider formatProvider)

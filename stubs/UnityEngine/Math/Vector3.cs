@@ -21,13 +21,6 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public Vector3(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-            z = 0F;
-        }
-
         public static Vector3 zero => new Vector3(0F, 0F, 0F);
 
         public static Vector3 one => new Vector3(1F, 1F, 1F);
@@ -43,10 +36,6 @@ namespace UnityEngine
         public static Vector3 left => new Vector3(-1F, 0F, 0F);
 
         public static Vector3 right => new Vector3(1F, 0F, 0F);
-
-        public static Vector3 positiveInfinity => new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity);
-
-        public static Vector3 negativeInfinity => new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity);
 
         public float this[int index]
         {
@@ -89,20 +78,6 @@ namespace UnityEngine
 
         public float sqrMagnitude => x * x + y * y + z * z;
 
-        public void Set(float newX, float newY, float newZ)
-        {
-            x = newX;
-            y = newY;
-            z = newZ;
-        }
-
-        public void Scale(Vector3 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-            z *= scale.z;
-        }
-
         public void Normalize()
         {
             float mag = Magnitude(this);
@@ -143,76 +118,6 @@ namespace UnityEngine
                 current.z + toVectorZ / dist * maxDistanceDelta);
         }
 
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
-        {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Mathf.Infinity, Time.deltaTime);
-        }
-
-        public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-        {
-            smoothTime = Mathf.Max(0.0001F, smoothTime);
-            float omega = 2F / smoothTime;
-            float x = omega * deltaTime;
-            float exp = 1F / (1F + x + 0.48F * x * x + 0.235F * x * x * x);
-
-            float changeX = current.x - target.x;
-            float changeY = current.y - target.y;
-            float changeZ = current.z - target.z;
-            Vector3 originalTo = target;
-
-            float maxChange = maxSpeed * smoothTime;
-            float maxChangeSq = maxChange * maxChange;
-            float sqrmag = changeX * changeX + changeY * changeY + changeZ * changeZ;
-            if (sqrmag > maxChangeSq)
-            {
-                float mag = (float)Math.Sqrt(sqrmag);
-                changeX = changeX / mag * maxChange;
-                changeY = changeY / mag * maxChange;
-                changeZ = changeZ / mag * maxChange;
-            }
-
-            target.x = current.x - changeX;
-            target.y = current.y - changeY;
-            target.z = current.z - changeZ;
-
-            float tempX = (currentVelocity.x + omega * changeX) * deltaTime;
-            float tempY = (currentVelocity.y + omega * changeY) * deltaTime;
-            float tempZ = (currentVelocity.z + omega * changeZ) * deltaTime;
-
-            currentVelocity.x = (currentVelocity.x - omega * tempX) * exp;
-            currentVelocity.y = (currentVelocity.y - omega * tempY) * exp;
-            currentVelocity.z = (currentVelocity.z - omega * tempZ) * exp;
-
-            float outputX = target.x + (changeX + tempX) * exp;
-            float outputY = target.y + (changeY + tempY) * exp;
-            float outputZ = target.z + (changeZ + tempZ) * exp;
-
-            float origMinusCurrentX = originalTo.x - current.x;
-            float origMinusCurrentY = originalTo.y - current.y;
-            float origMinusCurrentZ = originalTo.z - current.z;
-            float outMinusOrigX = outputX - originalTo.x;
-            float outMinusOrigY = outputY - originalTo.y;
-            float outMinusOrigZ = outputZ - originalTo.z;
-
-            if (origMinusCurrentX * outMinusOrigX + origMinusCurrentY * outMinusOrigY + origMinusCurrentZ * outMinusOrigZ > 0)
-            {
-                outputX = originalTo.x;
-                outputY = originalTo.y;
-                outputZ = originalTo.z;
-
-                currentVelocity.x = (outputX - originalTo.x) / deltaTime;
-                currentVelocity.y = (outputY - originalTo.y) / deltaTime;
-                currentVelocity.z = (outputZ - originalTo.z) / deltaTime;
-            }
-
-            return new Vector3(outputX, outputY, outputZ);
-        }
-
         public static Vector3 Scale(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
@@ -224,14 +129,6 @@ namespace UnityEngine
                 lhs.y * rhs.z - lhs.z * rhs.y,
                 lhs.z * rhs.x - lhs.x * rhs.z,
                 lhs.x * rhs.y - lhs.y * rhs.x);
-        }
-
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-        {
-            float factor = -2F * Dot(inNormal, inDirection);
-            return new Vector3(factor * inNormal.x + inDirection.x,
-                factor * inNormal.y + inDirection.y,
-                factor * inNormal.z + inDirection.z);
         }
 
         public static Vector3 Normalize(Vector3 value)
@@ -247,19 +144,6 @@ namespace UnityEngine
         public static float Dot(Vector3 lhs, Vector3 rhs)
         {
             return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
-        }
-
-        public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-        {
-            float sqrMag = Dot(onNormal, onNormal);
-            if (sqrMag < Mathf.Epsilon)
-            {
-                return zero;
-            }
-            float dot = Dot(vector, onNormal);
-            return new Vector3(onNormal.x * dot / sqrMag,
-                onNormal.y * dot / sqrMag,
-                onNormal.z * dot / sqrMag);
         }
 
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
@@ -304,28 +188,9 @@ namespace UnityEngine
             return (float)Math.Sqrt(diffX * diffX + diffY * diffY + diffZ * diffZ);
         }
 
-        public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
-        {
-            float sqrmag = vector.sqrMagnitude;
-            if (sqrmag > maxLength * maxLength)
-            {
-                float mag = (float)Math.Sqrt(sqrmag);
-                float normalizedX = vector.x / mag;
-                float normalizedY = vector.y / mag;
-                float normalizedZ = vector.z / mag;
-                return new Vector3(normalizedX * maxLength, normalizedY * maxLength, normalizedZ * maxLength);
-            }
-            return vector;
-        }
-
         public static float Magnitude(Vector3 vector)
         {
             return (float)Math.Sqrt(vector.x * vector.x + vector.y * vector.y + vector.z * vector.z);
-        }
-
-        public static float SqrMagnitude(Vector3 vector)
-        {
-            return vector.x * vector.x + vector.y * vector.y + vector.z * vector.z;
         }
 
         public static Vector3 Min(Vector3 lhs, Vector3 rhs)
