@@ -35,28 +35,6 @@ public class EnviroSkyMgr : MonoBehaviour
         }
     }
 
-    /// <summary>The hour (0-24, fractions allowed) from which it is night.</summary>
-    public float NightStartHour
-    {
-        get => _nightStartHour;
-        set
-        {
-            _nightStartHour = value;
-            CheckDayNight();
-        }
-    }
-
-    /// <summary>The hour (0-24, fractions allowed) from which it is day.</summary>
-    public float DayStartHour
-    {
-        get => _dayStartHour;
-        set
-        {
-            _dayStartHour = value;
-            CheckDayNight();
-        }
-    }
-
     private void Awake()
     {
         if (_instance == null)

@@ -13,18 +13,9 @@ namespace TMPro
             get => m_text;
             set => m_text = value;
         }
-
-        public void SetText(string sourceText)
-        {
-            text = sourceText;
-        }
     }
 
     public class TextMeshProUGUI : TMP_Text
-    {
-    }
-
-    public class TextMeshPro : TMP_Text
     {
     }
 }

@@ -12,12 +12,6 @@ namespace UnityEngine
 
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "parking-game");
 
-        public static bool isPlaying => true;
-
-        public static bool isEditor => false;
-
-        public static int targetFrameRate { get; set; } = -1;
-
         public static void Quit()
         {
             QuitPending = true;

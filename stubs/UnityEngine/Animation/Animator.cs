@@ -45,10 +45,6 @@ namespace UnityEngine
 
         public void SetInteger(int id, int value) => _integers[id] = value;
 
-        public int GetInteger(string name) => GetInteger(StringToHash(name));
-
-        public int GetInteger(int id) => _integers.TryGetValue(id, out int value) ? value : 0;
-
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
 
         public void SetBool(int id, bool value) => _bools[id] = value;
@@ -62,10 +58,6 @@ namespace UnityEngine
 
         public void SetTrigger(int id) => _bools[id] = true;
 
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-
-        public void ResetTrigger(int id) => _bools[id] = false;
-
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             Play(StringToHash(stateName), layer, normalizedTime);
@@ -74,11 +66,6 @@ namespace UnityEngine
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             _stateHash = stateNameHash;
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo(_stateHash);
         }
 
         private static uint[] BuildCrcTable()

@@ -61,43 +61,9 @@ namespace UnityEngine
         public MultilineAttribute()
         {
         }
-
-        public MultilineAttribute(int lines)
-        {
-        }
-    }
-
-    public sealed class TextAreaAttribute : PropertyAttribute
-    {
-        public TextAreaAttribute()
-        {
-        }
-
-        public TextAreaAttribute(int minLines, int maxLines)
-        {
-        }
     }
 
     public sealed class HideInInspector : Attribute
-    {
-    }
-
-    public sealed class ContextMenu : Attribute
-    {
-        public ContextMenu(string itemName)
-        {
-        }
-    }
-
-    public sealed class DisallowMultipleComponent : Attribute
-    {
-    }
-
-    public sealed class ExecuteAlways : Attribute
-    {
-    }
-
-    public sealed class ExecuteInEditMode : Attribute
     {
     }
 
@@ -128,13 +94,6 @@ namespace UnityEngine
             m_Type0 = requiredComponent;
             m_Type1 = requiredComponent2;
         }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
-            m_Type2 = requiredComponent3;
-        }
     }
 
     public sealed class CreateAssetMenuAttribute : Attribute
@@ -144,12 +103,5 @@ namespace UnityEngine
         public string menuName { get; set; }
 
         public int order { get; set; }
-    }
-
-    public sealed class AddComponentMenu : Attribute
-    {
-        public AddComponentMenu(string menuName)
-        {
-        }
     }
 }

@@ -28,12 +28,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get => _gameObject.tag;
-            set => _gameObject.tag = value;
-        }
-
         internal void Attach(GameObject gameObject)
         {
             _gameObject = gameObject;
@@ -46,40 +40,20 @@ namespace UnityEngine
 
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
 
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-
         public bool TryGetComponent<T>(out T component) => _gameObject.TryGetComponent(out component);
 
         public T[] GetComponents<T>() => _gameObject.GetComponents<T>();
-
-        public void GetComponents<T>(List<T> results) => _gameObject.GetComponents(results);
-
-        public Component[] GetComponents(Type type) => _gameObject.GetComponents(type);
 
         public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive) => _gameObject.GetComponentInChildren<T>(includeInactive);
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentInChildren(type, includeInactive);
-
         public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) => _gameObject.GetComponentsInChildren<T>(includeInactive);
 
-        public void GetComponentsInChildren<T>(List<T> results) => _gameObject.GetComponentsInChildren(results);
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => _gameObject.GetComponentsInChildren(includeInactive, results);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => _gameObject.GetComponentsInChildren(type, includeInactive);
-
         public T GetComponentInParent<T>() => _gameObject.GetComponentInParent<T>();
 
         public T GetComponentInParent<T>(bool includeInactive) => _gameObject.GetComponentInParent<T>(includeInactive);
-
-        public T[] GetComponentsInParent<T>() => _gameObject.GetComponentsInParent<T>();
-
-        public T[] GetComponentsInParent<T>(bool includeInactive) => _gameObject.GetComponentsInParent<T>(includeInactive);
-
-        public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
     }
 }

@@ -51,8 +51,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public bool isStatic { get; set; }
-
         public bool activeSelf => _activeSelf;
 
         public bool activeInHierarchy
@@ -169,12 +167,6 @@ namespace UnityEngine
             return ComponentList.Where(c => c && c is T).Cast<T>().ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         public Component[] GetComponents(Type type)
         {
             return ComponentList.Where(c => c && type.IsInstanceOfType(c)).ToArray();
@@ -203,12 +195,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponentsInChildren<T>(false));
         }
 
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
@@ -248,11 +234,6 @@ namespace UnityEngine
             return GetComponentsInParent<T>(includeInactive).FirstOrDefault();
         }
 
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
         public T[] GetComponentsInParent<T>(bool includeInactive)
         {
             var result = new List<T>();
@@ -265,17 +246,6 @@ namespace UnityEngine
             }
 
             return result.ToArray();
-        }
-
-        public void SendMessage(string methodName, object value = null)
-        {
-            foreach (Component c in ComponentList.ToArray())
-            {
-                if (c is MonoBehaviour mb)
-                {
-                    MessageCache.Send(mb, methodName, value);
-                }
-            }
         }
 
         public static GameObject Find(string name)
@@ -308,21 +278,6 @@ namespace UnityEngine
             }
 
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
     }
 }

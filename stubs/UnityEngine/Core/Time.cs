@@ -22,12 +22,6 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
 
-        public static float realtimeSinceStartup => unscaledTime;
-
-        public static float timeSinceLevelLoad => time;
-
-        public static float smoothDeltaTime => _deltaTime;
-
         internal static void BeginFrame(float dt)
         {
             frameCount++;

@@ -11,8 +11,6 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-
     [Serializable]
     public sealed class PersistentCall
     {
@@ -29,21 +27,6 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
-
-        public int GetPersistentEventCount()
-        {
-            return m_PersistentCalls.Count;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return m_PersistentCalls[index].Target;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return m_PersistentCalls[index].MethodName;
-        }
 
         /// <summary>Adds a call as a scene would hold it: the target object and the name of its method (and an optional fixed argument).</summary>
         public void AddPersistentCall(Object target, string methodName, object argument = null)
@@ -182,52 +165,12 @@ namespace UnityEngine.Events
             _listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> listener in _listeners.ToArray())
             {
                 listener?.Invoke(arg0);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        [NonSerialized] private readonly List<UnityAction<T0, T1>> _listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call)
-        {
-            _listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0, T1> call)
-        {
-            _listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            _listeners.Clear();
-        }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> listener in _listeners.ToArray())
-            {
-                listener?.Invoke(arg0, arg1);
             }
         }
     }

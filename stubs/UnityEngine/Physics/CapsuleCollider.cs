@@ -14,25 +14,6 @@ namespace UnityEngine
             set => m_Center = value;
         }
 
-        public float radius
-        {
-            get => m_Radius;
-            set => m_Radius = value;
-        }
-
-        public float height
-        {
-            get => m_Height;
-            set => m_Height = value;
-        }
-
-        /// <summary>The axis the capsule lies along: 0 is X, 1 is Y, 2 is Z.</summary>
-        public int direction
-        {
-            get => m_Direction;
-            set => m_Direction = value;
-        }
-
         internal override Bounds ComputeBounds()
         {
             float diameter = 2f * Mathf.Abs(m_Radius);

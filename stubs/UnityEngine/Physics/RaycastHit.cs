@@ -24,12 +24,6 @@ namespace UnityEngine
             set => m_Point = value;
         }
 
-        public Vector3 normal
-        {
-            get => m_Normal;
-            set => m_Normal = value;
-        }
-
         public float distance
         {
             get => m_Distance;

@@ -12,12 +12,6 @@ namespace UnityEngine
         [NonSerialized] private float _steerAngle;
         [NonSerialized] internal float SpinAngle;
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
-
         public float radius
         {
             get => m_Radius;

@@ -42,10 +42,5 @@ namespace UnityEngine.Playables
 
             _bindings[key] = value;
         }
-
-        public Object GetGenericBinding(Object key)
-        {
-            return !ReferenceEquals(key, null) && _bindings.TryGetValue(key, out Object value) ? value : null;
-        }
     }
 }

@@ -37,8 +37,6 @@ namespace UnityEngine.Pool
 
         public int CountAll { get; private set; }
 
-        public int CountActive => CountAll - CountInactive;
-
         public int CountInactive => _inactive.Count;
 
         public T Get()

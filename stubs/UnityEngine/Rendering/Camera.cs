@@ -24,13 +24,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The vertical field of view in degrees.</summary>
-        public float fieldOfView
-        {
-            get => m_FieldOfView;
-            set => m_FieldOfView = Mathf.Clamp(value, 1e-5f, 179f);
-        }
-
         public RenderTexture targetTexture
         {
             get => m_TargetTexture;

@@ -48,7 +48,5 @@ namespace UnityEngine
         public Color GetColor(int nameID) => _colors.TryGetValue(nameID, out Color value) ? value : Color.white;
 
         public void SetTexture(int nameID, Texture value) => _textures[nameID] = value;
-
-        public Texture GetTexture(int nameID) => _textures.TryGetValue(nameID, out Texture value) ? value : null;
     }
 }

@@ -10,12 +10,8 @@ namespace UnityEngine
 
         public void SetColor(int nameID, Color value) => _colors[nameID] = value;
 
-        public Color GetColor(int nameID) => _colors.TryGetValue(nameID, out Color value) ? value : default;
-
         /// <summary>Unity keeps integers as floats in a block, and so does this.</summary>
         public void SetInt(int nameID, int value) => _floats[nameID] = value;
-
-        public int GetInt(int nameID) => _floats.TryGetValue(nameID, out float value) ? (int)value : 0;
 
         public void Clear()
         {

@@ -7,9 +7,6 @@ namespace UnityEngine
     {
         [NonSerialized] private bool _playing;
 
-        /// <summary>True once played, while the object is active.</summary>
-        public bool isPlaying => _playing && gameObject.activeInHierarchy;
-
         /// <summary>Plays this system and, by default, the systems on its children.</summary>
         public void Play(bool withChildren = true)
         {

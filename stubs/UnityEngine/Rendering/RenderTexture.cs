@@ -19,10 +19,5 @@ namespace UnityEngine
             _created = true;
             return true;
         }
-
-        public bool IsCreated()
-        {
-            return _created;
-        }
     }
 }

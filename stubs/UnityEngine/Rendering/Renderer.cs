@@ -73,11 +73,6 @@ namespace UnityEngine
             _propertyBlock.CopyFrom(properties);
         }
 
-        public void GetPropertyBlock(MaterialPropertyBlock dest)
-        {
-            dest.CopyFrom(_propertyBlock);
-        }
-
         private Material Instance(Material shared)
         {
             if (shared == null || _instances.Contains(shared))

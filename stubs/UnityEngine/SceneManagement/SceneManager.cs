@@ -8,10 +8,6 @@ namespace UnityEngine.SceneManagement
     {
         public string name => "Game";
 
-        public int buildIndex => 0;
-
-        public bool isLoaded => true;
-
         public GameObject[] GetRootGameObjects()
         {
             return EngineLoop.SceneObjects().Where(g => g.transform.parent == null).ToArray();

@@ -18,11 +18,5 @@ namespace UnityEngine
             get => m_Interactable;
             set => m_Interactable = value;
         }
-
-        public bool blocksRaycasts
-        {
-            get => m_BlocksRaycasts;
-            set => m_BlocksRaycasts = value;
-        }
     }
 }

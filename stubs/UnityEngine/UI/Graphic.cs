@@ -13,14 +13,6 @@ namespace UnityEngine.UI
             get => m_Color;
             set => m_Color = value;
         }
-
-        public bool raycastTarget
-        {
-            get => m_RaycastTarget;
-            set => m_RaycastTarget = value;
-        }
-
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     public abstract class MaskableGraphic : Graphic

@@ -21,8 +21,6 @@ namespace UnityEngine.UI
             set => m_OnValueChanged = value;
         }
 
-        public Vector2 normalizedPosition => m_NormalizedPosition;
-
         public float horizontalNormalizedPosition
         {
             get => m_NormalizedPosition.x;

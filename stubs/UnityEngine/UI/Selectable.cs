@@ -14,18 +14,6 @@ namespace UnityEngine.UI
             set => m_Interactable = value;
         }
 
-        public Graphic targetGraphic
-        {
-            get => m_TargetGraphic;
-            set => m_TargetGraphic = value;
-        }
-
-        public Image image
-        {
-            get => m_TargetGraphic as Image;
-            set => m_TargetGraphic = value;
-        }
-
         /// <summary>False when the control or an enabled CanvasGroup above it is not interactable.</summary>
         public virtual bool IsInteractable()
         {
