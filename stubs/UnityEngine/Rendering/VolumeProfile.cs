@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's render pipeline core: VolumeProfile, an asset holding volume components.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Rendering
@@ -7,19 +6,6 @@ namespace UnityEngine.Rendering
     public sealed class VolumeProfile : ScriptableObject
     {
         public List<VolumeComponent> components = new List<VolumeComponent>();
-
-        public T Add<T>() where T : VolumeComponent
-        {
-            if (Has(typeof(T)))
-            {
-                throw new InvalidOperationException("Component already exists in the volume");
-            }
-
-            var component = CreateInstance<T>();
-            component.name = typeof(T).Name;
-            components.Add(component);
-            return component;
-        }
 
         public bool TryGet<T>(out T component) where T : VolumeComponent
         {
@@ -34,11 +20,6 @@ namespace UnityEngine.Rendering
 
             component = null;
             return false;
-        }
-
-        private bool Has(Type type)
-        {
-            return components.Exists(c => c.GetType() == type);
         }
     }
 }

@@ -6,8 +6,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name => "Game";
-
         public GameObject[] GetRootGameObjects()
         {
             return EngineLoop.SceneObjects().Where(g => g.transform.parent == null).ToArray();
