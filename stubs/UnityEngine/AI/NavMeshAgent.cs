@@ -29,6 +29,13 @@ namespace UnityEngine.AI
             set => m_Speed = value;
         }
 
+        /// <summary>Degrees a second.</summary>
+        public float angularSpeed
+        {
+            get => m_AngularSpeed;
+            set => m_AngularSpeed = value;
+        }
+
         public float stoppingDistance
         {
             get => m_StoppingDistance;
@@ -39,6 +46,12 @@ namespace UnityEngine.AI
         {
             get => m_WalkableMask;
             set => m_WalkableMask = value;
+        }
+
+        public bool updateRotation
+        {
+            get => _updateRotation;
+            set => _updateRotation = value;
         }
 
         public Vector3 destination
@@ -62,7 +75,13 @@ namespace UnityEngine.AI
 
         public Vector3 velocity => _velocity;
 
+        public bool hasPath => _hasPath;
+
+        public bool pathPending => false;
+
         public NavMeshPathStatus pathStatus => _pathStatus;
+
+        public float remainingDistance => _hasPath ? Vector3.Distance(transform.position, _destination) : 0f;
 
         /// <summary>The current path: where the agent stands, then the destination; no corners without a path.</summary>
         public NavMeshPath path
@@ -93,10 +112,30 @@ namespace UnityEngine.AI
             return true;
         }
 
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+        {
+            if (!isActiveAndEnabled)
+            {
+                Debug.LogError("\"CalculatePath\" can only be called on an active agent that has been placed on a NavMesh.");
+                return false;
+            }
+
+            path.corners = new[] { transform.position, targetPosition };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+
         public void ResetPath()
         {
             _hasPath = false;
             _velocity = Vector3.zero;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = newPosition;
+            ResetPath();
+            return true;
         }
 
         /// <summary>

@@ -163,6 +163,11 @@ namespace UnityEngine
     {
         private float _until = -1f;
 
+        public WaitForSecondsRealtime(float time)
+        {
+            waitTime = time;
+        }
+
         public float waitTime { get; set; }
 
         public override bool keepWaiting
@@ -189,5 +194,17 @@ namespace UnityEngine
         }
 
         public override bool keepWaiting => !_predicate();
+    }
+
+    public sealed class WaitWhile : CustomYieldInstruction
+    {
+        private readonly Func<bool> _predicate;
+
+        public WaitWhile(Func<bool> predicate)
+        {
+            _predicate = predicate;
+        }
+
+        public override bool keepWaiting => _predicate();
     }
 }

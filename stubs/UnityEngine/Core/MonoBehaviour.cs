@@ -14,6 +14,8 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<InvokeTimer> Timers = new List<InvokeTimer>();
 
+        public bool useGUILayout { get; set; } = true;
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -39,6 +41,28 @@ namespace UnityEngine
             routine?.Stop();
         }
 
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine c in Coroutines.ToArray())
+            {
+                if (c.Routine == routine)
+                {
+                    c.Stop();
+                }
+            }
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Coroutines.ToArray())
+            {
+                if (c.Routine.GetType().Name.Contains("<" + methodName + ">"))
+                {
+                    c.Stop();
+                }
+            }
+        }
+
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Coroutines.ToArray())
@@ -53,9 +77,30 @@ namespace UnityEngine
             EngineLoop.AddTimerOwner(this);
         }
 
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            Timers.Add(new InvokeTimer(methodName, Time.time + time, repeatRate));
+            EngineLoop.AddTimerOwner(this);
+        }
+
         public void CancelInvoke()
         {
             Timers.Clear();
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Timers.RemoveAll(t => t.MethodName == methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return Timers.Count > 0;
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Timers.Exists(t => t.MethodName == methodName);
         }
 
         public static void print(object message)
