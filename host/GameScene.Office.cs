@@ -14,6 +14,7 @@ using _Project.Scripts.Runtime.UISystem.Computer;
 using _Project.Scripts.Runtime.Workstations;
 using RenvaVo;
 using RenvaVo.InputSystem;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Container;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Inventory;
 using TMPro;
@@ -280,9 +281,7 @@ namespace Host
             cameraPoint.transform.localPosition = new Vector3(0f, 0.3f, -0.6f);
             var computer = desk.AddComponent<Computer>();
             Set(computer, "_cameraPoint", cameraPoint.transform);
-            var interaction = new InteractionData();
-            Set(interaction, "_interactTitle", "Use computer");
-            Set(computer, "_interactionData", new List<InteractionData> { interaction });
+            Set(computer, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Use computer", 0f) });
 
             GameObject ui = NewObject("ComputerUI");
             ComputerScreen = NewObject("Screen", ui.transform);

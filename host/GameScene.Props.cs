@@ -85,7 +85,7 @@ namespace Host
             Set(machine, "_supplyDefinition", new DataIdReference<ItemDefinition>(SnacksItem));
             Set(machine, "_vendingPlace", place.transform);
             Set(machine, "_cameraPoint", NewObject("CameraPoint", prefab.transform).transform);
-            Set(machine, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Interact) });
+            Set(machine, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
             GameObject seller = NewObject("Seller", prefab.transform);
             seller.AddComponent<Animator>();
             seller.SetActive(false);
@@ -98,12 +98,7 @@ namespace Host
         {
             var dismount = piece.AddComponent<T>();
             Set(dismount, "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
-            Set(dismount, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Collect) });
-        }
-
-        private static InteractionData Interaction(InteractionType type)
-        {
-            return Set(new InteractionData(), "_interactionType", type);
+            Set(dismount, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
         }
 
         /// <summary>
@@ -123,7 +118,7 @@ namespace Host
             Set(Monitor, "_renderMaterial", new Material((Shader)null) { name = "MonitorFeed" });
             Set(Monitor, "_onSound", AudioClip.Create("monitor_on", 4410, 1, 44100, false));
             Set(Monitor, "_offSound", AudioClip.Create("monitor_off", 4410, 1, 44100, false));
-            Set(Monitor, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Interact) });
+            Set(Monitor, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
             monitor.SetActive(false);
             AddTo(NewObject("CameraManager").AddComponent<CameraManager>(), "_tv", Monitor);
 
@@ -155,7 +150,7 @@ namespace Host
             spawn.transform.localPosition = new Vector3(0f, 0.5f, 0.8f);
             GameObject contents = NewObject("Contents", can.transform);
             var interact = can.AddComponent<TrashCanInteract>();
-            Set(interact, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Interact) });
+            Set(interact, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
             Set(interact, "trashView", contents.AddComponent<View>());
             Set(interact, "trashBagPrefab", bag.GetComponent<Trash>());
             Set(interact, "trashBagPrefabSpawnPosition", spawn.transform);
@@ -168,7 +163,7 @@ namespace Host
             crate.AddComponent<BoxCollider>();
             var cratePickup = crate.AddComponent<CarriablePickup>();
             Set(cratePickup, "m_Definition", new DataIdReference<CarriableDefinition>(301));
-            Set(cratePickup, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Collect) });
+            Set(cratePickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
 
             VisitorPrefab = NewObject("Visitor", _buildingPrefabs.transform);
             VisitorPrefab.AddComponent<CapsuleCollider>();
@@ -183,7 +178,7 @@ namespace Host
             Set(trash.AddComponent<Trash>(), "_reputationIncomeDatabase", ReputationIncomeDatabase);
             var pickup = trash.AddComponent<TrashPickUp>();
             Set(pickup, "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
-            Set(pickup, "_interactionData", new List<InteractionData> { Interaction(InteractionType.Collect) });
+            Set(pickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
             return trash;
         }
 

@@ -7,6 +7,7 @@ using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.Storage;
 using _Project.Scripts.Runtime.UISystem.Storage;
 using RenvaVo;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Container;
 using RenvaVo.SydaRix.Code.Runtime.UISystem.Storage;
 using TMPro;
@@ -58,7 +59,7 @@ namespace Host
 
             GameObject shelf = NewObject("Shelf", warehouse.transform);
             shelf.AddComponent<BoxCollider>();
-            Set(shelf.AddComponent<StoragePlace>(), "_interactionData", new List<InteractionData> { Interaction("Open storage") });
+            Set(shelf.AddComponent<StoragePlace>(), "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Open storage", 0f) });
 
             GameObject doors = NewObject("Doors", warehouse.transform);
             doors.transform.localPosition = new Vector3(0f, 0f, 12f);
@@ -77,7 +78,7 @@ namespace Host
                 handle.AddComponent<BoxCollider>();
                 var trigger = handle.AddComponent<InteractableEvent>();
                 trigger.OnInteractEvent = new UnityEvent();
-                Set(trigger, "_interactionData", new List<InteractionData> { Interaction("Open doors") });
+                Set(trigger, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Open doors", 0f) });
             }
 
             StorageDoors = doors.AddComponent<StorageDoor>();
@@ -87,13 +88,6 @@ namespace Host
             Set(StorageDoors, "_sounds", new SoundsPlayer { Player = sound, Source = doors.AddComponent<AudioSource>() });
 
             BuildStorageScreen();
-        }
-
-        private static InteractionData Interaction(string title)
-        {
-            var interaction = new InteractionData();
-            Set(interaction, "_interactTitle", title);
-            return interaction;
         }
 
         /// <summary>

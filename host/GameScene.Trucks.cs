@@ -12,12 +12,13 @@ using _Project.Scripts.Runtime.TrafficSystem.Utils.StateMachine;
 using _Project.Scripts.Runtime.TrafficSystem.VehicleController;
 using _Project.Scripts.Runtime.TrashSystem;
 using RenvaVo;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
-using static Host.SceneTools;
 using Controller = _Project.Scripts.Runtime.TrafficSystem.VehicleController.VehicleController;
 using Object = UnityEngine.Object;
+using static Host.SceneTools;
 
 namespace Host
 {
@@ -138,7 +139,7 @@ namespace Host
             unload.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 0.4f);
             var unloading = unload.AddComponent<InteractableEvent>();
             unloading.OnInteractEvent = new UnityEvent();
-            Set(unloading, "_interactionData", new List<InteractionData> { Interaction("Unload") });
+            Set(unloading, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Unload", 0f) });
             var hover = unload.AddComponent<Hoverable>();
             Set(hover, "m_MaterialEffect", effect);
             Set(hover, "_interactable", new List<Interactable> { unloading });

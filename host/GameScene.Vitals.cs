@@ -6,6 +6,7 @@ using _Project.Scripts.Runtime.Sleep;
 using _Project.Scripts.Runtime.Vitals;
 using _Project.Scripts.Runtime.Workstations;
 using RenvaVo.SaveSystem;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using UnityEngine;
 using UnityEngine.UI;
 using static Host.SceneTools;
@@ -57,9 +58,7 @@ namespace Host
             cameraPoint.transform.localPosition = new Vector3(0f, 0.3f, 0f);
             var sleepingBag = bag.AddComponent<SleepingBag>();
             Set(sleepingBag, "_sleepCameraPoistion", cameraPoint.transform);
-            var interaction = new InteractionData();
-            Set(interaction, "_interactTitle", "Sleep");
-            Set(sleepingBag, "_interactionData", new List<InteractionData> { interaction });
+            Set(sleepingBag, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Sleep", 0f) });
 
             GameObject panel = NewObject("SleepingUI");
             SleepingView = NewObject("View", panel.transform);
