@@ -288,7 +288,7 @@ namespace Host
         /// <summary>The employee screen's roles (locked, or each shift's row) while the computer is open, and the workers on duty.</summary>
         private IEnumerable<KeyValuePair<string, string>> EmployeeLines()
         {
-            if (ComputerScreen.activeSelf)
+            if (ComputerScreen.transform.Find("Employees").gameObject.activeInHierarchy)
             {
                 foreach (EmployeeTabUI tab in _employeeTabs.GetComponentsInChildren<EmployeeTabUI>())
                 {

@@ -137,30 +137,6 @@ namespace Host
             return ui;
         }
 
-        /// <summary>
-        /// A tab bar and its pages as a screen holds them: a button per tab (with its highlighted and plain looks)
-        /// that opens its page; the first page opens whenever the tabs are shown.
-        /// </summary>
-        public TabSystem NewTabsPrefab(params string[] pages)
-        {
-            GameObject tabs = HudPrefab("Tabs", null);
-            var system = Set(tabs.AddComponent<TabSystem>(), "_tabsContentData", new List<TabContentData>());
-            for (int i = 0; i < pages.Length; i++)
-            {
-                Button button = HudButton(tabs.transform, "Tab" + i, pages[i]);
-                button.onClick.AddPersistentCall(system, nameof(TabSystem._EnableTabContent), i);
-                AddTo(system, "_tabsContentData", new TabContentData
-                {
-                    id = i,
-                    activeView = NewObject("Highlighted", button.transform).AddComponent<View>(),
-                    inactiveView = NewObject("Plain", button.transform).AddComponent<View>(),
-                    view = HudPrefab("Page" + i, pages[i], tabs.transform).AddComponent<View>()
-                });
-            }
-
-            return system;
-        }
-
         /// <summary>The amount stepper that the storage screen holds: the amount between a minus and a plus button.</summary>
         public Counter NewCounterPrefab()
         {

@@ -61,6 +61,9 @@ namespace Host
 
         public Transform ComputerView { get; private set; }
 
+        /// <summary>The computer screen's pages in the order of their tabs.</summary>
+        public static readonly string[] ComputerPages = { "Parking", "Shop", "Employees" };
+
         public Button GarbageButton { get; private set; }
 
         public TextMeshProUGUI GarbagePrice { get; private set; }
@@ -194,8 +197,14 @@ namespace Host
             renderer.sharedMaterials = new[] { new Material((Shader)null) { name = "Pavement" } };
             sidewalk.Renderers.Add(renderer);
             GameObject benchZone = NewObject("BenchZone", sidewalkObject.transform);
-            benchZone.AddComponent<BoxCollider>().enabled = false;
+            benchZone.transform.position = new Vector3(8f, 0f, -2f);
+            var zone = benchZone.AddComponent<BoxCollider>();
+            zone.size = new Vector3(12f, 0.1f, 2f);
+            zone.enabled = false;
+            var surfaceData = ScriptableObject.CreateInstance<FreeBuildableSurfaceData>();
+            surfaceData.BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 202 };
             var benches = benchZone.AddComponent<FreeBuildableSurface>();
+            Set(benches, "_surfaceData", surfaceData);
             for (int id = 0; id < SidewalkTiers.Length; id++)
             {
                 var (price, level, reputation) = SidewalkTiers[id];
@@ -297,6 +306,31 @@ namespace Host
             BuildParkingTab(ComputerScreen.transform);
             BuildShop(ComputerScreen.transform);
             ComputerScreen.SetActive(false);
+        }
+
+        /// <summary>
+        /// The computer screen's tab buttons, one a page (parking, shop, employees), and the tab system that shows
+        /// one page at a time and the parking page each time the screen opens; the scene is saved showing it.
+        /// </summary>
+        private void BuildComputerTabs()
+        {
+            GameObject menu = NewObject("Menu", ComputerScreen.transform);
+            var tabs = Set(ComputerScreen.AddComponent<TabSystem>(), "_tabsContentData", new List<TabContentData>());
+            for (int id = 0; id < ComputerPages.Length; id++)
+            {
+                GameObject button = NewObject(ComputerPages[id], menu.transform);
+                button.AddComponent<Button>().onClick.AddPersistentCall(tabs, nameof(TabSystem._EnableTabContent), id);
+                GameObject page = ComputerScreen.transform.Find(ComputerPages[id]).gameObject;
+                AddTo(tabs, "_tabsContentData", new TabContentData
+                {
+                    id = id,
+                    activeView = NewObject("Highlighted", button.transform).AddComponent<View>(),
+                    inactiveView = NewObject("Plain", button.transform).AddComponent<View>(),
+                    view = page.AddComponent<View>()
+                });
+                button.transform.Find(id == 0 ? "Plain" : "Highlighted").gameObject.SetActive(false);
+                page.SetActive(id == 0);
+            }
         }
 
         private void BuildParkingTab(Transform screen)
@@ -402,8 +436,8 @@ namespace Host
         private IEnumerable<KeyValuePair<string, string>> OfficeLines()
         {
             yield return Line("computer", (ComputerScreen.activeSelf ? "open" : "closed") + " | cursor " + (Cursor.lockState == CursorLockMode.Locked ? "locked" : "free")
-                + " | view " + ComputerView.position.ToString("F1"));
-            if (ComputerScreen.activeSelf)
+                + " | view " + ComputerView.position.ToString("F1") + (ComputerScreen.activeSelf ? " | tabs " + TabsLine() : ""));
+            if (ComputerScreen.transform.Find("Parking").gameObject.activeInHierarchy)
             {
                 foreach (IGrouping<string, (string panel, string name, Component card)> panel in _upgradeCards.GroupBy(x => x.panel))
                 {
@@ -422,6 +456,21 @@ namespace Host
             {
                 yield return line;
             }
+        }
+
+        /// <summary>The tab buttons shown, the chosen one in brackets.</summary>
+        private string TabsLine()
+        {
+            var tabs = new List<string>();
+            foreach (Transform button in ComputerScreen.transform.Find("Menu"))
+            {
+                if (button.gameObject.activeSelf)
+                {
+                    tabs.Add(button.Find("Highlighted").gameObject.activeSelf ? "[" + button.name + "]" : button.name);
+                }
+            }
+
+            return string.Join(" ", tabs);
         }
 
         /// <summary>A card as the player reads it: its name, price and level, and whether it is locked, for sale or bought.</summary>

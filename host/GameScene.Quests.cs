@@ -21,8 +21,8 @@ namespace Host
 {
     /// <summary>
     /// The tutorial: the quests manager with the nine quests (their notes, voice clips and subtitles), saved with
-    /// the game; the HUD's quest notes; the UI locker that hides the shop while the first ground is bought and the
-    /// parking tab while the first order is made; the trigger around the player's spawn point whose event plays
+    /// the game; the HUD's quest notes; the UI locker that hides the shop's tab button while the first ground is
+    /// bought and the parking tab's button while the first order is made; the trigger around the player's spawn point whose event plays
     /// the introduction, which starts the quest chain, and then switches itself off.
     /// </summary>
     public sealed partial class GameScene
@@ -151,13 +151,13 @@ namespace Host
         }
 
         /// <summary>
-        /// The second quest (id 2) hides the shop until the ground is bought; the third (id 3) hides the parking
-        /// tab until the order is made.
+        /// The second quest (id 2) hides the shop's tab button until the ground is bought; the third (id 3) hides
+        /// the parking tab's button until the order is made.
         /// </summary>
         private void BuildQuestLocker()
         {
-            GameObject shop = ComputerScreen.transform.Find("Shop").gameObject;
-            GameObject parking = ComputerScreen.transform.Find("Parking").gameObject;
+            GameObject shop = ComputerScreen.transform.Find("Menu/Shop").gameObject;
+            GameObject parking = ComputerScreen.transform.Find("Menu/Parking").gameObject;
             var events = new List<QuestUILockerEvent> { LockerEvent(2, shop), LockerEvent(3, parking) };
             Set(NewObject("QuestUILocker").AddComponent<QuestUILocker>(), "events", events);
         }
@@ -196,7 +196,7 @@ namespace Host
             var locked = new List<string>();
             foreach (string tab in new[] { "Parking", "Shop" })
             {
-                if (!ComputerScreen.transform.Find(tab).gameObject.activeSelf)
+                if (!ComputerScreen.transform.Find("Menu/" + tab).gameObject.activeSelf)
                 {
                     locked.Add(tab.ToLowerInvariant());
                 }

@@ -120,13 +120,13 @@ namespace Host
 
             GameObject cart = NewObject("Cart", shop.transform);
             ShoppingCart = cart.AddComponent<ShoppingCart>();
-            _cartBuy = NewObject("Buy", cart.transform).AddComponent<Button>();
-            _cartBuy.onClick.AddPersistentCall(ShoppingCart, nameof(ShoppingCart._Buy));
-            Set(ShoppingCart, "_purchaseButton", _cartBuy);
             _cartRows = NewObject("Items", cart.transform).transform;
             Set(ShoppingCart, "_itemsContainer", _cartRows);
             GameObject bottomBar = NewObject("BottomBar", cart.transform);
             Set(ShoppingCart, "_bottomBarVierw", bottomBar.AddComponent<View>());
+            _cartBuy = NewObject("Buy", bottomBar.transform).AddComponent<Button>();
+            _cartBuy.onClick.AddPersistentCall(ShoppingCart, nameof(ShoppingCart._Buy));
+            Set(ShoppingCart, "_purchaseButton", _cartBuy);
             PriceText total = NewPriceText(bottomBar.transform);
             _cartTotal = (TextMeshProUGUI)Get(total, "_priceText");
             Set(ShoppingCart, "_totalCost", total);
@@ -153,10 +153,10 @@ namespace Host
             return item;
         }
 
-        /// <summary>The shop's rows (price, whether affordable with the cart, level lock) and the cart (rows, total, buy button).</summary>
+        /// <summary>The shop's rows (price, whether affordable with the cart, level lock) and the cart (rows, and its bottom bar: total, buy button).</summary>
         private IEnumerable<KeyValuePair<string, string>> ShopLines()
         {
-            if (!ComputerScreen.activeSelf)
+            if (!ComputerScreen.transform.Find("Shop").gameObject.activeInHierarchy)
             {
                 yield break;
             }
@@ -164,7 +164,8 @@ namespace Host
             yield return Line("shop", string.Join(", ", _shopRows.Select(ShopRowLine)));
             ShoppingCartItem[] rows = _cartRows.GetComponentsInChildren<ShoppingCartItem>();
             string cart = rows.Length == 0 ? "empty" : string.Join(", ", rows.Select(x => Text(x, "Name") + " x" + Text(x, "Amount") + " " + Text(x, "Cost")));
-            yield return Line("cart", cart + " | total " + _cartTotal.text + (_cartBuy.interactable ? " [buy]" : " [buy disabled]"));
+            string bottomBar = _cartBuy.gameObject.activeInHierarchy ? " | total " + _cartTotal.text + (_cartBuy.interactable ? " [buy]" : " [buy disabled]") : "";
+            yield return Line("cart", cart + bottomBar);
         }
 
         private static string ShopRowLine(ShopItemUI row)

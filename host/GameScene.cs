@@ -63,6 +63,7 @@ namespace Host
             BuildInteraction();
             BuildTools();
             BuildEmployees();
+            BuildComputerTabs();
             BuildLitter();
             BuildEnemies();
             BuildQuests();

@@ -57,6 +57,7 @@ namespace Game.Tests
         private void Book(string role, int shift, string button)
         {
             OpenComputer();
+            OpenPage("Employees");
             Scene.ShiftButton(role, shift, button).Click();
             Scene.Act("press Escape");
             Run(1f);
@@ -76,6 +77,7 @@ namespace Game.Tests
         public void EmployeeScreenShowsEachRolesShiftsLockedUntilItsLevelAndBooksOnceRepeatsOrCancels()
         {
             OpenComputer();
+            OpenPage("Employees");
             Assert.Equal("#1 09:00-17:00 $100 [hire] [repeat off], #2 17:00-01:00 $100 [hire] [repeat off], #3 01:00-09:00 $100 [hire] [repeat off]", Shown("staff Cleaner"));
             Assert.StartsWith("#1 09:00-17:00 $150 [hire] [repeat off]", Shown("staff Gate operator"));
             Assert.Equal("Reach Level 2", Shown("staff Guard"));
@@ -231,6 +233,7 @@ namespace Game.Tests
             }
 
             OpenComputer();
+            OpenPage("Employees");
             Assert.StartsWith("#1 09:00-17:00 $100 repeats [repeat on]", Shown("staff Cleaner"));
         }
 
@@ -238,6 +241,7 @@ namespace Game.Tests
         public void WithoutThePriceNoWorkerComesANotificationShowsAndBothBookingsAreCancelled()
         {
             OpenComputer();
+            OpenPage("Employees");
             Scene.ShiftButton("Cleaner", 1, "Employ/Hire").Click();
             Scene.ShiftButton("Cleaner", 1, "Repeat").Click();
             Assert.StartsWith("#1 09:00-17:00 $100 repeats [repeat on]", Shown("staff Cleaner"));

@@ -70,6 +70,7 @@ namespace Game.Tests
             Assert.Equal("level 1 $1500 LVL 2 level locked, level 2 $3000 LVL 3 locked", Shown("upgrades office"));
             Assert.False(GameObject.Find("ParkingArea/ExtraBays").GetComponent<SocketsStructure>().IsEnabled);
 
+            OpenPage("Parking");
             Scene.Act("click " + Parking + "Area1/Ground1/Unlocked/BuyView/Buy");
             Assert.Equal(4600, Money);
             Assert.Equal(5, Reputation);
@@ -127,6 +128,7 @@ namespace Game.Tests
             }
 
             OpenComputer();
+            OpenPage("Parking");
             for (int area = 1; area <= GameScene.AreaCount; area++)
             {
                 if (area > 1)
@@ -174,6 +176,7 @@ namespace Game.Tests
             ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4800);
             OpenComputer();
             Assert.Equal("300$ [order disabled]", Shown("garbage service"));
+            OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Garbage/Remove");
             Assert.Equal(200, Money);
 

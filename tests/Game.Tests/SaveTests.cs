@@ -56,12 +56,15 @@ namespace Game.Tests
             Scene.SwitchExitGate("ManualFenceGate");
             Scene.ExitGate.BreakGate();
             OpenComputer();
+            OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Area1/Ground1/Unlocked/BuyView/Buy");
             Run(1f);
-            Scene.Act("click ComputerUI/Screen/Shop/ParkingLot/Add");
-            Scene.Act("click ComputerUI/Screen/Shop/Cart/Buy");
-            Run(1f);
             string upgrades = Shown("upgrades area 1");
+            OpenPage("Shop");
+            Scene.Act("click ComputerUI/Screen/Shop/ParkingLot/Add");
+            Scene.Act("click ComputerUI/Screen/Shop/Cart/BottomBar/Buy");
+            Run(1f);
+            OpenPage("Employees");
             Scene.ShiftButton("Cleaner", 2, "Employ/Hire").Click();
             string staff = Shown("staff Cleaner");
             Scene.Act("press Escape");
@@ -86,6 +89,7 @@ namespace Game.Tests
             Assert.Equal(before, SavedLines.ToDictionary(x => x, Shown));
             OpenComputer();
             Assert.Equal(upgrades, Shown("upgrades area 1"));
+            OpenPage("Employees");
             Assert.Equal(staff, Shown("staff Cleaner"));
             Assert.Null(GameObject.Find("World/Trash"));
             Assert.True(Vector3.Distance(bag, GameObject.Find("TrashBag(Clone)").transform.position) < 0.1f);

@@ -49,6 +49,13 @@ namespace Game.Tests
             Assert.True(done(), "still waiting after " + maxSeconds + " s");
         }
 
+        /// <summary>Clicks the open computer's tab button of the page and lets the page start.</summary>
+        protected void OpenPage(string page)
+        {
+            Scene.Act("click ComputerUI/Screen/Menu/" + page);
+            EngineLoop.Frame(Frame);
+        }
+
         /// <summary>The text of one line of the screen, as the host prints it.</summary>
         protected string Shown(string line)
         {

@@ -9,12 +9,14 @@ namespace Game.Tests
     {
         private const string Shop = "ComputerUI/Screen/Shop/";
         private const string Row = Shop + "Cart/Items/CartRow(Clone)/";
+        private const string Buy = Shop + "Cart/BottomBar/Buy";
 
         [Fact]
         public void TheShopShowsPricesAndLocksAndBuyingChargesEachRowAndStartsADelivery()
         {
             Run(0.1f);
             OpenComputer();
+            OpenPage("Shop");
             Assert.Equal("ParkingLot $100, Bench $150, LotLamp $80 LVL 2 locked, Paint $50", Shown("shop"));
 
             Scene.Act("click " + Shop + "Bench/Add");
@@ -24,11 +26,11 @@ namespace Game.Tests
             Scene.Act("click " + Shop + "ParkingLot/Add");
             Assert.Equal("Bench x2 $300, ParkingLot x1 $100 | total $400 [buy]", Shown("cart"));
 
-            Scene.Act("click " + Shop + "Cart/Buy");
+            Scene.Act("click " + Buy);
             Assert.Equal(4600, Money);
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
             Run(0.1f);
-            Assert.Equal("empty | total $0 [buy disabled]", Shown("cart"));
+            Assert.Equal("empty", Shown("cart"));
         }
 
         [Fact]
@@ -36,13 +38,14 @@ namespace Game.Tests
         {
             Run(0.1f);
             OpenComputer();
+            OpenPage("Shop");
             Scene.Act("click " + Shop + "ParkingLot/Add");
             Scene.Act("click " + Row + "Plus");
             Assert.Equal(200, Scene.ShoppingCart.TotalCost);
             Scene.Act("click " + Row + "Remove");
             Run(0.1f);
             Assert.Equal(0, Scene.ShoppingCart.TotalCost);
-            Assert.Equal("empty | total $0 [buy]", Shown("cart"));
+            Assert.Equal("empty", Shown("cart"));
 
             ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4850);
             Scene.Act("click " + Shop + "Bench/Add");
@@ -58,6 +61,7 @@ namespace Game.Tests
         {
             Run(1.5f);
             OpenComputer();
+            OpenPage("Shop");
             for (int i = 0; i < 10; i++)
             {
                 Scene.Act("click " + Shop + "ParkingLot/Add");
@@ -66,7 +70,7 @@ namespace Game.Tests
             Assert.Equal("ParkingLot x10 $1000 | total $1000 [buy]", Shown("cart"));
             Scene.Act("click " + Shop + "ParkingLot/Add");
             Assert.Equal("ParkingLot x11 $1100 | total $1100 [buy disabled]", Shown("cart"));
-            Scene.Act("click " + Shop + "Cart/Buy");
+            Scene.Act("click " + Buy);
             Assert.Equal(5000, Money);
             Scene.Act("click " + Row + "Remove");
             Run(0.1f);
@@ -74,7 +78,7 @@ namespace Game.Tests
             ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4900);
             Scene.Act("click " + Shop + "Bench/Add");
             Assert.Equal("Bench x1 $150 | total $150 [buy]", Shown("cart"));
-            Scene.Act("click " + Shop + "Cart/Buy");
+            Scene.Act("click " + Buy);
             Assert.Equal(100, Money);
             Assert.False(Scene.DeliveryManager.IsActiveDelivery());
 
@@ -82,7 +86,7 @@ namespace Game.Tests
             SceneTools.Set(Scene.DeliveryManager, "_isDeliveryActive", true);
             Scene.Act("click " + Shop + "Bench/Add");
             Assert.Equal("Bench x2 $300 | total $300 [buy disabled]", Shown("cart"));
-            Scene.Act("click " + Shop + "Cart/Buy");
+            Scene.Act("click " + Buy);
             Assert.Equal(5100, Money);
         }
     }

@@ -29,6 +29,7 @@ namespace Game.Tests
 
             Scene.Place("Bench", "ParkingArea/DecorZone");
             OpenComputer();
+            OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Office/Level1/Unlocked/BuyView/Buy");
             Scene.Act("press Escape");
             Run(1f);

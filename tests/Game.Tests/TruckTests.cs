@@ -27,8 +27,9 @@ namespace Game.Tests
         {
             Run(1.5f);
             OpenComputer();
+            OpenPage("Shop");
             Scene.Act("click ComputerUI/Screen/Shop/Bench/Add");
-            Scene.Act("click ComputerUI/Screen/Shop/Cart/Buy");
+            Scene.Act("click ComputerUI/Screen/Shop/Cart/BottomBar/Buy");
             Scene.Act("press Escape");
             Assert.Equal("driving to the storage, loaded", Shown("delivery truck"));
         }
@@ -101,6 +102,7 @@ namespace Game.Tests
 
             OpenComputer();
             Assert.Equal("300$ [order]", Shown("garbage service"));
+            OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Garbage/Remove");
             Assert.Equal(4700, Money);
             Assert.Equal("300$ [order disabled]", Shown("garbage service"));

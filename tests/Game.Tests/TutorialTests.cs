@@ -23,13 +23,15 @@ namespace Game.Tests
             Run(1f);
             Assert.Equal("Open the office computer (done) | Buy the ground of area 1 on the parking tab | locked: shop", Screen["quests"]);
 
+            OpenPage("Parking");
             Scene.Act("click " + Computer + "Parking/Area1/Ground1/Unlocked/BuyView/Buy");
             Run(2.5f);
             Assert.Equal("Order paint in the shop | locked: parking", Screen["quests"]);
             Assert.Contains("Order some paint.", Screen["subtitle"]);
 
+            OpenPage("Shop");
             Scene.Act("click " + Computer + "Shop/Paint/Add");
-            Scene.Act("click " + Computer + "Shop/Cart/Buy");
+            Scene.Act("click " + Computer + "Shop/Cart/BottomBar/Buy");
             Scene.Act("press Escape");
             Run(2.5f);
             Assert.Equal("none", Screen["quests"]);

@@ -10,22 +10,6 @@ namespace Game.Tests
     public class UiHelperTests : SceneTest
     {
         [Fact]
-        public void TabButtonsOpenTheirPageAndHighlightTheirTab()
-        {
-            Object.Instantiate(Scene.NewTabsPrefab("Shop", "Upgrades"), GameObject.Find("HUD").transform);
-            Run(0.1f);
-            Assert.True(GameObject.Find("HUD/Tabs(Clone)/Page0") != null);
-            Assert.Null(GameObject.Find("HUD/Tabs(Clone)/Page1"));
-
-            Scene.Act("click HUD/Tabs(Clone)/Tab1");
-
-            Assert.Null(GameObject.Find("HUD/Tabs(Clone)/Page0"));
-            Assert.Equal("Upgrades", GameObject.Find("HUD/Tabs(Clone)/Page1/Text").GetComponent<TextMeshProUGUI>().text);
-            Assert.True(GameObject.Find("Tab1/Highlighted") != null && GameObject.Find("Tab0/Plain") != null);
-            Assert.Null(GameObject.Find("Tab1/Plain") ?? GameObject.Find("Tab0/Highlighted"));
-        }
-
-        [Fact]
         public void CounterStepsTheAmountThatPriceAndWeightFollow()
         {
             Transform hud = GameObject.Find("HUD").transform;
