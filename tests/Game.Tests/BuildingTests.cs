@@ -105,6 +105,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABenchIsBuiltInTheSidewalksBenchZoneOnceTheSidewalkTierIsBought()
+        {
+            Run(0.1f);
+            Scene.Act("interact World/Office/Computer");
+            Run(1f);
+            OpenPage("Parking");
+            Scene.Act("click ComputerUI/Screen/Parking/Sidewalk/Level1/Unlocked/BuyView/Buy");
+            Scene.Act("press Escape");
+            Run(1f);
+
+            TakePieces();
+            Use("Bench", "Place");
+            PlaceAt("ParkingArea/Upgrades/Sidewalk/BenchZone");
+
+            Assert.NotNull(GameObject.Find("ParkingArea/Upgrades/Sidewalk/BenchZone/Bench(Clone)"));
+            Assert.Contains("Bench x1", Screen["inventory"]);
+        }
+
+        [Fact]
         public void PlacementOverlappingAPlacedPieceIsRefused()
         {
             TakePieces();

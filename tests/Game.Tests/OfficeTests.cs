@@ -60,6 +60,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheScreenShowsOnePageAtATimeByItsTabAndTheParkingPageEachTimeItOpens()
+        {
+            Run(0.1f);
+            OpenComputer();
+            Assert.EndsWith("tabs [Parking] Shop Employees", Shown("computer"));
+            Assert.NotNull(GameObject.Find("ComputerUI/Screen/Parking"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Shop") ?? GameObject.Find("ComputerUI/Screen/Employees"));
+
+            OpenPage("Shop");
+            Assert.EndsWith("tabs Parking [Shop] Employees", Shown("computer"));
+            Assert.NotNull(GameObject.Find("ComputerUI/Screen/Shop"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Parking") ?? GameObject.Find("ComputerUI/Screen/Employees"));
+
+            Scene.Act("press Escape");
+            Run(1f);
+            OpenComputer();
+            Assert.EndsWith("tabs [Parking] Shop Employees", Shown("computer"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Shop"));
+        }
+
+        [Fact]
         public void BuyingTiersAnAreaTheOfficeAndTheSidewalkTakesThePriceAndChangesTheParking()
         {
             Run(0.1f);

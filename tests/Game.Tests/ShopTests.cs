@@ -1,6 +1,7 @@
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using Host;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -30,6 +31,22 @@ namespace Game.Tests
             Assert.Equal(4600, Money);
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
             Run(0.1f);
+            Assert.Equal("empty", Shown("cart"));
+        }
+
+        [Fact]
+        public void AnEmptyCartHidesItsBuyButton()
+        {
+            Run(0.1f);
+            OpenComputer();
+            OpenPage("Shop");
+            Assert.Null(GameObject.Find(Buy));
+
+            Scene.Act("click " + Shop + "Bench/Add");
+            Assert.NotNull(GameObject.Find(Buy));
+            Scene.Act("click " + Row + "Remove");
+            Run(0.1f);
+            Assert.Null(GameObject.Find(Buy));
             Assert.Equal("empty", Shown("cart"));
         }
 
