@@ -1,15 +1,21 @@
-// Stand-in for the Unity engine: PlayerPrefs, kept in memory for the whole process (a scene tear-down keeps them; DeleteAll clears them).
+// Stand-in for the Unity engine: PlayerPrefs, kept in a file under Application.persistentDataPath: read when a scene starts, written when the game quits.
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 
 namespace UnityEngine
 {
     public static class PlayerPrefs
     {
-        private static readonly Dictionary<string, object> Values = new Dictionary<string, object>();
+        private const string FileName = "playerprefs.txt";
+
+        private static readonly Dictionary<string, int> Values = new Dictionary<string, int>();
+
+        private static string FilePath => Path.Combine(Application.persistentDataPath, FileName);
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
+            return Values.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
@@ -17,9 +23,34 @@ namespace UnityEngine
             Values[key] = value;
         }
 
-        public static void DeleteAll()
+        internal static void Read()
         {
             Values.Clear();
+            if (!File.Exists(FilePath))
+            {
+                return;
+            }
+
+            foreach (string line in File.ReadAllLines(FilePath))
+            {
+                int tab = line.LastIndexOf('\t');
+                if (tab > 0 && int.TryParse(line.Substring(tab + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
+                {
+                    Values[line.Substring(0, tab)] = value;
+                }
+            }
+        }
+
+        internal static void Write()
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            var lines = new List<string>();
+            foreach (KeyValuePair<string, int> pair in Values)
+            {
+                lines.Add(pair.Key + "\t" + pair.Value.ToString(CultureInfo.InvariantCulture));
+            }
+
+            File.WriteAllLines(FilePath, lines);
         }
     }
 }

@@ -22,7 +22,6 @@ namespace Game.Tests
         {
             SaveFolder = Path.Combine(Path.GetTempPath(), "parking-test-" + Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = SaveFolder;
-            PlayerPrefs.DeleteAll();
             UnityEngine.Random.InitState(1);
             Scene = GameScene.Build();
         }

@@ -22,14 +22,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChosenLanguageIsKeptForTheNextStart()
+        public void ChosenSettingsAreKeptAcrossARestart()
         {
-            Scene.LanguageSlider.value = 4;
+            Scene.Act("slider SettingsMenu/Language 2");
+            Scene.Act("slider SettingsMenu/Quality 1");
+            Scene.Act("slider SettingsMenu/Resolution 2");
+            Scene.Act("toggle SettingsMenu/VSync");
 
-            StartAgain();
+            QuitAndStartAgain();
             Run(0.1f);
 
-            Assert.Equal("Einstellungen", Scene.SettingsTitle.text);
+            Assert.Equal("Ajustes | Idioma: Español | Low | 1600x900 | vSync 1", Shown("settings"));
         }
     }
 }

@@ -32,6 +32,7 @@ namespace UnityEngine
         /// </summary>
         public static void LoadScene(Action build)
         {
+            PlayerPrefs.Read();
             Loading = true;
             try
             {
@@ -138,6 +139,7 @@ namespace UnityEngine
                 }
 
                 Application.RaiseQuitting();
+                PlayerPrefs.Write();
                 QuitRequested = true;
             }
         }
