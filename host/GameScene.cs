@@ -23,6 +23,9 @@ namespace Host
     {
         public const float DayCycleMinutes = 24f;
 
+        /// <summary>The actions that take the path of an object on the screen.</summary>
+        private static readonly string[] PathVerbs = { "slider", "toggle", "click", "look", "walk", "interact", "collect", "place" };
+
         /// <summary>The player's input actions by name, for the host's scripted actions.</summary>
         public Dictionary<string, InputAction> Actions { get; } = new Dictionary<string, InputAction>();
 
@@ -176,10 +179,18 @@ namespace Host
         /// "hold ACTION SECONDS" holds an input action down for that long, "look PATH" turns the player toward an object,
         /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" uses the object as the player's interaction
         /// would, "collect PATH" picks it up, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
+        /// An object that isn't on the screen (gone or hidden) is told and the action is not done.
         /// </summary>
         public void Act(string command)
         {
             string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            int pathAt = words[0] == "place" ? 2 : 1;
+            if (Array.IndexOf(PathVerbs, words[0]) >= 0 && words.Length > pathAt && !GameObject.Find(words[pathAt]))
+            {
+                Console.WriteLine("[" + Clock() + "] > " + words[pathAt] + " isn't on the screen");
+                return;
+            }
+
             switch (words[0])
             {
                 case "slider":
