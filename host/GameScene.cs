@@ -179,10 +179,16 @@ namespace Host
         /// "hold ACTION SECONDS" holds an input action down for that long, "look PATH" turns the player toward an object,
         /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" uses the object as the player's interaction
         /// would, "collect PATH" picks it up, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
-        /// An object that isn't on the screen (gone or hidden) is told and the action is not done.
+        /// The action waits for a frame when objects that appeared have not run their Start yet, as the player sees
+        /// them only after it; an object that isn't on the screen (gone or hidden) is told and the action is not done.
         /// </summary>
         public void Act(string command)
         {
+            if (EngineLoop.StartsPending)
+            {
+                EngineLoop.Frame(1f / 30f);
+            }
+
             string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             int pathAt = words[0] == "place" ? 2 : 1;
             if (Array.IndexOf(PathVerbs, words[0]) >= 0 && words.Length > pathAt && !GameObject.Find(words[pathAt]))

@@ -24,6 +24,9 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>Whether behaviours enabled since the last frame began still wait for their Start.</summary>
+        public static bool StartsPending => PendingStart.Count > 0;
+
         internal static bool Loading { get; private set; }
 
         /// <summary>
