@@ -7,6 +7,7 @@ using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.GUi.Notifications;
 using _Project.Scripts.Runtime.GUi.Reputation;
 using _Project.Scripts.Runtime.IncomeSystem;
+using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
 using _Project.Scripts.Runtime.ReputationSystem;
 using _Project.Scripts.Runtime.TrafficSystem.Utils;
@@ -248,8 +249,15 @@ namespace Host
 
         private static string ParkingLotsLine()
         {
-            ParkingLot[] lots = Object.FindObjectsOfType<ParkingLot>();
+            ParkingLot[] lots = Placed<ParkingLot>();
             return lots.Length == 0 ? "none" : string.Join(", ", lots.Select(x => "bay " + x.Index + " " + x.GetCostPerHour() + "$/h"));
+        }
+
+        /// <summary>The pieces of a kind on the scene, without the building's preview, which stands on the preview layer.</summary>
+        private static T[] Placed<T>() where T : Component
+        {
+            int preview = ServiceLocator.Get<IBuildingManager>().BuildablePreviewLayer;
+            return Object.FindObjectsOfType<T>().Where(x => x.gameObject.layer != preview).ToArray();
         }
 
         private static T Record<T>(params (string field, object value)[] fields) where T : new()

@@ -232,7 +232,7 @@ namespace Host
 
         private static string VendingLine()
         {
-            VendingMachine[] machines = Object.FindObjectsOfType<VendingMachine>();
+            VendingMachine[] machines = Placed<VendingMachine>();
             return machines.Length == 0 ? "none" : string.Join(" | ", machines.Select(x => "stock " + x.CurrentQuantity + "/" + x.MaxQuantity
                 + ", queue " + ((List<IQueueElement>)Get(x, "_queue")).Count + (x.CurrentUser != null ? ", in use" : ", free")));
         }
