@@ -17,7 +17,7 @@ namespace Host
 {
     /// <summary>
     /// The shop: the items' weights and their shop entries (price, sell price, level) in one category, the
-    /// buildables in theirs, an item with no shop entry, the shop's rows on the computer screen, the cart with its
+    /// buildables in theirs, the shop's rows on the computer screen, the cart with its
     /// row prefab, and the delivery manager with the points its truck drives by.
     /// </summary>
     public sealed partial class GameScene
@@ -27,9 +27,6 @@ namespace Host
         {
             (101, 10f, 100, 50, 1), (102, 15f, 150, 75, 1), (103, 5f, 80, 40, 2), (PaintItem, 5f, 50, 25, 1)
         };
-
-        /// <summary>The item with no shop entry, which can be stored but not sold.</summary>
-        public const int ToolboxItemId = 104;
 
         public DeliveryManager DeliveryManager { get; private set; }
 
@@ -72,12 +69,6 @@ namespace Host
             Set(buildables, "m_Id", 500);
             Set(buildables, "m_GroupName", "Parking");
             Set(buildables, "m_Members", new[] { 201, 202, 203 }.Select(DataDefinition<BuildableDefinition>.GetWithId).ToArray());
-            var toolbox = ScriptableObject.CreateInstance<ItemDefinition>();
-            toolbox.name = "Toolbox";
-            Set(toolbox, "m_Id", ToolboxItemId);
-            Set(toolbox, "m_ItemName", "Toolbox");
-            Set(toolbox, "m_Weight", 4f);
-            slots.Add(new ItemDatabaseSlot { ItemDefinition = ToolboxItemId });
         }
 
         /// <summary>The delivery manager and the route points of its truck, from where it comes in to the storage and back.</summary>

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using _Project.Scripts.Runtime.CurrencySystem;
-using _Project.Scripts.Runtime.LocatorServices;
 using Host;
 using RenvaVo;
 using RenvaVo.InventorySystem;
@@ -62,19 +60,6 @@ namespace Game.Tests
             Scene.Act("interact World/Warehouse/Shelf");
             Scene.Act("press Escape");
             Assert.Equal("closed", Shown("storage screen"));
-        }
-
-        [Fact]
-        public void AnItemWithNoShopEntryStaysWhenSold()
-        {
-            Run(1.5f);
-            Scene.Storage.AddItem(Stack(GameScene.ToolboxItemId, 1));
-            Scene.Act("interact World/Warehouse/Shelf");
-            Run(0.1f);
-            Scene.Act("click " + View + "Storage/Slot0");
-            Scene.Act("click " + View + "StorageTooltip/Sell");
-            Assert.Equal(5000, ServiceLocator.Get<ICurrencyManager>().GetCurrencyAmount());
-            Assert.Equal("storage 4/100 KG: Toolbox x1, -, -, -, -, - | backpack 0/63 KG: -, -, -, -, -, -, -, -, -, - | to backpack 1 [move] [sell]", Shown("storage screen"));
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UnityEvent and UnityAction. Persistent calls (set up in a scene) are copied with their object; runtime listeners are not.
+// Stand-in for the Unity engine: UnityEvent and UnityAction. Persistent calls (set up in a scene) are copied with their object; runtime listeners are not. An exception thrown by a call or a listener is logged and the others still run.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -150,7 +150,14 @@ namespace UnityEngine.Events
             InvokePersistent(new object[0]);
             foreach (UnityAction listener in _listeners.ToArray())
             {
-                listener?.Invoke();
+                try
+                {
+                    listener?.Invoke();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }
@@ -170,7 +177,14 @@ namespace UnityEngine.Events
             InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> listener in _listeners.ToArray())
             {
-                listener?.Invoke(arg0);
+                try
+                {
+                    listener?.Invoke(arg0);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
     }
