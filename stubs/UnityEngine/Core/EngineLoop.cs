@@ -24,6 +24,9 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; internal set; }
 
+        /// <summary>Whether behaviours enabled since the last frame began still wait for their Start.</summary>
+        public static bool StartsPending => PendingStart.Count > 0;
+
         internal static bool Loading { get; private set; }
 
         /// <summary>
@@ -32,6 +35,7 @@ namespace UnityEngine
         /// </summary>
         public static void LoadScene(Action build)
         {
+            PlayerPrefs.Read();
             Loading = true;
             try
             {
@@ -138,6 +142,7 @@ namespace UnityEngine
                 }
 
                 Application.RaiseQuitting();
+                PlayerPrefs.Write();
                 QuitRequested = true;
             }
         }
