@@ -96,16 +96,17 @@ namespace Host
                 Set(ui, "itemName", NewObject("Name", row.transform).AddComponent<TextMeshProUGUI>());
                 Set(ui, "itemIcon", NewObject("Icon", row.transform).AddComponent<Image>());
                 Set(ui, "price", NewPriceText(row.transform));
-                GameObject locked = NewObject("Locked", row.transform);
-                Set(ui, "loackItemView", locked.AddComponent<View>());
-                Set(ui, "unlockLevelText", NewObject("Level", locked.transform).AddComponent<TextMeshProUGUI>());
+                NewObject("Add", row.transform).AddComponent<Button>().onClick.AddPersistentCall(ui, nameof(ShopItemUI._AddToCart));
                 GameObject income = NewObject("Income", row.transform);
                 Set(ui, "incomeView", income.AddComponent<View>());
                 Set(ui, "incomeAmountText", NewObject("Amount", income.transform).AddComponent<TextMeshProUGUI>());
                 GameObject reputation = NewObject("Reputation", row.transform);
                 Set(ui, "reputationView", reputation.AddComponent<View>());
                 Set(ui, "reputationAmountText", NewObject("Amount", reputation.transform).AddComponent<TextMeshProUGUI>());
-                NewObject("Add", row.transform).AddComponent<Button>().onClick.AddPersistentCall(ui, nameof(ShopItemUI._AddToCart));
+                GameObject locked = NewObject("Locked", row.transform);
+                Set(ui, "loackItemView", locked.AddComponent<View>());
+                locked.AddComponent<Image>();
+                Set(ui, "unlockLevelText", NewObject("Level", locked.transform).AddComponent<TextMeshProUGUI>());
                 _shopRows.Add(ui);
             }
 

@@ -35,11 +35,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEmptyCartHidesItsBuyButton()
+        public void AnEmptyCartHidesItsBuyButtonAndALockedItemIsNotAdded()
         {
             Run(0.1f);
             OpenComputer();
             OpenPage("Shop");
+            Assert.Null(GameObject.Find(Buy));
+            Scene.Act("click " + Shop + "LotLamp/Add");
             Assert.Null(GameObject.Find(Buy));
 
             Scene.Act("click " + Shop + "Bench/Add");

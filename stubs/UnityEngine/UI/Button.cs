@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Button. A click is onClick.Invoke() on an interactable, active button.
+// Stand-in for the Unity engine: Button. A click is onClick.Invoke() on an interactable, active button that no later
+// sibling's raycast-target image (an overlay with no control of its own) covers.
 using System;
 using UnityEngine.Events;
 
@@ -19,13 +20,28 @@ namespace UnityEngine.UI
             set => m_OnClick = value;
         }
 
-        /// <summary>What a click of the pointer does: nothing unless the button is active and interactable.</summary>
+        /// <summary>What a click of the pointer does: nothing unless the button is active, interactable and not covered.</summary>
         public void Click()
         {
-            if (IsActive() && IsInteractable())
+            if (IsActive() && IsInteractable() && !IsCovered())
             {
                 m_OnClick.Invoke();
             }
+        }
+
+        private bool IsCovered()
+        {
+            Transform parent = transform.parent;
+            for (int i = transform.GetSiblingIndex() + 1; parent != null && i < parent.childCount; i++)
+            {
+                Image image = parent.GetChild(i).GetComponent<Image>();
+                if (image != null && image.IsActive() && image.raycastTarget && image.GetComponent<Selectable>() == null)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
     }
 }

@@ -13,6 +13,8 @@ namespace UnityEngine.UI
             get => m_Color;
             set => m_Color = value;
         }
+
+        public bool raycastTarget => m_RaycastTarget;
     }
 
     public abstract class MaskableGraphic : Graphic
