@@ -1,17 +1,19 @@
-// Stand-in for the Unity engine: Cursor, whose lock state and visibility are held values.
+// Stand-in for the Unity engine: Cursor, whose lock state is a held value; its visibility shows nothing.
 namespace UnityEngine
 {
     public enum CursorLockMode
     {
-        None = 0,
-        Locked = 1,
-        Confined = 2
+        None,
+        Locked
     }
 
     public static class Cursor
     {
         public static CursorLockMode lockState { get; set; }
 
-        public static bool visible { get; set; } = true;
+        public static bool visible
+        {
+            set { }
+        }
     }
 }

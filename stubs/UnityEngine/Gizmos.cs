@@ -3,7 +3,10 @@ namespace UnityEngine
 {
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
+        public static Color color
+        {
+            set { }
+        }
 
         public static void DrawLine(Vector3 from, Vector3 to)
         {

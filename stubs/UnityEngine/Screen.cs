@@ -1,12 +1,9 @@
-// Stand-in for the Unity engine: Screen, the window's size and mode (1920x1080 until SetResolution changes them).
+// Stand-in for the Unity engine: Screen, the window's size (1920x1080 until SetResolution changes them).
 namespace UnityEngine
 {
     public enum FullScreenMode
     {
-        ExclusiveFullScreen = 0,
-        FullScreenWindow = 1,
-        MaximizedWindow = 2,
-        Windowed = 3
+        FullScreenWindow
     }
 
     public static class Screen
@@ -15,13 +12,10 @@ namespace UnityEngine
 
         public static int height { get; private set; } = 1080;
 
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreenMode = fullscreenMode;
         }
     }
 }

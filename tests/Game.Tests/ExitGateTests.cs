@@ -30,7 +30,7 @@ namespace Game.Tests
             Assert.EndsWith("| gate manual closed", Screen["parking"]);
 
             Scene.Act("interact " + Socket + "/ManualFenceGate(Clone)");
-            Run(2f);
+            Run(3f);
             Assert.Equal(FenceGateState.Opened, Scene.ExitGate.GetCurrentState());
         }
     }

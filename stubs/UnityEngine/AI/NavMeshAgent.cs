@@ -20,20 +20,12 @@ namespace UnityEngine.AI
         [NonSerialized] private Vector3 _destination;
         [NonSerialized] private Vector3 _velocity;
         [NonSerialized] private bool _isStopped;
-        [NonSerialized] private bool _updateRotation = true;
         [NonSerialized] private NavMeshPathStatus _pathStatus = NavMeshPathStatus.PathComplete;
 
         public float speed
         {
             get => m_Speed;
             set => m_Speed = value;
-        }
-
-        /// <summary>Degrees a second.</summary>
-        public float angularSpeed
-        {
-            get => m_AngularSpeed;
-            set => m_AngularSpeed = value;
         }
 
         public float stoppingDistance
@@ -44,14 +36,7 @@ namespace UnityEngine.AI
 
         public int areaMask
         {
-            get => m_WalkableMask;
             set => m_WalkableMask = value;
-        }
-
-        public bool updateRotation
-        {
-            get => _updateRotation;
-            set => _updateRotation = value;
         }
 
         public Vector3 destination
@@ -75,20 +60,14 @@ namespace UnityEngine.AI
 
         public Vector3 velocity => _velocity;
 
-        public bool hasPath => _hasPath;
-
-        public bool pathPending => false;
-
         public NavMeshPathStatus pathStatus => _pathStatus;
-
-        public float remainingDistance => _hasPath ? Vector3.Distance(transform.position, _destination) : 0f;
 
         /// <summary>The current path: where the agent stands, then the destination; no corners without a path.</summary>
         public NavMeshPath path
         {
             get
             {
-                var result = new NavMeshPath { status = _pathStatus };
+                var result = new NavMeshPath();
                 if (_hasPath)
                 {
                     result.corners = new[] { transform.position, _destination };
@@ -102,7 +81,7 @@ namespace UnityEngine.AI
         {
             if (!isActiveAndEnabled)
             {
-                Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
+                Debug.LogError("SetDestination: the agent on " + name + " is not active");
                 return false;
             }
 
@@ -112,35 +91,15 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
-        {
-            if (!isActiveAndEnabled)
-            {
-                Debug.LogError("\"CalculatePath\" can only be called on an active agent that has been placed on a NavMesh.");
-                return false;
-            }
-
-            path.corners = new[] { transform.position, targetPosition };
-            path.status = NavMeshPathStatus.PathComplete;
-            return true;
-        }
-
         public void ResetPath()
         {
             _hasPath = false;
             _velocity = Vector3.zero;
         }
 
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
-
         /// <summary>
         /// Looks along the path, up to maxDistance, for the first point whose area is not in areaMask. The hit
-        /// holds that point (or the furthest point looked at) and the area mask of the NavMesh there; returns
+        /// holds the area mask of the NavMesh at that point (or at the furthest point looked at); returns
         /// whether such a point was found.
         /// </summary>
         public bool SamplePathPosition(int areaMask, float maxDistance, out NavMeshHit hit)
@@ -156,7 +115,7 @@ namespace UnityEngine.AI
                 bool blocked = (mask & areaMask) == 0;
                 if (blocked || travelled >= length)
                 {
-                    hit = new NavMeshHit { position = point, distance = travelled, mask = mask, hit = blocked };
+                    hit = new NavMeshHit { mask = mask };
                     return blocked;
                 }
             }
@@ -195,7 +154,7 @@ namespace UnityEngine.AI
             _velocity = motion / dt;
 
             var heading = new Vector3(motion.x, 0f, motion.z);
-            if (_updateRotation && heading.sqrMagnitude > Vector3.kEpsilon * Vector3.kEpsilon)
+            if (heading != Vector3.zero)
             {
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(heading), m_AngularSpeed * dt);
             }

@@ -6,11 +6,8 @@ namespace UnityEngine.AI
         public NavMeshPath()
         {
             corners = new Vector3[0];
-            status = NavMeshPathStatus.PathInvalid;
         }
 
         public Vector3[] corners { get; internal set; }
-
-        public NavMeshPathStatus status { get; internal set; }
     }
 }

@@ -3,8 +3,7 @@ namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus
     {
-        PathComplete = 0,
-        PathPartial = 1,
-        PathInvalid = 2
+        PathComplete,
+        PathInvalid
     }
 }

@@ -5,10 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_Length;
 
-        public AnimationClip()
-        {
-        }
-
         /// <summary>Stand-in only: Unity reads the length from the clip's curves; the host gives it here.</summary>
         public AnimationClip(string name, float length)
         {

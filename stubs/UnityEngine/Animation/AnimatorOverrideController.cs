@@ -7,30 +7,15 @@ namespace UnityEngine
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
         private readonly Dictionary<AnimationClip, AnimationClip> _overrides = new Dictionary<AnimationClip, AnimationClip>();
-        private RuntimeAnimatorController _controller;
-
-        public AnimatorOverrideController()
-        {
-        }
+        private readonly RuntimeAnimatorController _controller;
 
         public AnimatorOverrideController(RuntimeAnimatorController controller)
         {
-            runtimeAnimatorController = controller;
-        }
-
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get => _controller;
-            set
-            {
-                _controller = value;
-                _overrides.Clear();
-            }
+            _controller = controller;
         }
 
         public AnimationClip this[string name]
         {
-            get => this[OriginalClip(name)];
             set
             {
                 AnimationClip original = OriginalClip(name);

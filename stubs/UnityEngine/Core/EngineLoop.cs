@@ -226,15 +226,7 @@ namespace UnityEngine
                         continue;
                     }
 
-                    if (timer.Repeat >= 0f)
-                    {
-                        timer.Due += Mathf.Max(timer.Repeat, 1e-4f);
-                    }
-                    else
-                    {
-                        mb.Timers.Remove(timer);
-                    }
-
+                    mb.Timers.Remove(timer);
                     MethodSend(mb, timer.MethodName);
                 }
 
@@ -249,7 +241,7 @@ namespace UnityEngine
         {
             if (MessageCache.Find(mb.GetType(), method) == null)
             {
-                Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + method + " couldn't be called.");
+                Debug.LogError("Invoke: " + mb.GetType().Name + " has no method " + method);
                 return;
             }
 

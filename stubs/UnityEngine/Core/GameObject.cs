@@ -12,10 +12,6 @@ namespace UnityEngine
         [NonSerialized] private bool _activeSelf = true;
         [NonSerialized] private Transform _transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, new Type[0])
         {
         }

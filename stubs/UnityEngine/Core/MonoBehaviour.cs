@@ -14,8 +14,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> Coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<InvokeTimer> Timers = new List<InvokeTimer>();
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -25,7 +23,7 @@ namespace UnityEngine
 
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine: " + name + " is inactive");
                 return null;
             }
 
@@ -41,28 +39,6 @@ namespace UnityEngine
             routine?.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in Coroutines.ToArray())
-            {
-                if (c.Routine == routine)
-                {
-                    c.Stop();
-                }
-            }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in Coroutines.ToArray())
-            {
-                if (c.Routine.GetType().Name.Contains("<" + methodName + ">"))
-                {
-                    c.Stop();
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in Coroutines.ToArray())
@@ -73,34 +49,13 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Timers.Add(new InvokeTimer(methodName, Time.time + time, -1f));
-            EngineLoop.AddTimerOwner(this);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Timers.Add(new InvokeTimer(methodName, Time.time + time, repeatRate));
+            Timers.Add(new InvokeTimer(methodName, Time.time + time));
             EngineLoop.AddTimerOwner(this);
         }
 
         public void CancelInvoke()
         {
             Timers.Clear();
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Timers.RemoveAll(t => t.MethodName == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Timers.Count > 0;
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Timers.Exists(t => t.MethodName == methodName);
         }
 
         public static void print(object message)
@@ -112,14 +67,12 @@ namespace UnityEngine
     internal sealed class InvokeTimer
     {
         public readonly string MethodName;
-        public float Due;
-        public readonly float Repeat;
+        public readonly float Due;
 
-        public InvokeTimer(string methodName, float due, float repeat)
+        public InvokeTimer(string methodName, float due)
         {
             MethodName = methodName;
             Due = due;
-            Repeat = repeat;
         }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public static float unscaledTime { get; private set; }
 
-        public static float unscaledDeltaTime { get; private set; }
-
         public static float fixedDeltaTime { get; set; } = 0.02f;
 
         public static float fixedTime { get; private set; }
@@ -25,7 +23,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt;
             unscaledTime += dt;
             _deltaTime = dt * timeScale;
             time += _deltaTime;
@@ -46,7 +43,6 @@ namespace UnityEngine
         {
             time = 0f;
             unscaledTime = 0f;
-            unscaledDeltaTime = 0f;
             _deltaTime = 0f;
             fixedTime = 0f;
             frameCount = 0;

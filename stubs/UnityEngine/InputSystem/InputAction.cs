@@ -1,4 +1,4 @@
-// Stand-in for the Input System package: InputAction and its CallbackContext. The host or a test drives an action with Press, Release and SetValue; an enabled action raises started, performed and canceled at once, and WasPressedThisFrame/triggered hold during the next frame.
+// Stand-in for the Input System package: InputAction and its CallbackContext. The host or a test drives an action with Press, Release and SetValue; an enabled action raises started, performed and canceled at once, and WasPressedThisFrame holds during the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -14,7 +14,6 @@ namespace UnityEngine.InputSystem
         private object _value;
         private bool _inProgress;
         private int _pressedFrame = -1;
-        private int _performedFrame = -1;
 
         static InputAction()
         {
@@ -35,8 +34,6 @@ namespace UnityEngine.InputSystem
         public string name => _name;
 
         public bool enabled { get; private set; }
-
-        public bool triggered => _performedFrame == Time.frameCount;
 
         public void Enable()
         {
@@ -84,11 +81,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public TValue ReadValue<TValue>() where TValue : struct
-        {
-            return Convert<TValue>(_value);
-        }
-
         public bool IsPressed()
         {
             return Magnitude(_value) >= PressPoint;
@@ -112,19 +104,18 @@ namespace UnityEngine.InputSystem
             bool actuated = Magnitude(value) > 0f;
             if (actuated)
             {
-                _performedFrame = Time.frameCount + 1;
                 if (!_inProgress)
                 {
                     _inProgress = true;
-                    started?.Invoke(new CallbackContext(this, 1, value));
+                    started?.Invoke(new CallbackContext());
                 }
 
-                performed?.Invoke(new CallbackContext(this, 2, value));
+                performed?.Invoke(new CallbackContext());
             }
             else if (_inProgress)
             {
                 _inProgress = false;
-                canceled?.Invoke(new CallbackContext(this, 3, value));
+                canceled?.Invoke(new CallbackContext());
             }
         }
 
@@ -151,23 +142,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        private static TValue Convert<TValue>(object value) where TValue : struct
-        {
-            switch (value)
-            {
-                case null:
-                    return default;
-                case TValue typed:
-                    return typed;
-                case bool b when typeof(TValue) == typeof(float):
-                    return (TValue)(object)(b ? 1f : 0f);
-                case IConvertible _ when typeof(TValue).IsPrimitive:
-                    return (TValue)System.Convert.ChangeType(value, typeof(TValue));
-                default:
-                    throw new InvalidOperationException("Cannot read a value of type " + typeof(TValue).Name + " from an action whose value is a " + value.GetType().Name);
-            }
-        }
-
         private static void ResetAll()
         {
             foreach (InputAction action in Touched)
@@ -175,7 +149,6 @@ namespace UnityEngine.InputSystem
                 action._value = null;
                 action._inProgress = false;
                 action._pressedFrame = -1;
-                action._performedFrame = -1;
             }
 
             Touched.Clear();
@@ -183,34 +156,6 @@ namespace UnityEngine.InputSystem
 
         public struct CallbackContext
         {
-            private readonly InputAction _action;
-            private readonly int _phase;
-            private readonly object _value;
-
-            internal CallbackContext(InputAction action, int phase, object value)
-            {
-                _action = action;
-                _phase = phase;
-                _value = value;
-            }
-
-            public InputAction action => _action;
-
-            public bool started => _phase == 1;
-
-            public bool performed => _phase == 2;
-
-            public bool canceled => _phase == 3;
-
-            public TValue ReadValue<TValue>() where TValue : struct
-            {
-                return Convert<TValue>(_value);
-            }
-
-            public bool ReadValueAsButton()
-            {
-                return Magnitude(_value) >= PressPoint;
-            }
         }
     }
 }

@@ -1,55 +1,32 @@
-// Stand-in for the Unity engine: Bounds.
+// Stand-in for the Unity engine: Bounds, a box along the world axes.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Bounds : IEquatable<Bounds>, IFormattable
+    public struct Bounds : IEquatable<Bounds>
     {
-        private Vector3 m_Center;
-        private Vector3 m_Extents;
-
         public Bounds(Vector3 center, Vector3 size)
         {
-            m_Center = center;
-            m_Extents = size * 0.5F;
+            this.center = center;
+            extents = size / 2f;
         }
 
-        public Vector3 center
-        {
-            get => m_Center;
-            set => m_Center = value;
-        }
+        public Vector3 center { get; set; }
 
-        public Vector3 size
-        {
-            get => m_Extents * 2.0F;
-            set => m_Extents = value * 0.5F;
-        }
+        /// <summary>Half the size.</summary>
+        public Vector3 extents { get; set; }
 
-        public Vector3 extents
-        {
-            get => m_Extents;
-            set => m_Extents = value;
-        }
+        public Vector3 size => extents * 2f;
 
-        public Vector3 min
-        {
-            get => center - extents;
-            set => SetMinMax(value, max);
-        }
+        public Vector3 min => center - extents;
 
-        public Vector3 max
-        {
-            get => center + extents;
-            set => SetMinMax(min, value);
-        }
+        public Vector3 max => center + extents;
 
         public void SetMinMax(Vector3 min, Vector3 max)
         {
-            extents = (max - min) * 0.5F;
-            center = min + extents;
+            center = (min + max) / 2f;
+            extents = (max - min) / 2f;
         }
 
         public void Encapsulate(Vector3 point)
@@ -57,87 +34,55 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
-        public bool Intersects(Bounds bounds)
+        public bool Intersects(Bounds other)
         {
-            return min.x <= bounds.max.x && max.x >= bounds.min.x &&
-                min.y <= bounds.max.y && max.y >= bounds.min.y &&
-                min.z <= bounds.max.z && max.z >= bounds.min.z;
+            Vector3 gap = Abs(other.center - center) - extents - other.extents;
+            return gap.x <= 0f && gap.y <= 0f && gap.z <= 0f;
         }
 
+        /// <summary>Whether the ray meets the box ahead of its origin; distance is how far along the ray it enters (0 from inside).</summary>
         public bool IntersectRay(Ray ray, out float distance)
         {
-            float tMin = float.NegativeInfinity;
-            float tMax = float.PositiveInfinity;
-            Vector3 boxMin = min;
-            Vector3 boxMax = max;
-            Vector3 origin = ray.origin;
-            Vector3 direction = ray.direction;
-            distance = 0F;
-            for (int i = 0; i < 3; i++)
+            float enter = 0f;
+            float leave = float.PositiveInfinity;
+            for (int axis = 0; axis < 3; axis++)
             {
-                if (Math.Abs(direction[i]) < Vector3.kEpsilon)
+                float from = ray.origin[axis];
+                float step = ray.direction[axis];
+                float low = min[axis];
+                float high = max[axis];
+                if (step == 0f)
                 {
-                    if (origin[i] < boxMin[i] || origin[i] > boxMax[i])
+                    if (from < low || from > high)
                     {
+                        distance = 0f;
                         return false;
                     }
+
+                    continue;
                 }
-                else
-                {
-                    float inverse = 1.0F / direction[i];
-                    float t1 = (boxMin[i] - origin[i]) * inverse;
-                    float t2 = (boxMax[i] - origin[i]) * inverse;
-                    if (t1 > t2)
-                    {
-                        float swap = t1;
-                        t1 = t2;
-                        t2 = swap;
-                    }
-                    tMin = Math.Max(tMin, t1);
-                    tMax = Math.Min(tMax, t2);
-                    if (tMin > tMax)
-                    {
-                        return false;
-                    }
-                }
+
+                float a = (low - from) / step;
+                float b = (high - from) / step;
+                enter = Mathf.Max(enter, Mathf.Min(a, b));
+                leave = Mathf.Min(leave, Mathf.Max(a, b));
             }
-            if (tMax < 0F)
-            {
-                return false;
-            }
-            distance = float.IsNegativeInfinity(tMin) ? 0F : tMin;
-            return true;
+
+            distance = enter;
+            return enter <= leave;
         }
 
         public bool Contains(Vector3 point)
         {
-            Vector3 boxMin = min;
-            Vector3 boxMax = max;
-            return point.x >= boxMin.x && point.x <= boxMax.x &&
-                point.y >= boxMin.y && point.y <= boxMax.y &&
-                point.z >= boxMin.z && point.z <= boxMax.z;
+            Vector3 outside = Abs(point - center) - extents;
+            return outside.x <= 0f && outside.y <= 0f && outside.z <= 0f;
         }
 
+        /// <summary>The squared distance from the point to the box; 0 inside it.</summary>
         public float SqrDistance(Vector3 point)
         {
-            Vector3 closest = point - m_Center;
-            float sqrDistance = 0.0f;
-            for (int i = 0; i < 3; i++)
-            {
-                float clos = closest[i];
-                float ext = m_Extents[i];
-                if (clos < -ext)
-                {
-                    float delta = clos + ext;
-                    sqrDistance += delta * delta;
-                }
-                else if (clos > ext)
-                {
-                    float delta = clos - ext;
-                    sqrDistance += delta * delta;
-                }
-            }
-            return sqrDistance;
+            Vector3 outside = Vector3.Max(Abs(point - center) - extents, Vector3.zero);
+            return outside.sqrMagnitude;
         }
 
         public override bool Equals(object other)
@@ -152,26 +97,17 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return center.GetHashCode() ^ (extents.GetHashCode() << 2);
+            return HashCode.Combine(center, extents);
         }
 
         public override string ToString()
         {
-            return ToString(null, null);
+            return "centre " + center + ", half size " + extents;
         }
 
-        public string ToString(string format, IFormatProvider formatProvider)
+        private static Vector3 Abs(Vector3 v)
         {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "Center: {0}, Extents: {1}",
-                m_Center.ToString(format, formatProvider), m_Extents.ToString(format, formatProvider));
+            return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z));
         }
     }
 }

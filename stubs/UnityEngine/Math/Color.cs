@@ -1,13 +1,14 @@
-// Stand-in for the Unity engine: Color.
+// Stand-in for the Unity engine: Color, red, green, blue and alpha from 0 to 1.
 using System;
 using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Color : IEquatable<Color>, IFormattable
+    public struct Color : IEquatable<Color>
     {
-        private const float kEpsilon = 0.00001F;
+        /// <summary>Colours whose channels differ by less than half an 8-bit step are ==.</summary>
+        private const float Close = 0.5f / 255f;
 
         public float r;
         public float g;
@@ -22,51 +23,38 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public Color(float r, float g, float b)
+        public Color(float r, float g, float b) : this(r, g, b, 1f)
         {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            a = 1.0F;
         }
 
-        public static Color red => new Color(1F, 0F, 0F, 1F);
+        public static Color red => new Color(1f, 0f, 0f);
 
-        public static Color green => new Color(0F, 1F, 0F, 1F);
+        public static Color green => new Color(0f, 1f, 0f);
 
-        public static Color blue => new Color(0F, 0F, 1F, 1F);
+        public static Color blue => new Color(0f, 0f, 1f);
 
-        public static Color white => new Color(1F, 1F, 1F, 1F);
+        public static Color white => new Color(1f, 1f, 1f);
 
-        public static Color black => new Color(0F, 0F, 0F, 1F);
+        public static Color black => new Color(0f, 0f, 0f);
 
-        public static Color yellow => new Color(1F, 235F / 255F, 4F / 255F, 1F);
+        public static Color yellow => new Color(1f, 1f, 0f);
 
-        public static Color magenta => new Color(1F, 0F, 1F, 1F);
+        public static Color magenta => new Color(1f, 0f, 1f);
 
-        public static Color Lerp(Color a, Color b, float t)
+        public static Color Lerp(Color from, Color to, float t)
         {
             t = Mathf.Clamp01(t);
-            return new Color(
-                a.r + (b.r - a.r) * t,
-                a.g + (b.g - a.g) * t,
-                a.b + (b.b - a.b) * t,
-                a.a + (b.a - a.a) * t);
+            return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
         }
 
-        public static bool operator ==(Color lhs, Color rhs)
+        public static bool operator ==(Color x, Color y)
         {
-            float diffR = lhs.r - rhs.r;
-            float diffG = lhs.g - rhs.g;
-            float diffB = lhs.b - rhs.b;
-            float diffA = lhs.a - rhs.a;
-            float sqrmag = diffR * diffR + diffG * diffG + diffB * diffB + diffA * diffA;
-            return sqrmag < kEpsilon * kEpsilon;
+            return Mathf.Abs(x.r - y.r) < Close && Mathf.Abs(x.g - y.g) < Close && Mathf.Abs(x.b - y.b) < Close && Mathf.Abs(x.a - y.a) < Close;
         }
 
-        public static bool operator !=(Color lhs, Color rhs)
+        public static bool operator !=(Color x, Color y)
         {
-            return !(lhs == rhs);
+            return !(x == y);
         }
 
         public override bool Equals(object other)
@@ -76,32 +64,17 @@ namespace UnityEngine
 
         public bool Equals(Color other)
         {
-            return r.Equals(other.r) && g.Equals(other.g) && b.Equals(other.b) && a.Equals(other.a);
+            return r == other.r && g == other.g && b == other.b && a == other.a;
         }
 
         public override int GetHashCode()
         {
-            return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
+            return HashCode.Combine(r, g, b, a);
         }
 
         public override string ToString()
         {
-            return ToString(null, null);
-        }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F3";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0}, {1}, {2}, {3})",
-                r.ToString(format, formatProvider), g.ToString(format, formatProvider),
-                b.ToString(format, formatProvider), a.ToString(format, formatProvider));
+            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

@@ -7,8 +7,8 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = PI * 2F / 360F;
-        public const float Rad2Deg = 1F / Deg2Rad;
+        public const float Deg2Rad = PI / 180f;
+        public const float Rad2Deg = 180f / PI;
         public static readonly float Epsilon = float.Epsilon;
 
         public static float Sin(float f)
@@ -149,14 +149,16 @@ namespace UnityEngine
             return current + Sign(target - current) * maxDelta;
         }
 
+        /// <summary>Equal but for the float rounding of values of their size.</summary>
         public static bool Approximately(float a, float b)
         {
-            return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), Epsilon * 8);
+            return Abs(a - b) <= 1e-6f * Max(1f, Max(Abs(a), Abs(b)));
         }
 
         public static float Repeat(float t, float length)
         {
-            return Clamp(t - Floor(t / length) * length, 0.0f, length);
+            float rest = t % length;
+            return rest < 0f ? rest + length : rest;
         }
     }
 }

@@ -1,54 +1,22 @@
 // Stand-in for the Unity engine: Ray.
-using System;
-using System.Globalization;
-
 namespace UnityEngine
 {
-    public struct Ray : IFormattable
+    public struct Ray
     {
-        private Vector3 m_Origin;
-        private Vector3 m_Direction;
-
         public Ray(Vector3 origin, Vector3 direction)
         {
-            m_Origin = origin;
-            m_Direction = direction.normalized;
+            this.origin = origin;
+            this.direction = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get => m_Origin;
-            set => m_Origin = value;
-        }
+        public Vector3 origin { get; }
 
-        public Vector3 direction
-        {
-            get => m_Direction;
-            set => m_Direction = value.normalized;
-        }
+        /// <summary>Of length 1.</summary>
+        public Vector3 direction { get; }
 
         public Vector3 GetPoint(float distance)
         {
-            return m_Origin + m_Direction * distance;
-        }
-
-        public override string ToString()
-        {
-            return ToString(null, null);
-        }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "Origin: {0}, Dir: {1}",
-                m_Origin.ToString(format, formatProvider), m_Direction.ToString(format, formatProvider));
+            return origin + direction * distance;
         }
     }
 }

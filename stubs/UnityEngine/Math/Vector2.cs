@@ -5,7 +5,7 @@ using System.Globalization;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector2 : IEquatable<Vector2>, IFormattable
+    public struct Vector2 : IEquatable<Vector2>
     {
         public float x;
         public float y;
@@ -30,26 +30,12 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2);
+            return HashCode.Combine(x, y);
         }
 
         public override string ToString()
         {
-            return ToString(null, null);
-        }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1})",
-                x.ToString(format, formatProvider), y.ToString(format, formatProvider));
+            return string.Format(CultureInfo.InvariantCulture, "({0}, {1})", x, y);
         }
     }
 }

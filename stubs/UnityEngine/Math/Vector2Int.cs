@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Vector2Int.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector2Int : IEquatable<Vector2Int>, IFormattable
+    public struct Vector2Int : IEquatable<Vector2Int>
     {
         public int x;
         public int y;
@@ -28,22 +27,12 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2);
+            return HashCode.Combine(x, y);
         }
 
         public override string ToString()
         {
-            return ToString(null, null);
-        }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1})",
-                x.ToString(format, formatProvider), y.ToString(format, formatProvider));
+            return "(" + x + ", " + y + ")";
         }
     }
 }

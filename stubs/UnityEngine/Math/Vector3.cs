@@ -5,10 +5,10 @@ using System.Globalization;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>, IFormattable
+    public struct Vector3 : IEquatable<Vector3>
     {
-        public const float kEpsilon = 0.00001F;
-        public const float kEpsilonNormalSqrt = 1e-15F;
+        /// <summary>Vectors closer than this are ==; shorter ones have no direction.</summary>
+        private const float Tolerance = 1e-4f;
 
         public float x;
         public float y;
@@ -21,101 +21,80 @@ namespace UnityEngine
             this.z = z;
         }
 
-        public static Vector3 zero => new Vector3(0F, 0F, 0F);
+        public static Vector3 zero => new Vector3(0f, 0f, 0f);
 
-        public static Vector3 one => new Vector3(1F, 1F, 1F);
+        public static Vector3 one => new Vector3(1f, 1f, 1f);
 
-        public static Vector3 forward => new Vector3(0F, 0F, 1F);
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
 
-        public static Vector3 back => new Vector3(0F, 0F, -1F);
+        public static Vector3 back => -forward;
 
-        public static Vector3 up => new Vector3(0F, 1F, 0F);
+        public static Vector3 up => new Vector3(0f, 1f, 0f);
 
-        public static Vector3 down => new Vector3(0F, -1F, 0F);
+        public static Vector3 down => -up;
 
-        public static Vector3 left => new Vector3(-1F, 0F, 0F);
+        public static Vector3 right => new Vector3(1f, 0f, 0f);
 
-        public static Vector3 right => new Vector3(1F, 0F, 0F);
+        public static Vector3 left => -right;
 
+        /// <summary>x, y, z by 0, 1, 2.</summary>
         public float this[int index]
         {
-            get
-            {
-                switch (index)
-                {
-                    case 0:
-                        return x;
-                    case 1:
-                        return y;
-                    case 2:
-                        return z;
-                    default:
-                        throw new IndexOutOfRangeException("Invalid Vector3 index!");
-                }
-            }
+            get => index == 0 ? x : index == 1 ? y : index == 2 ? z : throw new ArgumentOutOfRangeException(nameof(index));
             set
             {
-                switch (index)
+                if (index == 0)
                 {
-                    case 0:
-                        x = value;
-                        break;
-                    case 1:
-                        y = value;
-                        break;
-                    case 2:
-                        z = value;
-                        break;
-                    default:
-                        throw new IndexOutOfRangeException("Invalid Vector3 index!");
+                    x = value;
+                }
+                else if (index == 1)
+                {
+                    y = value;
+                }
+                else if (index == 2)
+                {
+                    z = value;
+                }
+                else
+                {
+                    throw new ArgumentOutOfRangeException(nameof(index));
                 }
             }
         }
 
-        public Vector3 normalized => Normalize(this);
+        public float sqrMagnitude => Dot(this, this);
 
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+        public float magnitude => (float)Math.Sqrt(sqrMagnitude);
 
-        public float sqrMagnitude => x * x + y * y + z * z;
+        public Vector3 normalized
+        {
+            get
+            {
+                float length = magnitude;
+                return length > Tolerance ? this / length : zero;
+            }
+        }
 
         public void Normalize()
         {
-            float mag = Magnitude(this);
-            if (mag > kEpsilon)
-            {
-                this = this / mag;
-            }
-            else
-            {
-                this = zero;
-            }
+            this = normalized;
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
-            t = Mathf.Clamp01(t);
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+            return LerpUnclamped(a, b, Mathf.Clamp01(t));
         }
 
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
         {
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+            return a + (b - a) * t;
         }
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
         {
-            float toVectorX = target.x - current.x;
-            float toVectorY = target.y - current.y;
-            float toVectorZ = target.z - current.z;
-            float sqdist = toVectorX * toVectorX + toVectorY * toVectorY + toVectorZ * toVectorZ;
-            if (sqdist == 0 || (maxDistanceDelta >= 0 && sqdist <= maxDistanceDelta * maxDistanceDelta))
-            {
-                return target;
-            }
-            float dist = (float)Math.Sqrt(sqdist);
-            return new Vector3(current.x + toVectorX / dist * maxDistanceDelta,
-                current.y + toVectorY / dist * maxDistanceDelta,
-                current.z + toVectorZ / dist * maxDistanceDelta);
+            Vector3 offset = target - current;
+            float distance = offset.magnitude;
+            return distance <= maxDistanceDelta || distance == 0f ? target : current + offset / distance * maxDistanceDelta;
         }
 
         public static Vector3 Scale(Vector3 a, Vector3 b)
@@ -123,84 +102,53 @@ namespace UnityEngine
             return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         }
 
-        public static Vector3 Cross(Vector3 lhs, Vector3 rhs)
+        public static Vector3 Cross(Vector3 a, Vector3 b)
         {
-            return new Vector3(
-                lhs.y * rhs.z - lhs.z * rhs.y,
-                lhs.z * rhs.x - lhs.x * rhs.z,
-                lhs.x * rhs.y - lhs.y * rhs.x);
+            return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
 
-        public static Vector3 Normalize(Vector3 value)
+        public static float Dot(Vector3 a, Vector3 b)
         {
-            float mag = Magnitude(value);
-            if (mag > kEpsilon)
-            {
-                return value / mag;
-            }
-            return zero;
-        }
-
-        public static float Dot(Vector3 lhs, Vector3 rhs)
-        {
-            return lhs.x * rhs.x + lhs.y * rhs.y + lhs.z * rhs.z;
+            return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
         public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal)
         {
-            float sqrMag = Dot(planeNormal, planeNormal);
-            if (sqrMag < Mathf.Epsilon)
-            {
-                return vector;
-            }
-            float dot = Dot(vector, planeNormal);
-            return new Vector3(vector.x - planeNormal.x * dot / sqrMag,
-                vector.y - planeNormal.y * dot / sqrMag,
-                vector.z - planeNormal.z * dot / sqrMag);
+            float normalSqr = Dot(planeNormal, planeNormal);
+            return normalSqr == 0f ? vector : vector - planeNormal * (Dot(vector, planeNormal) / normalSqr);
         }
 
+        /// <summary>The angle between the two directions in degrees, 0 to 180; 0 when either has no length.</summary>
         public static float Angle(Vector3 from, Vector3 to)
         {
-            float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < kEpsilonNormalSqrt)
+            float lengths = from.magnitude * to.magnitude;
+            if (lengths == 0f)
             {
-                return 0F;
+                return 0f;
             }
-            float dot = Mathf.Clamp(Dot(from, to) / denominator, -1F, 1F);
-            return (float)Math.Acos(dot) * Mathf.Rad2Deg;
+
+            return Mathf.Acos(Mathf.Clamp(Dot(from, to) / lengths, -1f, 1f)) * Mathf.Rad2Deg;
         }
 
+        /// <summary>The angle, negative when the turn from one to the other is clockwise about the axis.</summary>
         public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis)
         {
-            float unsignedAngle = Angle(from, to);
-            float crossX = from.y * to.z - from.z * to.y;
-            float crossY = from.z * to.x - from.x * to.z;
-            float crossZ = from.x * to.y - from.y * to.x;
-            float sign = Mathf.Sign(axis.x * crossX + axis.y * crossY + axis.z * crossZ);
-            return unsignedAngle * sign;
+            return Dot(axis, Cross(from, to)) < 0f ? -Angle(from, to) : Angle(from, to);
         }
 
         public static float Distance(Vector3 a, Vector3 b)
         {
-            float diffX = a.x - b.x;
-            float diffY = a.y - b.y;
-            float diffZ = a.z - b.z;
-            return (float)Math.Sqrt(diffX * diffX + diffY * diffY + diffZ * diffZ);
+            return (a - b).magnitude;
         }
 
-        public static float Magnitude(Vector3 vector)
+        public static Vector3 Min(Vector3 a, Vector3 b)
         {
-            return (float)Math.Sqrt(vector.x * vector.x + vector.y * vector.y + vector.z * vector.z);
+            return new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
         }
 
-        public static Vector3 Min(Vector3 lhs, Vector3 rhs)
+        public static Vector3 Max(Vector3 a, Vector3 b)
         {
-            return new Vector3(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y), Mathf.Min(lhs.z, rhs.z));
-        }
-
-        public static Vector3 Max(Vector3 lhs, Vector3 rhs)
-        {
-            return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
+            return new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b)
@@ -225,7 +173,7 @@ namespace UnityEngine
 
         public static Vector3 operator *(float d, Vector3 a)
         {
-            return new Vector3(a.x * d, a.y * d, a.z * d);
+            return a * d;
         }
 
         public static Vector3 operator /(Vector3 a, float d)
@@ -233,18 +181,14 @@ namespace UnityEngine
             return new Vector3(a.x / d, a.y / d, a.z / d);
         }
 
-        public static bool operator ==(Vector3 lhs, Vector3 rhs)
+        public static bool operator ==(Vector3 a, Vector3 b)
         {
-            float diffX = lhs.x - rhs.x;
-            float diffY = lhs.y - rhs.y;
-            float diffZ = lhs.z - rhs.z;
-            float sqrmag = diffX * diffX + diffY * diffY + diffZ * diffZ;
-            return sqrmag < kEpsilon * kEpsilon;
+            return (a - b).sqrMagnitude < Tolerance * Tolerance;
         }
 
-        public static bool operator !=(Vector3 lhs, Vector3 rhs)
+        public static bool operator !=(Vector3 a, Vector3 b)
         {
-            return !(lhs == rhs);
+            return !(a == b);
         }
 
         public override bool Equals(object other)
@@ -259,31 +203,18 @@ namespace UnityEngine
 
         public override int GetHashCode()
         {
-            return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2);
+            return HashCode.Combine(x, y, z);
         }
 
         public override string ToString()
         {
-            return ToString(null, null);
+            return ToString("F2");
         }
 
         public string ToString(string format)
         {
-            return ToString(format, null);
-        }
-
-        public string ToString(string format, IFormatProvider formatProvider)
-        {
-            if (string.IsNullOrEmpty(format))
-            {
-                format = "F2";
-            }
-            if (formatProvider == null)
-            {
-                formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            }
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})",
-                x.ToString(format, formatProvider), y.ToString(format, formatProvider), z.ToString(format, formatProvider));
+            return "(" + x.ToString(format, CultureInfo.InvariantCulture) + ", " + y.ToString(format, CultureInfo.InvariantCulture)
+                + ", " + z.ToString(format, CultureInfo.InvariantCulture) + ")";
         }
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 
         public Vector3 center
         {
-            get => m_Center;
             set => m_Center = value;
         }
 

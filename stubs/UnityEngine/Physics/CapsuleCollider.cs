@@ -10,7 +10,6 @@ namespace UnityEngine
 
         public Vector3 center
         {
-            get => m_Center;
             set => m_Center = value;
         }
 

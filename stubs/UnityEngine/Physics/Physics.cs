@@ -105,7 +105,7 @@ namespace UnityEngine
             QueryTriggerInteraction queryTriggerInteraction)
         {
             var hits = new List<RaycastHit>();
-            if (direction.sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon || !(maxDistance >= 0f))
+            if (direction == Vector3.zero || !(maxDistance >= 0f))
             {
                 return hits;
             }
@@ -143,7 +143,7 @@ namespace UnityEngine
             }
 
             var normal = Vector3.zero;
-            float side = Mathf.Abs(offset[axis]) > Vector3.kEpsilon ? offset[axis] : -direction[axis];
+            float side = offset[axis] != 0f ? offset[axis] : -direction[axis];
             normal[axis] = side >= 0f ? 1f : -1f;
             return normal;
         }

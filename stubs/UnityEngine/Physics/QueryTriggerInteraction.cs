@@ -3,8 +3,8 @@ namespace UnityEngine
 {
     public enum QueryTriggerInteraction
     {
-        UseGlobal = 0,
-        Ignore = 1,
-        Collide = 2
+        UseGlobal,
+        Ignore,
+        Collide
     }
 }

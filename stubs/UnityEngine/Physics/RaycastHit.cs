@@ -18,17 +18,9 @@ namespace UnityEngine
 
         public Collider collider => m_Collider;
 
-        public Vector3 point
-        {
-            get => m_Point;
-            set => m_Point = value;
-        }
+        public Vector3 point => m_Point;
 
-        public float distance
-        {
-            get => m_Distance;
-            set => m_Distance = value;
-        }
+        public float distance => m_Distance;
 
         public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
 

@@ -51,7 +51,6 @@ namespace UnityEngine
         /// <summary>In the body's local space.</summary>
         public Vector3 centerOfMass
         {
-            get => _centerOfMass;
             set => _centerOfMass = value;
         }
 
@@ -71,7 +70,7 @@ namespace UnityEngine
             }
 
             float falloff = explosionRadius > 0f ? 1f - distance / explosionRadius : 1f;
-            Vector3 direction = distance > Vector3.kEpsilon ? offset / distance : Vector3.up;
+            Vector3 direction = distance > 0f ? offset / distance : Vector3.up;
             PendingVelocityChange += direction * (explosionForce * falloff / m_Mass * Time.fixedDeltaTime);
         }
     }

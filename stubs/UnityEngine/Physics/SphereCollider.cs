@@ -8,7 +8,6 @@ namespace UnityEngine
 
         public float radius
         {
-            get => m_Radius;
             set => m_Radius = value;
         }
 

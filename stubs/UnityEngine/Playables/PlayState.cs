@@ -3,7 +3,7 @@ namespace UnityEngine.Playables
 {
     public enum PlayState
     {
-        Paused = 0,
-        Playing = 1
+        Paused,
+        Playing
     }
 }

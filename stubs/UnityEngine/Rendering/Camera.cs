@@ -26,7 +26,6 @@ namespace UnityEngine
 
         public RenderTexture targetTexture
         {
-            get => m_TargetTexture;
             set => m_TargetTexture = value;
         }
 

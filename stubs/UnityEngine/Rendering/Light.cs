@@ -5,10 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] private Color m_Color = Color.white;
 
-        public Color color
-        {
-            get => m_Color;
-            set => m_Color = value;
-        }
+        public Color color => m_Color;
     }
 }

@@ -39,13 +39,10 @@ namespace UnityEngine
 
         public Color color
         {
-            get => GetColor(ColorId);
             set => SetColor(ColorId, value);
         }
 
         public void SetColor(int nameID, Color value) => _colors[nameID] = value;
-
-        public Color GetColor(int nameID) => _colors.TryGetValue(nameID, out Color value) ? value : Color.white;
 
         public void SetTexture(int nameID, Texture value) => _textures[nameID] = value;
     }

@@ -3,20 +3,14 @@ namespace UnityEngine
 {
     public class RenderTexture : Texture
     {
-        private bool _created;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
-
-        public int depth { get; set; }
 
         public bool Create()
         {
-            _created = true;
             return true;
         }
     }

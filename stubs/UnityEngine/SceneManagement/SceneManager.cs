@@ -14,8 +14,7 @@ namespace UnityEngine.SceneManagement
 
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single
     }
 
     public static class SceneManager

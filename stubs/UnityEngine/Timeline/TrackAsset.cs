@@ -10,7 +10,6 @@ namespace UnityEngine.Timeline
         /// <summary>Stand-in only: where the track's last clip ends, which Unity reads from the clips.</summary>
         public double end
         {
-            get => m_End;
             set => m_End = value;
         }
 

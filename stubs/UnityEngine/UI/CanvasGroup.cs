@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_Alpha = 1f;
         [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
 
         public float alpha
         {
@@ -13,10 +12,6 @@ namespace UnityEngine
             set => m_Alpha = value;
         }
 
-        public bool interactable
-        {
-            get => m_Interactable;
-            set => m_Interactable = value;
-        }
+        public bool interactable => m_Interactable;
     }
 }

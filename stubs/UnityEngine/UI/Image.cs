@@ -8,15 +8,11 @@ namespace UnityEngine.UI
 
         public enum Type
         {
-            Simple,
-            Sliced,
-            Tiled,
             Filled
         }
 
         public Sprite sprite
         {
-            get => m_Sprite;
             set => m_Sprite = value;
         }
 
@@ -26,8 +22,14 @@ namespace UnityEngine.UI
             set => m_FillAmount = Mathf.Clamp01(value);
         }
 
-        public Type type { get; set; }
+        public Type type
+        {
+            set { }
+        }
 
-        public float alphaHitTestMinimumThreshold { get; set; }
+        public float alphaHitTestMinimumThreshold
+        {
+            set { }
+        }
     }
 }

@@ -15,11 +15,7 @@ namespace UnityEngine.UI
         [SerializeField] private Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
         [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
-        public ScrollRectEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
+        public ScrollRectEvent onValueChanged => m_OnValueChanged;
 
         public float horizontalNormalizedPosition
         {

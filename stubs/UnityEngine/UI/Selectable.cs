@@ -6,7 +6,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private Graphic m_TargetGraphic;
 
         public bool interactable
         {
@@ -34,10 +33,6 @@ namespace UnityEngine.UI
             }
 
             return true;
-        }
-
-        public virtual void Select()
-        {
         }
     }
 }

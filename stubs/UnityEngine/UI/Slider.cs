@@ -19,7 +19,6 @@ namespace UnityEngine.UI
 
         public float maxValue
         {
-            get => m_MaxValue;
             set
             {
                 if (m_MaxValue != value)
@@ -32,7 +31,6 @@ namespace UnityEngine.UI
 
         public bool wholeNumbers
         {
-            get => m_WholeNumbers;
             set
             {
                 if (m_WholeNumbers != value)
@@ -49,11 +47,7 @@ namespace UnityEngine.UI
             set => Set(value);
         }
 
-        public SliderEvent onValueChanged
-        {
-            get => m_OnValueChanged;
-            set => m_OnValueChanged = value;
-        }
+        public SliderEvent onValueChanged => m_OnValueChanged;
 
         private void Set(float input)
         {

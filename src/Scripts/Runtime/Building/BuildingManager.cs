@@ -6,7 +6,6 @@ using _Project.Scripts.Runtime.Building.Buildables;
 using RenvaVo;
 using Template.Scripts.LocatorServices;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.Building
 {

@@ -1,7 +1,6 @@
 using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.LocatorServices;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.Camera
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.OfficeComputer
 {

@@ -7,7 +7,6 @@ namespace UnityEngine.Rendering.Universal
 
         public Material material
         {
-            get => m_Material;
             set => m_Material = value;
         }
     }

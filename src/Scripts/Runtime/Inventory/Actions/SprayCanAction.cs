@@ -7,7 +7,6 @@ using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.Inventory.Controllers;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.Weldable;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.Inventory.Actions
 {

@@ -1,7 +1,6 @@
 using System;
 using _Project.Scripts.Runtime.Common.Utilites;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
 {

@@ -3,7 +3,6 @@ using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.Utils;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
 using _Project.Scripts.Runtime.TrafficSystem.VehicleController;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States
 {
