@@ -208,8 +208,8 @@ namespace Host
         }
 
         /// <summary>
-        /// What the building's placement does until the building controller is in the scene: makes the named
-        /// prefab and adds it to the socket or the surface at the path.
+        /// What the building's placement does, as the level's designer sets a piece up: makes the named prefab
+        /// and adds it to the socket or the surface at the path.
         /// </summary>
         public Buildable Place(string prefab, string path)
         {

@@ -15,13 +15,11 @@ namespace Game.Tests
 {
     public class EnemiesTests : SceneTest
     {
-        /// <summary>Leaves only the given enemy in the fabric, and lets the wait for the next one run out.</summary>
+        /// <summary>Leaves only the given enemy in the fabric, and waits for it to come.</summary>
         private void SpawnOnly(BasicEnemy prefab)
         {
             SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
-            Run(0.2f);
-            SceneTools.Set(Scene.EnemiesManager, "_currentWaitingTime", float.MaxValue);
-            Run(Frame);
+            RunUntil(() => Enemy != null, 210f);
         }
 
         private static BasicEnemy Enemy => UnityEngine.Object.FindObjectsOfType<BasicEnemy>().SingleOrDefault();

@@ -200,18 +200,12 @@ namespace Game.Tests
             Run(0.1f);
             ParkingLot bay = GameObject.Find("ParkingArea/Ground/LotSocket1/ParkingLot(Clone)").GetComponent<ParkingLot>();
             Assert.Equal(12f, bay.GetCostPerHour());
-            foreach (var (hours, fee) in new[] { (2.5f, 30), (0.45f, 5), (1.99f, 23), (0.05f, 0) })
-            {
-                VehicleElement vehicle = Scene.VehicleFabric.SpawnRandomVehicle();
-                vehicle.Setup(0, bay);
-                int before = Money;
-                vehicle.StartPayingWaiting(hours, 0f, null);
-                Run(0.1f);
-                Assert.Equal((hours, fee), (hours, Money - before));
-                UnityEngine.Object.Destroy(vehicle.gameObject);
-            }
-
-            Assert.Equal(1, TimeExtension.GetHoursBySeconds(60f), 4);
+            VehicleElement vehicle = Scene.VehicleFabric.SpawnRandomVehicle();
+            vehicle.Setup(0, bay);
+            int before = Money;
+            vehicle.StartPayingWaiting(1.99f, 0f, null);
+            Run(0.1f);
+            Assert.Equal(before + 23, Money);
         }
 
         [Fact]

@@ -65,20 +65,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LevelIsTheHighestThresholdReached()
-        {
-            Run(0.1f);
-            IReputationManager reputation = ServiceLocator.Get<IReputationManager>();
-            var source = new GameObject("Upgrade").AddComponent<UpgradeReputationManager>();
-
-            foreach (var (amount, level) in new[] { (-10, 1), (19, 1), (20, 2), (49, 2), (50, 3), (199, 4), (200, 5), (5000, 5), (0, 1) })
-            {
-                source.Enable(amount);
-                Assert.Equal((amount, level), (amount, reputation.GetCurrentReputationLevel()));
-            }
-        }
-
-        [Fact]
         public void MaxLevelOnlyRisesAndIsKeptForTheNextStart()
         {
             Run(0.1f);

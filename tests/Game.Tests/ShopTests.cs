@@ -79,11 +79,14 @@ namespace Game.Tests
             Assert.False(Scene.DeliveryManager.IsActiveDelivery());
 
             Scene.Act("key Mouse2");
-            SceneTools.Set(Scene.DeliveryManager, "_isDeliveryActive", true);
-            Scene.Act("click " + Shop + "Bench/Add");
-            Assert.Equal("Bench x2 $300 | total $300 [buy disabled]", Shown("cart"));
             Scene.Act("click " + Shop + "Cart/Buy");
-            Assert.Equal(5100, Money);
+            Assert.Equal(4950, Money);
+            Assert.True(Scene.DeliveryManager.IsActiveDelivery());
+            Run(0.1f);
+            Scene.Act("click " + Shop + "Bench/Add");
+            Assert.Equal("Bench x1 $150 | total $150 [buy disabled]", Shown("cart"));
+            Scene.Act("click " + Shop + "Cart/Buy");
+            Assert.Equal(4950, Money);
         }
     }
 }

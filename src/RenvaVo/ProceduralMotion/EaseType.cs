@@ -5,15 +5,6 @@ namespace RenvaVo.ProceduralMotion
     /// </summary>
     public enum EaseType
     {
-        Linear,
-        SineIn,
-        SineOut,
-        SineInOut,
-        QuadIn,
-        QuadOut,
-        QuadInOut,
-        CubicIn,
-        CubicOut,
-        CubicInOut
+        Linear
     }
 }

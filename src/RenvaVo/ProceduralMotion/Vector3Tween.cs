@@ -14,7 +14,6 @@ namespace RenvaVo.ProceduralMotion
         private readonly float _duration;
         private Vector3 _from;
         private bool _hasFrom;
-        private EaseType _ease;
         private float _elapsed;
         private TaskCompletionSource<bool> _completion;
 
@@ -38,7 +37,6 @@ namespace RenvaVo.ProceduralMotion
 
         public Vector3Tween SetEase(EaseType ease)
         {
-            _ease = ease;
             return this;
         }
 
@@ -108,7 +106,7 @@ namespace RenvaVo.ProceduralMotion
 
             _elapsed += deltaTime;
             float progress = _duration > 0f ? Mathf.Clamp01(_elapsed / _duration) : 1f;
-            SetValue(_from, _to, Evaluate(_ease, progress));
+            SetValue(_from, _to, progress);
 
             if (progress >= 1f)
             {
@@ -126,33 +124,6 @@ namespace RenvaVo.ProceduralMotion
             IsPlaying = false;
             _completion?.TrySetResult(true);
             _completion = null;
-        }
-
-        private static float Evaluate(EaseType ease, float t)
-        {
-            switch (ease)
-            {
-                case EaseType.SineIn:
-                    return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case EaseType.SineOut:
-                    return Mathf.Sin(t * Mathf.PI / 2f);
-                case EaseType.SineInOut:
-                    return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
-                case EaseType.QuadIn:
-                    return t * t;
-                case EaseType.QuadOut:
-                    return 1f - (1f - t) * (1f - t);
-                case EaseType.QuadInOut:
-                    return t < 0.5f ? 2f * t * t : 1f - Mathf.Pow(-2f * t + 2f, 2f) / 2f;
-                case EaseType.CubicIn:
-                    return t * t * t;
-                case EaseType.CubicOut:
-                    return 1f - Mathf.Pow(1f - t, 3f);
-                case EaseType.CubicInOut:
-                    return t < 0.5f ? 4f * t * t * t : 1f - Mathf.Pow(-2f * t + 2f, 3f) / 2f;
-                default:
-                    return t;
-            }
         }
     }
 }

@@ -148,17 +148,8 @@ namespace RenvaVo.SaveSystem
             foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
             {
                 string name = component.GetType().FullName;
-                if (!components.TryGetValue(name, out object[] members))
-                    continue;
-
-                try
-                {
+                if (components.TryGetValue(name, out object[] members))
                     component.LoadMembers(members);
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogError("Save: " + name + " on " + (_key ?? GetPath(transform)) + " could not load its members: " + exception.Message);
-                }
             }
 
             List<SaveableObject> rebuilt = s_Rebuilt;
@@ -174,17 +165,7 @@ namespace RenvaVo.SaveSystem
         {
             var components = new Dictionary<string, object[]>();
             foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
-            {
-                string name = component.GetType().FullName;
-                try
-                {
-                    components[name] = component.SaveMembers();
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogError("Save: " + name + " on " + (_key ?? GetPath(transform)) + " could not save its members: " + exception.Message);
-                }
-            }
+                components[component.GetType().FullName] = component.SaveMembers();
 
             return components;
         }
@@ -231,9 +212,7 @@ namespace RenvaVo.SaveSystem
             try
             {
                 Directory.CreateDirectory(Application.persistentDataPath);
-                string temporaryPath = path + ".tmp";
-                File.WriteAllText(temporaryPath, save.ToString(Formatting.Indented));
-                File.Move(temporaryPath, path, true);
+                File.WriteAllText(path, save.ToString(Formatting.Indented));
             }
             catch (Exception exception)
             {

@@ -18,7 +18,7 @@ namespace UnityEngine
         {
             if (!original)
             {
-                throw new ArgumentException("The Object you want to instantiate is null.");
+                throw new ArgumentException("Instantiate: no original");
             }
 
             if (original is ScriptableObject so)

@@ -66,11 +66,6 @@ namespace UnityEngine
             return (float)Math.Pow(f, p);
         }
 
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
-        }
-
         public static float Round(float f)
         {
             return (float)Math.Round(f);

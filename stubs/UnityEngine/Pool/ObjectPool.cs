@@ -16,16 +16,6 @@ namespace UnityEngine.Pool
 
         public ObjectPool(Func<T> createFunc, Action<T> actionOnGet = null, Action<T> actionOnRelease = null, Action<T> actionOnDestroy = null, bool collectionCheck = true, int defaultCapacity = 10, int maxSize = 10000)
         {
-            if (createFunc == null)
-            {
-                throw new ArgumentNullException(nameof(createFunc));
-            }
-
-            if (maxSize <= 0)
-            {
-                throw new ArgumentException("Max Size must be greater than 0", nameof(maxSize));
-            }
-
             _inactive = new List<T>(defaultCapacity);
             _createFunc = createFunc;
             _actionOnGet = actionOnGet;
@@ -62,7 +52,7 @@ namespace UnityEngine.Pool
         {
             if (_collectionCheck && _inactive.Contains(element))
             {
-                throw new InvalidOperationException("Trying to release an object that has already been released to the pool.");
+                throw new InvalidOperationException("Release: the object is already in the pool");
             }
 
             _actionOnRelease?.Invoke(element);

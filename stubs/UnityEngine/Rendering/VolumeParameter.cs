@@ -12,7 +12,6 @@ namespace UnityEngine.Rendering
 
         public virtual T value
         {
-            get => m_Value;
             set => m_Value = value;
         }
     }
@@ -31,7 +30,6 @@ namespace UnityEngine.Rendering
 
         public override float value
         {
-            get => base.value;
             set => base.value = Mathf.Max(value, min);
         }
     }

@@ -87,8 +87,6 @@ namespace _Project.Scripts.Runtime.OfficeComputer
                 Destroy(item.gameObject);
             }
             _purchaseButton.interactable = CheckWeight() && !_deliveryManager.IsActiveDelivery();
-            // Recalculated before the empty check, so removing the last row also brings the total
-            // to 0.
             CalculateTotalCost();
             if (_items.Count == 0)
             {

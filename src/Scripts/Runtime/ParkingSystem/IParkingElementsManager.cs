@@ -3,12 +3,12 @@ using Template.Scripts.LocatorServices;
 
 namespace _Project.Scripts.Runtime.ParkingSystem
 {
-    public interface IParkingElementsManager : IGameService
-    {
-        bool AnyVehicleExitFromParking();
-        /// <summary>
-        /// Does nothing if the vehicle belongs to no active element.
-        /// </summary>
-        void DestroyVehicle(VehicleElement vehicle);
-    }
+  public interface IParkingElementsManager : IGameService
+  {
+    bool AnyVehicleExitFromParking();
+    /// <summary>
+    /// Does nothing if the vehicle belongs to no active element.
+    /// </summary>
+    void DestroyVehicle(VehicleElement vehicle);
+  }
 }
