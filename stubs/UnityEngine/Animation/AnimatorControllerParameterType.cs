@@ -3,9 +3,9 @@ namespace UnityEngine
 {
     public enum AnimatorControllerParameterType
     {
-        Float = 1,
-        Int = 3,
-        Bool = 4,
-        Trigger = 9
+        Float,
+        Int,
+        Bool,
+        Trigger
     }
 }

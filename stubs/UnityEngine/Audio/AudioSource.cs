@@ -17,11 +17,20 @@ namespace UnityEngine
             set => m_AudioClip = value;
         }
 
-        public float volume { get; set; } = 1f;
+        public float volume
+        {
+            set { }
+        }
 
-        public float pitch { get; set; } = 1f;
+        public float pitch
+        {
+            set { }
+        }
 
-        public bool loop { get; set; }
+        public bool loop
+        {
+            set { }
+        }
 
         public float maxDistance
         {

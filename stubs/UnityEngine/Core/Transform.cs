@@ -7,8 +7,8 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
-        Self = 1
+        World,
+        Self
     }
 
     public class Transform : Component, IEnumerable
