@@ -5,8 +5,10 @@ using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.Common.Utilites.TimeUtils;
 using _Project.Scripts.Runtime.Events;
 using _Project.Scripts.Runtime.Interaction;
+using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
 using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem;
+using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
 using _Project.Scripts.Runtime.VendingMachines;
 using _Project.Scripts.Runtime.Workstations;
 using RenvaVo;
@@ -31,6 +33,8 @@ namespace Host
         public const int DayPedestrians = 6;
 
         public const int NightPedestrians = 3;
+
+        public const float CrossingBlockSeconds = 4f;
 
         public VendingMachine StreetVendingMachine { get; private set; }
 
@@ -142,28 +146,32 @@ namespace Host
         }
 
         /// <summary>
-        /// A traffic light whose red line is an obstacle on the vehicles' layer while yellow or red, and a crossing that
-        /// lets one car through every two seconds. The crossing registers with the road network's traffic manager, or
-        /// with a traffic manager of its own while the scene has no road network.
+        /// A traffic light on the street the cars come in by, whose red line across the road is an obstacle on the
+        /// vehicles' layer while yellow or red, and the crossing at the street's end, the junction that takes the
+        /// cars on to the lot's entry lane or the storage road and lets one car through every four seconds.
         /// </summary>
         private void BuildTrafficControl(Transform street)
         {
+            var spawnStreet = GameObject.Find("Roads/SpawnStreet").GetComponent<Spline>();
             GameObject light = NewObject("TrafficLight", street);
-            light.transform.position = new Vector3(0f, 0f, -15f);
+            light.transform.position = new Vector3(-42f, 0f, -30f);
             GameObject redLine = NewObject("RedCollider", light.transform);
             redLine.layer = LayerMask.NameToLayer("Vehicle");
             redLine.transform.localPosition = new Vector3(0f, 1f, 0f);
-            redLine.AddComponent<BoxCollider>().size = new Vector3(6f, 2f, 0.5f);
+            redLine.AddComponent<BoxCollider>().size = new Vector3(0.5f, 2f, 6f);
             TrafficLight = light.AddComponent<SimpleTrafficLight>();
             Set(TrafficLight, "currentState", TrafficLight.State.Red);
             Set(TrafficLight, "_redCollider", redLine);
 
             GameObject crossing = NewObject("Crossing", street);
-            crossing.transform.position = new Vector3(-10f, 0f, -15f);
+            crossing.transform.position = new Vector3(-26f, 0f, -30f);
             Crossing = crossing.AddComponent<Intersection>();
             Set(Crossing, "_canBlock", true);
-            Set(Crossing, "_blockTime", 2f);
-            Set(Crossing, "_connections", new List<IntersectionConnection>());
+            Set(Crossing, "_blockTime", CrossingBlockSeconds);
+            Set(Crossing, "_connections", new List<IntersectionConnection>
+            {
+                new IntersectionConnection { Entry = spawnStreet, Exit = new List<Spline> { GameObject.Find("Roads/EntryLane").GetComponent<Spline>(), StorageRoad } }
+            });
         }
 
         /// <summary>
@@ -239,7 +247,22 @@ namespace Host
 
         private string TrafficLightLine()
         {
-            return TrafficLight.CurrentState.ToString().ToLowerInvariant();
+            int waiting = StoppedCars(TrafficLight.transform.position.x - 15f, TrafficLight.transform.position.x);
+            return TrafficLight.CurrentState.ToString().ToLowerInvariant() + (waiting > 0 ? " | " + waiting + " waiting" : "");
+        }
+
+        /// <summary>Whether the crossing lets the next car through, and the cars it holds on the street's last stretch.</summary>
+        private string CrossingLine()
+        {
+            int held = StoppedCars(TrafficLight.transform.position.x, Crossing.transform.position.x);
+            return ((float)Get(Crossing, "_endBlockTime") > Time.time ? "blocked" : "open") + (held > 0 ? " | " + held + " held" : "");
+        }
+
+        /// <summary>The cars standing still on the street in from the spawn point between the two x.</summary>
+        private int StoppedCars(float fromX, float toX)
+        {
+            return Object.FindObjectsOfType<VehicleElement>().Count(x => Mathf.Abs(x.transform.position.z - TrafficLight.transform.position.z) < 2f && x.transform.position.x > fromX
+                && x.transform.position.x < toX && x.GetComponent<Rigidbody>().velocity.magnitude < 0.1f);
         }
 
         private static string StreetEventsLine()
@@ -265,6 +288,7 @@ namespace Host
             yield return Line("street", StreetLine());
             yield return Line("street vending", VendingLine());
             yield return Line("traffic light", TrafficLightLine());
+            yield return Line("crossing", CrossingLine());
             yield return Line("street events", StreetEventsLine());
         }
     }

@@ -29,8 +29,9 @@ namespace Host
 {
     /// <summary>
     /// The roads: the traffic manager, the splines with their points and the intersections that join them (the
-    /// street in from the spawn point, the lot's entry lane and aisle, the exit lane through the exit gate, the
-    /// street out to the despawn point); the customer car prefab and its fabric and colour palette; the exit gate
+    /// street in from the spawn point, which the street's crossing joins to the lot's entry lane and the storage
+    /// road; the lot's entry lane and aisle, the exit lane through the exit gate, the street out to the despawn
+    /// point); the customer car prefab and its fabric and colour palette; the exit gate
     /// with its socket, the automatic gate built in it, and the manual gate and its debris as prefabs.
     /// </summary>
     public sealed partial class GameScene
@@ -72,8 +73,7 @@ namespace Host
                 new Vector3(0f, 0f, 2f), new Vector3(4f, 0f, 2f), new Vector3(12f, 0f, 2f), new Vector3(24f, 0f, 2f));
             Spline exitLane = Road(roads, "ExitLane", LotSpeed, new Vector3(28f, 0f, -2f), new Vector3(28f, 0f, -8f), new Vector3(28f, 0f, -34f));
             Spline despawnStreet = Road(roads, "DespawnStreet", StreetSpeed, new Vector3(32f, 0f, -38f), new Vector3(60f, 0f, -38f), new Vector3(90f, 0f, -38f));
-            Spline storageRoad = BuildStorageRoads(roads);
-            Junction(roads, "LotEntrance", new Vector3(-26f, 0f, -30f), spawnStreet, entryLane, storageRoad);
+            BuildStorageRoads(roads);
             Junction(roads, "AisleCorner", new Vector3(-26f, 0f, 2f), entryLane, Aisle);
             Junction(roads, "ExitCorner", new Vector3(28f, 0f, 2f), Aisle, exitLane);
             Junction(roads, "StreetExit", new Vector3(28f, 0f, -38f), exitLane, despawnStreet);

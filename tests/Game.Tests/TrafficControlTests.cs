@@ -1,5 +1,5 @@
 using System.Linq;
-using _Project.Scripts.Runtime.TrafficSystem.VehicleController;
+using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -9,48 +9,53 @@ namespace Game.Tests
     public class TrafficControlTests : SceneTest
     {
         [Fact]
-        public void LightCyclesRedGreenYellowAndTheCrossingLetsOneCarThroughPerBlockTime()
+        public void LightCyclesRedGreenYellowAndItsRedLineStandsWhileNotGreen()
         {
             GameObject redLine = GameObject.Find("Street/TrafficLight/RedCollider");
             Run(9.9f);
-            Assert.Equal("red", Shown("traffic light"));
+            Assert.StartsWith("red", Shown("traffic light"));
             Assert.True(redLine.activeSelf);
             Run(0.2f);
-            Assert.Equal("green", Shown("traffic light"));
+            Assert.StartsWith("green", Shown("traffic light"));
             Assert.False(redLine.activeSelf);
             Run(10f);
-            Assert.Equal("yellow", Shown("traffic light"));
+            Assert.StartsWith("yellow", Shown("traffic light"));
             Assert.True(redLine.activeSelf);
             Run(2.1f);
-            Assert.Equal("red", Shown("traffic light"));
+            Assert.StartsWith("red", Shown("traffic light"));
             Assert.True(redLine.activeSelf);
-
-            Assert.True(Scene.Crossing.TryPass());
-            Assert.False(Scene.Crossing.TryPass());
-            Run(1.9f);
-            Assert.False(Scene.Crossing.TryPass());
-            Run(0.2f);
-            Assert.True(Scene.Crossing.TryPass());
-            Assert.False(Scene.Crossing.TryPass());
         }
 
         [Fact]
-        public void CarSensorSeesTheRedLineOnlyWhileTheLightIsNotGreen()
+        public void ACustomerCarWaitsAtTheRedLightAndGoesOnGreen()
         {
-            var car = new GameObject("Car");
-            car.transform.position = new Vector3(0f, 1f, -22f);
-            var sensor = car.AddComponent<CarSensor>();
-            SceneTools.Set(sensor, "obstacleLayers", (LayerMask)(1 << LayerMask.NameToLayer("Vehicle")));
-            sensor.Enable();
+            RunUntil(() => Shown("traffic light") == "red | 1 waiting", 10f);
+            Run(0.5f);
+            VehicleElement car = Scene.Cars[0].Vehicle;
+            Vector3 stop = car.transform.position;
+            Assert.True(stop.x < Scene.TrafficLight.transform.position.x);
 
-            Run(1f);
-            Assert.True(sensor.IsObstacleDetected);
-            Run(10f);
+            RunUntil(() => Shown("traffic light") != "red | 1 waiting", 10f);
+            Assert.Equal("green | 1 waiting", Shown("traffic light"));
+            Assert.Equal(stop, car.transform.position);
+            RunUntil(() => car.transform.position.x > Scene.TrafficLight.transform.position.x, 5f);
             Assert.Equal("green", Shown("traffic light"));
-            Assert.False(sensor.IsObstacleDetected);
-            Run(10f);
-            Assert.Equal("yellow", Shown("traffic light"));
-            Assert.True(sensor.IsObstacleDetected);
+        }
+
+        [Fact]
+        public void TheCrossingLetsTheCarsTheGreenLightReleasesThroughOneAPerBlockTime()
+        {
+            RunUntil(() => Shown("traffic light") == "red | 2 waiting", 120f);
+            VehicleElement[] queue = Scene.Cars.Select(x => x.Vehicle).Where(x => x.transform.position.z < -29f).OrderByDescending(x => x.transform.position.x).ToArray();
+            RunUntil(() => Shown("crossing") == "blocked", 15f);
+            float firstThrough = Time.time;
+            Assert.True(queue[0].transform.position.x > Scene.TrafficLight.transform.position.x);
+
+            RunUntil(() => Shown("crossing") == "blocked | 1 held", 5f);
+            Vector3 held = queue[1].transform.position;
+            RunUntil(() => queue[1].transform.position != held, 5f);
+            Assert.InRange(Time.time - firstThrough, GameScene.CrossingBlockSeconds, GameScene.CrossingBlockSeconds + 0.5f);
+            Assert.Equal("blocked", Shown("crossing"));
         }
     }
 }
