@@ -9,6 +9,7 @@ using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
 using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem;
 using _Project.Scripts.Runtime.TrafficSystem.RoadSystem.SplineSystem;
+using _Project.Scripts.Runtime.TrashSystem;
 using _Project.Scripts.Runtime.VendingMachines;
 using _Project.Scripts.Runtime.Workstations;
 using RenvaVo;
@@ -35,6 +36,9 @@ namespace Host
         public const int NightPedestrians = 3;
 
         public const float CrossingBlockSeconds = 4f;
+
+        /// <summary>The street's walkways, the NavMesh area "Street" (the first of the project's own areas).</summary>
+        public static readonly Bounds StreetArea = new Bounds(new Vector3(2.5f, 0f, -14f), new Vector3(50f, 2f, 10f));
 
         public VendingMachine StreetVendingMachine { get; private set; }
 
@@ -117,6 +121,7 @@ namespace Host
             Set(vending, "_interactionData", new List<InteractionData> { new InteractionData() });
             BuildablePrefabs.Add("SodaMachine", buildable);
 
+            NavMesh.AddAreaVolume(StreetArea, NavMesh.GetAreaFromName("Street"));
             GameObject sidewalk = NewObject("Sidewalk", street);
             sidewalk.transform.position = new Vector3(10f, 0f, -11f);
             sidewalk.AddComponent<BoxCollider>().size = new Vector3(30f, 0.1f, 2f);
@@ -130,14 +135,16 @@ namespace Host
             var animator = customer.AddComponent<Animator>();
             var agent = customer.AddComponent<NavMeshAgent>();
             agent.speed = 1.5f;
-            Set(customer.AddComponent<CharacterElementTrashManager>(), "_supplyThrashLinks", new List<CharacterElementTrashManager.SupplyThrashLink>());
+            var can = ((List<Trash>)Get(Object.FindObjectOfType<GlobalTrashManager>(), "charactersTrash"))[0];
+            var sodaLitter = Set(Set(new CharacterElementTrashManager.SupplyThrashLink(), "_supplyDefinition", new DataIdReference<ItemDefinition>(150)), "_trashPrefab", can);
+            Set(customer.AddComponent<CharacterElementTrashManager>(), "_supplyThrashLinks", new List<CharacterElementTrashManager.SupplyThrashLink> { sodaLitter });
             var element = customer.AddComponent<TemporaryCharacterElement>();
             Set(element, "_agent", agent);
             Set(element, "_animator", animator);
 
             GameObject customers = NewObject("VendingMachinesCharacters", street);
             GameObject spawn = NewObject("SpawnPoint", customers.transform);
-            spawn.transform.position = new Vector3(16f, 0f, -12f);
+            spawn.transform.position = new Vector3(24f, 0f, -12f);
             var spawner = customers.AddComponent<VendingMachinesCharacters>();
             Set(spawner, "_characterElements", new List<TemporaryCharacterElement> { element });
             Set(spawner, "_spawnPoint", spawn.transform);
@@ -241,8 +248,9 @@ namespace Host
         private static string VendingLine()
         {
             VendingMachine[] machines = Object.FindObjectsOfType<VendingMachine>();
-            return machines.Length == 0 ? "none" : string.Join(" | ", machines.Select(x => "stock " + x.CurrentQuantity + "/" + x.MaxQuantity
-                + ", queue " + ((List<IQueueElement>)Get(x, "_queue")).Count + (x.CurrentUser != null ? ", in use" : ", free")));
+            int litter = Object.FindObjectsOfType<Trash>().Count(x => StreetArea.Contains(x.transform.position - Vector3.up));
+            return (machines.Length == 0 ? "none" : string.Join(" | ", machines.Select(x => "stock " + x.CurrentQuantity + "/" + x.MaxQuantity
+                + ", queue " + ((List<IQueueElement>)Get(x, "_queue")).Count + (x.CurrentUser != null ? ", in use" : ", free")))) + (litter > 0 ? " | litter " + litter : "");
         }
 
         private string TrafficLightLine()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.LocatorServices;
+using _Project.Scripts.Runtime.TrashSystem;
 using _Project.Scripts.Runtime.VendingMachines;
 using _Project.Scripts.Runtime.Workstations;
 using Host;
@@ -39,18 +40,35 @@ namespace Game.Tests
         [Fact]
         public void WalkInCustomersQueueBuyAndLeave()
         {
-            Run(8f);
-            Assert.Equal("stock 9/10, queue 0, in use", Shown("street vending"));
+            RunUntil(() => Shown("street vending").StartsWith("stock 9/10"), 15f);
+            Assert.Equal("stock 9/10, queue 1, in use", Shown("street vending"));
             Assert.Equal("$ 5005", Scene.MoneyText.text);
-            TemporaryCharacterElement first = Object.FindObjectsOfType<TemporaryCharacterElement>().Single();
+            TemporaryCharacterElement first = FirstCustomer();
             Assert.True(Vector3.Distance(first.transform.position, Scene.StreetVendingMachine.VendingPlace.position) <= 1.01f);
 
-            Run(10f);
+            RunUntil(() => Shown("street vending").StartsWith("stock 8/10"), 10f);
             Assert.Equal("stock 8/10, queue 1, in use", Shown("street vending"));
             Assert.Equal("$ 5010", Scene.MoneyText.text);
 
-            Run(4f);
-            Assert.False(first);
+            RunUntil(() => !first, 15f);
+        }
+
+        [Fact]
+        public void AWalkInCustomerDropsTheCanOfTheSodaItBoughtOnItsWayBack()
+        {
+            RunUntil(() => Shown("street vending").StartsWith("stock 9/10"), 15f);
+            TemporaryCharacterElement first = FirstCustomer();
+            RunUntil(() => Shown("street vending").EndsWith(" | litter 1"), 20f);
+
+            Trash can = Object.FindObjectsOfType<Trash>().Single(x => GameScene.StreetArea.Contains(x.transform.position - Vector3.up));
+            Assert.Equal("Litter(Clone)", can.name);
+            Assert.True(first);
+            Assert.True(Vector3.Distance(first.transform.position + Vector3.up, can.transform.position) < 1f);
+        }
+
+        private TemporaryCharacterElement FirstCustomer()
+        {
+            return Object.FindObjectsOfType<TemporaryCharacterElement>().OrderBy(x => Vector3.Distance(x.transform.position, Scene.StreetVendingMachine.VendingPlace.position)).First();
         }
 
         [Fact]
