@@ -13,7 +13,8 @@ namespace Host
     /// <summary>
     /// Litter: the trash zones it counts in (one on each bay, from the bay prefab; one over the parking area's
     /// ground; one over the lot's aisle), laid just under the floor so that nothing on the floor is hidden behind
-    /// them; and the drivers' litter made something the player picks up, as the scene's other litter is.
+    /// them; and the drivers' and the walk-in customers' litter made something the player picks up, as the scene's
+    /// other litter is.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -25,7 +26,7 @@ namespace Host
             _trashZones.Add(("road", NewTrashZone(GameObject.Find("Roads/Aisle").transform, new Vector3(1f, -0.1f, 2f), new Vector3(50f, 0.1f, 4f))));
 
             var trash = Object.FindObjectOfType<GlobalTrashManager>();
-            foreach (Trash litter in (List<Trash>)Get(trash, "charactersTrash"))
+            foreach (Trash litter in ((List<Trash>)Get(trash, "charactersTrash")).Append(_sodaCan))
             {
                 litter.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
                 var pickUp = litter.gameObject.AddComponent<TrashPickUp>();

@@ -49,7 +49,7 @@ namespace Host
             prefabs.SetActive(false);
 
             var trash = Object.FindObjectOfType<GlobalTrashManager>();
-            AddTo(trash, "charactersTrash", LitterPrefab(prefabs.transform));
+            AddTo(trash, "charactersTrash", LitterPrefab(prefabs.transform, "Litter"));
 
             CharactersFabric = ScriptableObject.CreateInstance<CharactersFabric>();
             CharactersFabric.name = "CharactersFabric";
@@ -133,12 +133,16 @@ namespace Host
         }
 
         /// <summary>
-        /// A driver: walks on the navmesh, throws litter, and waits by a damaged car for the player to pay for the
+        /// A driver: a body that walks into triggers (out of the way of the player's and the tools' rays), walks on
+        /// the navmesh, throws litter, and waits by a damaged car for the player to pay for the
         /// damage (the prompt, the "!" over the head, and the notification when paid).
         /// </summary>
         private CharacterElement DriverPrefab(Transform holder, int index)
         {
             GameObject driver = NewObject("Driver", holder);
+            driver.layer = LayerMask.NameToLayer("Ignore Raycast");
+            driver.AddComponent<CapsuleCollider>().center = Vector3.up;
+            driver.AddComponent<Rigidbody>().isKinematic = true;
             var agent = driver.AddComponent<NavMeshAgent>();
             agent.speed = 3.5f;
             var animator = driver.AddComponent<Animator>();
@@ -167,10 +171,10 @@ namespace Host
             return element;
         }
 
-        /// <summary>A can a driver throws down; it counts against the bay's trash zone it lands in.</summary>
-        private Trash LitterPrefab(Transform holder)
+        /// <summary>A can a driver or a walk-in customer throws down; it counts against the trash zone it lands in.</summary>
+        private Trash LitterPrefab(Transform holder, string name)
         {
-            GameObject litter = NewObject("Litter", holder);
+            GameObject litter = NewObject(name, holder);
             var trash = litter.AddComponent<Trash>();
             Set(trash, "_reputationIncomeDatabase", ReputationIncomeDatabase);
             Set(trash, "_trashZoneMask", (LayerMask)1);

@@ -134,7 +134,7 @@ namespace Host
             TrashPickupPrefab("Trash", world).transform.position = new Vector3(1f, 0f, -4f);
 
             GameObject can = NewObject("TrashCan", world);
-            can.transform.position = new Vector3(2f, 0f, -3f);
+            can.transform.position = WanderPoints[1].position + new Vector3(0.8f, 0f, 0f);
             can.AddComponent<FreeBuildable>();
             GameObject trigger = NewObject("Opening", can.transform);
             trigger.transform.localPosition = new Vector3(0f, 1f, 0f);

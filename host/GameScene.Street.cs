@@ -40,6 +40,8 @@ namespace Host
         /// <summary>The street's walkways, the NavMesh area "Street" (the first of the project's own areas).</summary>
         public static readonly Bounds StreetArea = new Bounds(new Vector3(2.5f, 0f, -14f), new Vector3(50f, 2f, 10f));
 
+        private Trash _sodaCan;
+
         public VendingMachine StreetVendingMachine { get; private set; }
 
         public TrafficLight TrafficLight { get; private set; }
@@ -135,8 +137,8 @@ namespace Host
             var animator = customer.AddComponent<Animator>();
             var agent = customer.AddComponent<NavMeshAgent>();
             agent.speed = 1.5f;
-            var can = ((List<Trash>)Get(Object.FindObjectOfType<GlobalTrashManager>(), "charactersTrash"))[0];
-            var sodaLitter = Set(Set(new CharacterElementTrashManager.SupplyThrashLink(), "_supplyDefinition", new DataIdReference<ItemDefinition>(150)), "_trashPrefab", can);
+            _sodaCan = LitterPrefab(prefabs, "SodaCan");
+            var sodaLitter = Set(Set(new CharacterElementTrashManager.SupplyThrashLink(), "_supplyDefinition", new DataIdReference<ItemDefinition>(150)), "_trashPrefab", _sodaCan);
             Set(customer.AddComponent<CharacterElementTrashManager>(), "_supplyThrashLinks", new List<CharacterElementTrashManager.SupplyThrashLink> { sodaLitter });
             var element = customer.AddComponent<TemporaryCharacterElement>();
             Set(element, "_agent", agent);

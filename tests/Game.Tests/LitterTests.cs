@@ -1,4 +1,5 @@
 using System;
+using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -24,6 +25,15 @@ namespace Game.Tests
             Assert.Equal("Trash, 0 carriable", Scene.Shows("carrying"));
             Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
             Assert.Equal("bays 0, ground 0, road 0", Scene.Shows("litter"));
+        }
+
+        [Fact]
+        public void ADriverWalkingToTheWanderPointBesideTheTrashCanFillsIt()
+        {
+            RunUntil(() => Scene.Shows("trash cans") != "fill 0%", 120f);
+            Assert.Equal("fill 25%", Scene.Shows("trash cans"));
+            Vector3 can = GameObject.Find("World/TrashCan/Opening").transform.position;
+            Assert.Contains(UnityEngine.Object.FindObjectsOfType<CharacterElement>(), x => Vector3.Distance(x.transform.position + Vector3.up, can) < 1.5f);
         }
     }
 }

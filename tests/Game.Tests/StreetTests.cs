@@ -61,7 +61,7 @@ namespace Game.Tests
             RunUntil(() => Shown("street vending").EndsWith(" | litter 1"), 20f);
 
             Trash can = Object.FindObjectsOfType<Trash>().Single(x => GameScene.StreetArea.Contains(x.transform.position - Vector3.up));
-            Assert.Equal("Litter(Clone)", can.name);
+            Assert.Equal("SodaCan(Clone)", can.name);
             Assert.True(first);
             Assert.True(Vector3.Distance(first.transform.position + Vector3.up, can.transform.position) < 1f);
         }
