@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using _Project.Scripts.Runtime.Common.Utilites.TimeUtils;
 using _Project.Scripts.Runtime.Employee.CleanerSystem;
 using _Project.Scripts.Runtime.Employee.CleanerSystem.States;
@@ -29,8 +28,7 @@ namespace Host
     /// shifts and the manager that brings its workers in from the staff door; the worker prefabs (a navmesh walker
     /// with its states); the employee screen on the office computer, a tab beside the parking tab and the shop,
     /// with a tab per role and a row per shift. The guard patrols the last bought area along the open points,
-    /// joined here to the upgrades manager. A small vandal prefab stands in for the enemies' spawning so that a
-    /// guard has someone to chase.
+    /// joined here to the upgrades manager.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -54,16 +52,16 @@ namespace Host
             { typeof(GuardPatrolState), "patrolling" }, { typeof(GuardDefeatState), "chasing" }
         };
 
+        /// <summary>The ends of an area's patrol line, from the area's origin.</summary>
+        public static readonly Vector3 PatrolStart = new Vector3(-15f, 0f, 8f);
+        public static readonly Vector3 PatrolEnd = new Vector3(1f, 0f, 8f);
+
         private Transform _staffPrefabs;
-        private VandalEnemy _vandalPrefab;
         private Transform _employeeTabs;
 
         public EmployeesManager Employees { get; private set; }
 
         public Transform StaffDoor { get; private set; }
-
-        /// <summary>Where the stand-in vandal comes from and runs back to.</summary>
-        public Transform VandalHome { get; private set; }
 
         private void BuildEmployees()
         {
@@ -121,26 +119,24 @@ namespace Host
             Set(guardsManager, "_hirePosition", StaffDoor);
             Set(guardsManager, "_startWorkPosition", Point(guards, "Post", new Vector3(-20f, 0f, 0f)));
 
-            VandalHome = Point(root.transform, "VandalHome", new Vector3(20f, 0f, 30f));
-            _vandalPrefab = GuardTestVandalPrefab();
             BuildEmployeeScreen(ComputerScreen.transform);
         }
 
         /// <summary>
-        /// The open points hold the patrol line of each area (the aisle for the first) and read the last bought
-        /// area from the upgrades manager.
+        /// The open points hold the patrol line of each area, behind its bays between the graffiti spots, where the
+        /// vandals that come through the fence line go, and read the last bought area from the upgrades manager.
         /// </summary>
         private void JoinPatrolPoints()
         {
             var open = Object.FindObjectOfType<ParkingOpenPoints>();
             Set(open, "_upgradesManager", ParkingUpgrades);
-            for (int id = 1; id < AreaCount; id++)
+            for (int id = 0; id < AreaCount; id++)
             {
-                Transform area = GameObject.Find("ParkingArea (" + id + ")").transform;
+                Transform area = GameObject.Find(id == 0 ? "ParkingArea" : "ParkingArea (" + id + ")").transform;
                 AddTo(open, "_parkingPoints", new ParkingPoint
                 {
-                    StartPoint = Point(area, "PatrolStart", area.position + new Vector3(-22f, 0f, 2f)),
-                    EndPoint = Point(area, "PatrolEnd", area.position + new Vector3(24f, 0f, 2f))
+                    StartPoint = Point(area, "PatrolStart", area.position + PatrolStart),
+                    EndPoint = Point(area, "PatrolEnd", area.position + PatrolEnd)
                 });
             }
         }
@@ -183,46 +179,6 @@ namespace Host
             var trigger = sight.AddComponent<GuardRecognitionTrigger>();
             sight.SetActive(false);
             return Set(worker.AddComponent<Guard>(), "_recognitionTrigger", trigger);
-        }
-
-        /// <summary>A vandal of the game's enemy kind, with the parts the guard's chase reaches: its body, agent and triggers.</summary>
-        private VandalEnemy GuardTestVandalPrefab()
-        {
-            GameObject vandal = NewObject("Vandal", _staffPrefabs);
-            vandal.AddComponent<CapsuleCollider>();
-            var agent = vandal.AddComponent<NavMeshAgent>();
-            var animator = vandal.AddComponent<Animator>();
-            var sounds = vandal.AddComponent<EnemySounds>();
-            Set(sounds, "_hitClips", new List<AudioClip> { AudioClip.Create("vandal_hit", 22050, 1, 44100, false) });
-            Set(sounds, "_source", vandal.AddComponent<AudioSource>());
-            var trigger = vandal.AddComponent<EnemyTrigger>();
-            Set(trigger, "_sounds", sounds);
-            GameObject near = NewObject("TemporaryTrigger", vandal.transform);
-            near.SetActive(false);
-            GameObject spray = NewObject("SprayCan", vandal.transform);
-            spray.SetActive(false);
-            var enemy = vandal.AddComponent<VandalEnemy>();
-            Set(enemy, "_agent", agent);
-            Set(enemy, "_animator", animator);
-            Set(enemy, "_sounds", sounds);
-            Set(enemy, "_trigger", trigger);
-            Set(enemy, "_temporaryTrigger", near.AddComponent<EnemyTemporaryTrigger>());
-            Set(enemy, "_sprayCanView", spray.AddComponent<View>());
-            Set(enemy, "_statesData", new EnemyStatesData { FirstLayer = "Outside", SecondLayer = "Parking" });
-            return enemy;
-        }
-
-        /// <summary>
-        /// A vandal on the lot at the position, as the enemies' spawning would bring one there (past the fence,
-        /// on its way to a spot to spray): its states are set up, and its way home is <see cref="VandalHome"/>.
-        /// </summary>
-        public VandalEnemy LetInVandal(Vector3 position)
-        {
-            VandalEnemy vandal = Object.Instantiate(_vandalPrefab, position, Quaternion.identity);
-            Set(vandal, "InitialPosition", VandalHome.position);
-            typeof(VandalEnemy).GetMethod("AddStates", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(vandal, null);
-            Set(vandal, "IsAtParking", true);
-            return vandal;
         }
 
         /// <summary>The employee tab of the computer screen, with its role tab and shift row prefabs.</summary>

@@ -76,11 +76,7 @@ namespace Host
             Set(ParkingElements, "_charactersFabric", CharactersFabric);
             Set(ParkingElements, "_colorPalette", ColorPalette);
 
-            GameObject open = NewObject("ParkingOpenPoints");
-            Set(open.AddComponent<ParkingOpenPoints>(), "_parkingPoints", new List<ParkingPoint>
-            {
-                new ParkingPoint { StartPoint = Aisle.splinePoints[0].transform, EndPoint = Aisle.splinePoints[Aisle.PointCount - 1].transform }
-            });
+            NewObject("ParkingOpenPoints").AddComponent<ParkingOpenPoints>();
         }
 
         /// <summary>

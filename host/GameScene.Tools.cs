@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using _Project.Scripts.Runtime;
-using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.GUi.AbilitiesSelector;
 using _Project.Scripts.Runtime.GUi.Inventory.ActionButtons;
 using _Project.Scripts.Runtime.GUi.Utilities;
@@ -33,7 +32,7 @@ namespace Host
     /// <summary>
     /// The player's tools: the ability wheel with its input, the blurred background and the starting abilities, the
     /// use input of the hands, the bat, flashlight, ray gun, trash bin and inventory tools as wieldable prefabs, the
-    /// inventory screen, and what the tools act on: a vandal to hit and litter to collect.
+    /// inventory screen, and what the tools act on: litter to collect.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -105,14 +104,6 @@ namespace Host
             Set(blur.AddComponent<BlurBackgroundUI>(), "_blur", Blur);
             BuildWheel(hud);
             BuildInventoryScreen(hud);
-
-            GameObject vandal = NewObject("Vandal", GameObject.Find("World").transform);
-            vandal.transform.position = new Vector3(17f, 0f, -4f);
-            vandal.AddComponent<CapsuleCollider>();
-            var sounds = vandal.AddComponent<EnemySounds>();
-            Set(sounds, "_hitClips", new List<AudioClip> { AudioClip.Create("vandal_hit", 22050, 1, 44100, false) });
-            Set(sounds, "_source", vandal.AddComponent<AudioSource>());
-            Set(vandal.AddComponent<EnemyTrigger>(), "_sounds", sounds);
 
             GameObject litter = NewObject("Litter", GameObject.Find("World").transform);
             int[] sizes = { 5, 5, 3, 2 };

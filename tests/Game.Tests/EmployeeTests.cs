@@ -163,28 +163,27 @@ namespace Game.Tests
             Book("Guard", 1, "Employ/Hire");
             HireAndStartFirstShift("guard", "patrolling");
             Guard guard = Object.FindObjectOfType<Guard>();
-            RunUntil(() => Vector3.Distance(guard.transform.position, new Vector3(-22f, 0f, 2f)) < 0.5f, 10f);
-            RunUntil(() => guard.transform.position.x > 0f, 15f);
-            Assert.True(Mathf.Abs(guard.transform.position.z - 2f) < 0.1f);
+            Vector3[] line = { GameObject.Find("ParkingArea/PatrolStart").transform.position, GameObject.Find("ParkingArea/PatrolEnd").transform.position };
+            RunUntil(() => line.Any(x => Vector3.Distance(guard.transform.position, x) < 0.5f), 20f);
 
-            VandalEnemy vandal = Scene.LetInVandal(new Vector3(12f, 0f, 6f));
-            RunUntil(() => Shown("workers") == "guard #1 chasing", 10f);
-            RunUntil(() => vandal.CurrentStateID == EnemyState.RUN_FROM_PLAYER, 10f);
+            SpawnOnly(Scene.VandalPrefab);
+            RunUntil(() => Shown("workers") == "guard #1 chasing", 60f);
+            VandalEnemy vandal = Object.FindObjectOfType<VandalEnemy>();
+            RunUntil(() => Shown("enemy") == "vandal running away", 10f);
             Assert.True(Vector3.Distance(guard.transform.position, vandal.transform.position) < 1.5f);
             Assert.False(vandal.IsAtParking);
             RunUntil(() => Shown("workers") == "guard #1 patrolling", 1f);
-            RunUntil(() => !vandal.gameObject.activeSelf, 30f);
-            Assert.True(Vector3.Distance(Scene.VandalHome.position, vandal.transform.position) <= 2f);
+            RunUntil(() => Shown("enemy") == "none", 30f);
+            Assert.Equal("none", Shown("graffiti"));
 
             Scene.ParkingUpgrades.PurchaseParkingArea(1);
-            Vector3[] line = { GameObject.Find("ParkingArea (1)/PatrolStart").transform.position, GameObject.Find("ParkingArea (1)/PatrolEnd").transform.position };
+            line = new[] { GameObject.Find("ParkingArea (1)/PatrolStart").transform.position, GameObject.Find("ParkingArea (1)/PatrolEnd").transform.position };
             RunUntil(() => line.Any(x => Vector3.Distance(guard.transform.position, x) < 0.5f), 40f);
             Vector3 other = line.First(x => Vector3.Distance(guard.transform.position, x) > 0.5f);
             RunUntil(() => Vector3.Distance(guard.transform.position, other) < 0.5f, 20f);
 
             Clock(1, 16, 59, 55);
             RunUntil(() => Shown("workers") == "guard #1 walking out", 10f);
-            Scene.LetInVandal(Vector3.Lerp(guard.transform.position, Scene.StaffDoor.position, 0.5f));
             GameObject worker = guard.gameObject;
             RunUntil(() => !worker, 40f);
             Assert.Equal("none", Shown("workers"));

@@ -15,15 +15,6 @@ namespace Game.Tests
 {
     public class EnemiesTests : SceneTest
     {
-        /// <summary>Leaves only the given enemy in the fabric, and lets the wait for the next one run out.</summary>
-        private void SpawnOnly(BasicEnemy prefab)
-        {
-            SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
-            Run(0.2f);
-            SceneTools.Set(Scene.EnemiesManager, "_currentWaitingTime", float.MaxValue);
-            Run(Frame);
-        }
-
         private static BasicEnemy Enemy => UnityEngine.Object.FindObjectsOfType<BasicEnemy>().SingleOrDefault();
 
         private static Fence FenceAt(int socket)
@@ -117,8 +108,9 @@ namespace Game.Tests
             RunUntil(() => Scene.Shows("enemy") == "vandal walking to a graffiti spot", 30f);
             Pick("PoliceBat");
             Scene.Act("walk Vandal(Clone)");
+            int before = Scene.SoundsStarted.Count;
             Scene.Act("press Use");
-            Assert.Contains("enemy_hit", Scene.SoundsStarted);
+            Assert.Equal(new[] { "bat", "enemy_hit", "hit" }, Scene.SoundsStarted.Skip(before));
             Run(0.1f);
             Assert.Equal("vandal running away", Scene.Shows("enemy"));
 

@@ -15,7 +15,7 @@ namespace Game.Tests
             Assert.Equal("SleepingBag (highlighted)", Scene.Shows("looking at"));
             Assert.Equal("Interact: Sleep", Scene.Shows("prompt"));
 
-            Scene.Act("look World/Vandal");
+            Scene.Act("look World/EnemySpawn");
             Run(0.2f);
             Assert.Equal("nothing", Scene.Shows("looking at"));
             Assert.Equal("none", Scene.Shows("prompt"));
@@ -64,7 +64,7 @@ namespace Game.Tests
             Scene.Act("look ShopFloor/VendingMachine(Clone)");
             Assert.Equal("vending machine: name VendingMachine | income 5$ | stock 0/100", Scene.Shows("info card"));
 
-            Scene.Act("look World/Vandal");
+            Scene.Act("look World/EnemySpawn");
             Assert.Equal("none", Scene.Shows("info card"));
         }
     }

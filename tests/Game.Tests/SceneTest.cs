@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using Host;
 using UnityEngine;
@@ -47,6 +49,15 @@ namespace Game.Tests
             }
 
             Assert.True(done(), "still waiting after " + maxSeconds + " s");
+        }
+
+        /// <summary>Leaves only the given enemy in the fabric, and lets the wait for the next one run out.</summary>
+        protected void SpawnOnly(BasicEnemy prefab)
+        {
+            SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
+            Run(0.2f);
+            SceneTools.Set(Scene.EnemiesManager, "_currentWaitingTime", float.MaxValue);
+            Run(Frame);
         }
 
         /// <summary>The text of one line of the screen, as the host prints it.</summary>

@@ -31,17 +31,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheBatHitsTheVandalWithinReach()
-        {
-            Run(13.5f);
-            Pick("PoliceBat");
-            Scene.Act("walk World/Vandal");
-            int before = Scene.SoundsStarted.Count;
-            Scene.Act("press Use");
-            Assert.Equal(new[] { "bat", "vandal_hit", "hit", "vandals_threatening" }, Scene.SoundsStarted.Skip(before));
-        }
-
-        [Fact]
         public void TheFlashlightTogglesItsLight()
         {
             Pick("Flashlight");
