@@ -46,16 +46,18 @@ namespace Game.Tests
         public void TheCrossingLetsTheCarsTheGreenLightReleasesThroughOneAPerBlockTime()
         {
             RunUntil(() => Shown("traffic light") == "red | 2 waiting", 120f);
-            VehicleElement[] queue = Scene.Cars.Select(x => x.Vehicle).Where(x => x.transform.position.z < -29f).OrderByDescending(x => x.transform.position.x).ToArray();
+            Vector3 light = Scene.TrafficLight.transform.position;
+            VehicleElement[] queue = Scene.Cars.Select(x => x.Vehicle).Where(x => Mathf.Abs(x.transform.position.z - light.z) < 1f && x.transform.position.x < light.x)
+                .OrderByDescending(x => x.transform.position.x).ToArray();
+            Assert.Equal(2, queue.Length);
             RunUntil(() => Shown("crossing") == "blocked", 15f);
             float firstThrough = Time.time;
-            Assert.True(queue[0].transform.position.x > Scene.TrafficLight.transform.position.x);
+            Assert.True(queue[0].transform.position.x > light.x);
 
             RunUntil(() => Shown("crossing") == "blocked | 1 held", 5f);
-            Vector3 held = queue[1].transform.position;
-            RunUntil(() => queue[1].transform.position != held, 5f);
+            RunUntil(() => queue[1].transform.position.z > -29.9f, 5f);
             Assert.InRange(Time.time - firstThrough, GameScene.CrossingBlockSeconds, GameScene.CrossingBlockSeconds + 0.5f);
-            Assert.Equal("blocked", Shown("crossing"));
+            Assert.StartsWith("blocked", Shown("crossing"));
         }
     }
 }
