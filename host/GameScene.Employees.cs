@@ -123,8 +123,9 @@ namespace Host
         }
 
         /// <summary>
-        /// The open points hold the patrol line of each area, behind its bays between the graffiti spots, where the
-        /// vandals that come through the fence line go, and read the last bought area from the upgrades manager.
+        /// The open points hold the patrol line of each area, along its bays toward the first graffiti spot, out of
+        /// sight of the fence line's far side but in sight of a vandal walking through a gap to spray, and read the
+        /// last bought area from the upgrades manager.
         /// </summary>
         private void JoinPatrolPoints()
         {
