@@ -15,13 +15,6 @@ namespace Game.Tests
 {
     public class EnemiesTests : SceneTest
     {
-        /// <summary>Leaves only the given enemy in the fabric, and waits for it to come.</summary>
-        private void SpawnOnly(BasicEnemy prefab)
-        {
-            SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
-            RunUntil(() => Enemy != null, 210f);
-        }
-
         private static BasicEnemy Enemy => UnityEngine.Object.FindObjectsOfType<BasicEnemy>().SingleOrDefault();
 
         private static Fence FenceAt(int socket)
@@ -115,8 +108,9 @@ namespace Game.Tests
             RunUntil(() => Scene.Shows("enemy") == "vandal walking to a graffiti spot", 30f);
             Pick("PoliceBat");
             Scene.Act("walk Vandal(Clone)");
+            int before = Scene.SoundsStarted.Count;
             Scene.Act("press Use");
-            Assert.Contains("enemy_hit", Scene.SoundsStarted);
+            Assert.Equal(new[] { "bat", "enemy_hit", "hit", "vandals_threatening" }, Scene.SoundsStarted.Skip(before));
             Run(0.1f);
             Assert.Equal("vandal running away", Scene.Shows("enemy"));
 

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using _Project.Scripts.Runtime.CurrencySystem;
+using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using Host;
 using UnityEngine;
@@ -53,6 +55,13 @@ namespace Game.Tests
         {
             Scene.Act("click ComputerUI/Screen/Menu/" + page);
             EngineLoop.Frame(Frame);
+        }
+
+        /// <summary>Leaves only the given enemy in the fabric, and waits for it to come.</summary>
+        protected void SpawnOnly(BasicEnemy prefab)
+        {
+            SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
+            RunUntil(() => UnityEngine.Object.FindObjectsOfType<BasicEnemy>().Length > 0, 210f);
         }
 
         /// <summary>The text of one line of the screen, as the host prints it.</summary>
