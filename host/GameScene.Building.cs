@@ -136,7 +136,11 @@ namespace Host
                 Set(piece, "_materialEffect", piece.gameObject.AddComponent<MaterialEffect>());
             }
 
-            AddDismount<FreeBuildableDismount>(BuildablePrefabs["Bench"].gameObject);
+            GameObject bench = BuildablePrefabs["Bench"].gameObject;
+            var benchBody = bench.AddComponent<BoxCollider>();
+            benchBody.center = new Vector3(0f, 0.4f, 0f);
+            benchBody.size = new Vector3(1.6f, 0.8f, 0.6f);
+            MakeHoverable(bench, AddDismount<FreeBuildableDismount>(bench));
             GameObject lampLight = NewObject("Light", BuildablePrefabs["LotLamp"].transform);
             var lightning = BuildablePrefabs["LotLamp"].gameObject.AddComponent<BuildableLightningEvent>();
             Set(lightning, "_light", lampLight.AddComponent<Light>());
@@ -248,15 +252,6 @@ namespace Host
             var button = NewObject(name, parent.transform).AddComponent<Button>();
             button.onClick.AddPersistentCall(target, method, null);
             return button;
-        }
-
-        /// <summary>Picks up the object at the path: each of its interactables gets the collect interaction.</summary>
-        public void Collect(string path)
-        {
-            foreach (IInteractable interactable in GameObject.Find(path).GetComponents<IInteractable>())
-            {
-                interactable.OnInteract(InteractionType.Collect, Player);
-            }
         }
 
         private string BuildingLine()

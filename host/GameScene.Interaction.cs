@@ -74,19 +74,16 @@ namespace Host
             MakeHoverable(bag, bag.GetComponent<SleepingBag>());
             BuildPrompts();
             BuildInfoCards();
-            AddInfoCollider(BuildablePrefabs["ParkingLot"].transform, new Vector3(3f, 1f, 5f));
-            if (BuildablePrefabs.TryGetValue("VendingMachine", out Buildable vendingMachine))
-            {
-                AddInfoCollider(vendingMachine.transform, new Vector3(1.2f, 2f, 1.2f));
-            }
         }
 
         /// <summary>A mesh with its own material that the highlight replaces while the player looks at it.</summary>
         public void MakeHoverable(GameObject target, params Interactable[] interactables)
         {
-            target.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = target.name };
+            var renderer = target.AddComponent<MeshRenderer>();
+            renderer.sharedMaterial = new Material(Shader.Find("Standard")) { name = target.name };
             var effect = target.AddComponent<MaterialEffect>();
             Set(effect, "_defaultEffect", Highlight);
+            Set(effect, "_renderers", new Renderer[] { renderer });
             var hoverable = target.AddComponent<Hoverable>();
             Set(hoverable, "m_MaterialEffect", effect);
             Set(hoverable, "_interactable", new List<Interactable>(interactables));
@@ -185,6 +182,21 @@ namespace Host
             var flat = new Vector3(target.x - position.x, 0f, target.z - position.z);
             Player.transform.position = new Vector3(target.x, position.y, target.z) - flat.normalized * ReachDistance;
             Look(path);
+        }
+
+        /// <summary>
+        /// Walks up to the object and looks at it, then presses the key of the interaction (Interact or Collect) and
+        /// keeps it down as long as the looked-at object's interaction asks.
+        /// </summary>
+        public void Use(string path, InteractionType type)
+        {
+            Walk(path);
+            IHoverable hoverable = Player.GetModule<IInteractionHandler>().HoverInfo.Hoverable;
+            float hold = hoverable != null && hoverable.TryGetInteractableByType(type, out IInteractable interactable) ? interactable.GetHoldDuration(type) : 0f;
+            InputAction key = Actions[type.ToString()];
+            key.Press();
+            EngineLoop.Run(hold + 2f / 30f, 1f / 30f);
+            key.Release();
         }
 
         private static Vector3 Aim(GameObject target)

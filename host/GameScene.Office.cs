@@ -282,6 +282,7 @@ namespace Host
             var computer = desk.AddComponent<Computer>();
             Set(computer, "_cameraPoint", cameraPoint.transform);
             Set(computer, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Use computer", 0f) });
+            MakeHoverable(desk, computer);
 
             GameObject ui = NewObject("ComputerUI");
             ComputerScreen = NewObject("Screen", ui.transform);

@@ -143,7 +143,6 @@ namespace Host
             agent.speed = 3.5f;
             var animator = driver.AddComponent<Animator>();
             Set(driver.AddComponent<CharacterElementTrashManager>(), "_supplyThrashLinks", new List<CharacterElementTrashManager.SupplyThrashLink>());
-            var effect = driver.AddComponent<MaterialEffect>();
 
             GameObject loanObject = NewObject("LoanWaiting", driver.transform);
             var collider = loanObject.AddComponent<BoxCollider>();
@@ -153,11 +152,12 @@ namespace Host
             exclamation.SetActive(false);
             var loan = loanObject.AddComponent<CharacterLoanWaiting>();
             Set(loan, "_vehicleWreckedNotification", NewNotificationSender("Vehicle wrecked"));
-            Set(loan, "_materialEffect", effect);
+            Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
+            MakeHoverable(loanObject, loan);
+            Set(loan, "_materialEffect", loanObject.GetComponent<MaterialEffect>());
             Set(loan, "_collider", collider);
             Set(loan, "_reputationIncomeDatabase", ReputationIncomeDatabase);
             Set(loan, "_exclamation", exclamation.AddComponent<View>());
-            Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
 
             var element = driver.AddComponent<CharacterElement>();
             Set(element, "_agent", agent);

@@ -70,7 +70,8 @@ namespace Host
             var lensCamera = lens.AddComponent<UnityEngine.Camera>();
             lensCamera.enabled = false;
             Set(prefab.AddComponent<VideoCamera>(), "_camera", lensCamera);
-            AddDismount<StructureBuildableDismount>(prefab);
+            prefab.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.6f);
+            MakeHoverable(prefab, AddDismount<StructureBuildableDismount>(prefab));
         }
 
         private void VendingMachinePrefab(GameObject prefab)
@@ -90,15 +91,17 @@ namespace Host
             seller.AddComponent<Animator>();
             seller.SetActive(false);
             Set(prefab.AddComponent<VendingMachineSeller>(), "_seller", seller);
-            AddDismount<FreeBuildableDismount>(prefab);
+            MakeHoverable(prefab, machine, AddDismount<FreeBuildableDismount>(prefab));
+            AddInfoCollider(prefab.transform, new Vector3(1.2f, 2f, 1.2f));
         }
 
         /// <summary>The collect interaction that takes the piece back, with the inventory-full notification.</summary>
-        private void AddDismount<T>(GameObject piece) where T : Interactable
+        private T AddDismount<T>(GameObject piece) where T : Interactable
         {
             var dismount = piece.AddComponent<T>();
             Set(dismount, "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
             Set(dismount, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            return dismount;
         }
 
         /// <summary>
@@ -111,14 +114,16 @@ namespace Host
             GameObject monitor = NewObject("Monitor", room.transform);
             monitor.transform.localPosition = new Vector3(0f, 1f, 0f);
             monitor.AddComponent<AudioSource>();
+            monitor.AddComponent<BoxCollider>().size = new Vector3(0.8f, 0.5f, 0.2f);
             Monitor = monitor.AddComponent<CCTV>();
             Set(Monitor, "_id", 1);
-            Set(Monitor, "_display", monitor.AddComponent<MeshRenderer>());
+            Set(Monitor, "_display", NewObject("Screen", monitor.transform).AddComponent<MeshRenderer>());
             Set(Monitor, "_offMaterial", new Material((Shader)null) { name = "MonitorOff" });
             Set(Monitor, "_renderMaterial", new Material((Shader)null) { name = "MonitorFeed" });
             Set(Monitor, "_onSound", AudioClip.Create("monitor_on", 4410, 1, 44100, false));
             Set(Monitor, "_offSound", AudioClip.Create("monitor_off", 4410, 1, 44100, false));
             Set(Monitor, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
+            MakeHoverable(monitor, Monitor);
             monitor.SetActive(false);
             AddTo(NewObject("CameraManager").AddComponent<CameraManager>(), "_tv", Monitor);
 
@@ -154,6 +159,7 @@ namespace Host
             Set(interact, "trashView", contents.AddComponent<View>());
             Set(interact, "trashBagPrefab", bag.GetComponent<Trash>());
             Set(interact, "trashBagPrefabSpawnPosition", spawn.transform);
+            MakeHoverable(can, interact);
 
             var crateDefinition = ScriptableObject.CreateInstance<CarriableDefinition>();
             crateDefinition.name = "Crate";
@@ -164,6 +170,7 @@ namespace Host
             var cratePickup = crate.AddComponent<CarriablePickup>();
             Set(cratePickup, "m_Definition", new DataIdReference<CarriableDefinition>(301));
             Set(cratePickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            MakeHoverable(crate, cratePickup);
 
             VisitorPrefab = NewObject("Visitor", _buildingPrefabs.transform);
             VisitorPrefab.AddComponent<CapsuleCollider>();
@@ -175,10 +182,13 @@ namespace Host
         {
             GameObject trash = NewObject(name, parent);
             trash.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.3f, 0.3f);
-            Set(trash.AddComponent<Trash>(), "_reputationIncomeDatabase", ReputationIncomeDatabase);
+            var component = trash.AddComponent<Trash>();
+            Set(component, "_reputationIncomeDatabase", ReputationIncomeDatabase);
+            Set(component, "_trashZoneMask", (LayerMask)1);
             var pickup = trash.AddComponent<TrashPickUp>();
             Set(pickup, "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
             Set(pickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            MakeHoverable(trash, pickup);
             return trash;
         }
 

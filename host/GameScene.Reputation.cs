@@ -127,6 +127,7 @@ namespace Host
             lampSocket.transform.localPosition = new Vector3(1.5f, 0f, 2.5f);
             Set(lampSocket.AddComponent<Socket>(), "_socketData", new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 203 } });
             Set(bay.AddComponent<SocketsStructure>(), "_sockets", new[] { lampSocket.GetComponent<Socket>() });
+            AddInfoCollider(bay.transform, new Vector3(3f, 1f, 5f));
             return buildable;
         }
 

@@ -59,7 +59,9 @@ namespace Host
 
             GameObject shelf = NewObject("Shelf", warehouse.transform);
             shelf.AddComponent<BoxCollider>();
-            Set(shelf.AddComponent<StoragePlace>(), "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Open storage", 0f) });
+            var storagePlace = shelf.AddComponent<StoragePlace>();
+            Set(storagePlace, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Open storage", 0f) });
+            MakeHoverable(shelf, storagePlace);
 
             GameObject doors = NewObject("Doors", warehouse.transform);
             doors.transform.localPosition = new Vector3(0f, 0f, 12f);
@@ -79,6 +81,7 @@ namespace Host
                 var trigger = handle.AddComponent<InteractableEvent>();
                 trigger.OnInteractEvent = new UnityEvent();
                 Set(trigger, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Open doors", 0f) });
+                MakeHoverable(handle, trigger);
             }
 
             StorageDoors = doors.AddComponent<StorageDoor>();

@@ -111,6 +111,8 @@ namespace Host
             Set(vending, "_maxQuantity", 10);
             Set(vending, "_additiveQuantity", 10);
             Set(vending, "_interactionData", new List<InteractionData> { new InteractionData() });
+            MakeHoverable(machine, vending);
+            AddInfoCollider(machine.transform, new Vector3(1.2f, 2f, 1.2f));
             BuildablePrefabs.Add("SodaMachine", buildable);
 
             GameObject sidewalk = NewObject("Sidewalk", street);

@@ -20,9 +20,11 @@ using _Project.Scripts.Runtime.TrafficSystem.VehicleController;
 using _Project.Scripts.Runtime.TrafficSystem.Vehicles;
 using _Project.Scripts.Runtime.TrashSystem;
 using RenvaVo;
+using RenvaVo.InventorySystem;
 using UnityEngine;
 using UnityEngine.Timeline;
 using static Host.SceneTools;
+using InteractionType = RenvaVo.SydaRix.Code.Runtime.Input.InteractionType;
 using Controller = _Project.Scripts.Runtime.TrafficSystem.VehicleController.VehicleController;
 
 namespace Host
@@ -202,8 +204,13 @@ namespace Host
             director.playableAsset = Timeline("ExitCar");
 
             GameObject payingObject = NewObject("PayingInteractable", car.transform);
+            payingObject.transform.localPosition = new Vector3(-1.05f, 1f, 0.6f);
+            payingObject.AddComponent<BoxCollider>().size = new Vector3(0.3f, 0.6f, 1f);
             var paying = payingObject.AddComponent<RoadPayingInteractable>();
             Set(paying, "_interactionData", new List<InteractionData> { new InteractionData() });
+            var payingHover = payingObject.AddComponent<Hoverable>();
+            Set(payingHover, "m_MaterialEffect", effect);
+            Set(payingHover, "_interactable", new List<Interactable> { paying });
             payingObject.SetActive(false);
             GameObject payPosition = NewObject("PayPosition", car.transform);
             payPosition.transform.localPosition = new Vector3(-1.5f, 0f, 0.6f);
@@ -329,9 +336,12 @@ namespace Host
             Set(animator, "_rotationSpeed", 3f);
             Set(animator, "_desiredRotation", Quaternion.Euler(0f, 0f, 80f));
             Set(animator, "_gateSound", new SoundsPlayer { Player = sound, Source = gate.AddComponent<AudioSource>() });
+            var interactables = new List<Interactable>();
             if (manual)
             {
-                Set(gate.AddComponent<ManualFenceGate>(), "_interactionData", new List<InteractionData> { new InteractionData { Title = "Open/Close" } });
+                var manualGate = gate.AddComponent<ManualFenceGate>();
+                Set(manualGate, "_interactionData", new List<InteractionData> { new InteractionData { Title = "Open/Close" } });
+                interactables.Add(manualGate);
             }
             else
             {
@@ -340,8 +350,20 @@ namespace Host
 
             NewItem(id - 100, name, 5f);
             AddTo(Object.FindObjectOfType<ItemDatabase>(), "_databaseSlot", new ItemDatabaseSlot { ItemDefinition = id - 100, BuildableDefinition = id });
-            AddDismount<StructureBuildableDismount>(gate);
+            interactables.Add(AddDismount<StructureBuildableDismount>(gate));
+            var post = gate.AddComponent<BoxCollider>();
+            post.center = new Vector3(0f, 0.6f, 0f);
+            post.size = new Vector3(0.4f, 1.2f, 0.4f);
+            MakeHoverable(gate, interactables.ToArray());
             return buildable;
+        }
+
+        private static TrashPickUp DebrisPickUp(GameObject piece)
+        {
+            var pickUp = piece.AddComponent<TrashPickUp>();
+            Set(pickUp, "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
+            Set(pickUp, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, "Pick up", 0f) });
+            return pickUp;
         }
 
         /// <summary>The broken manual gate: a pickable wreck whose two halves a passing car scatters.</summary>
@@ -358,11 +380,12 @@ namespace Host
                 var body = half.AddComponent<Rigidbody>();
                 body.isKinematic = true;
                 Set(body, "m_Drag", 2f);
-                half.AddComponent<TrashPickUp>();
+                half.AddComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 0.2f);
+                MakeHoverable(half, DebrisPickUp(half));
                 pieces.Add(body);
             }
 
-            var pickUp = wreck.AddComponent<TrashPickUp>();
+            var pickUp = DebrisPickUp(wreck);
             var broken = wreck.AddComponent<BrokenManualFenceGate>();
             Set(broken, "_elements", pieces);
             Set(broken, "_triggerCollider", trigger);

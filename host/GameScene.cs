@@ -174,8 +174,8 @@ namespace Host
         /// A player's action: "slider PATH VALUE" moves a slider, "toggle PATH" flips a toggle, "click PATH" clicks a
         /// button, "key KEYCODE" presses and releases a key or mouse button, "press ACTION" presses and releases an input action,
         /// "hold ACTION SECONDS" holds an input action down for that long, "look PATH" turns the player toward an object,
-        /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" uses the object as the player's interaction
-        /// would, "collect PATH" picks it up, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
+        /// "walk PATH" walks the player up to an object and looks at it, "interact PATH" walks up to it and presses Interact,
+        /// "collect PATH" walks up to it and holds Collect, each as long as the object asks, "place PREFAB PATH" builds a prefab on a socket or surface, "quit" quits.
         /// </summary>
         public void Act(string command)
         {
@@ -217,10 +217,10 @@ namespace Host
                     Walk(words[1]);
                     break;
                 case "interact":
-                    GameObject.Find(words[1]).GetComponent<IInteractable>().OnInteract(InteractionType.Interact, Player);
+                    Use(words[1], InteractionType.Interact);
                     break;
                 case "collect":
-                    Collect(words[1]);
+                    Use(words[1], InteractionType.Collect);
                     break;
                 case "place":
                     Place(words[1], words[2]);

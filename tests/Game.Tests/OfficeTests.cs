@@ -14,8 +14,11 @@ namespace Game.Tests
     /// <summary>A scene test that opens the office computer and reads the screen's lines.</summary>
     public abstract class OfficeSceneTest : SceneTest
     {
+        /// <summary>The computer answers once the introduction is over and the first quest has started.</summary>
         protected void OpenComputer()
         {
+            Collider computer = GameObject.Find("World/Office/Computer").GetComponent<Collider>();
+            RunUntil(() => computer.enabled, 15f);
             Scene.Act("interact World/Office/Computer");
             Run(1f);
         }

@@ -24,7 +24,7 @@ namespace Game.Tests
             Assert.Equal("Open the office computer (done) | Buy the ground of area 1 on the parking tab | locked: shop", Screen["quests"]);
 
             Scene.Act("click " + Computer + "Parking/Area1/Ground1/Unlocked/BuyView/Buy");
-            Run(2.5f);
+            Run(3f);
             Assert.Equal("Order paint in the shop | locked: parking", Screen["quests"]);
             Assert.Contains("Order some paint.", Screen["subtitle"]);
 
