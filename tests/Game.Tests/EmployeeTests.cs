@@ -33,6 +33,7 @@ namespace Game.Tests
 
         public EmployeeTests()
         {
+            WalkOffBeforeTheIntroduction();
             var vending = ServiceLocator.Get<IVendingMachinesManager>();
             foreach (VendingMachine machine in Object.FindObjectsOfType<VendingMachine>())
             {

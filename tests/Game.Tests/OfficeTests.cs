@@ -14,7 +14,16 @@ namespace Game.Tests
     /// <summary>A scene test that opens the office computer and reads the screen's lines.</summary>
     public abstract class OfficeSceneTest : SceneTest
     {
-        /// <summary>The computer answers once the introduction is over and the first quest has started.</summary>
+        /// <summary>
+        /// The player walks to the office before the first frame, out of the spawn's introduction trigger: no
+        /// tutorial starts, so the computer answers at once and none of its tabs is locked.
+        /// </summary>
+        protected void WalkOffBeforeTheIntroduction()
+        {
+            Scene.Act("walk World/Office/Computer");
+        }
+
+        /// <summary>Once the introduction has played, the computer answers when the first quest starts.</summary>
         protected void OpenComputer()
         {
             Collider computer = GameObject.Find("World/Office/Computer").GetComponent<Collider>();
@@ -36,6 +45,11 @@ namespace Game.Tests
     public class OfficeTests : OfficeSceneTest
     {
         private const string Parking = "ComputerUI/Screen/Parking/";
+
+        public OfficeTests()
+        {
+            WalkOffBeforeTheIntroduction();
+        }
 
         [Fact]
         public void TheComputerTakesTheViewToItsScreenAndEscapeOrCloseBringsItBack()
@@ -59,7 +73,7 @@ namespace Game.Tests
             OpenComputer();
             Scene.Act("click ComputerUI/Screen/Close");
             Run(1f);
-            Assert.Equal("closed | cursor locked | view (0.0, 1.7, -5.0)", Shown("computer"));
+            Assert.Equal("closed | cursor locked | view (-6.5, 1.7, -4.2)", Shown("computer"));
         }
 
         [Fact]

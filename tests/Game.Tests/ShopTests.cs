@@ -7,6 +7,11 @@ namespace Game.Tests
 {
     public class ShopTests : OfficeSceneTest
     {
+        public ShopTests()
+        {
+            WalkOffBeforeTheIntroduction();
+        }
+
         private const string Shop = "ComputerUI/Screen/Shop/";
         private const string Row = Shop + "Cart/Items/CartRow(Clone)/";
 

@@ -12,6 +12,11 @@ namespace Game.Tests
 {
     public class StorageTests : OfficeSceneTest
     {
+        public StorageTests()
+        {
+            WalkOffBeforeTheIntroduction();
+        }
+
         private const string View = "StorageUI/View/";
 
         private static Item Stack(int itemId, int amount)

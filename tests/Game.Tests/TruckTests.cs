@@ -11,6 +11,11 @@ namespace Game.Tests
     /// <summary>The delivery truck that brings the shop's order to the storage, and the garbage truck the office orders.</summary>
     public class TruckTests : OfficeSceneTest
     {
+        public TruckTests()
+        {
+            WalkOffBeforeTheIntroduction();
+        }
+
         private const string View = "StorageUI/View/";
 
         private void RunUntilShown(string line, string text, float maxSeconds)
