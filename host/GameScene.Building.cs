@@ -138,8 +138,8 @@ namespace Host
 
             GameObject bench = BuildablePrefabs["Bench"].gameObject;
             var benchBody = bench.AddComponent<BoxCollider>();
-            benchBody.center = new Vector3(0f, 0.4f, 0f);
-            benchBody.size = new Vector3(1.6f, 0.8f, 0.6f);
+            benchBody.center = new Vector3(0f, 0.5f, 0f);
+            benchBody.size = new Vector3(1.6f, 0.6f, 0.6f);
             MakeHoverable(bench, AddDismount<FreeBuildableDismount>(bench));
             GameObject lampLight = NewObject("Light", BuildablePrefabs["LotLamp"].transform);
             var lightning = BuildablePrefabs["LotLamp"].gameObject.AddComponent<BuildableLightningEvent>();

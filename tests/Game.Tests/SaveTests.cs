@@ -51,7 +51,6 @@ namespace Game.Tests
             Run(0.1f);
             Scene.Act("interact World/TrashCan");
             Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
-            Scene.Act("collect World/Trash");
             Scene.Storage.AddItem(new Item(DataDefinition<ItemDefinition>.GetWithId(102), 2));
             Scene.SwitchExitGate("ManualFenceGate");
             Scene.ExitGate.BreakGate();
@@ -65,6 +64,7 @@ namespace Game.Tests
             Scene.ShiftButton("Cleaner", 2, "Employ/Hire").Click();
             string staff = Shown("staff Cleaner");
             Scene.Act("press Escape");
+            Scene.Act("collect World/Trash");
             GameObject.Find("ParkingArea/Fences/FenceSocket0").GetComponentInChildren<Fence>().OnTakeDamage(30);
             GameObject.Find("World/GraffitiSpots/Spot1").GetComponent<GraffitiData>().Draw();
             Run(7f);
