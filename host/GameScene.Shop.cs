@@ -17,7 +17,7 @@ namespace Host
 {
     /// <summary>
     /// The shop: the items' weights and their shop entries (price, sell price, level) in one category, the
-    /// buildables in theirs, an item with no shop entry, the shop's rows on the computer screen, the cart with its
+    /// buildables in theirs, the shop's rows on the computer screen, the cart with its
     /// row prefab, and the delivery manager with the points its truck drives by.
     /// </summary>
     public sealed partial class GameScene
@@ -27,9 +27,6 @@ namespace Host
         {
             (101, 10f, 100, 50, 1), (102, 15f, 150, 75, 1), (103, 5f, 80, 40, 2), (PaintItem, 5f, 50, 25, 1)
         };
-
-        /// <summary>The item with no shop entry, which can be stored but not sold.</summary>
-        public const int ToolboxItemId = 104;
 
         public DeliveryManager DeliveryManager { get; private set; }
 
@@ -72,12 +69,6 @@ namespace Host
             Set(buildables, "m_Id", 500);
             Set(buildables, "m_GroupName", "Parking");
             Set(buildables, "m_Members", new[] { 201, 202, 203 }.Select(DataDefinition<BuildableDefinition>.GetWithId).ToArray());
-            var toolbox = ScriptableObject.CreateInstance<ItemDefinition>();
-            toolbox.name = "Toolbox";
-            Set(toolbox, "m_Id", ToolboxItemId);
-            Set(toolbox, "m_ItemName", "Toolbox");
-            Set(toolbox, "m_Weight", 4f);
-            slots.Add(new ItemDatabaseSlot { ItemDefinition = ToolboxItemId });
         }
 
         /// <summary>The delivery manager and the route points of its truck, from where it comes in to the storage and back.</summary>
@@ -105,28 +96,29 @@ namespace Host
                 Set(ui, "itemName", NewObject("Name", row.transform).AddComponent<TextMeshProUGUI>());
                 Set(ui, "itemIcon", NewObject("Icon", row.transform).AddComponent<Image>());
                 Set(ui, "price", NewPriceText(row.transform));
-                GameObject locked = NewObject("Locked", row.transform);
-                Set(ui, "loackItemView", locked.AddComponent<View>());
-                Set(ui, "unlockLevelText", NewObject("Level", locked.transform).AddComponent<TextMeshProUGUI>());
+                NewObject("Add", row.transform).AddComponent<Button>().onClick.AddPersistentCall(ui, nameof(ShopItemUI._AddToCart));
                 GameObject income = NewObject("Income", row.transform);
                 Set(ui, "incomeView", income.AddComponent<View>());
                 Set(ui, "incomeAmountText", NewObject("Amount", income.transform).AddComponent<TextMeshProUGUI>());
                 GameObject reputation = NewObject("Reputation", row.transform);
                 Set(ui, "reputationView", reputation.AddComponent<View>());
                 Set(ui, "reputationAmountText", NewObject("Amount", reputation.transform).AddComponent<TextMeshProUGUI>());
-                NewObject("Add", row.transform).AddComponent<Button>().onClick.AddPersistentCall(ui, nameof(ShopItemUI._AddToCart));
+                GameObject locked = NewObject("Locked", row.transform);
+                Set(ui, "loackItemView", locked.AddComponent<View>());
+                locked.AddComponent<Image>();
+                Set(ui, "unlockLevelText", NewObject("Level", locked.transform).AddComponent<TextMeshProUGUI>());
                 _shopRows.Add(ui);
             }
 
             GameObject cart = NewObject("Cart", shop.transform);
             ShoppingCart = cart.AddComponent<ShoppingCart>();
-            _cartBuy = NewObject("Buy", cart.transform).AddComponent<Button>();
-            _cartBuy.onClick.AddPersistentCall(ShoppingCart, nameof(ShoppingCart._Buy));
-            Set(ShoppingCart, "_purchaseButton", _cartBuy);
             _cartRows = NewObject("Items", cart.transform).transform;
             Set(ShoppingCart, "_itemsContainer", _cartRows);
             GameObject bottomBar = NewObject("BottomBar", cart.transform);
             Set(ShoppingCart, "_bottomBarVierw", bottomBar.AddComponent<View>());
+            _cartBuy = NewObject("Buy", bottomBar.transform).AddComponent<Button>();
+            _cartBuy.onClick.AddPersistentCall(ShoppingCart, nameof(ShoppingCart._Buy));
+            Set(ShoppingCart, "_purchaseButton", _cartBuy);
             PriceText total = NewPriceText(bottomBar.transform);
             _cartTotal = (TextMeshProUGUI)Get(total, "_priceText");
             Set(ShoppingCart, "_totalCost", total);
@@ -153,10 +145,10 @@ namespace Host
             return item;
         }
 
-        /// <summary>The shop's rows (price, whether affordable with the cart, level lock) and the cart (rows, total, buy button).</summary>
+        /// <summary>The shop's rows (price, whether affordable with the cart, level lock) and the cart (rows, and its bottom bar: total, buy button).</summary>
         private IEnumerable<KeyValuePair<string, string>> ShopLines()
         {
-            if (!ComputerScreen.activeSelf)
+            if (!ComputerScreen.transform.Find("Shop").gameObject.activeInHierarchy)
             {
                 yield break;
             }
@@ -164,7 +156,8 @@ namespace Host
             yield return Line("shop", string.Join(", ", _shopRows.Select(ShopRowLine)));
             ShoppingCartItem[] rows = _cartRows.GetComponentsInChildren<ShoppingCartItem>();
             string cart = rows.Length == 0 ? "empty" : string.Join(", ", rows.Select(x => Text(x, "Name") + " x" + Text(x, "Amount") + " " + Text(x, "Cost")));
-            yield return Line("cart", cart + " | total " + _cartTotal.text + (_cartBuy.interactable ? " [buy]" : " [buy disabled]"));
+            string bottomBar = _cartBuy.gameObject.activeInHierarchy ? " | total " + _cartTotal.text + (_cartBuy.interactable ? " [buy]" : " [buy disabled]") : "";
+            yield return Line("cart", cart + bottomBar);
         }
 
         private static string ShopRowLine(ShopItemUI row)

@@ -77,6 +77,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheScreenShowsOnePageAtATimeByItsTabAndTheParkingPageEachTimeItOpens()
+        {
+            Run(0.1f);
+            OpenComputer();
+            Assert.EndsWith("tabs [Parking] Shop Employees", Shown("computer"));
+            Assert.NotNull(GameObject.Find("ComputerUI/Screen/Parking"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Shop") ?? GameObject.Find("ComputerUI/Screen/Employees"));
+
+            OpenPage("Shop");
+            Assert.EndsWith("tabs Parking [Shop] Employees", Shown("computer"));
+            Assert.NotNull(GameObject.Find("ComputerUI/Screen/Shop"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Parking") ?? GameObject.Find("ComputerUI/Screen/Employees"));
+
+            Scene.Act("press Escape");
+            Run(1f);
+            OpenComputer();
+            Assert.EndsWith("tabs [Parking] Shop Employees", Shown("computer"));
+            Assert.Null(GameObject.Find("ComputerUI/Screen/Shop"));
+        }
+
+        [Fact]
         public void BuyingTiersAnAreaTheOfficeAndTheSidewalkTakesThePriceAndChangesTheParking()
         {
             Run(0.1f);
@@ -87,6 +108,7 @@ namespace Game.Tests
             Assert.Equal("level 1 $1500 LVL 2 level locked, level 2 $3000 LVL 3 locked", Shown("upgrades office"));
             Assert.False(GameObject.Find("ParkingArea/ExtraBays").GetComponent<SocketsStructure>().IsEnabled);
 
+            OpenPage("Parking");
             Scene.Act("click " + Parking + "Area1/Ground1/Unlocked/BuyView/Buy");
             Assert.Equal(4600, Money);
             Assert.Equal(5, Reputation);
@@ -144,6 +166,7 @@ namespace Game.Tests
             }
 
             OpenComputer();
+            OpenPage("Parking");
             for (int area = 1; area <= GameScene.AreaCount; area++)
             {
                 if (area > 1)
@@ -191,6 +214,7 @@ namespace Game.Tests
             ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(4800);
             OpenComputer();
             Assert.Equal("300$ [order disabled]", Shown("garbage service"));
+            OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Garbage/Remove");
             Assert.Equal(200, Money);
 
