@@ -107,6 +107,7 @@ namespace Game.Tests
         [Fact]
         public void ABenchIsBuiltInTheSidewalksBenchZoneOnceTheSidewalkTierIsBought()
         {
+            Scene.Walk("World/Office/Computer");
             Run(0.1f);
             Scene.Act("interact World/Office/Computer");
             Run(1f);

@@ -20,7 +20,7 @@ namespace Game.Tests
         /// </summary>
         protected void WalkOffBeforeTheIntroduction()
         {
-            Scene.Act("walk World/Office/Computer");
+            Scene.Walk("World/Office/Computer");
         }
 
         /// <summary>Once the introduction has played, the computer answers when the first quest starts.</summary>

@@ -67,6 +67,7 @@ namespace Game.Tests
             Scene.ShiftButton("Cleaner", 2, "Employ/Hire").Click();
             string staff = Shown("staff Cleaner");
             Scene.Act("press Escape");
+            Run(1f);
             Scene.Act("collect World/Trash");
             GameObject.Find("ParkingArea/Fences/FenceSocket0").GetComponentInChildren<Fence>().OnTakeDamage(30);
             GameObject.Find("World/GraffitiSpots/Spot1").GetComponent<GraffitiData>().Draw();

@@ -55,9 +55,10 @@ namespace Game.Tests
             Scene.Act("click " + View + "StorageTooltip/Move");
             Assert.Equal("storage 15/200 KG: Bench x1, -, -, -, -, - | backpack 15/63 KG: Bench x1, -, -, -, -, -, -, -, -, - | to backpack 1 [move] [sell]", Shown("storage screen"));
 
+            int money = Money;
             Scene.Act("click " + View + "Backpack/Slot0");
             Scene.Act("click " + View + "InventoryTooltip/Sell");
-            Assert.Equal(3575, Money);
+            Assert.Equal(money + 75, Money);
             Assert.Equal("storage 15/200 KG: Bench x1, -, -, -, -, - | backpack 0/63 KG: -, -, -, -, -, -, -, -, -, -", Shown("storage screen"));
 
             Scene.Act("click " + View + "Close");

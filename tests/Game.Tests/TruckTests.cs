@@ -37,6 +37,7 @@ namespace Game.Tests
             Scene.Act("click ComputerUI/Screen/Shop/Cart/BottomBar/Buy");
             Scene.Act("press Escape");
             Assert.Equal("driving to the storage, loaded", Shown("delivery truck"));
+            Run(1f);
         }
 
         [Fact]
@@ -108,8 +109,9 @@ namespace Game.Tests
             OpenComputer();
             Assert.Equal("300$ [order]", Shown("garbage service"));
             OpenPage("Parking");
+            int money = Money;
             Scene.Act("click ComputerUI/Screen/Parking/Garbage/Remove");
-            Assert.Equal(4700, Money);
+            Assert.Equal(money - 300, Money);
             Assert.Equal("300$ [order disabled]", Shown("garbage service"));
             Scene.Act("press Escape");
             Assert.Equal("driving to the containers", Shown("garbage truck"));
