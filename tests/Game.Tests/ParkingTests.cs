@@ -158,10 +158,13 @@ namespace Game.Tests
             Assert.Contains("1 asking to be paid for damage", Scene.Screen().First(x => x.Key == "parking").Value);
 
             int before = Money;
-            claim.OnInteract(InteractionType.Interact, Scene.Player);
+            string driver = claim.transform.parent.name + "/" + claim.name;
+            Scene.Act("interact " + driver);
             Assert.Equal(before - 150, Money);
             Assert.Contains("Vehicle wrecked (-150$)", GameScene.Shown(Scene.NotificationsPanel));
             Assert.False(Scene.DamageRow.IsActive);
+            Scene.Act("interact " + driver);
+            Assert.Equal(before - 150, Money);
 
             RunUntil(() => car.CurrentState == ParkingElementState.MoveToPool, 60f);
             Assert.Equal(before - 150, Money);

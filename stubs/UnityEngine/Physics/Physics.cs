@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics queries, tested against the world bounds of the live colliders.
+// Stand-in for the Unity engine: Physics queries, tested against the world bounds of the live colliders (a ray against a box, against the turned box).
 using System;
 using System.Collections.Generic;
 
@@ -113,6 +113,12 @@ namespace UnityEngine
             var ray = new Ray(origin, direction);
             foreach (Collider collider in PhysicsWorld.Queryable(layerMask, queryTriggerInteraction))
             {
+                if (collider is BoxCollider box)
+                {
+                    CastBox(box, ray, maxDistance, hits);
+                    continue;
+                }
+
                 Bounds bounds = collider.bounds;
                 if (bounds.Contains(origin) || !bounds.IntersectRay(ray, out float distance) || distance > maxDistance)
                 {
@@ -124,6 +130,30 @@ namespace UnityEngine
             }
 
             return hits;
+        }
+
+        /// <summary>A box is tested turned with its transform, in its own space, so that a turned box is hit where it stands.</summary>
+        private static void CastBox(BoxCollider box, Ray ray, float maxDistance, List<RaycastHit> hits)
+        {
+            Transform transform = box.transform;
+            var local = new Bounds(box.center, box.size);
+            Vector3 localOrigin = transform.InverseTransformPoint(ray.origin);
+            Vector3 localDirection = transform.InverseTransformVector(ray.direction);
+            if (localDirection.sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon || local.Contains(localOrigin) ||
+                !local.IntersectRay(new Ray(localOrigin, localDirection), out float localDistance))
+            {
+                return;
+            }
+
+            float distance = localDistance / localDirection.magnitude;
+            if (distance > maxDistance)
+            {
+                return;
+            }
+
+            Vector3 localPoint = localOrigin + localDirection.normalized * localDistance;
+            Vector3 normal = transform.TransformDirection(FaceNormal(local, localPoint, localDirection)).normalized;
+            hits.Add(new RaycastHit(box, ray.GetPoint(distance), normal, distance));
         }
 
         private static Vector3 FaceNormal(Bounds bounds, Vector3 point, Vector3 direction)
