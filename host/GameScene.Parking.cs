@@ -146,6 +146,7 @@ namespace Host
 
             GameObject loanObject = NewObject("LoanWaiting", driver.transform);
             var collider = loanObject.AddComponent<BoxCollider>();
+            collider.center = new Vector3(0f, 1f, 0f);
             collider.size = new Vector3(1f, 2f, 1f);
             collider.enabled = false;
             GameObject exclamation = NewObject("Exclamation", loanObject.transform);
