@@ -34,10 +34,14 @@ namespace Game.Tests
             Scene.Act("click InventoryTest/Selection/" + button);
         }
 
-        /// <summary>Looks at the place, lets the preview follow the view, and presses the place input.</summary>
-        protected void PlaceAt(string path)
+        /// <summary>
+        /// Looks at the place, turns the given degrees to the side, lets the preview follow the view, and presses the
+        /// place input.
+        /// </summary>
+        protected void PlaceAt(string path, float turn = 0f)
         {
             Scene.Act("look " + path);
+            Scene.Player.transform.Rotate(0f, turn, 0f, Space.World);
             Run(0.1f);
             Scene.Act("press Place");
         }

@@ -74,14 +74,15 @@ namespace Game.Tests
 
             TakePieces();
             Use("Bench", "Place");
+            Scene.Act("walk ParkingArea/DecorZone");
             PlaceAt("ParkingArea/DecorZone");
-            PlaceAt("ParkingArea/DecorZone");
+            PlaceAt("ParkingArea/DecorZone", 70f);
             Scene.Act("press Escape");
             Run(1f);
             Assert.Equal("Place three benches in the decor zone", Screen["quests"]);
             Scene.Act("key Alpha1");
             Use("Bench", "Place");
-            PlaceAt("ParkingArea/DecorZone");
+            PlaceAt("ParkingArea/DecorZone", -70f);
             Scene.Act("press Escape");
             Run(1f);
             Assert.Equal("Place three benches in the decor zone (done) | Reach reputation level 2 (done) | Save up $10000", Screen["quests"]);
