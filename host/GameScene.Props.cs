@@ -225,8 +225,6 @@ namespace Host
             yield return Line("trash cans", string.Join(", ", Object.FindObjectsOfType<TrashCan>().Select(x => "fill " + Mathf.RoundToInt(x.FillAmount * 100f) + "%")));
             var cameras = Object.FindObjectOfType<CameraManager>();
             yield return Line("cameras", cameras.ActiveCameras + ", monitor " + (!Monitor.gameObject.activeSelf ? "free" : Monitor.IsOn ? "on" : "off"));
-            var data = (SecurityData)Get(Object.FindObjectOfType<SecuritySystem>(), "_data");
-            yield return Line("security", "cameras " + cameras.ActiveCameras * data.PercentagePerCamera + "%");
         }
     }
 }

@@ -72,13 +72,15 @@ namespace Game.Tests
         {
             TakePieces();
             Assert.Equal("0, monitor free", Screen["cameras"]);
+            Assert.StartsWith("38% ", Screen["security bar"]);
             Use("SecurityCamera", "Place");
             Run(0.1f);
             Assert.Equal("1", Screen["holograms"]);
             PlaceAt("CameraPole/CameraSocket");
 
             Assert.Equal("1, monitor on", Screen["cameras"]);
-            Assert.Equal("cameras 10%", Screen["security"]);
+            Run(1.1f);
+            Assert.StartsWith("48% ", Screen["security bar"]);
             Assert.Equal("0", Screen["holograms"]);
 
             Scene.Act("interact SecurityRoom/Monitor");
