@@ -283,6 +283,7 @@ namespace Host
             GameObject gate = NewObject("ExitGate");
             gate.transform.position = new Vector3(28f, 0f, -12f);
             GameObject socketObject = NewObject("GateSocket", gate.transform);
+            socketObject.layer = LayerMask.NameToLayer("Ignore Raycast");
             var socket = socketObject.AddComponent<Socket>();
             Set(socket, "_socketData", new SocketData { BuildableDefinitions = new List<DataIdReference<BuildableDefinition>> { 221, 222 } });
             Set(gate.AddComponent<SocketsStructure>(), "_sockets", new[] { socket });

@@ -8,7 +8,7 @@ namespace Game.Tests
     public class LitterTests : SceneTest
     {
         [Fact]
-        public void ADriversLitterLowersTheReputationUntilThePlayerPicksItUp()
+        public void ADriversLitterAndTrashThePlayerDropsLowerTheReputationUntilPickedUp()
         {
             RunUntil(() => GameObject.Find("Litter(Clone)"), 60f);
             Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
@@ -23,6 +23,17 @@ namespace Game.Tests
             Assert.False(GameObject.Find("Litter(Clone)"));
             Assert.Equal("Trash, 0 carriable", Scene.Shows("carrying"));
             Assert.Equal("level 1 | 0 | bar 0%", Scene.Shows("reputation"));
+            Assert.Equal("bays 0, ground 0, road 0", Scene.Shows("litter"));
+
+            Run(1.5f);
+            Scene.Act("press Drop");
+            Run(1.1f);
+            Assert.Equal("no trash, 0 carriable", Scene.Shows("carrying"));
+            Assert.Equal("level 1 | -3 | bar 0% | trash -3", Scene.Shows("reputation"));
+            Assert.NotEqual("bays 0, ground 0, road 0", Scene.Shows("litter"));
+            Scene.Act("collect Trash(Clone)");
+            Run(0.1f);
+            Assert.Equal("Trash, 0 carriable", Scene.Shows("carrying"));
             Assert.Equal("bays 0, ground 0, road 0", Scene.Shows("litter"));
         }
     }

@@ -116,7 +116,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnattendedClosedManualGateBreaksAndTheCarDrivesThroughUnpaid()
+        public void UnattendedClosedManualGateBreaksTheCarDrivesThroughUnpaidAndAHalfIsPickedUp()
         {
             Scene.SwitchExitGate("ManualFenceGate");
             LeaveOneBayFree(2);
@@ -133,6 +133,8 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("ExitGate/GateSocket/ManualFenceGate(Clone)"));
             Assert.NotNull(GameObject.Find("BrokenFenceGate(Clone)"));
             Assert.Equal(before, Money);
+            Scene.Act("collect Half1");
+            Assert.Equal("Trash, 0 carriable", Shown("carrying"));
         }
 
         [Fact]
