@@ -143,21 +143,22 @@ namespace Host
             agent.speed = 3.5f;
             var animator = driver.AddComponent<Animator>();
             Set(driver.AddComponent<CharacterElementTrashManager>(), "_supplyThrashLinks", new List<CharacterElementTrashManager.SupplyThrashLink>());
-            var effect = driver.AddComponent<MaterialEffect>();
 
             GameObject loanObject = NewObject("LoanWaiting", driver.transform);
             var collider = loanObject.AddComponent<BoxCollider>();
+            collider.center = new Vector3(0f, 1f, 0f);
             collider.size = new Vector3(1f, 2f, 1f);
             collider.enabled = false;
             GameObject exclamation = NewObject("Exclamation", loanObject.transform);
             exclamation.SetActive(false);
             var loan = loanObject.AddComponent<CharacterLoanWaiting>();
             Set(loan, "_vehicleWreckedNotification", NewNotificationSender("Vehicle wrecked"));
-            Set(loan, "_materialEffect", effect);
+            Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
+            MakeHoverable(loanObject, loan);
+            Set(loan, "_materialEffect", loanObject.GetComponent<MaterialEffect>());
             Set(loan, "_collider", collider);
             Set(loan, "_reputationIncomeDatabase", ReputationIncomeDatabase);
             Set(loan, "_exclamation", exclamation.AddComponent<View>());
-            Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
 
             var element = driver.AddComponent<CharacterElement>();
             Set(element, "_agent", agent);

@@ -116,7 +116,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void UnattendedClosedManualGateBreaksAndTheCarDrivesThroughUnpaid()
+        public void UnattendedClosedManualGateBreaksTheCarDrivesThroughUnpaidAndAHalfIsPickedUp()
         {
             Scene.SwitchExitGate("ManualFenceGate");
             LeaveOneBayFree(2);
@@ -133,6 +133,8 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("ExitGate/GateSocket/ManualFenceGate(Clone)"));
             Assert.NotNull(GameObject.Find("BrokenFenceGate(Clone)"));
             Assert.Equal(before, Money);
+            Scene.Act("collect Half1");
+            Assert.Equal("Trash, 0 carriable", Shown("carrying"));
         }
 
         [Fact]
@@ -158,10 +160,13 @@ namespace Game.Tests
             Assert.Contains("1 asking to be paid for damage", Scene.Screen().First(x => x.Key == "parking").Value);
 
             int before = Money;
-            claim.OnInteract(InteractionType.Interact, Scene.Player);
+            string driver = claim.transform.parent.name + "/" + claim.name;
+            Scene.Act("interact " + driver);
             Assert.Equal(before - 150, Money);
             Assert.Contains("Vehicle wrecked (-150$)", GameScene.Shown(Scene.NotificationsPanel));
             Assert.False(Scene.DamageRow.IsActive);
+            Scene.Act("interact " + driver);
+            Assert.Equal(before - 150, Money);
 
             RunUntil(() => car.CurrentState == ParkingElementState.MoveToPool, 60f);
             Assert.Equal(before - 150, Money);

@@ -25,7 +25,7 @@ namespace Game.Tests
 
             OpenPage("Parking");
             Scene.Act("click " + Computer + "Parking/Area1/Ground1/Unlocked/BuyView/Buy");
-            Run(2.5f);
+            Run(3f);
             Assert.Equal("Order paint in the shop | locked: parking", Screen["quests"]);
             Assert.Contains("Order some paint.", Screen["subtitle"]);
 
@@ -74,14 +74,15 @@ namespace Game.Tests
 
             TakePieces();
             Use("Bench", "Place");
+            Scene.Act("walk ParkingArea/DecorZone");
             PlaceAt("ParkingArea/DecorZone");
-            PlaceAt("ParkingArea/DecorZone");
+            PlaceAt("ParkingArea/DecorZone", 70f);
             Scene.Act("press Escape");
             Run(1f);
             Assert.Equal("Place three benches in the decor zone", Screen["quests"]);
             Scene.Act("key Alpha1");
             Use("Bench", "Place");
-            PlaceAt("ParkingArea/DecorZone");
+            PlaceAt("ParkingArea/DecorZone", -70f);
             Scene.Act("press Escape");
             Run(1f);
             Assert.Equal("Place three benches in the decor zone (done) | Reach reputation level 2 (done) | Save up $10000", Screen["quests"]);
