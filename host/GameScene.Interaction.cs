@@ -191,6 +191,7 @@ namespace Host
         public void Use(string path, InteractionType type)
         {
             Walk(path);
+            EngineLoop.Frame(1f / 30f);
             IHoverable hoverable = Player.GetModule<IInteractionHandler>().HoverInfo.Hoverable;
             float hold = hoverable != null && hoverable.TryGetInteractableByType(type, out IInteractable interactable) ? interactable.GetHoldDuration(type) : 0f;
             InputAction key = Actions[type.ToString()];

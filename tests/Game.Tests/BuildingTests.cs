@@ -41,7 +41,7 @@ namespace Game.Tests
         protected void PlaceAt(string path, float turn = 0f)
         {
             Scene.Act("look " + path);
-            Scene.Player.transform.Rotate(0f, turn, 0f, Space.World);
+            Scene.Player.transform.Rotate(new Vector3(0f, turn, 0f), Space.World);
             Run(0.1f);
             Scene.Act("press Place");
         }

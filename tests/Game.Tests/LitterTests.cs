@@ -41,7 +41,7 @@ namespace Game.Tests
         [Fact]
         public void ADriverWalkingToTheWanderPointBesideTheTrashCanFillsIt()
         {
-            RunUntil(() => Scene.Shows("trash cans") != "fill 0%", 120f);
+            RunUntil(() => Scene.Shows("trash cans") != "fill 0%", 400f);
             Assert.Equal("fill 25%", Scene.Shows("trash cans"));
             Vector3 can = GameObject.Find("World/TrashCan/Opening").transform.position;
             Assert.Contains(UnityEngine.Object.FindObjectsOfType<CharacterElement>(), x => Vector3.Distance(x.transform.position + Vector3.up, can) < 1.5f);

@@ -47,8 +47,8 @@ namespace Game.Tests
             Scene.Place("VendingMachine", "ShopFloor");
             Scene.Act("interact ShopFloor/VendingMachine(Clone)");
             Vector3 opening = GameObject.Find("World/TrashCan/Opening").transform.position;
-            Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
-            Run(0.1f);
+            Object.Destroy(Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity), 0.1f);
+            Run(0.2f);
             Scene.Act("interact World/TrashCan");
             Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
             Scene.Storage.AddItem(new Item(DataDefinition<ItemDefinition>.GetWithId(102), 2));

@@ -8,6 +8,7 @@ namespace UnityEngine
 
         public Vector3 center
         {
+            get => m_Center;
             set => m_Center = value;
         }
 

@@ -138,8 +138,8 @@ namespace UnityEngine
             Transform transform = box.transform;
             var local = new Bounds(box.center, box.size);
             Vector3 localOrigin = transform.InverseTransformPoint(ray.origin);
-            Vector3 localDirection = transform.InverseTransformVector(ray.direction);
-            if (localDirection.sqrMagnitude < Vector3.kEpsilon * Vector3.kEpsilon || local.Contains(localOrigin) ||
+            Vector3 localDirection = transform.InverseTransformPoint(ray.origin + ray.direction) - localOrigin;
+            if (localDirection == Vector3.zero || local.Contains(localOrigin) ||
                 !local.IntersectRay(new Ray(localOrigin, localDirection), out float localDistance))
             {
                 return;
