@@ -33,9 +33,6 @@ namespace Host
     {
         public CCTV Monitor { get; private set; }
 
-        /// <summary>The visitor prefab: a walker whose trash goes into the can it walks into.</summary>
-        public GameObject VisitorPrefab { get; private set; }
-
         private void BuildProps()
         {
             GameObject shop = NewObject("ShopFloor");
@@ -171,11 +168,6 @@ namespace Host
             Set(cratePickup, "m_Definition", new DataIdReference<CarriableDefinition>(301));
             Set(cratePickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
             MakeHoverable(crate, cratePickup);
-
-            VisitorPrefab = NewObject("Visitor", _buildingPrefabs.transform);
-            VisitorPrefab.AddComponent<CapsuleCollider>();
-            VisitorPrefab.AddComponent<Rigidbody>().isKinematic = true;
-            VisitorPrefab.AddComponent<CharacterElement>();
         }
 
         private GameObject TrashPickupPrefab(string name, Transform parent)

@@ -47,7 +47,7 @@ namespace Game.Tests
             Assert.Equal("no trash, 0 carriable", Screen["carrying"]);
             Assert.NotNull(GameObject.Find("Trash(Clone)"));
 
-            Object.Instantiate(Scene.VisitorPrefab, GameObject.Find("World/TrashCan/Opening").transform.position, Quaternion.identity);
+            NewVisitor(GameObject.Find("World/TrashCan/Opening").transform.position);
             Run(0.1f);
             Assert.Equal("fill 25%", Screen["trash cans"]);
 

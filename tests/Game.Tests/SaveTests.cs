@@ -47,10 +47,10 @@ namespace Game.Tests
             Scene.Place("VendingMachine", "ShopFloor");
             Scene.Act("interact ShopFloor/VendingMachine(Clone)");
             Vector3 opening = GameObject.Find("World/TrashCan/Opening").transform.position;
-            Object.Destroy(Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity), 0.1f);
+            Object.Destroy(NewVisitor(opening), 0.1f);
             Run(0.2f);
             Scene.Act("interact World/TrashCan");
-            Object.Instantiate(Scene.VisitorPrefab, opening, Quaternion.identity);
+            NewVisitor(opening);
             Scene.Storage.AddItem(new Item(DataDefinition<ItemDefinition>.GetWithId(102), 2));
             Scene.SwitchExitGate("ManualFenceGate");
             Scene.ExitGate.BreakGate();

@@ -5,6 +5,7 @@ using System.Linq;
 using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
+using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -62,6 +63,17 @@ namespace Game.Tests
         {
             SceneTools.Set(Scene.EnemiesFabric, "_enemies", new List<BasicEnemy> { prefab });
             RunUntil(() => UnityEngine.Object.FindObjectsOfType<BasicEnemy>().Length > 0, 210f);
+        }
+
+        /// <summary>A walker of the game's own kind, with a body, standing at the place.</summary>
+        protected static GameObject NewVisitor(Vector3 position)
+        {
+            var visitor = new GameObject("Visitor");
+            visitor.transform.position = position;
+            visitor.AddComponent<CapsuleCollider>();
+            visitor.AddComponent<Rigidbody>().isKinematic = true;
+            visitor.AddComponent<CharacterElement>();
+            return visitor;
         }
 
         /// <summary>The text of one line of the screen, as the host prints it.</summary>
