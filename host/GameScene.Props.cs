@@ -83,7 +83,7 @@ namespace Host
             Set(machine, "_supplyDefinition", new DataIdReference<ItemDefinition>(SnacksItem));
             Set(machine, "_vendingPlace", place.transform);
             Set(machine, "_cameraPoint", NewObject("CameraPoint", prefab.transform).transform);
-            Set(machine, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
+            Set(machine, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Restock", 0f) });
             GameObject seller = NewObject("Seller", prefab.transform);
             seller.AddComponent<Animator>();
             seller.SetActive(false);
@@ -97,7 +97,7 @@ namespace Host
         {
             var dismount = piece.AddComponent<T>();
             Set(dismount, "_inventoryFullNotification", NewNotificationSender("Inventory is full"));
-            Set(dismount, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            Set(dismount, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, "Dismount", 0f) });
             return dismount;
         }
 
@@ -119,7 +119,7 @@ namespace Host
             Set(Monitor, "_renderMaterial", new Material((Shader)null) { name = "MonitorFeed" });
             Set(Monitor, "_onSound", AudioClip.Create("monitor_on", 4410, 1, 44100, false));
             Set(Monitor, "_offSound", AudioClip.Create("monitor_off", 4410, 1, 44100, false));
-            Set(Monitor, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
+            Set(Monitor, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Switch", 0f) });
             MakeHoverable(monitor, Monitor);
             monitor.SetActive(false);
             AddTo(NewObject("CameraManager").AddComponent<CameraManager>(), "_tv", Monitor);
@@ -152,7 +152,7 @@ namespace Host
             spawn.transform.localPosition = new Vector3(0f, 0.5f, 0.8f);
             GameObject contents = NewObject("Contents", can.transform);
             var interact = can.AddComponent<TrashCanInteract>();
-            Set(interact, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, null, 0f) });
+            Set(interact, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Take out the bag", 0f) });
             Set(interact, "trashView", contents.AddComponent<View>());
             Set(interact, "trashBagPrefab", bag.GetComponent<Trash>());
             Set(interact, "trashBagPrefabSpawnPosition", spawn.transform);
@@ -166,7 +166,7 @@ namespace Host
             crate.AddComponent<BoxCollider>();
             var cratePickup = crate.AddComponent<CarriablePickup>();
             Set(cratePickup, "m_Definition", new DataIdReference<CarriableDefinition>(301));
-            Set(cratePickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            Set(cratePickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, "Carry", 0f) });
             MakeHoverable(crate, cratePickup);
         }
 
@@ -179,7 +179,7 @@ namespace Host
             Set(component, "_trashZoneMask", (LayerMask)1);
             var pickup = trash.AddComponent<TrashPickUp>();
             Set(pickup, "_itemDefinition", new DataIdReference<ItemDefinition>(TrashItem));
-            Set(pickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, null, 0f) });
+            Set(pickup, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Collect, "Pick up", 0f) });
             MakeHoverable(trash, pickup);
             return trash;
         }

@@ -21,6 +21,7 @@ using UnityEngine.Events;
 using UnityEngine.Playables;
 using UnityEngine.Timeline;
 using static Host.SceneTools;
+using InteractionType = RenvaVo.SydaRix.Code.Runtime.Input.InteractionType;
 
 namespace Host
 {
@@ -120,7 +121,7 @@ namespace Host
             Set(vending, "_cameraPoint", cameraPoint.transform);
             Set(vending, "_maxQuantity", 10);
             Set(vending, "_additiveQuantity", 10);
-            Set(vending, "_interactionData", new List<InteractionData> { new InteractionData() });
+            Set(vending, "_interactionData", new List<InteractionData> { NewInteractionData(InteractionType.Interact, "Restock", 0f) });
             MakeHoverable(machine, vending);
             AddInfoCollider(machine.transform, new Vector3(1.2f, 2f, 1.2f));
             BuildablePrefabs.Add("SodaMachine", buildable);

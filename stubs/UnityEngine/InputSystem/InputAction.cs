@@ -1,4 +1,4 @@
-// Stand-in for the Input System package: InputAction and its CallbackContext. The host or a test drives an action with Press, Release and SetValue; an enabled action raises started, performed and canceled at once, and WasPressedThisFrame holds during the next frame.
+// Stand-in for the Input System package: InputAction and its CallbackContext. The host or a test drives an action with Press, Release and SetValue; an enabled action raises started, performed and canceled at once (a callback's exception is logged and the others still run), and WasPressedThisFrame holds during the next frame.
 using System;
 using System.Collections.Generic;
 
@@ -107,15 +107,30 @@ namespace UnityEngine.InputSystem
                 if (!_inProgress)
                 {
                     _inProgress = true;
-                    started?.Invoke(new CallbackContext());
+                    Raise(started);
                 }
 
-                performed?.Invoke(new CallbackContext());
+                Raise(performed);
             }
             else if (_inProgress)
             {
                 _inProgress = false;
-                canceled?.Invoke(new CallbackContext());
+                Raise(canceled);
+            }
+        }
+
+        private static void Raise(Action<CallbackContext> phase)
+        {
+            foreach (Action<CallbackContext> callback in phase?.GetInvocationList() ?? Array.Empty<Delegate>())
+            {
+                try
+                {
+                    callback(new CallbackContext());
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
             }
         }
 
