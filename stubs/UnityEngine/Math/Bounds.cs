@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public struct Bounds : IEquatable<Bounds>
+    public struct Bounds
     {
         public Bounds(Vector3 center, Vector3 size)
         {
@@ -83,26 +83,6 @@ namespace UnityEngine
         {
             Vector3 outside = Vector3.Max(Abs(point - center) - extents, Vector3.zero);
             return outside.sqrMagnitude;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Bounds bounds && Equals(bounds);
-        }
-
-        public bool Equals(Bounds other)
-        {
-            return center.Equals(other.center) && extents.Equals(other.extents);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(center, extents);
-        }
-
-        public override string ToString()
-        {
-            return "centre " + center + ", half size " + extents;
         }
 
         private static Vector3 Abs(Vector3 v)

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Color, red, green, blue and alpha from 0 to 1.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -70,11 +69,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return HashCode.Combine(r, g, b, a);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})", r, g, b, a);
         }
     }
 }

@@ -1,11 +1,10 @@
 // Stand-in for the Unity engine: Quaternion, a rotation. Euler angles in degrees turn about z, then x, then y.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -158,26 +157,6 @@ namespace UnityEngine
             var axis = new Vector3(rotation.x, rotation.y, rotation.z);
             Vector3 twice = 2f * Vector3.Cross(axis, point);
             return point + rotation.w * twice + Vector3.Cross(axis, twice);
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Quaternion quaternion && Equals(quaternion);
-        }
-
-        public bool Equals(Quaternion other)
-        {
-            return x == other.x && y == other.y && z == other.z && w == other.w;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z, w);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2}, {3})", x, y, z, w);
         }
 
         private static float Dot(Quaternion a, Quaternion b)
