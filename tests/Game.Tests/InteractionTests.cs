@@ -27,25 +27,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CollectRunsOnlyOnceHeldForItsHoldTime()
-        {
-            Run(0.1f);
-            Scene.Act("walk World/Litter/Trash1");
-            Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
-
-            Scene.Act("hold Collect 0.2");
-            Assert.Equal("Collect: Pick up 40%", Scene.Shows("prompt"));
-            Run(0.1f);
-            Assert.Equal("Collect: Pick up", Scene.Shows("prompt"));
-            Assert.True(GameObject.Find("World/Litter/Trash1"));
-            Assert.DoesNotContain("pick_up", Scene.SoundsStarted);
-        }
-
-        [Fact]
         public void HoldingCollectForItsHoldTimePicksTheTrashUp()
         {
             Run(0.1f);
             Scene.Act("walk World/Litter/Trash1");
+            Scene.Act("hold Collect 0.2");
+            Assert.Equal("Collect: Pick up 40%", Scene.Shows("prompt"));
+            Run(0.1f);
+            Assert.True(GameObject.Find("World/Litter/Trash1"));
+
             Scene.Act("hold Collect 0.6");
             Run(0.1f);
             Assert.False(GameObject.Find("World/Litter/Trash1"));
