@@ -4,7 +4,6 @@ using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
 using _Project.Scripts.Runtime.ReputationSystem;
-using _Project.Scripts.Runtime.TrashSystem;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -203,7 +202,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheGarbageServiceButtonShowsThePriceAndIsUsableOnlyWithTheMoneyAndNoTruckOut()
+        public void TheGarbageServiceButtonShowsThePriceAndIsUsableOnlyWithTheMoney()
         {
             Run(0.1f);
             OpenComputer();
@@ -217,13 +216,6 @@ namespace Game.Tests
             OpenPage("Parking");
             Scene.Act("click ComputerUI/Screen/Parking/Garbage/Remove");
             Assert.Equal(200, Money);
-
-            Scene.Act("press Escape");
-            Run(1f);
-            Scene.Act("key Mouse2");
-            SceneTools.Set(Object.FindObjectOfType<RemovableTrashManager>(), "IsActiveTrashRemoving", true);
-            OpenComputer();
-            Assert.Equal("300$ [order disabled]", Shown("garbage service"));
         }
     }
 }

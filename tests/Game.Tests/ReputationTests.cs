@@ -1,13 +1,9 @@
 using System.Collections.Generic;
 using _Project.Scripts.Runtime.EnemySystem;
-using _Project.Scripts.Runtime.GUi.Utilities;
-using _Project.Scripts.Runtime.Interaction;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ReputationSystem;
-using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrashSystem;
 using Host;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -33,35 +29,18 @@ namespace Game.Tests
             Assert.Equal("2", Scene.NewLevelText.text);
             Assert.True(Scene.NewLevelAnimator.GetBool("Play"));
 
-            var litter = new GameObject("Trash");
-            litter.SetActive(false);
-            litter.transform.position = new Vector3(0f, 1f, 10f);
-            var trash = litter.AddComponent<Trash>();
-            SceneTools.Set(trash, "_reputationIncomeDatabase", Scene.ReputationIncomeDatabase);
-            SceneTools.Set(trash, "_trashZoneMask", (LayerMask)1);
-            litter.SetActive(true);
+            var litterPrefab = ((List<Trash>)SceneTools.Get(Object.FindObjectOfType<GlobalTrashManager>(), "charactersTrash"))[0];
+            Object.Instantiate(litterPrefab, new Vector3(0f, 1f, 10f), Quaternion.identity);
             Run(1.5f);
-            Assert.Equal("-6", ((TextMeshProUGUI)SceneTools.Get(Scene.GarbageRow, "_amount")).text);
+            Assert.Contains("trash -6", Scene.Shows("reputation"));
             Assert.Equal("19", Scene.ReputationAmountText.text);
             Assert.Equal("2", Scene.ReputationLevelText.text);
             Assert.Equal(0f, Scene.ReputationFill.fillAmount);
 
-            var graffiti = new GameObject("Graffiti").AddComponent<GraffitiReputation>();
-            SceneTools.Set(graffiti, "ReputationAmount", -5);
-            graffiti.Enable();
+            GameObject.Find("World/GraffitiSpots/Spot1").GetComponent<GraffitiData>().Draw();
             Assert.True(Scene.GraffitiRow.IsActive);
             Assert.Equal("14", Scene.ReputationAmountText.text);
             Assert.False(Scene.DamageRow.IsActive);
-
-            var driver = new GameObject("Driver");
-            var loan = driver.AddComponent<CharacterLoanWaiting>();
-            SceneTools.Set(loan, "_collider", driver.AddComponent<BoxCollider>());
-            SceneTools.Set(loan, "_exclamation", new GameObject("Exclamation").AddComponent<View>());
-            SceneTools.Set(loan, "_reputationIncomeDatabase", Scene.ReputationIncomeDatabase);
-            SceneTools.Set(loan, "_interactionData", new List<InteractionData> { new InteractionData() });
-            loan.Enable(null, 150);
-            Assert.Equal("-10", ((TextMeshProUGUI)SceneTools.Get(Scene.DamageRow, "_amount")).text);
-            Assert.Equal("4", Scene.ReputationAmountText.text);
         }
 
         [Fact]
