@@ -3,7 +3,6 @@ using System.Linq;
 using _Project.Scripts.Runtime.Building.Buildables;
 using _Project.Scripts.Runtime.Workstations;
 using Host;
-using RenvaVo;
 using RenvaVo.UISystem;
 using UnityEngine;
 using Xunit;
@@ -140,7 +139,7 @@ namespace Game.Tests
             Assert.Single(Object.FindObjectsOfType<VendingMachine>(), x => x.transform.parent != null && x != Scene.StreetVendingMachine);
             Assert.Contains("VendingMachine x1", Screen["inventory"]);
             var preview = Object.FindObjectsOfType<FreeBuildable>().Single(x => x.ParentBuildableSurface == null && x.name == "VendingMachine(Clone)");
-            Assert.Equal("PlacementDenied", ((MaterialEffectInfo)SceneTools.Get(preview.MaterialEffect, "_activeEffect")).name);
+            Assert.Equal("PlacementDenied", preview.GetComponentInChildren<Renderer>().sharedMaterial.name);
         }
 
         [Fact]
