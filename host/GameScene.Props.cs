@@ -8,7 +8,6 @@ using _Project.Scripts.Runtime.Common.Utilites.TimeUtils;
 using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.Interaction;
-using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
 using _Project.Scripts.Runtime.TrashSystem;
 using _Project.Scripts.Runtime.VendingMachines;
 using _Project.Scripts.Runtime.Weldable.Abilities;
@@ -27,7 +26,7 @@ namespace Host
     /// The props the building and carrying jobs use: the shop floor that takes vending machines, the pole with a
     /// camera socket, the road with a socket for a painted marking, the security room's monitor with the camera
     /// manager and the security system's camera share, the vending machines manager, a trash can, a piece of
-    /// trash and a crate to pick up, a visitor who throws trash into cans, and the cheat keys' item sets.
+    /// trash and a crate to pick up, and the cheat keys' item sets.
     /// </summary>
     public sealed partial class GameScene
     {
@@ -136,7 +135,7 @@ namespace Host
             TrashPickupPrefab("Trash", world).transform.position = new Vector3(1f, 0f, -4f);
 
             GameObject can = NewObject("TrashCan", world);
-            can.transform.position = WanderPoints[1].position + new Vector3(0.8f, 0f, 0f);
+            can.transform.SetPositionAndRotation(WanderPoints[1].position + new Vector3(0.8f, 0f, 0f), Quaternion.Euler(0f, 180f, 0f));
             can.AddComponent<FreeBuildable>();
             GameObject trigger = NewObject("Opening", can.transform);
             trigger.transform.localPosition = new Vector3(0f, 1f, 0f);
@@ -147,7 +146,7 @@ namespace Host
             Set(trashCan, "maxAmount", 20);
             Set(trashCan, "_reputationIncomeDatabase", ReputationIncomeDatabase);
             GameObject bag = TrashPickupPrefab("TrashBag", _buildingPrefabs.transform);
-            bag.AddComponent<Rigidbody>().isKinematic = false;
+            Set(bag.AddComponent<Rigidbody>(), "m_Drag", 2f);
             GameObject spawn = NewObject("BagSpawn", can.transform);
             spawn.transform.localPosition = new Vector3(0f, 0.5f, 0.8f);
             GameObject contents = NewObject("Contents", can.transform);

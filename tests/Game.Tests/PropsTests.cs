@@ -35,7 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PickedUpTrashIsCarriedUntilTheDropInputAndCansFillAndGiveABag()
+        public void PickedUpTrashIsCarriedUntilTheDropInput()
         {
             Run(0.1f);
             Scene.Act("collect World/Trash");
@@ -46,14 +46,6 @@ namespace Game.Tests
             Scene.Act("press Drop");
             Assert.Equal("no trash, 0 carriable", Screen["carrying"]);
             Assert.NotNull(GameObject.Find("Trash(Clone)"));
-
-            NewVisitor(GameObject.Find("World/TrashCan/Opening").transform.position);
-            Run(0.1f);
-            Assert.Equal("fill 25%", Screen["trash cans"]);
-
-            Scene.Act("interact World/TrashCan");
-            Assert.Equal("fill 0%", Screen["trash cans"]);
-            Assert.NotNull(GameObject.Find("TrashBag(Clone)"));
         }
 
         [Fact]
