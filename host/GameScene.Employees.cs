@@ -11,7 +11,6 @@ using _Project.Scripts.Runtime.Employee.GuardsSystem.States;
 using _Project.Scripts.Runtime.Employee.Manager;
 using _Project.Scripts.Runtime.Employee.Manager.GUI;
 using _Project.Scripts.Runtime.Employee.States;
-using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.GUi.Utilities;
 using _Project.Scripts.Runtime.ParkingSystem;
 using _Project.Scripts.Runtime.TrafficSystem.Utils.StateMachine;
@@ -51,10 +50,6 @@ namespace Host
             { typeof(GaterCollectMoneyState), "taking fees" }, { typeof(GaterCloseGateState), "closing the gate" },
             { typeof(GuardPatrolState), "patrolling" }, { typeof(GuardDefeatState), "chasing" }
         };
-
-        /// <summary>The ends of an area's patrol line, from the area's origin.</summary>
-        public static readonly Vector3 PatrolStart = new Vector3(-15f, 0f, 8f);
-        public static readonly Vector3 PatrolEnd = new Vector3(1f, 0f, 8f);
 
         private Transform _staffPrefabs;
         private Transform _employeeTabs;
@@ -136,8 +131,8 @@ namespace Host
                 Transform area = GameObject.Find(id == 0 ? "ParkingArea" : "ParkingArea (" + id + ")").transform;
                 AddTo(open, "_parkingPoints", new ParkingPoint
                 {
-                    StartPoint = Point(area, "PatrolStart", area.position + PatrolStart),
-                    EndPoint = Point(area, "PatrolEnd", area.position + PatrolEnd)
+                    StartPoint = Point(area, "PatrolStart", area.position + new Vector3(-15f, 0f, 8f)),
+                    EndPoint = Point(area, "PatrolEnd", area.position + new Vector3(1f, 0f, 8f))
                 });
             }
         }

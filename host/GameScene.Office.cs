@@ -62,7 +62,7 @@ namespace Host
         public Transform ComputerView { get; private set; }
 
         /// <summary>The computer screen's pages in the order of their tabs.</summary>
-        public static readonly string[] ComputerPages = { "Parking", "Shop", "Employees" };
+        private static readonly string[] ComputerPages = { "Parking", "Shop", "Employees" };
 
         public Button GarbageButton { get; private set; }
 

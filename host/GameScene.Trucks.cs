@@ -54,12 +54,11 @@ namespace Host
         public List<TrashContainer> TrashContainers { get; } = new List<TrashContainer>();
 
         /// <summary>The storage road, joined where the street's spawn road ends, and the warehouse's way out onto it.</summary>
-        private Spline BuildStorageRoads(Transform roads)
+        private void BuildStorageRoads(Transform roads)
         {
             StorageRoad = Road(roads, "StorageRoad", LotSpeed, new Vector3(-22f, 0f, -30f), new Vector3(-8f, 0f, -30f), new Vector3(6f, 0f, -30f), new Vector3(20f, 0f, -30f));
             StorageExitRoad = Road(roads, "StorageExit", ParkingSpeed, new Vector3(0f, 0f, -40f), new Vector3(0f, 0f, -35f), new Vector3(0f, 0f, -31f));
             Junction(roads, "StorageYard", new Vector3(0f, 0f, -30f), StorageExitRoad, StorageRoad);
-            return StorageRoad;
         }
 
         /// <summary>

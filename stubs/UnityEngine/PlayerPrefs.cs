@@ -33,11 +33,8 @@ namespace UnityEngine
 
             foreach (string line in File.ReadAllLines(FilePath))
             {
-                int tab = line.LastIndexOf('\t');
-                if (tab > 0 && int.TryParse(line.Substring(tab + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
-                {
-                    Values[line.Substring(0, tab)] = value;
-                }
+                string[] parts = line.Split('\t');
+                Values[parts[0]] = int.Parse(parts[1], CultureInfo.InvariantCulture);
             }
         }
 

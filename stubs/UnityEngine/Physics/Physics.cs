@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Physics queries, tested against the world bounds of the live colliders (a ray against a box, against the turned box).
+// Stand-in for the Unity engine: Physics queries against the live colliders: a ray tests a box collider turned with its transform, other colliders and the overlap queries by their world bounds.
 using System;
 using System.Collections.Generic;
 

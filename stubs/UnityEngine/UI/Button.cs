@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Button. A click is onClick.Invoke() on an interactable, active button that no later
-// sibling's raycast-target image (an overlay with no control of its own) covers.
+// sibling's image (an overlay with no control of its own) covers.
 using System;
 using UnityEngine.Events;
 
@@ -31,7 +31,7 @@ namespace UnityEngine.UI
             for (int i = transform.GetSiblingIndex() + 1; parent != null && i < parent.childCount; i++)
             {
                 Image image = parent.GetChild(i).GetComponent<Image>();
-                if (image != null && image.IsActive() && image.raycastTarget && image.GetComponent<Selectable>() == null)
+                if (image != null && image.IsActive() && image.GetComponent<Selectable>() == null)
                 {
                     return true;
                 }

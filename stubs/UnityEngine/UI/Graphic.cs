@@ -6,15 +6,12 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
 
         public virtual Color color
         {
             get => m_Color;
             set => m_Color = value;
         }
-
-        public bool raycastTarget => m_RaycastTarget;
     }
 
     public abstract class MaskableGraphic : Graphic
