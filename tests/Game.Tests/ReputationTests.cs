@@ -1,9 +1,6 @@
-using System.Collections.Generic;
 using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ReputationSystem;
-using _Project.Scripts.Runtime.TrashSystem;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -29,8 +26,7 @@ namespace Game.Tests
             Assert.Equal("2", Scene.NewLevelText.text);
             Assert.True(Scene.NewLevelAnimator.GetBool("Play"));
 
-            var litterPrefab = ((List<Trash>)SceneTools.Get(Object.FindObjectOfType<GlobalTrashManager>(), "charactersTrash"))[0];
-            Object.Instantiate(litterPrefab, new Vector3(0f, 1f, 10f), Quaternion.identity);
+            Object.Instantiate(GameObject.Find("World/Litter/Trash1"), new Vector3(0f, 1f, 10f), Quaternion.identity);
             Run(1.5f);
             Assert.Contains("trash -6", Scene.Shows("reputation"));
             Assert.Equal("19", Scene.ReputationAmountText.text);

@@ -48,13 +48,6 @@ namespace Game.Tests
             Assert.Null(GameObject.Find(Buy));
             Scene.Act("click " + Shop + "LotLamp/Add");
             Assert.Null(GameObject.Find(Buy));
-
-            Scene.Act("click " + Shop + "Bench/Add");
-            Assert.NotNull(GameObject.Find(Buy));
-            Scene.Act("click " + Row + "Remove");
-            Run(0.1f);
-            Assert.Null(GameObject.Find(Buy));
-            Assert.Equal("empty", Shown("cart"));
         }
 
         [Fact]

@@ -27,22 +27,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ACustomerCarWaitsAtTheRedLightAndGoesOnGreen()
-        {
-            RunUntil(() => Shown("traffic light") == "red | 1 waiting", 10f);
-            Run(0.5f);
-            VehicleElement car = Scene.Cars[0].Vehicle;
-            Vector3 stop = car.transform.position;
-            Assert.True(stop.x < Scene.TrafficLight.transform.position.x);
-
-            RunUntil(() => Shown("traffic light") != "red | 1 waiting", 10f);
-            Assert.Equal("green | 1 waiting", Shown("traffic light"));
-            Assert.Equal(stop, car.transform.position);
-            RunUntil(() => car.transform.position.x > Scene.TrafficLight.transform.position.x, 5f);
-            Assert.Equal("green", Shown("traffic light"));
-        }
-
-        [Fact]
         public void TheCrossingLetsTheCarsTheGreenLightReleasesThroughOneAPerBlockTime()
         {
             RunUntil(() => Shown("traffic light") == "red | 2 waiting", 120f);
@@ -50,6 +34,9 @@ namespace Game.Tests
             VehicleElement[] queue = Scene.Cars.Select(x => x.Vehicle).Where(x => Mathf.Abs(x.transform.position.z - light.z) < 1f && x.transform.position.x < light.x)
                 .OrderByDescending(x => x.transform.position.x).ToArray();
             Assert.Equal(2, queue.Length);
+            Vector3 stop = queue[0].transform.position;
+            RunUntil(() => Shown("traffic light").StartsWith("green"), 10f);
+            Assert.Equal(stop, queue[0].transform.position);
             RunUntil(() => Shown("crossing") == "blocked", 15f);
             float firstThrough = Time.time;
             Assert.True(queue[0].transform.position.x > light.x);

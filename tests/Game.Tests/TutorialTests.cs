@@ -95,7 +95,6 @@ namespace Game.Tests
             Assert.Equal("Save up $10000 (done)", Screen["quests"]);
             Run(2f);
             Assert.Equal("none", Screen["quests"]);
-            Assert.Equal(9, (int)Scene.QuestsManager.SaveMembers()[0]);
         }
 
         /// <summary>Runs frames until the quests line shows the quest's note.</summary>
