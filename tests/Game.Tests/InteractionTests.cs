@@ -1,5 +1,7 @@
 using System.Linq;
+using _Project.Scripts.Runtime.Interaction;
 using Host;
+using RenvaVo.SydaRix.Code.Runtime.Input;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +17,14 @@ namespace Game.Tests
             Assert.Equal("SleepingBag (highlighted)", Scene.Shows("looking at"));
             Assert.Equal("Interact: Sleep", Scene.Shows("prompt"));
 
+            var bag = GameObject.Find("World/SleepingBag").GetComponent<Interactable>();
+            bag.SetInteractionDisabled(InteractionType.Interact);
             Scene.Act("look World/EnemySpawn");
             Run(0.2f);
             Assert.Equal("nothing", Scene.Shows("looking at"));
             Assert.Equal("none", Scene.Shows("prompt"));
             Assert.Equal("SleepingBag", GameObject.Find("World/SleepingBag").GetComponent<Renderer>().sharedMaterial.name);
+            bag.SetInteractionEnabled(InteractionType.Interact);
 
             Scene.Act("look World/SleepingBag");
             Scene.Act("press Interact");

@@ -56,6 +56,7 @@ namespace Game.Tests
             Run(0.1f);
             Vector3 rest = Scene.ComputerView.position;
             Transform cameraPoint = GameObject.Find("World/Office/Computer/CameraPoint").transform;
+            Scene.ComputerView.localRotation = Quaternion.Euler(20f, 0f, 0f);
 
             OpenComputer();
             Assert.True(Scene.ComputerScreen.activeSelf);

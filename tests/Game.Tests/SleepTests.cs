@@ -23,6 +23,7 @@ namespace Game.Tests
             EnviroTime time = EnviroSky.instance.GameTime;
             Assert.Equal((1, 14), (time.Days, time.Hours));
             Assert.Equal(1f, Scene.EnergyFill.fillAmount);
+            Assert.Equal(0f, Scene.FadeImage.color.a);
             Assert.False(Scene.SleepingView.activeSelf);
             Assert.False(Scene.Player.GetModule<ISleepHandler>().SleepActive);
         }

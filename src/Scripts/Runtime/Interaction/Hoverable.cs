@@ -66,9 +66,9 @@ namespace _Project.Scripts.Runtime.Interaction
         
         public virtual void OnHoverEnd(ICharacter character)
         {
-            // Same guard as OnHoverStart, but checked again now rather than remembered from when
-            // the hover started.
-            if (!_interactable.Any(x => x.InteractionData.Any(y => y.InteractionEnabled)))
+            // Ends only a hover that OnHoverStart began, even if its interactions were disabled
+            // meanwhile.
+            if (!HoverActive)
             {
                 return;
             }

@@ -43,9 +43,9 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             // Stored so StopInspection can rotate the camera back.
             _originalRotation = _camera.eulerAngles;
             
-            // The target is converted to the camera's own local space, yet it is tweened as a
-            // local position.
-            var cameraPosition = _camera.InverseTransformPoint(computerPlace.Position);
+            // The target is converted to the parent's space, where the camera's local position
+            // is tweened.
+            var cameraPosition = _camera.parent.InverseTransformPoint(computerPlace.Position);
             var cameraRotation = computerPlace.Rotation;
  
             CursorLocker.AddCursorUnlocker(this);

@@ -48,9 +48,9 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             // angles.
             _originalRotation = _camera.eulerAngles;
 
-            // The vending position is converted into the camera's local space because the tween
+            // The vending position is converted into the parent's space because the tween
             // animates localPosition.
-            var cachedLocalPosition = _camera.InverseTransformPoint(vendingPlace.Position);
+            var cachedLocalPosition = _camera.parent.InverseTransformPoint(vendingPlace.Position);
             var cachedLocalRotation = vendingPlace.Rotation;
 
             CursorLocker.AddCursorUnlocker(this);
@@ -80,6 +80,8 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             CursorLocker.RemoveCursorUnlocker(this);
             InputManager.PopEscapeCallback(ForceStopInspection);
             
+            // Stops an unfinished start animation so its callback does not fire after stopping.
+            StopAllCoroutines();
             // Local position zero is taken as the camera's resting offset, so the camera returns
             // there rather than to a stored position.
             StartCoroutine(PlayCameraAnimation(Vector3.zero, _originalRotation, _inspectionDuration, OnEndInspection));

@@ -38,6 +38,8 @@ namespace _Project.Scripts.Runtime.GUi.Utilities
                 elapsedTime += Time.deltaTime;
                 yield return null;
             }
+
+            _imageBackground.color = targetColor;
         }
     }
 }

@@ -55,9 +55,10 @@ namespace _Project.Scripts.Runtime.Interaction.GUI
                 {
                     foreach (var interactableInteractionType in interactable.InteractionTypes)
                     {
-                        // Assumes a displayer exists for every type an interactable lists.
-                        // FirstOrDefault gives null otherwise.
+                        // A type with no displayer in the list shows no panel.
                         var currentDisplayer = _displayers.FirstOrDefault(x => x.GetInteractionType() == interactableInteractionType);
+                        if (!currentDisplayer)
+                            continue;
                         currentDisplayer.ShowInfo(interactable);
                         currentDisplayer.UpdateInfo(interactable);
                     }
@@ -94,6 +95,8 @@ namespace _Project.Scripts.Runtime.Interaction.GUI
                     foreach (var interactableInteractionType in interactable.InteractionTypes)
                     {
                         var currentDisplayer = _displayers.FirstOrDefault(x => x.GetInteractionType() == interactableInteractionType);
+                        if (!currentDisplayer)
+                            continue;
                         currentDisplayer.ShowInfo(interactable);
                         currentDisplayer.UpdateInfo(interactable);
                     }

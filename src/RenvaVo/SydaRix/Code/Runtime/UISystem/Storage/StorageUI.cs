@@ -120,8 +120,9 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
                     if(stack == 0) return;
                     
                     // The unit sell price comes from the item database, and the amount credited is
-                    // price times amount: 4 units at 25 add 100.
-                    ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data);
+                    // price times amount: 4 units at 25 add 100. An item with no shop entry is not
+                    // sold.
+                    if (!ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data)) return;
                     int sellPrice = data.SellPrice;
                     ServiceLocator.Get<ICurrencyManager>().AddCurrency(sellPrice * stack);
                     
@@ -157,7 +158,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
                 {
                     if(stack == 0) return;
                     
-                    ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data);
+                    if (!ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data)) return;
                     int sellPrice = data.SellPrice;
                     ServiceLocator.Get<ICurrencyManager>().AddCurrency(sellPrice * stack);
                     

@@ -23,6 +23,8 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
         public void InitializeData(InventorySystem.ItemSlot itemSlot, SlotType type, Action<StorageUISlot> onSelected)
         {
             SlotType = type;
+            if (_itemSlot != null)
+                _itemSlot.ItemChanged -= OnChangeStorageData;
             _itemSlot = itemSlot;
             _onSlotSelected = onSelected;
             _itemSlot.ItemChanged += OnChangeStorageData;
@@ -54,6 +56,12 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
             _stackNumber.enabled = true;
             _icon.sprite = context.Slot.Item.Definition.Icon;
             _stackNumber.text = "x" + context.Slot.Item.StackCount;
+        }
+
+        private void OnDestroy()
+        {
+            if (_itemSlot != null)
+                _itemSlot.ItemChanged -= OnChangeStorageData;
         }
 
         public void _OnSelect()
