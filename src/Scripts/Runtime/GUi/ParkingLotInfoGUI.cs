@@ -30,6 +30,17 @@ namespace _Project.Scripts.Runtime.GUi
             detector.OnStopInspect += Disable;
         }
 
+        protected override void OnDetachment()
+        {
+            base.OnDetachment();
+            
+            if (!TryGetModule(out IDisplayInfoDetector detector))
+                return;
+
+            detector.OnStartInspect -= ShowInfo;
+            detector.OnStopInspect -= Disable;
+        }
+
         /// <summary>
         /// Inspect events carry any info type; only parking-lot data fills this panel, and any
         /// other type hides it.

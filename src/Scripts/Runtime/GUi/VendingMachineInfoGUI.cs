@@ -27,6 +27,17 @@ namespace _Project.Scripts.Runtime.GUi
             detector.OnStopInspect += Disable;
         }
 
+        protected override void OnDetachment()
+        {
+            base.OnDetachment();
+            
+            if (!TryGetModule(out IDisplayInfoDetector detector))
+                return;
+
+            detector.OnStartInspect -= ShowInfo;
+            detector.OnStopInspect -= Disable;
+        }
+
         /// <summary>
         /// Non-vending data hides the panel, so only one info panel shows for a given target.
         /// </summary>

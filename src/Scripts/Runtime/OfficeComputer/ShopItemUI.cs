@@ -93,9 +93,15 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             OnUpdatePurchasableInfo();
         }
         
+        private void OnEnable()
+        {
+            if (_purchasableDefinition)
+                OnUpdatePurchasableInfo();
+        }
+
         /// <summary>
-        /// Runs on reputation, money and cart changes; inactive entries skip the update and are not
-        /// refreshed again when activated.
+        /// Runs on reputation, money and cart changes; inactive entries skip the update and are
+        /// refreshed when enabled again.
         /// </summary>
         private void OnUpdatePurchasableInfo()
         {

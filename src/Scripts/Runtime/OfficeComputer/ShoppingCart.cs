@@ -110,8 +110,8 @@ namespace _Project.Scripts.Runtime.OfficeComputer
         
         private void OnCurrencyAmountChanged()
         {
-            // Skipped while the cart object is inactive; OnEnable refreshes only the button, not
-            // the total.
+            // Skipped while the cart object is inactive; OnEnable refreshes the button and the
+            // total.
             if (!gameObject.activeSelf)
             {
                 return;
@@ -123,6 +123,7 @@ namespace _Project.Scripts.Runtime.OfficeComputer
         private void OnEnable()
         {
             _purchaseButton.interactable = CheckWeight() && !_deliveryManager.IsActiveDelivery();
+            CalculateTotalCost();
         }
 
         public void _Buy()

@@ -16,15 +16,15 @@ namespace _Project.Scripts.Runtime.GUi.Popups
         private IPopupManager Manager => ServiceLocator.Get<IPopupManager>();
 
         /// <summary>
-        /// Each call overwrites the single tracked instance, so a second Show before Close leaves
-        /// the earlier popup's cursor unlocker and input context held.
+        /// Each call tracks the popup it shows; a popup's own close path closes that popup, even
+        /// after a second Show.
         /// </summary>
         public PopupUISender Show(Action onClose = null)
         {
-            _instance = Manager.Show(popupPrefab);
+            PopupUI instance = _instance = Manager.Show(popupPrefab);
             // The popup's own close path runs Close first, then the caller's callback, so the
             // callback sees input and cursor already restored.
-            _instance.OnClose = () => OnClose(onClose);
+            _instance.OnClose = () => OnClose(instance, onClose);
 
             CursorLocker.AddCursorUnlocker(_instance);
             InputManager.PushContext(popupInputContext);
@@ -32,8 +32,9 @@ namespace _Project.Scripts.Runtime.GUi.Popups
             return this;
         }
 
-        private void OnClose(Action onCloseEvent)
+        private void OnClose(PopupUI instance, Action onCloseEvent)
         {
+            _instance = instance;
             Close();
             onCloseEvent?.Invoke();
         }

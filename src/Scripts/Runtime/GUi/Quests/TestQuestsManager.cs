@@ -15,12 +15,15 @@ namespace _Project.Scripts.Runtime.GUi.Quests
         [Button]
         private void Init()
         {
+            _currentValue = 0;
             _questUISender.Show().SetMessage($"{_currentValue.ToString()}/{_totalValue.ToString()}");
         }
 
         [Button]
         private void Add()
         {
+            if (_currentValue >= _totalValue)
+                return;
             _currentValue++;
             _questUISender.SetMessage($"{_currentValue.ToString()}/{_totalValue.ToString()}");
             if (_currentValue >= _totalValue)

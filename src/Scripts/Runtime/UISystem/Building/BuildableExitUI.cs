@@ -38,15 +38,17 @@ namespace _Project.Scripts.Runtime.UISystem.Building
             // The running fade reads _targetAlpha every frame, so changing it mid-fade reverses
             // direction.
             _targetAlpha = 0;
-            if (_fadeCoroutine == null)
-                StartCoroutine(C_FadeInterface());
+            if (_fadeCoroutine != null)
+                StopCoroutine(_fadeCoroutine);
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         private void OnBuildStart()
         {
             _targetAlpha = 1;
-            if (_fadeCoroutine == null)
-                StartCoroutine(C_FadeInterface());
+            if (_fadeCoroutine != null)
+                StopCoroutine(_fadeCoroutine);
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         private IEnumerator C_FadeInterface()

@@ -51,15 +51,17 @@ namespace _Project.Scripts.Runtime.UISystem.Building
         private void OnHolsterFlashlight()
         {
             _targetAlpha = 0;
-            if (_fadeCoroutine == null)
-                StartCoroutine(C_FadeInterface());
+            if (_fadeCoroutine != null)
+                StopCoroutine(_fadeCoroutine);
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         private void OnEquipFlashlight()
         {
             _targetAlpha = 1;
-            if (_fadeCoroutine == null)
-                StartCoroutine(C_FadeInterface());
+            if (_fadeCoroutine != null)
+                StopCoroutine(_fadeCoroutine);
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         private IEnumerator C_FadeInterface()

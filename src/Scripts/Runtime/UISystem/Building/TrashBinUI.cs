@@ -45,19 +45,21 @@ namespace _Project.Scripts.Runtime.UISystem.Building
         private void OnHolsterTrashBin()
         {
             _targetAlpha = 0;
-            if (_fadeCoroutine == null)
+            if (_fadeCoroutine != null)
             {
-                StartCoroutine(C_FadeInterface());
+                StopCoroutine(_fadeCoroutine);
             }
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         private void OnEquipTrashBin()
         {
             _targetAlpha = 1f;
-            if (_fadeCoroutine == null)
+            if (_fadeCoroutine != null)
             {
-                StartCoroutine(C_FadeInterface());
+                StopCoroutine(_fadeCoroutine);
             }
+            _fadeCoroutine = StartCoroutine(C_FadeInterface());
         }
 
         /// <summary>
