@@ -16,8 +16,8 @@ namespace _Project.Scripts.Runtime.GUi.Popups
         private IPopupManager Manager => ServiceLocator.Get<IPopupManager>();
 
         /// <summary>
-        /// Each call tracks the popup it shows; a popup's own close path closes that popup, even
-        /// after a second Show.
+        /// Each call tracks the popup it shows; a popup's own close path closes that popup and
+        /// keeps tracking a later one.
         /// </summary>
         public PopupUISender Show(Action onClose = null)
         {
@@ -34,8 +34,10 @@ namespace _Project.Scripts.Runtime.GUi.Popups
 
         private void OnClose(PopupUI instance, Action onCloseEvent)
         {
+            PopupUI shown = _instance;
             _instance = instance;
             Close();
+            _instance = shown;
             onCloseEvent?.Invoke();
         }
 
