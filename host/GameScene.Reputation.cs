@@ -93,7 +93,7 @@ namespace Host
             BuildablePrefabs.Add("LotLamp", LampPrefab(prefabs.transform));
 
             int id = 1;
-            foreach (var (name, income, reputationAmount) in new[] { ("ParkingLot", 0f, 12), ("Bench", 5f, 25), ("LotLamp", 0f, 4) })
+            foreach (var (name, income, reputationAmount) in new[] { ("ParkingLot", 12f, 0), ("Bench", 5f, 25), ("LotLamp", 4f, 0) })
             {
                 var item = ScriptableObject.CreateInstance<ItemDefinition>();
                 item.name = name;

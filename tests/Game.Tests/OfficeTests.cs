@@ -159,6 +159,7 @@ namespace Game.Tests
         public void TheSecondFloorOpensOnceTheLastAreaTheOfficeAndTheSidewalkAreFullyUpgradedAndTheBasementStaysLocked()
         {
             Run(0.1f);
+            ParkingLot bay = Scene.Place("ParkingLot", "ParkingArea/Ground/LotSocket").GetComponent<ParkingLot>();
             for (int i = 0; i < 5; i++)
             {
                 Scene.Act("key Mouse2");
@@ -190,10 +191,12 @@ namespace Game.Tests
             Assert.Equal(10800, Money);
             Assert.Contains("second floor $6000 LVL 4 [buy]", Shown("upgrades floors"));
             Assert.Contains("basement $8000 LVL 4 locked", Shown("upgrades floors"));
+            float costPerHour = bay.GetCostPerHour();
 
             Scene.Act("click " + Parking + "Floors/SecondFloor/Unlocked/Buy");
             Assert.Equal(4800, Money);
             Assert.Equal(130, Reputation);
+            Assert.Equal(costPerHour + 4f, bay.GetCostPerHour());
             Assert.True(Shows("ParkingArea/Upgrades/SecondFloor/Open"));
             Assert.False(Shows("ParkingArea/Upgrades/SecondFloor/Closed"));
             Assert.True(GameObject.Find("ParkingArea/Upgrades/SecondFloor/Ground").GetComponent<SocketsStructure>().IsEnabled);

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace _Project.Scripts.Runtime.IncomeSystem
 {
     /// <summary>
-    /// Adds the reputation value of its buildable's definition as an income modifier on the parent
+    /// Adds the income value of its buildable's definition as an income modifier on the parent
     /// ObjectIncomeManager.
     /// </summary>
     [RequireComponent(typeof(Buildable))]
@@ -14,7 +14,7 @@ namespace _Project.Scripts.Runtime.IncomeSystem
         [SerializeField] private ReputationIncomeDatabase _reputationIncomeDatabase;
 
         private bool _incomeAmountInitialized;
-        private int _incomeAmount;
+        private float _incomeAmount;
 
         public override float CurrentIncomeModifierValue
         {
@@ -33,7 +33,7 @@ namespace _Project.Scripts.Runtime.IncomeSystem
                     && current.Definition != null
                     && _reputationIncomeDatabase.TryGetItemReputationIncomeData(current.Definition, out var data))
                 {
-                    _incomeAmount = data.Reputation;
+                    _incomeAmount = data.Income;
                 }
 
                 _incomeAmountInitialized = true;

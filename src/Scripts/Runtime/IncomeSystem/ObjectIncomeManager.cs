@@ -16,7 +16,7 @@ namespace _Project.Scripts.Runtime.IncomeSystem
         private HashSet<IncomeModifier> _activeModifiers= new();
         
         private bool _incomeAmountInitialized;
-        private int _incomeAmount;
+        private float _incomeAmount;
 
         public float BaseIncomeAmount
         {
@@ -33,8 +33,7 @@ namespace _Project.Scripts.Runtime.IncomeSystem
                     && current.Definition != null
                     && _reputationIncomeDatabase.TryGetItemReputationIncomeData(current.Definition, out var data))
                 {
-                    // The base value is read from the data's Reputation field, not Income.
-                    _incomeAmount = data.Reputation;
+                    _incomeAmount = data.Income;
                 }
 
                 _incomeAmountInitialized = true;

@@ -108,13 +108,11 @@ namespace _Project.Scripts.Runtime.ParkingSystem.UpgradesSystem
             EnabledView.ForEach(x => x.SetActive(true));
             _buildableStructures.ForEach(x => x.EnableBuild());
             
-            // Unlike Initialize, a fresh purchase disables income components instead of enabling
-            // them, so income starts only after the next Initialize.
             GetComponents<IUpgradeReputation>()
                 .ForEach(x => x.Enable(Reputation));
 
             GetComponents<IUpgradeIncome>()
-                .ForEach(x => x.Disable());
+                .ForEach(x => x.Enable(Income));
         }
     }
 }
