@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Host;
 using RenvaVo;
 using RenvaVo.InventorySystem;
+using RenvaVo.SydaRix.Code.Runtime.Inventory.Container;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,18 @@ namespace Game.Tests
             Scene.Act("interact World/Warehouse/Shelf");
             Scene.Act("press Escape");
             Assert.Equal("closed", Shown("storage screen"));
+        }
+
+        [Fact]
+        public void ItemsSpreadOverTheStorageContainersAndAreTakenFromThemAll()
+        {
+            Run(1.5f);
+            Scene.Storage.AddContainer(new ItemContainer("Shelf", 6));
+
+            Assert.Equal(12, Scene.Storage.AddItem(Stack(101, 12)));
+            Assert.Equal(3, Scene.Storage.AddItemsWithId(101, 3));
+            Assert.Equal(15, Scene.Storage.RemoveItemsWithId(101, 15));
+            Assert.False(Scene.Storage.ContainsItem(DataDefinition<ItemDefinition>.GetWithId(101)));
         }
 
         [Fact]

@@ -81,6 +81,9 @@ namespace _Project.Scripts.Runtime.Storage
             itemContainer.ContainerChanged += OnInventoryChanged;
             itemContainer.SlotChanged += OnItemChanged;
             StorageChanged?.Invoke();
+
+            if (triggerContainersEvent)
+                ContainersCountChanged?.Invoke();
         }
 
         public void RemoveContainer(IItemContainer itemContainer, bool triggerContainersEvent = true)
@@ -91,6 +94,9 @@ namespace _Project.Scripts.Runtime.Storage
             itemContainer.ContainerChanged -= OnInventoryChanged;
             itemContainer.SlotChanged -= OnItemChanged;
             StorageChanged?.Invoke();
+
+            if (triggerContainersEvent)
+                ContainersCountChanged?.Invoke();
         }
 
         public IItemContainer GetContainerByName(string containerName)
@@ -130,8 +136,8 @@ namespace _Project.Scripts.Runtime.Storage
         }
 
         /// <summary>
-        /// Each container in order is offered the same item. Offering stops once the running total
-        /// reaches the item's StackCount.
+        /// Each container in order is offered what the containers before it did not take. Offering
+        /// stops once the running total reaches the item's StackCount.
         /// </summary>
         public int AddItem(IItem item)
         {
@@ -139,7 +145,7 @@ namespace _Project.Scripts.Runtime.Storage
 
             foreach (var container in _itemContainer)
             {
-                itemsAdded += container.AddItem(item);
+                itemsAdded += container.AddItem(itemsAdded == 0 ? item : new Item(item.Definition, item.StackCount - itemsAdded));
                 
                 if (itemsAdded >= item.StackCount)
                     break;
@@ -157,10 +163,10 @@ namespace _Project.Scripts.Runtime.Storage
 
             foreach (var container in _itemContainer)
             {
-                var added = container.AddItem(itemId, amountToAdd);
+                var added = container.AddItem(itemId, amountToAdd - itemsAdded);
                 itemsAdded += added;
                
-                if (added == itemsAdded)
+                if (itemsAdded >= amountToAdd)
                     break;
             }
             
@@ -190,10 +196,10 @@ namespace _Project.Scripts.Runtime.Storage
             
             foreach (var container in _itemContainer)
             {
-                var removedAmount = container.RemoveItem(itemId, amountToRemove);
+                var removedAmount = container.RemoveItem(itemId, amountToRemove - removed);
                 removed += removedAmount;
                 
-                if(removedAmount == removed)
+                if(removed >= amountToRemove)
                     break;
             }
 
