@@ -5,6 +5,7 @@ using _Project.Scripts.Runtime.CurrencySystem;
 using _Project.Scripts.Runtime.EnemySystem;
 using _Project.Scripts.Runtime.LocatorServices;
 using _Project.Scripts.Runtime.ParkingSystem;
+using Newtonsoft.Json.Linq;
 using RenvaVo;
 using RenvaVo.InventorySystem;
 using RenvaVo.SydaRix.Code.Runtime.Inventory.Item;
@@ -106,6 +107,25 @@ namespace Game.Tests
 
             Run(1f);
             Assert.Equal("Open the storage doors and let the truck unload", Shown("quests"));
+        }
+
+        [Fact]
+        public void ASaveWithoutAnAreaAddedSinceKeepsItsUpgradesAndTheNewAreasOwn()
+        {
+            Run(0.1f);
+            Scene.ParkingUpgrades.PurchaseSidewalk(1);
+            Application.Quit();
+            EngineLoop.Frame(Frame);
+            string path = Path.Combine(SaveFolder, "save.json");
+            JObject save = JObject.Parse(File.ReadAllText(path));
+            ((JArray)save.SelectToken("$..Areas")).Last.Remove();
+            File.WriteAllText(path, save.ToString());
+
+            StartAgain();
+            Run(0.1f);
+
+            Assert.True(Scene.ParkingUpgrades.IsSidewalkPurchased(1));
+            Assert.True(Scene.ParkingUpgrades.IsParkingAreaGroundPurchased(3, 0));
         }
 
         [Fact]

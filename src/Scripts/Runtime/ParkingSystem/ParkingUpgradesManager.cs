@@ -443,9 +443,9 @@ namespace _Project.Scripts.Runtime.ParkingSystem
 
             foreach (var area in parkingAreas)
             {
-                // Find returns default when an ID is missing from the save. For struct records
-                // that yields false flags, and for an area that also yields null Grounds/Roads,
-                // which throws in the inner loops.
+                // An area missing from the save, such as one added since, keeps the scene's own
+                // flags. Find returns default when another ID is missing, which yields false flags.
+                if (!data.Areas.Any(x => x.ID == area.ID)) continue;
                 var areaData = data.Areas.ToList().Find(x => area.ID == x.ID);
                 area.IsPurchased = areaData.AreaPurchased;
                 foreach (var ground in area.Grounds)
@@ -482,8 +482,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
             parkingFloors.ForEach(x => x.Initialize());
             parkingOffices.ForEach(x => x.Disable());
 
-            // Unlike Awake, this throws if the save has no purchased office.
-            parkingOffices.FindLast(x => x.IsPurchased).Initialize();
+            parkingOffices.FindLast(x => x.IsPurchased)?.Initialize();
 
             this.sidewalk.Initialize();
 
