@@ -215,8 +215,9 @@ namespace _Project.Scripts.Runtime.Delivery
         {
             _isArrivedAtPlace = false;
             _toDestroy.State = TruckState.MoveToBase;
+            TruckData leaving = _toDestroy;
             _toDestroy.Truck.StartMoveToBase(_deliveryPoints.StorageExitPoint, _deliveryPoints.BasePoint,
-                OnMoveToBaseFinish);
+                () => OnMoveToBaseFinish(leaving));
             Invoke(nameof(UnlockDoors), 3);
         }
 
@@ -225,11 +226,9 @@ namespace _Project.Scripts.Runtime.Delivery
             _storageDoors.Unlock();
         }
 
-        private void OnMoveToBaseFinish()
+        private void OnMoveToBaseFinish(TruckData leaving)
         {
-            // Only one leaving truck is tracked; if a second one finishes leaving first, the first
-            // truck is never destroyed here.
-            Destroy(_toDestroy.Truck.gameObject);
+            Destroy(leaving.Truck.gameObject);
             _toDestroy = null;
         }
 

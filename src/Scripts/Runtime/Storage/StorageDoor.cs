@@ -56,7 +56,7 @@ namespace _Project.Scripts.Runtime.Storage
 
         private void Interact()
         {
-            if (_isRotated && IsOpened && IsLocked)
+            if (_isRotated || (IsOpened && IsLocked))
                 return;
 
             ToggleDoors();

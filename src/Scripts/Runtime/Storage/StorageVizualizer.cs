@@ -49,7 +49,10 @@ namespace _Project.Scripts.Runtime.Storage
             _container = _storage?.Containers?.FirstOrDefault();
 
             if (_container == null)
+            {
+                UpdateView(0);
                 return;
+            }
 
             if (_container != null &&
                 _container.TryGetContainerRestriction<ContainerWeightRestriction>(out _containerWeight))

@@ -99,7 +99,7 @@ namespace _Project.Scripts.Runtime.TrashSystem
             yield return new WaitForSeconds(_points.WaitingDelay);
             _containers.ForEach(x =>
             {
-                if (x.gameObject != null)
+                if (x != null)
                 {
                     x.DestroyTrash();
                 }
