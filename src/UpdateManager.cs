@@ -86,15 +86,17 @@ public class UpdateManager : MonoBehaviour
         {
             _instance = null;
         }
+
+        SceneManager.sceneUnloaded -= SceneUnloaded;
     }
 
     /// <summary>
-    /// Clearing the reference on any scene unload makes every Add and Remove call a no-op until
-    /// another instance wakes.
+    /// Clearing the reference when the manager's own scene unloads makes every Add and Remove call
+    /// a no-op until another instance wakes; other scenes unloading leave it in place.
     /// </summary>
     void SceneUnloaded(Scene scene)
     {
-        if (_instance == this)
+        if (_instance == this && scene.Equals(gameObject.scene))
         {
             _instance = null;
         }

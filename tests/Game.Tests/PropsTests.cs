@@ -79,6 +79,13 @@ namespace Game.Tests
             Assert.Equal("1, monitor off", Screen["cameras"]);
             Scene.Act("interact SecurityRoom/Monitor");
             Assert.Equal("1, monitor on", Screen["cameras"]);
+
+            RenderTexture feed = GameObject.Find("CameraPole/CameraSocket/SecurityCamera(Clone)/Lens").GetComponent<Camera>().targetTexture;
+            Scene.Act("collect CameraPole/CameraSocket/SecurityCamera(Clone)");
+            Use("SecurityCamera", "Place");
+            PlaceAt("CameraPole/CameraSocket");
+            Assert.Equal("1, monitor on", Screen["cameras"]);
+            Assert.False(feed.IsCreated());
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System.Linq;
 using _Project.Scripts.Runtime;
+using Host;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.Playables;
 using Xunit;
 
@@ -46,6 +48,12 @@ namespace Game.Tests
             Assert.NotNull(GameObject.Find("Street/Events/AlleyTrigger"));
             Assert.Equal("passer-by walking | citizen waiting | homeless sitting", Shown("street events"));
 
+            var bell = new UnityEvent();
+            int rung = 0;
+            bell.AddListener(() => rung++);
+            var kiosk = new GameObject("Kiosk").AddComponent<CustomEventReceiver>();
+            SceneTools.Set(kiosk, "_id", "KioskBell");
+            SceneTools.Set(kiosk, "_onInvoke", bell);
             var invoker = GameObject.Find("Street/Events/AlleyTrigger").GetComponent<CustomEventInvoker>();
             invoker.InvokeEvent("homelessrun");
             Run(0.1f);
@@ -54,6 +62,8 @@ namespace Game.Tests
             Run(0.1f);
             Assert.EndsWith("homeless running", Shown("street events"));
             Assert.Equal("passer-by walking | citizen waiting | homeless running", Shown("street events"));
+            invoker.InvokeEvent("KioskBell");
+            Assert.Equal(1, rung);
         }
     }
 }

@@ -62,6 +62,15 @@ namespace Game.Tests
             Run(Frame);
             Assert.NotEqual(before, paint.sharedMaterial);
 
+            Scene.Player.ViewTransform.LookAt(GameObject.Find("Street/TrafficLight/RedCollider").transform.position);
+            Run(Frame);
+            Assert.Equal(before, paint.sharedMaterial);
+            Scene.Act("press Use");
+            Run(Frame);
+            Assert.True(car);
+
+            Scene.Player.ViewTransform.LookAt(body.GetComponent<Collider>().bounds.center);
+            Run(Frame);
             Scene.Act("press Use");
             Run(Frame);
             Assert.False(car);

@@ -7,8 +7,10 @@ namespace _Project.Scripts.Runtime
     {
         public void InvokeEvent(string id)
         {
-            // Reaches a single receiver; if that one has another id, nothing fires.
-            FindObjectOfType<CustomEventReceiver>().InvokeEvent(id);
+            foreach (var receiver in FindObjectsOfType<CustomEventReceiver>())
+            {
+                receiver.InvokeEvent(id);
+            }
         }
     }
 }

@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public RenderTexture targetTexture
         {
+            get => m_TargetTexture;
             set => m_TargetTexture = value;
         }
 

@@ -9,9 +9,22 @@ namespace UnityEngine
             this.height = height;
         }
 
+        private bool _created;
+
         public bool Create()
         {
+            _created = true;
             return true;
+        }
+
+        public void Release()
+        {
+            _created = false;
+        }
+
+        public bool IsCreated()
+        {
+            return _created;
         }
     }
 }

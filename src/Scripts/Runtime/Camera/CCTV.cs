@@ -45,7 +45,13 @@ namespace _Project.Scripts.Runtime.Camera
             // The active state marks this monitor as taken in CameraManager.
             gameObject.SetActive(true);
             _audioSource = GetComponent<AudioSource>();
-            // A new texture is created each time a camera is added, with a 16-bit depth buffer.
+            // A new texture is created each time a camera is added, with a 16-bit depth buffer, and
+            // the previous one is released.
+            if (_currentRender)
+            {
+                _currentRender.Release();
+            }
+
             _currentRender = new RenderTexture(_renderTextureSize.x, _renderTextureSize.y, 16);
             _currentRender.Create();
             _renderCamera = cameraArg;

@@ -27,9 +27,9 @@ namespace _Project.Scripts.Runtime.Common
 
         public void SetState(TEnum stateID)
         {
-            // The default enum value starts as current, so the first SetState to that value does
-            // nothing and its enter callback never runs.
-            if (CurrentStateID.Equals(stateID) || !_stateMachineItems.ContainsKey(stateID)) return;
+            // Before the first state is entered no state is current, so the enum's default value
+            // can be entered too.
+            if ((_currentStateItem != null && CurrentStateID.Equals(stateID)) || !_stateMachineItems.ContainsKey(stateID)) return;
 
             // Exit runs before CurrentStateID changes, so exit callbacks still see the old state.
             _currentStateItem?.OnStateExit?.Invoke();

@@ -38,7 +38,7 @@ namespace _Project.Scripts.Runtime.World
 
         public float GetNormalized()
         {
-            return (Hours - 1) / 24f + Minutes / 60f + Seconds / 3600f;
+            return Hours / 24f + Minutes / 1440f + Seconds / 86400f;
         }
 
         /// <summary>

@@ -63,6 +63,9 @@ namespace _Project.Scripts.Runtime.Building.Buildables
             if (!_pool.ContainsKey(buildableDefinition))
                 return;
 
+            if (_activeBuildableDefinition != buildableDefinition)
+                DisableHologram();
+
             _activeBuildableDefinition = buildableDefinition;
             _activePivot = pivot;
 

@@ -123,7 +123,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 }
 
                 // Looked up as the part's Awake does, since a part the scene holds has not woken yet.
-                var childStructure = structureInstance.GetComponentInChildren<SocketsStructure>();
+                var childStructure = structureInstance ? structureInstance.GetComponentInChildren<SocketsStructure>() : null;
                 if (currentBuildableStates.ChildStates == null || !childStructure)
                     continue;
 

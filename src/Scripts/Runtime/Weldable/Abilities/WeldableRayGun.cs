@@ -75,7 +75,8 @@ namespace _Project.Scripts.Runtime.Weldable.Abilities
                     return;
                 }
             }
-            else if (_vehicleCollider != null)
+
+            if (_vehicleCollider != null)
             {
                 _vehicleCollider.SetEffect(false);
                 _vehicleCollider = null;
