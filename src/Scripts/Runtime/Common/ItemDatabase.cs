@@ -40,9 +40,7 @@ namespace _Project.Scripts.Runtime.Common
 
             if (databaseSlot != null)
             {
-                // Checks the purchasable reference, not the item reference, so a slot with an
-                // empty item returns its empty item definition as a success.
-                if (databaseSlot.PurchasableDefinition.IsNull == false)
+                if (databaseSlot.PurchasableDefinition.IsNull == false && databaseSlot.ItemDefinition.IsNull == false)
                 {
                     itemDefinition = databaseSlot.ItemDefinition.Def;
                     return true;
@@ -78,7 +76,7 @@ namespace _Project.Scripts.Runtime.Common
 
             if (databaseSlot != null)
             {
-                if (databaseSlot.BuildableDefinition.IsNull == false)
+                if (databaseSlot.BuildableDefinition.IsNull == false && databaseSlot.ItemDefinition.IsNull == false)
                 {
                     itemDefinition = databaseSlot.ItemDefinition.Def;
                     return true;

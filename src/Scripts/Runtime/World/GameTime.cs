@@ -60,7 +60,7 @@ namespace _Project.Scripts.Runtime.World
             }
             if (seconds)
             {
-                timeString += (minutes ? ":" : "") + time.Seconds.ToString("00");
+                timeString += (hours || minutes ? ":" : "") + time.Seconds.ToString("00");
             }
 
             return timeString;

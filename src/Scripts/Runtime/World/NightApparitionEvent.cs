@@ -14,20 +14,33 @@ namespace _Project.Scripts.Runtime.World
         /// </summary>
         private void Awake()
         {
-            EnviroSkyMgr.instance.OnNightTime += () =>
-            {
-                _onNightCycle?.Invoke();
-            };
-            EnviroSkyMgr.instance.OnDayTime += () =>
-            {
-                _onDayCycle?.Invoke();
-            };
+            EnviroSkyMgr.instance.OnNightTime += OnNightTime;
+            EnviroSkyMgr.instance.OnDayTime += OnDayTime;
 
             if (EnviroSkyMgr.instance.IsNight())
             {
                 _onNightCycle?.Invoke();
                 return;
             }
+            _onDayCycle?.Invoke();
+        }
+
+        private void OnDestroy()
+        {
+            // The sky manager may be destroyed first when the scene unloads.
+            if (EnviroSkyMgr.instance == null) return;
+
+            EnviroSkyMgr.instance.OnNightTime -= OnNightTime;
+            EnviroSkyMgr.instance.OnDayTime -= OnDayTime;
+        }
+
+        private void OnNightTime()
+        {
+            _onNightCycle?.Invoke();
+        }
+
+        private void OnDayTime()
+        {
             _onDayCycle?.Invoke();
         }
     }

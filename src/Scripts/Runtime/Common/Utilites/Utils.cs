@@ -10,10 +10,10 @@ namespace _Project.Scripts.Runtime.Common.Utilites
         /// </summary>
         public static bool CheckForAngle(Vector3 pos, Vector3 source, Vector3 direction, float FOV)
         {
-            // direction must be normalized; otherwise the dot product can leave [-1,1] and Acos
-            // returns NaN, which makes the result false.
+            // direction must be normalized. The dot product is clamped, since rounding can take it
+            // just past 1 for a target straight ahead, where Acos would return NaN.
             var dot = Vector3.Dot((pos - source).normalized, direction);
-            var angle = Mathf.Acos(dot) * Mathf.Rad2Deg;
+            var angle = Mathf.Acos(Mathf.Clamp(dot, -1f, 1f)) * Mathf.Rad2Deg;
             return angle < FOV;
         }
 

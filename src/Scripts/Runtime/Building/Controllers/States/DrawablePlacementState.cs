@@ -45,11 +45,16 @@ namespace _Project.Scripts.Runtime.Building.Controllers.States {
         }
 
         public override void UpdatePlacement(float rotationOffset) {
+            //Find a socket and snap to it, so the collisions are checked where the piece would stand
+            _socket = FindSocket(_buildable);
+            if (_socket != null) {
+                SnapToSocket(_buildable, _socket);
+            }
+
             //Check for any collisions
             var placementAllowed = !CheckForCollisions(_buildable);
 
-            //Find a socket, and if no socket is found don't allow placement
-            _socket = FindSocket(_buildable);
+            //If no socket is found don't allow placement
             if (_socket == null) {
                 placementAllowed = false;
             }
@@ -70,9 +75,6 @@ namespace _Project.Scripts.Runtime.Building.Controllers.States {
                 if (!_buildable.gameObject.activeSelf) {
                     Buildable.gameObject.SetActive(true);
                 }
-                
-                //Snap to the socket
-                SnapToSocket(_buildable, _socket);
                 
             //If no socket was found...
             } else {
