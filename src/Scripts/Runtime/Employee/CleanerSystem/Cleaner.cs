@@ -16,7 +16,6 @@ namespace _Project.Scripts.Runtime.Employee.CleanerSystem
         private CleanerStatesData _data = new CleanerStatesData();
         
         private BaseStateMachine _baseStateMachine;
-        private CleanerStatesData _statesData;
 
         private void Awake()
         {
@@ -25,12 +24,10 @@ namespace _Project.Scripts.Runtime.Employee.CleanerSystem
             _baseStateMachine.AddState<WorkerNavigationState>(GetComponent<WorkerNavigationState>());
             _baseStateMachine.AddState<WorkerIdleState>(GetComponent<WorkerIdleState>());
             _baseStateMachine.AddState<WorkerWaitStartWorkingState>(GetComponent<WorkerWaitStartWorkingState>());
-            // The trash states receive _statesData, a field that is never assigned, while Hire and
-            // StartWork update the serialized _data.
             _baseStateMachine.AddState<States.WaitForTrashCleanerState>(GetComponent<States.WaitForTrashCleanerState>())
-                .SetCleanerStateData(_statesData);
+                .SetCleanerStateData(_data);
             _baseStateMachine.AddState<States.MoveToTrashCleanerState>(GetComponent<States.MoveToTrashCleanerState>())
-                .SetCleanerStateData(_statesData);
+                .SetCleanerStateData(_data);
         }
 
         public void Hire(Vector3 startWorkPosition)

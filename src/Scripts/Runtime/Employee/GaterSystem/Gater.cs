@@ -18,7 +18,6 @@ namespace _Project.Scripts.Runtime.Employee.GaterSystem
         private GaterStatesData _data = new GaterStatesData();
         
         private BaseStateMachine _baseStateMachine;
-        private GaterStatesData _statesData;
 
         private void Awake()
         {
@@ -27,16 +26,14 @@ namespace _Project.Scripts.Runtime.Employee.GaterSystem
             _baseStateMachine.AddState<WorkerNavigationState>(GetComponent<WorkerNavigationState>());
             _baseStateMachine.AddState<WorkerIdleState>(GetComponent<WorkerIdleState>());
             _baseStateMachine.AddState<WorkerWaitStartWorkingState>(GetComponent<WorkerWaitStartWorkingState>());
-            // These states receive _statesData, a field that is never assigned, not the serialized
-            // _data that Hire and StartWork update.
             _baseStateMachine.AddState<GaterSystem.States.GaterOpenGateState>(GetComponent<GaterSystem.States.GaterOpenGateState>())
-                .SetGaterStateData(_statesData);
+                .SetGaterStateData(_data);
             _baseStateMachine.AddState<GaterSystem.States.GaterPauseState>(GetComponent<GaterSystem.States.GaterPauseState>())
-                .SetGaterStateData(_statesData);
+                .SetGaterStateData(_data);
             _baseStateMachine.AddState<GaterSystem.States.GaterCloseGateState>(GetComponent<GaterSystem.States.GaterCloseGateState>())
-                .SetGaterStateData(_statesData);
+                .SetGaterStateData(_data);
             _baseStateMachine.AddState<GaterSystem.States.GaterCollectMoneyState>(GetComponent<GaterSystem.States.GaterCollectMoneyState>())
-                .SetGaterStateData(_statesData);
+                .SetGaterStateData(_data);
         }
 
         public void Hire(Vector3 startWorkPosition, Transform pausePosition)

@@ -50,11 +50,12 @@ namespace _Project.Scripts.Runtime.Employee.CleanerSystem.States
             }
             else
             {
-                // Compares against the path end, not the trash, so trash on an unreachable spot
-                // counts as reached once the agent is within 1 unit of its closest corner.
-                if (Vector3.Distance(transform.position, Agent.path.corners.Last()) > 1f)
+                // Compares against the path end (the trash while no path is there yet), so trash on
+                // an unreachable spot counts as reached once the agent is within 1 unit of its
+                // closest corner.
+                if (Vector3.Distance(transform.position, Agent.path.corners.DefaultIfEmpty(_moveToPosition).Last()) > 1f)
                 {
-                    Animator.SetFloat(speedAttribute, Agent.velocity.sqrMagnitude / Agent.speed);
+                    Animator.SetFloat(speedAttribute, Agent.velocity.magnitude / Agent.speed);
                 }
                 else
                 {
