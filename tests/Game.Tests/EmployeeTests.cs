@@ -193,6 +193,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AOnceBookedShiftSavedWhileItsWorkerWalksInComesBackWithItsWorkerAfterTheRestart()
+        {
+            Book("Cleaner", 1, "Employ/Hire");
+            Clock(1, 8, 29, 55);
+            RunUntil(() => Shown("workers") == "cleaner #1 walking in", 10f);
+            int paid = Money;
+            QuitAndStartAgain();
+            Run(0.5f);
+            Assert.Equal("cleaner #1 walking in", Shown("workers"));
+            Assert.Equal(paid, Money);
+            Clock(1, 8, 59, 55);
+            RunUntil(() => Shown("workers") == "cleaner #1 looking for trash", 40f);
+        }
+
+        [Fact]
         public void AShiftIsHiredOnlyFromItsHireTimeUntilItsStartAndOnlyWhileBooked()
         {
             Run(0.1f);

@@ -8,6 +8,7 @@ namespace _Project.Scripts.Runtime.Employee.Manager
   {
     public int id;
     public bool isActive;
+    public bool isHiring;
     public bool isOnceEmployed;
     public bool isAutoWorking;
   }

@@ -124,9 +124,8 @@ namespace _Project.Scripts.Runtime.Employee.Manager
 
         public void SetSaveData(ShiftSavable saveData)
         {
-        	 // IsHiring is not saved. A shift that was saved mid-hire loads with only its booking
-        	 // flags, and may be hired again if the time still falls in the hire window.
         	 IsWorking = saveData.isActive;
+            IsHiring = saveData.isHiring;
             IsOnceEmployed = saveData.isOnceEmployed;
             IsAutoWorking = saveData.isAutoWorking;
         }
@@ -137,6 +136,7 @@ namespace _Project.Scripts.Runtime.Employee.Manager
             {
                 id = ID,
                 isActive = IsWorking,
+                isHiring = IsHiring,
                 isOnceEmployed = IsOnceEmployed,
                 isAutoWorking = IsAutoWorking
             };
