@@ -136,6 +136,22 @@ namespace Game.Tests
             Assert.Equal("none", Scene.Shows("graffiti"));
         }
 
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AnEnemySentRunningInThePauseAfterBreakingAFenceRunsOffWithoutDoingDamage(bool homeless)
+        {
+            RunUntil(() => Scene.Cars.Any(x => x.CurrentState == ParkingElementState.ParkWaiting), 60f);
+            SpawnOnly(homeless ? Scene.HomelessPrefab : Scene.VandalPrefab);
+            Scene.Act("place Fence ParkingArea/Fences/FenceSocket3");
+            RunUntil(() => !FenceAt(3), 60f);
+            Run(1f);
+            Scene.Act("walk " + Enemy.name);
+            RunUntil(() => Scene.Shows("enemy") == "none", 30f);
+            Assert.Equal("none", Scene.Shows("graffiti"));
+            Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<VehicleElement>(), x => x.IsDamaged);
+        }
+
         [Fact]
         public void InteractingWithGraffitiCleansItAndGivesTheReputationBack()
         {

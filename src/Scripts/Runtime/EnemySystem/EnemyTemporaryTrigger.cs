@@ -20,6 +20,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
         {
             _onPlayerRecognition = onPlayerRecognition;
             gameObject.SetActive(true);
+            _isDisabled = false;
         }
 
         private void OnTriggerEnter(Collider other)
@@ -45,8 +46,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
         public void Disable()
         {
-            // Once disabled, later calls do nothing; Enable does not reset this flag, so after the
-            // first Disable the callback is never cleared again.
+            // Once disabled, later calls do nothing until Enable is called again.
             if (_isDisabled)
             {
                 return;

@@ -198,7 +198,10 @@ namespace _Project.Scripts.Runtime.EnemySystem
         private IEnumerator DelayedWait()
         {
             yield return new WaitForSeconds(2.5f);
-            SetState(EnemyState.PREPARE_TO_DAMAGE);
+            if (CurrentStateID == EnemyState.FENCE_REACTION)
+            {
+                SetState(EnemyState.PREPARE_TO_DAMAGE);
+            }
         }
 
         private void OnFenceExit()
@@ -263,9 +266,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
                 CurrentTime = _checkDelay;
             }
             
-            // This uses sqrMagnitude rather than magnitude, so the value is not normalized the way
-            // NormalizedSpeed is.
-            _animator.SetFloat(locomotionSpeed, _agent.velocity.sqrMagnitude / _agent.speed);
+            _animator.SetFloat(locomotionSpeed, NormalizedSpeed);
             CurrentTime -= Time.deltaTime;
         }
 

@@ -205,7 +205,10 @@ namespace _Project.Scripts.Runtime.EnemySystem
         private IEnumerator DelayedWait()
         {
             yield return new WaitForSeconds(2.5f);
-            SetState(EnemyState.PREPARE_TO_DAMAGE);
+            if (CurrentStateID == EnemyState.FENCE_REACTION)
+            {
+                SetState(EnemyState.PREPARE_TO_DAMAGE);
+            }
         }
 
         private void OnFenceExit()
