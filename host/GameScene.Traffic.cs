@@ -131,7 +131,7 @@ namespace Host
             GameObject car = NewObject(name, _trafficPrefabs);
             var body = car.AddComponent<Rigidbody>();
             body.mass = 1200f;
-            Set(body, "m_Drag", 0.3f);
+            Set(body, "m_Drag", 0f);
             var controller = car.AddComponent<Controller>();
             Set(controller, "motorForce", 1000f);
             Set(controller, "brakeForce", 3000f);

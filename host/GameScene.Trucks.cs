@@ -174,7 +174,7 @@ namespace Host
         {
             var body = truck.AddComponent<Rigidbody>();
             body.mass = 3000f;
-            Set(body, "m_Drag", 0.3f);
+            Set(body, "m_Drag", 0f);
             var controller = truck.AddComponent<Controller>();
             Set(controller, "motorForce", 2500f);
             Set(controller, "brakeForce", 7500f);

@@ -130,6 +130,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("ExitGate/GateSocket/ManualFenceGate(Clone)"));
             Assert.NotNull(GameObject.Find("BrokenFenceGate(Clone)"));
             Assert.Equal(before, Money);
+            Run(0.5f);
             Scene.Act("collect Half1");
             Assert.Equal("Trash, 0 carriable", Shown("carrying"));
         }

@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
+using _Project.Scripts.Runtime.TrafficSystem.VehicleController;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -45,6 +47,22 @@ namespace Game.Tests
             RunUntil(() => queue[1].transform.position.z > -29.9f, 5f);
             Assert.InRange(Time.time - firstThrough, GameScene.CrossingBlockSeconds, GameScene.CrossingBlockSeconds + 0.5f);
             Assert.StartsWith("blocked", Shown("crossing"));
+        }
+
+        [Fact]
+        public void CarsBrakeDownToTheLowerLimitOfTheRoadAhead()
+        {
+            var fast = new Dictionary<VehicleElement, float>();
+            for (float t = 0f; t < 60f; t += Frame)
+            {
+                EngineLoop.Frame(Frame);
+                foreach (VehicleElement car in Scene.Cars.Select(x => x.Vehicle).Where(x => x))
+                {
+                    bool over = car.GetComponent<Rigidbody>().velocity.magnitude > car.GetComponent<VehicleController>().MaxSpeed + 0.1f;
+                    fast[car] = over ? fast.GetValueOrDefault(car) + Frame : 0f;
+                    Assert.True(fast[car] < 1f, car.name + " over its limit for 1 s at " + car.transform.position);
+                }
+            }
         }
     }
 }

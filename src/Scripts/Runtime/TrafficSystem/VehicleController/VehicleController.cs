@@ -68,9 +68,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.VehicleController
 
         private void CalculateCurrentSpeed()
         {
-            // Forward velocity scaled by throttle: 4 m/s at throttle 0.5 gives 2, and zero
-            // throttle always gives 0.
-            CurrentSpeed = transform.InverseTransformDirection(_rigidbody.velocity).z * _acceleration;
+            CurrentSpeed = transform.InverseTransformDirection(_rigidbody.velocity).z;
         }
 
         private void ApplySteer()
