@@ -76,6 +76,7 @@ namespace Game.Tests
             string clock = Scene.Clock();
             Vector3 bag = GameObject.Find("TrashBag(Clone)").transform.position;
             Vector3 wreck = GameObject.Find("BrokenFenceGate(Clone)").transform.position;
+            Assert.NotNull(GameObject.Find("BrokenFenceGate(Clone)/Half1"));
             Assert.Equal("level 2 | 25 | bar 17% | graffiti -5", before["reputation"]);
             Assert.Equal("bay 1 19$/h, bay 2 23$/h, bay 3 19$/h, bay 0 23$/h", before["parking lots"]);
             Assert.Equal("stock 20/100", before["vending"]);
@@ -95,6 +96,7 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("World/Trash"));
             Assert.True(Vector3.Distance(bag, GameObject.Find("TrashBag(Clone)").transform.position) < 0.1f);
             Assert.Equal(wreck, GameObject.Find("BrokenFenceGate(Clone)").transform.position);
+            Assert.NotNull(GameObject.Find("BrokenFenceGate(Clone)/Half1"));
             Assert.Contains("gate none", Shown("parking"));
             Assert.True(Scene.DeliveryManager.IsActiveDelivery());
             Scene.Act("press Escape");

@@ -40,6 +40,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
 
         private void DestroyBarrier(Vector3 vehiclePos)
         {
+            _wasBroken = true;
             _pickable.InteractionDisabled = false;
             _triggerCollider.enabled = false;
             
@@ -56,10 +57,16 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
         }
 
         /// <summary>
-        /// Any loaded record breaks the barrier, since saving always records it as broken.
+        /// A barrier saved broken is broken again on load; one saved intact stays whole.
         /// </summary>
-        public void LoadMembers(object[] members) => DestroyBarrier(Vector3.right);
+        public void LoadMembers(object[] members)
+        {
+            if ((bool)members[0])
+            {
+                DestroyBarrier(Vector3.right);
+            }
+        }
 
-        public object[] SaveMembers() => new object[1] { true };
+        public object[] SaveMembers() => new object[1] { _wasBroken };
     }
 }
