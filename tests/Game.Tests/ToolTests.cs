@@ -1,7 +1,9 @@
 using System.Linq;
+using _Project.Scripts.Runtime.ParkingSystem;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents;
 using _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.Utils;
 using _Project.Scripts.Runtime.TrafficSystem.CharacterControllers;
+using _Project.Scripts.Runtime.TrafficSystem.RoadPassing;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +68,21 @@ namespace Game.Tests
             Run(Frame);
             Assert.False(car);
             Assert.Equal(drivers - 1, Object.FindObjectsOfType<CharacterElement>(true).Length);
+        }
+
+        [Fact]
+        public void ACarTheRayGunRemovesAsItLeavesThroughTheGateLetsTheGateClose()
+        {
+            Pick("SellGun");
+            Scene.Act("walk ExitGate/GateSocket/AutomaticFenceGate(Clone)");
+            ParkingElement car = null;
+            RunUntil(() => (car = Scene.Cars.FirstOrDefault(x => x.CurrentState == ParkingElementState.MoveToPool)) != null, 150f);
+            Scene.Player.ViewTransform.LookAt(car.Vehicle.GetComponentInChildren<VehicleCollider>().GetComponent<Collider>().bounds.center);
+            Run(Frame);
+            Scene.Act("press Use");
+            Run(Frame);
+            Assert.False(car.Vehicle);
+            RunUntil(() => Scene.ExitGate.GetCurrentState() == FenceGateState.Closed, 10f);
         }
 
         [Fact]

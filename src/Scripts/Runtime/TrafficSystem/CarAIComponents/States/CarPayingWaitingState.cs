@@ -90,12 +90,14 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States
 
         protected override void OnStateExit()
         {
+            _payingInteractable.Disable();
         }
 
         private void OnDestroy()
         {
-            // Only an active state has fetched the gate service and is registered with it.
-            if(IsActive)
+            // A state that has fetched the gate service may still be queued there after leaving,
+            // until it reaches the exit point.
+            if(_fenceGateExit != null)
             {
                 _fenceGateExit.RemoveVehicle(this);
             }
