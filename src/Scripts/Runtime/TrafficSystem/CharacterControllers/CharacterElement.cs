@@ -55,6 +55,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         private CharacterElementTrashManager _trashManager;
         private VendingMachine _vendingMachines;
         private float _remainingUseTime;
+        private bool _drinking;
 
         /// <summary>
         /// Fraction of the agent's top speed, driving the locomotion blend; divides by agent speed,
@@ -164,9 +165,10 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
                 var animationSpeed = (NormalizedSpeed < 0.01f) ? 0f : Mathf.Clamp(NormalizedSpeed, 0.5f, 1f);
                 _animator.SetFloat(LocomotionSpeed, animationSpeed);
             }
-            else
+            else if (!_drinking)
             {
-                // Reaching the wander point hides the visitor until MoveToVehicle runs.
+                // Reaching the wander point hides the visitor, once any drink is finished, until
+                // MoveToVehicle runs.
                 _agent.enabled = false;
                 gameObject.SetActive(false);
             }
@@ -243,6 +245,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
 
         IEnumerator WaitDrink()
         {
+            _drinking = true;
             _animator.SetTrigger(Drink);
             yield return new WaitForSeconds(Random.Range(3f, 5f));
             if (_snackObject)
@@ -251,6 +254,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             }
             // Trash matches what the machine supplied.
             _trashManager.SpawnTrash(_vendingMachines.Supply);
+            _drinking = false;
         }
 
         private void OnUpdateUseVendingMachineState()

@@ -94,6 +94,11 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
 
         private void OnDrawGizmosSelected()
         {
+            if (!_agent)
+            {
+                return;
+            }
+
             Gizmos.color = Color.magenta;
             var points = _agent.path.corners.ToList();
             for (int i = 0; i < points.Count - 1; i++)

@@ -46,14 +46,15 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             
             
             var neededCharacters = EnviroSkyMgr.instance.IsNight() ? _nightCharactersCount : _dayCharactersCount;
-            // For example 20 spawned and a night target of 12 disables the first 8.
-            var remainingCharacters = _movableCharacters.Count - neededCharacters;
+            // For example 20 active and a night target of 12 disables the first 8 active ones.
+            var activeCharacters = _movableCharacters.FindAll(x => x.gameObject.activeSelf);
+            var remainingCharacters = activeCharacters.Count - neededCharacters;
 
             if (remainingCharacters >0)
             {
                 for (int i = 0; i < remainingCharacters; i++)
                 {
-                    _movableCharacters[i].Disable();
+                    activeCharacters[i].Disable();
                 }
             }
           

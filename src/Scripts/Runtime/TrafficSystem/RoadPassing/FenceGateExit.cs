@@ -168,6 +168,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
 
         private void OnRemoveManualGate()
         {
+            _isCloseRequested = false;
             _manualFenceGate = null;
         }
 
