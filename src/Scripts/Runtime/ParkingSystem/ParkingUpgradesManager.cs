@@ -318,16 +318,16 @@ namespace _Project.Scripts.Runtime.ParkingSystem
 
         #region SIDEWALK
 
-        public bool TryGetSidewalk(int sidewalkID, out ParkingSidewalkUpgradable sdw)
+        public bool TryGetSidewalk(int sidewalkID, out ParkingSidewalkUpgradable sidewalkUpgradable)
         {
             // Looks up in the single sidewalk object's tier list, not in a per-area list.
-            sdw = sidewalk.Sidewalks.FirstOrDefault(x => x.ID == sidewalkID);
-            return sdw != null;
+            sidewalkUpgradable = sidewalk.Sidewalks.FirstOrDefault(x => x.ID == sidewalkID);
+            return sidewalkUpgradable != null;
         }
 
         public void PurchaseSidewalk(int sidewalkID)
         {
-            if (!TryGetSidewalk(sidewalkID, out var sdw)) return;
+            if (!TryGetSidewalk(sidewalkID, out var sidewalkUpgradable)) return;
             
             // Delegates to the sidewalk object without passing the ID and without charging
             // currency.
@@ -336,29 +336,29 @@ namespace _Project.Scripts.Runtime.ParkingSystem
 
         public bool IsSidewalkPurchased(int sidewalkID)
         {
-            if (!TryGetSidewalk(sidewalkID, out var sdw)) return false;
+            if (!TryGetSidewalk(sidewalkID, out var sidewalkUpgradable)) return false;
             
             // Tier 0 counts as purchased as long as it exists.
-            return sidewalkID <= 0 || sdw.IsPurchased;
+            return sidewalkID <= 0 || sidewalkUpgradable.IsPurchased;
         }
 
         public bool IsSidewalkLinearUnlocked(int sidewalkID)
         {
-            if (!TryGetSidewalk(sidewalkID, out var sdw)) return false;
+            if (!TryGetSidewalk(sidewalkID, out var sidewalkUpgradable)) return false;
             
-            return sdw.ID <= 0 || IsSidewalkPurchased(sidewalkID - 1);
+            return sidewalkUpgradable.ID <= 0 || IsSidewalkPurchased(sidewalkID - 1);
         }
 
         public bool IsSidewalkReputationLevelUnlocked(int sidewalkID)
         {
-            if (!TryGetSidewalk(sidewalkID, out var sdw)) return false;
+            if (!TryGetSidewalk(sidewalkID, out var sidewalkUpgradable)) return false;
             
-            return sdw.ID <= 0 || _reputationManager.GetMaxReputationLevel() >= sdw.ReputationNecessary;
+            return sidewalkUpgradable.ID <= 0 || _reputationManager.GetMaxReputationLevel() >= sidewalkUpgradable.ReputationNecessary;
         }
 
         public int GetSidewalkReputationAmount(int sidewalkID)
         {
-            if (TryGetSidewalk(sidewalkID, out var sdw)) return sdw.Reputation;
+            if (TryGetSidewalk(sidewalkID, out var sidewalkUpgradable)) return sidewalkUpgradable.Reputation;
             return 0;
         }
 
@@ -396,9 +396,9 @@ namespace _Project.Scripts.Runtime.ParkingSystem
         {
             if (floorId == 1) return false;
             
-            var isConditionFulfilled = IsParkingAreaGroundPurchased(3, 2) && IsParkingAreaRoadPurchased(3, 2);
-            var isConditionFulfilled2 = IsSidewalkPurchased(2) && IsOfficePurchased(2);
-            if (!isConditionFulfilled || !isConditionFulfilled2) return false;
+            var isAreaConditionFulfilled = IsParkingAreaGroundPurchased(3, 2) && IsParkingAreaRoadPurchased(3, 2);
+            var isServiceConditionFulfilled = IsSidewalkPurchased(2) && IsOfficePurchased(2);
+            if (!isAreaConditionFulfilled || !isServiceConditionFulfilled) return false;
             
             if (floorId == 0) return true;
             return IsFloorPurchased(floorId - 1);
@@ -533,10 +533,9 @@ namespace _Project.Scripts.Runtime.ParkingSystem
                 data.Office[officeIndex].ID = parkingOffices[officeIndex].ID;
                 data.Office[officeIndex].IsPurchased = parkingOffices[officeIndex].IsPurchased;
             }
-            // The loop variable indexes sidewalk tiers despite its name.
-            for (var office = 0; office < data.Sidewalk.Length; office++) {
-                data.Sidewalk[office].ID = sidewalk.Sidewalks[office].ID;
-                data.Sidewalk[office].IsPurchased = sidewalk.Sidewalks[office].IsPurchased;
+            for (var sidewalkIndex = 0; sidewalkIndex < data.Sidewalk.Length; sidewalkIndex++) {
+                data.Sidewalk[sidewalkIndex].ID = sidewalk.Sidewalks[sidewalkIndex].ID;
+                data.Sidewalk[sidewalkIndex].IsPurchased = sidewalk.Sidewalks[sidewalkIndex].IsPurchased;
             }
 
             return new object[] { data };

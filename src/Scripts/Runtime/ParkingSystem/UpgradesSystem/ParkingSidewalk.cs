@@ -38,19 +38,19 @@ namespace _Project.Scripts.Runtime.ParkingSystem.UpgradesSystem
             var id = Sidewalks.FindLast(x => x.IsPurchased).ID;
             // Assumes each ID equals its list index; the next level is at index ID + 1 and must
             // exist.
-            var sidewalks = Sidewalks[id + 1];
-            sidewalks.Enable();
+            var nextSidewalk = Sidewalks[id + 1];
+            nextSidewalk.Enable();
  
             foreach (var renderer in Renderers)
             {
                 var materials = renderer.materials;
-                materials[0] = sidewalks.ViewMaterial;
+                materials[0] = nextSidewalk.ViewMaterial;
                 renderer.materials = materials;
             }
 
-            sidewalks.IsPurchased = true;
+            nextSidewalk.IsPurchased = true;
             // The price is taken here, after the level is already enabled and marked bought.
-            ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(sidewalks.Price);
+            ServiceLocator.Get<ICurrencyManager>().SubtractCurrency(nextSidewalk.Price);
         }
     }
 }
