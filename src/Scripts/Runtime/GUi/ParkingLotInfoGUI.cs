@@ -51,7 +51,7 @@ namespace _Project.Scripts.Runtime.GUi
             {
                 _totalValue.text = $"{parkingLotData.Total.ToString()}$/h";
                 _baseValue.text = $"{parkingLotData.Base.ToString()}$/h";
-                _parkingStuffValue.text = $"{parkingLotData.ParkingStuff.ToString()}$/h";
+                _parkingStuffValue.text = $"{parkingLotData.ParkingStaff.ToString()}$/h";
                 _decorValue.text = $"{parkingLotData.Decor.ToString()}$/h";
                 _view.Enable();
             }

@@ -44,7 +44,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
                 {
                     Total = _incomeManager.CurrentIncomeAmount,
                     Base = _incomeManager.BaseIncomeAmount,
-                    ParkingStuff = _incomeManager.GetIncomeAmountByCategory(IncomeModifierCategory.ParkingStaff),
+                    ParkingStaff = _incomeManager.GetIncomeAmountByCategory(IncomeModifierCategory.ParkingStaff),
                     Decor = _incomeManager.GetIncomeAmountByCategory(IncomeModifierCategory.Decor),
                 };
             }
@@ -73,7 +73,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
     {
         public float Total;
         public float Base;
-        public float ParkingStuff;
+        public float ParkingStaff;
         public float Decor;
         
     }
