@@ -76,7 +76,7 @@ namespace _Project.Scripts.Runtime.ParkingSystem
 
       if (CurrentState == ParkingElementState.ParkWaiting)
       {
-        ParkingElementsManager.ParkingElementSaveData data = new ParkingElementsManager.ParkingElementSaveData()
+        saveData = new ParkingElementsManager.ParkingElementSaveData()
         {
           VehicleID = Vehicle.Index,
           CharacterID = Character.Index,
@@ -86,8 +86,6 @@ namespace _Project.Scripts.Runtime.ParkingSystem
           Color = VehicleColor,
           RemainingWaitParkingTime = _remainingWaitTime
         };
-
-        saveData = data;
 
         return true;
       }

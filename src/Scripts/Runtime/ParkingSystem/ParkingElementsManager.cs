@@ -152,14 +152,14 @@ namespace _Project.Scripts.Runtime.ParkingSystem
       // between MinimumWaiting and that bound, then turned into real seconds. With the defaults,
       // reputation 1000 gives 20, so a stay of 1 to 20 hours.
       float multiply = reputationAmount * _vehiclesWaitingRate.ReputationCoefficient;
-      float currentVehiclesRate = Mathf.Clamp(multiply, _vehiclesWaitingRate.MinimumWaiting,
+      float maxWaitingHours = Mathf.Clamp(multiply, _vehiclesWaitingRate.MinimumWaiting,
         _vehiclesWaitingRate.MaximumWaiting);
 
-      var random = UnityEngine.Random.Range(_vehiclesWaitingRate.MinimumWaiting, currentVehiclesRate);
+      var waitingHours = UnityEngine.Random.Range(_vehiclesWaitingRate.MinimumWaiting, maxWaitingHours);
 
-      print($"realtime seconds - {TimeExtension.GetSecondsByHours(random)}/ in game hours - {random} / max can wait{currentVehiclesRate}");
+      print($"realtime seconds - {TimeExtension.GetSecondsByHours(waitingHours)}/ in game hours - {waitingHours} / max can wait{maxWaitingHours}");
 
-      return TimeExtension.GetSecondsByHours(random);
+      return TimeExtension.GetSecondsByHours(waitingHours);
     }
 
     private void CreateElement()
@@ -268,11 +268,9 @@ namespace _Project.Scripts.Runtime.ParkingSystem
 
     public object[] SaveMembers()
     {
-      ParkingElementSaveData[] allSaveData = BuildSaveData();
-
       return new object[]
       {
-        allSaveData
+        BuildSaveData()
       };
     }
 
