@@ -22,7 +22,7 @@ namespace _Project.Scripts.Runtime.Storage
         
         [SerializeField] private SoundsPlayer _sounds;
 
-        private bool _isRotated;
+        private bool _isRotating;
         
         private List<InteractableEvent> _interactableEvents = new();
         
@@ -56,7 +56,7 @@ namespace _Project.Scripts.Runtime.Storage
 
         private void Interact()
         {
-            if (_isRotated || (IsOpened && IsLocked))
+            if (_isRotating || (IsOpened && IsLocked))
                 return;
 
             ToggleDoors();
@@ -79,17 +79,17 @@ namespace _Project.Scripts.Runtime.Storage
         /// </summary>
         private IEnumerator RotateDoors()
         {
-            _isRotated = true;
+            _isRotating = true;
 
-            float initialTime = 0f;
-            while (initialTime < _rotationDuration)
+            float elapsedTime = 0f;
+            while (elapsedTime < _rotationDuration)
             {
                 if (IsOpened)
                 {
                     _storageDoors.ForEach(x =>
                     {
                         x.ToggleNavmesh(true);
-                        x.RotateWithSlerp(x.DesiredRotation, initialTime / _rotationDuration);
+                        x.RotateWithSlerp(x.DesiredRotation, elapsedTime / _rotationDuration);
                     });
                 }
                 else
@@ -97,16 +97,16 @@ namespace _Project.Scripts.Runtime.Storage
                     _storageDoors.ForEach(x =>
                     {
                         x.ToggleNavmesh(false);
-                        x.RotateWithSlerp(x.InitialRotation, initialTime / _rotationDuration);
+                        x.RotateWithSlerp(x.InitialRotation, elapsedTime / _rotationDuration);
                     });
                 }
 
-                initialTime += Time.deltaTime;
+                elapsedTime += Time.deltaTime;
 
                 yield return null;
             }
 
-            _isRotated = false;
+            _isRotating = false;
         }
         
         [System.Serializable]

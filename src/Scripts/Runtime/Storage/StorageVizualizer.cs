@@ -26,15 +26,15 @@ namespace _Project.Scripts.Runtime.Storage
         private void Awake()
         {
             _storage = ServiceLocator.Get<IStorage>();
-            _storage.StorageChanged += Sub;
+            _storage.StorageChanged += RebindContainer;
             
-            Sub();
+            RebindContainer();
         }
 
         /// <summary>
         /// Old subscriptions are removed first, so re-binding never adds a second handler.
         /// </summary>
-        private void Sub()
+        private void RebindContainer()
         {
             if (_containerWeight != null)
             {
@@ -82,14 +82,14 @@ namespace _Project.Scripts.Runtime.Storage
 
             // Example with 5 meshes at 60% fill: RoundToInt(3.0) = 3, so meshes 1 and 2 are on.
             // Mesh 0 is also on, giving 3 visible.
-            int toDisable = Mathf.RoundToInt(visualMeshes.Count * percentage);
+            int toEnable = Mathf.RoundToInt(visualMeshes.Count * percentage);
 
             // The first mesh shows for any load above zero, even when the rounding gives zero.
             visualMeshes[0].SetActive(percentage > 0);
 
             for (int i = 1; i < visualMeshes.Count; i++)
             {
-                visualMeshes[i].SetActive(i < toDisable);
+                visualMeshes[i].SetActive(i < toEnable);
             }
         }
 
@@ -97,7 +97,7 @@ namespace _Project.Scripts.Runtime.Storage
         {
             if (_storage != null)
             {
-                _storage.StorageChanged -= Sub;
+                _storage.StorageChanged -= RebindContainer;
             }
 
             if (_containerWeight != null)
