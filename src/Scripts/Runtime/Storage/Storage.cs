@@ -163,8 +163,7 @@ namespace _Project.Scripts.Runtime.Storage
 
             foreach (var container in _itemContainer)
             {
-                var added = container.AddItem(itemId, amountToAdd - itemsAdded);
-                itemsAdded += added;
+                itemsAdded += container.AddItem(itemId, amountToAdd - itemsAdded);
                
                 if (itemsAdded >= amountToAdd)
                     break;
@@ -196,8 +195,7 @@ namespace _Project.Scripts.Runtime.Storage
             
             foreach (var container in _itemContainer)
             {
-                var removedAmount = container.RemoveItem(itemId, amountToRemove - removed);
-                removed += removedAmount;
+                removed += container.RemoveItem(itemId, amountToRemove - removed);
                 
                 if(removed >= amountToRemove)
                     break;
