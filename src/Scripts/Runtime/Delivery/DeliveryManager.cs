@@ -167,8 +167,7 @@ namespace _Project.Scripts.Runtime.Delivery
 
             // A failed check returns without callbacks, so the truck stays in WaitUnload; nothing
             // shown here retries the unload.
-            bool checkWeightResult = TryUnloadPackages();
-            if (!checkWeightResult)
+            if (!TryUnloadPackages())
             {
                 return;
             }
@@ -190,9 +189,7 @@ namespace _Project.Scripts.Runtime.Delivery
 
             // The weight check uses the dummy items for the whole delivery; items are added only
             // if all of them fit, never a part.
-            bool checkWeightResult = _storage.CheckWeight(dummyItems);
-
-            if (checkWeightResult)
+            if (_storage.CheckWeight(dummyItems))
             {
                 _isDeliveryActive = false;
 
