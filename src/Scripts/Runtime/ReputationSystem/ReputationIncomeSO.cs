@@ -69,32 +69,32 @@ namespace _Project.Scripts.Runtime.ReputationSystem
             return true;
         }
 
-        public bool TryGetSidewalkReputationData(int upgadeID, out ReputationIncomeObjectData data)
+        public bool TryGetSidewalkReputationData(int upgradeID, out ReputationIncomeObjectData data)
         {
-            return TryGetUpgradeReputationData(upgadeID, SidewalkReputationData, out data);
+            return TryGetUpgradeReputationData(upgradeID, SidewalkReputationData, out data);
         }
 
-        public bool TryGetOfficeReputationData(int upgadeID, out ReputationIncomeObjectData data)
+        public bool TryGetOfficeReputationData(int upgradeID, out ReputationIncomeObjectData data)
         {
-            return TryGetUpgradeReputationData(upgadeID, OfficeReputationData, out data);
+            return TryGetUpgradeReputationData(upgradeID, OfficeReputationData, out data);
         }
         
-        public bool TryGetFloorReputationData(int upgadeID, out ReputationIncomeObjectData data)
+        public bool TryGetFloorReputationData(int upgradeID, out ReputationIncomeObjectData data)
         {
-            return TryGetUpgradeReputationData(upgadeID, FloorReputationData, out data);
+            return TryGetUpgradeReputationData(upgradeID, FloorReputationData, out data);
         }
 
         /// <summary>
         /// Shared by the sidewalk, office and floor tables. A null list or a missing ID gives
         /// false.
         /// </summary>
-        private bool TryGetUpgradeReputationData(int upgadeID, IReadOnlyCollection<ReputationIncomeUpgradeLevelData> listData, out ReputationIncomeObjectData data)
+        private bool TryGetUpgradeReputationData(int upgradeID, IReadOnlyCollection<ReputationIncomeUpgradeLevelData> listData, out ReputationIncomeObjectData data)
         {
             data = null;
-            if (listData is { } && listData.Any(x => x.UpgradeID == upgadeID))
+            if (listData is { } && listData.Any(x => x.UpgradeID == upgradeID))
             {
                 // A matching entry whose Data is null still counts as not found.
-                data = listData.FirstOrDefault(x => x.UpgradeID == upgadeID)?.Data;
+                data = listData.FirstOrDefault(x => x.UpgradeID == upgradeID)?.Data;
             }
 
             return data != null;
