@@ -14,9 +14,9 @@ namespace _Project.Scripts.Runtime.ReputationSystem
         
         private void Start()
         {
-            var content = ServiceLocator.Get<IGlobalTrashManager>();
+            var globalTrashManager = ServiceLocator.Get<IGlobalTrashManager>();
             // Subscribed for the component's lifetime; no unsubscribe is shown here.
-            content.ChangeTrashAmount += OnChangeTrashCountInScene;
+            globalTrashManager.ChangeTrashAmount += OnChangeTrashCountInScene;
         }
 
         private void OnChangeTrashCountInScene()
