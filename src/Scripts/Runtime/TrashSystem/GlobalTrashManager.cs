@@ -90,8 +90,7 @@ namespace _Project.Scripts.Runtime.TrashSystem
         public Trash GetTrashObjectByDistance(Vector3 position)
         {
             // Returns null when no trash is registered.
-            var item = _sceneTrashObjects.OrderBy(x => Vector3.Distance(position, x.transform.position)).FirstOrDefault();
-            return item;
+            return _sceneTrashObjects.OrderBy(x => Vector3.Distance(position, x.transform.position)).FirstOrDefault();
         }
     }
 }
