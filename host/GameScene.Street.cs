@@ -293,7 +293,7 @@ namespace Host
             }
 
             return "passer-by " + (Vector3.Distance(passerBy.position, crossing.position) <= 0.15f ? "at the crossing" : "walking")
-                + " | citizen " + citizenState + " | homeless " + ((bool)Get(homeless, "_rung") ? "running" : "sitting");
+                + " | citizen " + citizenState + " | homeless " + ((bool)Get(homeless, "_isRunning") ? "running" : "sitting");
         }
 
         private IEnumerable<KeyValuePair<string, string>> StreetLines()

@@ -5,7 +5,7 @@ namespace _Project.Scripts.Runtime
     public class RunningHomeless : MonoBehaviour
     {
         [SerializeField] private float _speed = 4;
-        private bool _rung;
+        private bool _isRunning;
 
         private static readonly int Run = Animator.StringToHash("Run");
 
@@ -15,13 +15,13 @@ namespace _Project.Scripts.Runtime
         /// </summary>
         public void _Enable()
         {
-            _rung = true;
+            _isRunning = true;
             GetComponent<Animator>().SetTrigger(Run);
         }
 
         void Update()
         {
-            if (_rung)
+            if (_isRunning)
             {
                 transform.position += transform.forward * (_speed * Time.deltaTime);
             }
