@@ -16,12 +16,12 @@ namespace _Project.Scripts.Runtime.EnemySystem
         {
             // Draws from 0 to 99; the last entry whose Percentage is at or below the roll wins, so
             // entries must be sorted ascending by Percentage.
-            var percnetage = Random.Range(0, 100);
+            var percentage = Random.Range(0, 100);
             var storedData = _carDamage.First();
             foreach (CarDamageData data in _carDamage)
             {
                 // Example: with thresholds 0, 50 and 80, a roll of 65 picks the 50 entry.
-                if (data.Percentage <= percnetage)
+                if (data.Percentage <= percentage)
                 {
                     storedData = data;
                 }

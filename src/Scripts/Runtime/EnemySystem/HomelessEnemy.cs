@@ -36,7 +36,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
         private bool _haveFence;
         private Transform _damageable;
         private CarDamageData _damageData;
-        private bool _foundedVehicleOnLot;
+        private bool _foundVehicleOnLot;
         [SerializeField] private View _wheelView;
         [SerializeField] private View _doorView;
 
@@ -222,7 +222,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
         private void OnPrepareUpdate()
         {
-            if (!_foundedVehicleOnLot)
+            if (!_foundVehicleOnLot)
             {
                 CheckFreeLot();
                 return;
@@ -252,7 +252,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
                 // units.
                 if ((!_necessaryLot.IsVehicleOnPlace)||(_necessaryLot.ParkedVehicle == null))
                 {
-                    _foundedVehicleOnLot = false;
+                    _foundVehicleOnLot = false;
                 }
                 else if ((_damageable.position - _agent.destination).sqrMagnitude > Threshold)
                 {
@@ -272,13 +272,13 @@ namespace _Project.Scripts.Runtime.EnemySystem
 
         private void FindDamageable()
         {
-            // Cars that are already damaged are skipped, leaving _foundedVehicleOnLot unchanged so
+            // Cars that are already damaged are skipped, leaving _foundVehicleOnLot unchanged so
             // the search repeats.
             _necessaryLot = ServiceLocator.Get<IParkingLotManager>().GetOccupiedLot();
 
             if (_necessaryLot == null)
             {
-                _foundedVehicleOnLot = false;
+                _foundVehicleOnLot = false;
                 return;
             }
 
@@ -297,7 +297,7 @@ namespace _Project.Scripts.Runtime.EnemySystem
                 return;
             }
 
-            _foundedVehicleOnLot = true;
+            _foundVehicleOnLot = true;
 
             if (_damageData.Type == CarDamageType.WheelDamage)
             {
