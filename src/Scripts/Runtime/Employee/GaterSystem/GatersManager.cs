@@ -44,12 +44,12 @@ namespace _Project.Scripts.Runtime.Employee.GaterSystem
         public void EndWork(WorkShiftData shiftData)
         {
             // Throws KeyNotFoundException for a shift that is unknown or already ended.
-            var guard = _activeWorkers[shiftData];
-            guard.EndWork(_hirePosition.position, () =>
+            var gater = _activeWorkers[shiftData];
+            gater.EndWork(_hirePosition.position, () =>
             {
                 // The entry is removed only on arrival at the exit point.
                 _activeWorkers.Remove(shiftData);
-                Destroy(guard.gameObject);
+                Destroy(gater.gameObject);
             });
         }
     }
