@@ -36,10 +36,9 @@ namespace _Project.Scripts.Runtime.EnemySystem
         {
             var availableFencesNumber = _pathSearching.GetTotalAvailableFences();
             float builtFencesNumber = _pathSearching.GetBuiltFences();
-            var twoPoint = 2;
             // Fences give at most 50%. Example: 3 of 6 fences gives 3/6/2*100 = 25%, and with 2
             // cameras at 10 each the total is 45%. Zero available fences gives NaN.
-            var pathPercentage = builtFencesNumber / availableFencesNumber / twoPoint * 100f;
+            var pathPercentage = builtFencesNumber / availableFencesNumber / 2 * 100f;
             var camPercentage = ServiceLocator.Get<ICameraManager>().ActiveCameras * _data.PercentagePerCamera;
             return pathPercentage + camPercentage;
         }

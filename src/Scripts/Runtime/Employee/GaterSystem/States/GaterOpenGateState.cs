@@ -37,8 +37,7 @@ namespace _Project.Scripts.Runtime.Employee.GaterSystem.States
                 // The wait matches the clip length when a clip named PressButton exists, and falls
                 // back to 1 second when none does.
                 AnimationClip clip = Animator.runtimeAnimatorController.animationClips.FirstOrDefault(a => a.name == "PressButton");
-                float waitedTime = clip ? clip.length : 1f;
-                WaitTime(OnFinishOpenGate, waitedTime);
+                WaitTime(OnFinishOpenGate, clip ? clip.length : 1f);
                 return;
             }
 
