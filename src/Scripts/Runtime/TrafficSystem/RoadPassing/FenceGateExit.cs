@@ -38,7 +38,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
 
         private Socket _socket;
         private float _startCheckTime;
-        private float _lasTimePlayerInRange;
+        private float _lastTimePlayerInRange;
         /// <summary>
         /// Scratch list so passed vehicles can be removed after iterating _passVehicles, which
         /// cannot be modified inside its own foreach.
@@ -109,7 +109,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
             {
                 // Timestamp read by TryInstantPass to measure how long the queue sat with the
                 // player nearby.
-                _lasTimePlayerInRange = Time.time;
+                _lastTimePlayerInRange = Time.time;
             }
                 
         }
@@ -419,32 +419,32 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
             var gateState=_manualFenceGate!=null ? _manualFenceGate.CurrentGateState : FenceGateState.Closed;
             // Time since the player was last in range; with the 10 s and 20 s limits, a closed gate
             // left alone for 20 s breaks.
-            var isTimeOverOutOfRange=Time.time - _lasTimePlayerInRange;
+            var timeOutOfRange=Time.time - _lastTimePlayerInRange;
             // Total wait since the newest vehicle joined; each join resets it, so a growing queue
             // delays breaking.
-            var elapedTime=Time.time - _startCheckTime;
+            var elapsedTime=Time.time - _startCheckTime;
             
             // Out-of-range limits are checked first and are shorter than the in-range ones.
             if (_manualFenceGate&&gateState is FenceGateState.Closed&&
-                isTimeOverOutOfRange >= _maxWaitTimeClosedGateOutOfRange)
+                timeOutOfRange >= _maxWaitTimeClosedGateOutOfRange)
             {
                 BreakGate();
                 return true;
             }
             if (_manualFenceGate&&gateState is FenceGateState.Opened&&
-                isTimeOverOutOfRange >= _maxWaitTimeOpenedGateOutOfRange)
+                timeOutOfRange >= _maxWaitTimeOpenedGateOutOfRange)
             {
                 return true;
             }
 
             if (_manualFenceGate&&gateState is FenceGateState.Closed&&
-                elapedTime >= _maxWaitTimeClosedGateInRange)
+                elapsedTime >= _maxWaitTimeClosedGateInRange)
             {
                 BreakGate();
                 return true;
             }
             if (_manualFenceGate&&gateState is FenceGateState.Opened&&
-                elapedTime >= _maxWaitTimeOpenedGateInRange)
+                elapsedTime >= _maxWaitTimeOpenedGateInRange)
             {
                 return true;
             }
@@ -491,7 +491,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadPassing
             _passVehicles.Add(vehicle);
             // Both timers restart together so the range-based difference starts at zero.
             _startCheckTime = Time.time;
-            _lasTimePlayerInRange = Time.time;
+            _lastTimePlayerInRange = Time.time;
         }
 
         public void RemoveVehicle(IGateVehicleUser vehicle)
