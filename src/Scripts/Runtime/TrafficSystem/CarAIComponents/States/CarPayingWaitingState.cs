@@ -21,7 +21,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States
         private Action _onFinishState;
 
         private int _parkingCost;
-        private float _minimExitTime;
+        private float _minExitTime;
         private bool _wasPaid;
 
         public bool ReadyToPay()
@@ -35,7 +35,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States
         {
             _parkingCost = cost;
             // Stored as an absolute time; the car cannot leave unpaid before it.
-            _minimExitTime = Time.time + waitPayingTime;
+            _minExitTime = Time.time + waitPayingTime;
             _onFinishState = onStateFinish;
         }
 
@@ -71,7 +71,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CarAIComponents.States
         protected override void OnStateUpdate()
         {
             // Before the minimum time, an unpaid car only waits for the player to take payment.
-            if (Time.time < _minimExitTime && !_wasPaid)
+            if (Time.time < _minExitTime && !_wasPaid)
             {
                 return;
             }
