@@ -31,7 +31,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         public  int Index => _index;
 
         private static readonly int LocomotionSpeed = Animator.StringToHash("LocomotionSpeed");
-        private static readonly int ExitCat = Animator.StringToHash("ExitCar");
+        private static readonly int ExitCar = Animator.StringToHash("ExitCar");
         private static readonly int EnterCar = Animator.StringToHash("EnterCar");
         private static readonly int Drink = Animator.StringToHash("Drink");
         private static readonly int Purchase = Animator.StringToHash("Purchase");
@@ -53,7 +53,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         private float _useTime = 8f;
 
         private CharacterElementTrashManager _trashManager;
-        private VendingMachine _vendingMachines;
+        private VendingMachine _vendingMachine;
         private float _remainingUseTime;
         private bool _drinking;
 
@@ -89,7 +89,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         public void ExitVehicle(Transform movingPoint)
         {
             // The result is overwritten after the exit animation, where the real choice is made.
-            _vendingMachinesManager.TryUseVendingMachine(out _vendingMachines);
+            _vendingMachinesManager.TryUseVendingMachine(out _vendingMachine);
             
             _movingPoint = movingPoint;
             // Binds the timeline tracks to this animator before the exit plays.
@@ -182,29 +182,29 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         {
             _agent.enabled = true;
             // Joining first is required so GetQueueDistance knows this visitor's slot.
-            _vendingMachines.JoinToQueue(this);
-            _agent.stoppingDistance = _vendingMachines.GetQueueDistance(this);
-            _agent.destination = _vendingMachines.VendingPlace.position;
+            _vendingMachine.JoinToQueue(this);
+            _agent.stoppingDistance = _vendingMachine.GetQueueDistance(this);
+            _agent.destination = _vendingMachine.VendingPlace.position;
         }
 
         private void OnUpdateMoveToVendingMachineState()
         {
             // The machine may be destroyed while walking; the visitor then wanders instead.
-            if (_vendingMachines == null)
+            if (_vendingMachine == null)
             {
                 SetState(ParkingNpcState.MOVE_TO_RANOM_POSTION);
                 return;
             }
             
-            var distanceToVending = Vector3.Distance(transform.position, _vendingMachines.VendingPlace.position);
-            var queueDistance = _vendingMachines.GetQueueDistance(this);
+            var distanceToVending = Vector3.Distance(transform.position, _vendingMachine.VendingPlace.position);
+            var queueDistance = _vendingMachine.GetQueueDistance(this);
             
             if (distanceToVending > queueDistance)
             {
                 var animationSpeed = (NormalizedSpeed < 0.05f) ? 0f : Mathf.Clamp(NormalizedSpeed, 0.5f, 1f);
                 _animator.SetFloat(LocomotionSpeed, animationSpeed);
             }
-            else if(_vendingMachines.TryStartUse(this))
+            else if(_vendingMachine.TryStartUse(this))
             {
                 SetState(ParkingNpcState.WAIT_TO_USE_WENDINGMACHINE);
             }
@@ -225,7 +225,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             // Queue shifts only matter while still walking to the machine.
             if (CurrentStateID==ParkingNpcState.MOVE_TO_VENDINGMACHINE)
             {
-                _agent.stoppingDistance = _vendingMachines.GetQueueDistance(this);
+                _agent.stoppingDistance = _vendingMachine.GetQueueDistance(this);
             }
         }
 
@@ -236,10 +236,10 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             _agent.enabled = false;
             _animator.SetFloat(LocomotionSpeed,0f);
             _animator.SetTrigger(Purchase);
-            _vendingMachines.OnPurchase();
+            _vendingMachine.OnPurchase();
             if (_snackObject)
             {
-                _snackObject.Enable(_vendingMachines.Supply);
+                _snackObject.Enable(_vendingMachine.Supply);
             }
         }
 
@@ -253,7 +253,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
                 _snackObject.Disable();
             }
             // Trash matches what the machine supplied.
-            _trashManager.SpawnTrash(_vendingMachines.Supply);
+            _trashManager.SpawnTrash(_vendingMachine.Supply);
             _drinking = false;
         }
 
@@ -271,9 +271,9 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
 
         private void OnExitUseVendingMachineState()
         {
-            if(_vendingMachines)
+            if(_vendingMachine)
             {
-                _vendingMachines.EndUse(gameObject);
+                _vendingMachine.EndUse(gameObject);
             }
         }
 
@@ -297,9 +297,9 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             _agent.enabled = true;
             _agent.destination = _returningPoint.position;
             // Leaves any vending queue so the machine's slots shift up.
-            if (_vendingMachines)
+            if (_vendingMachine)
             {
-                _vendingMachines.RemoveFromQueue(this);    
+                _vendingMachine.RemoveFromQueue(this);    
             }
         }
 
@@ -323,13 +323,13 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         private IEnumerator AnimateExit()
         {
             _agent.enabled = false;
-            _animator.SetTrigger(ExitCat);
+            _animator.SetTrigger(ExitCar);
 
             _animationData.Playable.Director.Play();
             // Fixed wait covering the exit timeline before the agent takes over.
             yield return new WaitForSeconds(AnimationWaiting);
             //Is there vending machine left?
-            if (_vendingMachinesManager.TryUseVendingMachine(out _vendingMachines))
+            if (_vendingMachinesManager.TryUseVendingMachine(out _vendingMachine))
             {
                 SetState(ParkingNpcState.MOVE_TO_VENDINGMACHINE);
             }
