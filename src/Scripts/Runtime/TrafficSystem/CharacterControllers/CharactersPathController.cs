@@ -86,17 +86,17 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             // are woken to reach the target.
             if (_nightCharactersCount > activeCharactersList.Count)
             {
-                var point2 = _waypoints[UnityEngine.Random.Range(0, _waypoints.Count)];
-                character.MoveToPoint(point2, SetPath);
+                var nextPoint = _waypoints[UnityEngine.Random.Range(0, _waypoints.Count)];
+                character.MoveToPoint(nextPoint, SetPath);
                 
                 // Counts pedestrians to wake, not to remove; with 12 wanted and 9 active, three
                 // are enabled.
-                int removedPeopleCount = _nightCharactersCount - activeCharactersList.Count;
+                int missingPeopleCount = _nightCharactersCount - activeCharactersList.Count;
                 int counter = 0;
                 
                 foreach (var characterNpc in _movableCharacters)
                 {
-                    if (counter >= removedPeopleCount)
+                    if (counter >= missingPeopleCount)
                         return;
                   
                     if (!characterNpc.gameObject.activeSelf)
@@ -122,18 +122,18 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         private void OnDayAction(CharacterNpcController character)
         {
             var activeCharactersList = _movableCharacters.FindAll(x => x.gameObject.activeSelf);
-            var point1 = _waypoints[UnityEngine.Random.Range(0, _waypoints.Count)];
+            var nextPoint = _waypoints[UnityEngine.Random.Range(0, _waypoints.Count)];
             // By day the arriving pedestrian always continues; the crowd is only topped up, never
             // thinned.
-            character.MoveToPoint(point1, SetPath);
+            character.MoveToPoint(nextPoint, SetPath);
             
             if (_dayCharactersCount > activeCharactersList.Count)
             {
-                int removedPeopleCount = _dayCharactersCount - activeCharactersList.Count;
+                int missingPeopleCount = _dayCharactersCount - activeCharactersList.Count;
                 int counter = 0;
                 foreach (var characterNpcController in _movableCharacters)
                 {
-                    if (counter >= removedPeopleCount)
+                    if (counter >= missingPeopleCount)
                         return;
                   
                     if (!characterNpcController.gameObject.activeSelf)

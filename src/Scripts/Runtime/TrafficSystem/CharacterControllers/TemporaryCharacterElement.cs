@@ -82,14 +82,14 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
                 return;
             }
 
-            var normalizedDistance = Vector3.Distance(transform.position, _vendingMachine.VendingPlace.position);
+            var distanceToVending = Vector3.Distance(transform.position, _vendingMachine.VendingPlace.position);
 
           
             
             
             var distance = _vendingMachine.GetQueueDistance(this);
             
-            if (normalizedDistance > distance)
+            if (distanceToVending > distance)
             {
                 // Walking speeds are clamped to at least 0.5 so the animation never crawls;
                 // near-zero shows idle.
@@ -203,14 +203,14 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
         }
         private void OnUpdateMoveState()
         {
-            var normalizedDistance = Vector3.Distance(transform.position, _returnPosition.position);
+            var distanceToReturn = Vector3.Distance(transform.position, _returnPosition.position);
             var normalizedSpeed = NormalizedSpeed < 0.01f ? 0f : Mathf.Clamp(NormalizedSpeed, 0.5f, 1f);
                 
             _animator.SetFloat(LocomotionSpeed, normalizedSpeed);
             
             // Within one metre of the spawn point the owner is told to finish; it fires every
             // frame until the owner destroys the object.
-            if (normalizedDistance <= 1f)
+            if (distanceToReturn <= 1f)
             {
                 _onPathFinish?.Invoke(gameObject);
             }
