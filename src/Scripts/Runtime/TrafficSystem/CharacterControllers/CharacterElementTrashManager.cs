@@ -87,9 +87,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
                 return;
             }
             
-            var thrashPrefab= link.TrashPrefab;
-
-            SpawnTrash(thrashPrefab);
+            SpawnTrash(link.TrashPrefab);
         }
 
         /// <summary>
@@ -113,12 +111,12 @@ namespace _Project.Scripts.Runtime.TrafficSystem.CharacterControllers
             // inside the ground.
             var position = transform.position + Vector3.up;
             
-            var thrashPosition = GetRandomPositionInRange(position, _randomRange);
+            var trashPosition = GetRandomPositionInRange(position, _randomRange);
             
             // Only yaw is randomised, so the item keeps its upright prefab orientation.
             var rotation = Quaternion.Euler(0, Random.Range(0f, 360f), 0);
             _animator.SetTrigger(Throw);
-            Instantiate(trashPrefab, thrashPosition, rotation);
+            Instantiate(trashPrefab, trashPosition, rotation);
             
             _spawnedTrash = true;
         }

@@ -64,8 +64,7 @@ namespace _Project.Scripts.Runtime.TrafficSystem.RoadSystem
 			{
 				return null;
 			}
-			int index = Random.Range(0, connection.Exit.Count);
-			return connection.Exit[index];
+			return connection.Exit[Random.Range(0, connection.Exit.Count)];
 		}
         
         private void OnDrawGizmos()
