@@ -8,7 +8,7 @@ namespace _Project.Scripts.Runtime.Common
     /// </summary>
     public class ColorSetter : MonoBehaviour
     {
-        private static readonly int Color1 = Shader.PropertyToID("_Color");
+        private static readonly int ColorId = Shader.PropertyToID("_Color");
         private static readonly int MaterialIndex = Shader.PropertyToID("_MaterialIndex");
 
         [SerializeField] private int materialIndex;
@@ -30,7 +30,7 @@ namespace _Project.Scripts.Runtime.Common
             // replaced.
             var propertyBlock = new MaterialPropertyBlock();
 
-            propertyBlock.SetColor(Color1, color);
+            propertyBlock.SetColor(ColorId, color);
             propertyBlock.SetInt(MaterialIndex, materialIndex);
             renderer.SetPropertyBlock(propertyBlock);
         }

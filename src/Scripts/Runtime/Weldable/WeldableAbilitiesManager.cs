@@ -30,10 +30,10 @@ namespace _Project.Scripts.Runtime.Weldable
         
         private readonly List<AbilityUsageData> _abilityUsage = new List<AbilityUsageData>();
         
-        private IWieldablesController _weldableController;
+        private IWieldablesController _wieldablesController;
         private IWieldableCarriableHandler _wieldableCarriableHandler;
         private AbilitiesWheelUI _abilitiesWheelUI;
-        private IWieldable _currentWeldable;
+        private IWieldable _currentWieldable;
         private bool _inspectionActive;
         /// <summary>
         /// Starts at -1 so the cooldown never blocks the first TryStartInspection, since Time.time
@@ -67,7 +67,7 @@ namespace _Project.Scripts.Runtime.Weldable
 
         protected override void OnBehaviourEnabled()
         {
-            this.GetModule(out _weldableController);
+            this.GetModule(out _wieldablesController);
             this.GetModule(out _wieldableCarriableHandler);
 
             AddMainAbility();
@@ -87,18 +87,18 @@ namespace _Project.Scripts.Runtime.Weldable
 
         public void AddAbility(Wieldable wieldablePrefab, AbilityId abilityId)
         {
-            var instantiate = _weldableController.AddWieldable(wieldablePrefab, true, true);
-            var mainAbility = new AbilityUsageData
+            var instance = _wieldablesController.AddWieldable(wieldablePrefab, true, true);
+            var ability = new AbilityUsageData
             {
-                OnUiSelect = () => OnUISelectAbility(instantiate),
+                OnUiSelect = () => OnUISelectAbility(instance),
             };
 
             // AbilityId is set only when the prefab has a WieldableDataContainer; otherwise it
             // keeps the enum's default value.
             if (wieldablePrefab.TryGetComponent(out WieldableDataContainer dataContainer))
-                mainAbility.AbilityId = abilityId;
+                ability.AbilityId = abilityId;
             
-            _abilityUsage.Add(mainAbility);
+            _abilityUsage.Add(ability);
         }
 
         /// <summary>
@@ -107,19 +107,19 @@ namespace _Project.Scripts.Runtime.Weldable
         /// </summary>
         private void OnUISelectAbility(IWieldable wieldable = null)
         {
-            if (_weldableController.TryEquipWieldable(wieldable, 1))
+            if (_wieldablesController.TryEquipWieldable(wieldable, 1))
             {
-                _currentWeldable = wieldable;
+                _currentWieldable = wieldable;
 
-                if (_currentWeldable != null)
+                if (_currentWieldable != null)
                 {
                     // Each ability wieldable must carry an IWeldableAutoClose component; its auto
                     // close returns the player to the main ability.
-                    _currentWeldable.GetComponent<IWeldableAutoClose>().Subscribe(SetMainAbility);
+                    _currentWieldable.GetComponent<IWeldableAutoClose>().Subscribe(SetMainAbility);
                     // Removed before adding, so selecting the same ability again leaves one
                     // holster handler.
-                    _currentWeldable.HolsteringEnded -= OnHolsterAbility;
-                    _currentWeldable.HolsteringEnded += OnHolsterAbility;
+                    _currentWieldable.HolsteringEnded -= OnHolsterAbility;
+                    _currentWieldable.HolsteringEnded += OnHolsterAbility;
                     // Escape returns to the main ability while an ability is held;
                     // OnHolsterAbility pops this callback again.
                     InputManager.PushEscapeCallback(SetMainAbility);
@@ -148,7 +148,7 @@ namespace _Project.Scripts.Runtime.Weldable
             // Drop any carriable the character is carrying.
             _wieldableCarriableHandler.DropCarriedObjects(_wieldableCarriableHandler.CarryCount);
             // Holsters whatever is held, so the wheel opens with empty hands.
-            _weldableController.ForceEquipWieldable(null, 1);
+            _wieldablesController.ForceEquipWieldable(null, 1);
             
             InspectionActive = true;
             CursorLocker.AddCursorUnlocker(this);
@@ -163,15 +163,15 @@ namespace _Project.Scripts.Runtime.Weldable
 
         private void SetMainAbility()
         {
-            if (_currentWeldable != null)
+            if (_currentWieldable != null)
             {
                 // Unhooked before clearing, so a later holster of this wieldable no longer pops
                 // the escape callback.
-                _currentWeldable.HolsteringEnded -= OnHolsterAbility;
+                _currentWieldable.HolsteringEnded -= OnHolsterAbility;
             }
 
-            _currentWeldable = null;
-            _weldableController.ForceEquipWieldable(null, 1);
+            _currentWieldable = null;
+            _wieldablesController.ForceEquipWieldable(null, 1);
         }
 
         private void OnHolsterAbility()

@@ -33,10 +33,10 @@ namespace _Project.Scripts.Runtime.Common.TrashCanController
         private void Awake()
         {
             _trashCanTrigger = GetComponentInChildren<TrashCanTrigger>();
-            _trashCanTrigger.TriggerEnter += OnenterCharacterInTRigger;
+            _trashCanTrigger.TriggerEnter += OnEnterCharacterInTrigger;
         }
 
-        void OnenterCharacterInTRigger(CharacterElement characterElement)
+        void OnEnterCharacterInTrigger(CharacterElement characterElement)
         {
             AddTrash(characterAmount);
         }
