@@ -53,9 +53,9 @@ namespace _Project.Scripts.Runtime
     {
       var item = _itemSlot.Item.Definition;
       _itemSlot.Item.StackCount--;
-      if (!_itemSlot.HasItem && _itemSlot.Container.TryGetSlot(item, out var index))
+      if (!_itemSlot.HasItem && _itemSlot.Container.TryGetSlot(item, out var slot))
       {
-        _itemSlot = index;
+        _itemSlot = slot;
       }
     }
 

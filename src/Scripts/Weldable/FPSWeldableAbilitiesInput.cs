@@ -33,7 +33,7 @@ namespace _Project.Scripts.Weldable
         /// Only the started phase is registered, so each press toggles once: inactive starts
         /// inspection, active stops it.
         /// </summary>
-        private void OnAbilitiesAction(InputAction.CallbackContext obj)
+        private void OnAbilitiesAction(InputAction.CallbackContext context)
         {
             if (_abilitiesManager.InspectionActive == false)
             {

@@ -40,7 +40,7 @@ namespace _Project.Scripts.Runtime.Camera
 
         #endregion
 
-        public void AddCamera(UnityEngine.Camera cameraArg)
+        public void AddCamera(UnityEngine.Camera renderCamera)
         {
             // The active state marks this monitor as taken in CameraManager.
             gameObject.SetActive(true);
@@ -54,7 +54,7 @@ namespace _Project.Scripts.Runtime.Camera
 
             _currentRender = new RenderTexture(_renderTextureSize.x, _renderTextureSize.y, 16);
             _currentRender.Create();
-            _renderCamera = cameraArg;
+            _renderCamera = renderCamera;
             TurnOn();
             return;
         }

@@ -7,11 +7,11 @@ namespace _Project.Scripts.Runtime.World
         /// </summary>
         public static float GetHoursBySeconds(float seconds)
         {
-            float dayTimeDurationInHours = EnviroSky.instance.GameTime.cycleLengthInMinutes / 24f;
+            float hourDurationInMinutes = EnviroSky.instance.GameTime.cycleLengthInMinutes / 24f;
             
             float minutes = seconds / 60;
 
-            return minutes / dayTimeDurationInHours;
+            return minutes / hourDurationInMinutes;
         }
         
         /// <summary>
@@ -19,9 +19,9 @@ namespace _Project.Scripts.Runtime.World
         /// </summary>
         public static float GetSecondsByHours(float hours)
         {
-            float dayTimeDurationInHours = EnviroSky.instance.GameTime.cycleLengthInMinutes / 24f *60;
+            float hourDurationInSeconds = EnviroSky.instance.GameTime.cycleLengthInMinutes / 24f *60;
 
-            return hours * dayTimeDurationInHours;
+            return hours * hourDurationInSeconds;
         }
     }
 }

@@ -72,10 +72,10 @@ namespace _Project.Scripts.Runtime.Building.Buildables
             
             List<IItem> itemsToPickup = new List<IItem>();
             
-            foreach (BuildableDefinition collectBuildableDefinitionsRecursively in buildableDefinitions)
+            foreach (BuildableDefinition buildableDefinition in buildableDefinitions)
             {
                 // Definitions with no matching item add no weight.
-                if (itemDatabase.TryGetItemDefinition(collectBuildableDefinitionsRecursively, out ItemDefinition itemDefinition))
+                if (itemDatabase.TryGetItemDefinition(buildableDefinition, out ItemDefinition itemDefinition))
                 {
                     itemsToPickup.Add(new Item(itemDefinition));
                 }

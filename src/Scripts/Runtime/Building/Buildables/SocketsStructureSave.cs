@@ -52,12 +52,12 @@ namespace _Project.Scripts.Runtime.Building.Buildables
             // Only occupied sockets are saved. For example, 5 sockets with 2 filled give arrays of
             // length 2, while SocketId keeps the original indices, such as 1 and 4.
             Socket[] buildableSockets = allSockets.Where(x_ => x_.SocketBuildable).ToArray();
-            int sockets = buildableSockets.Count();
+            int socketCount = buildableSockets.Count();
 
-            currentBuildableState.ChildStates = new BuildableLevelStates[sockets];
-            currentBuildableState.Buildings = new BuildableData[sockets];
+            currentBuildableState.ChildStates = new BuildableLevelStates[socketCount];
+            currentBuildableState.Buildings = new BuildableData[socketCount];
 
-            for (int i = 0; i < sockets; i++)
+            for (int i = 0; i < socketCount; i++)
             {
                 var socket = buildableSockets[i];
                 var buildable = socket.SocketBuildable;
@@ -136,9 +136,9 @@ namespace _Project.Scripts.Runtime.Building.Buildables
         {
             // Always returns one root state, left empty when this object has no SocketsStructure.
             var startDataState = new BuildableLevelStates();
-            if (TryGetComponent(out SocketsStructure socketManagers))
+            if (TryGetComponent(out SocketsStructure socketsStructure))
             {
-                CreateSaveDataRecursively(socketManagers, startDataState);
+                CreateSaveDataRecursively(socketsStructure, startDataState);
             }
 
             return new object[] {startDataState};
