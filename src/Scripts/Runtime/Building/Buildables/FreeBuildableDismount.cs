@@ -91,9 +91,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 buildable.Definition &&
                 ServiceLocator.Get<IItemDataBase>().TryGetItemDefinition(buildable.Definition, out ItemDefinition itemDefinition))
             {
-                Item itemToPickup = new Item(itemDefinition);
-                
-                character.Inventory.AddItem(itemToPickup);
+                character.Inventory.AddItem(new Item(itemDefinition));
             }
 
             if (buildable.BuildableSurface)

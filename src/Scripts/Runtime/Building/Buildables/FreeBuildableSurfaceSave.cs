@@ -43,7 +43,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 // throws.
                 var buildableData = new BuildableData()
                 {
-                    Buildable = (DataIdReference<BuildableDefinition>)freeBuildable.Definition.Id,
+                    Buildable = freeBuildable.Definition.Id,
                     Position = freeBuildable.transform.position,
                     Rotation = freeBuildable.transform.rotation
                 };
@@ -89,8 +89,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                     // Only pieces that have a surface read their child state.
                     if (currentBuildableStates.ChildStates != null && instantiatedBuildable.BuildableSurface)
                     {
-                        BuildableLevelStates child = currentBuildableStates.ChildStates[index];
-                        LoadSaveDataRecursively(child, instantiatedBuildable.BuildableSurface);
+                        LoadSaveDataRecursively(currentBuildableStates.ChildStates[index], instantiatedBuildable.BuildableSurface);
                     }
                 }
 

@@ -107,7 +107,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 var buildableDefinition = BuildableDefinition.GetWithId((int) buildableData.Buildable);
 
                 // Prefabs that are not a StructureBuildable become null here and are not spawned.
-                var structureBuildable = (object) buildableDefinition.Prefab as StructureBuildable;
+                var structureBuildable = buildableDefinition.Prefab as StructureBuildable;
 
                 var socket = socketsStructure.GetSocketWithID(buildableData.SocketId);
                 StructureBuildable structureInstance = socket.SocketBuildable;
@@ -127,8 +127,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 if (currentBuildableStates.ChildStates == null || !childStructure)
                     continue;
 
-                var childState = currentBuildableStates.ChildStates[i];
-                LoadSaveDataRecursively(childState, childStructure);
+                LoadSaveDataRecursively(currentBuildableStates.ChildStates[i], childStructure);
             }
         }
 

@@ -93,8 +93,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 if (buildable.Definition &&
                     ServiceLocator.Get<IItemDataBase>().TryGetItemDefinition(buildable.Definition, out var definition))
                 {
-                    var item = new Item(definition, 1);
-                    character.Inventory.AddItem(item);
+                    character.Inventory.AddItem(new Item(definition, 1));
                 }
             }
 

@@ -164,9 +164,7 @@ namespace _Project.Scripts.Runtime.Building.Controllers.States {
             var mask = ServiceLocator.Get<IBuildingManager>().StructureBuildableOverlapCheckMask;
             // Bounds.extents is already half the size, which is what CheckBox expects. The box is
             // turned to the piece's rotation.
-            var overlapping = Physics.CheckBox(buildableBounds.center, buildableBounds.extents, buildable.transform.rotation, mask);
-
-            return overlapping;
+            return Physics.CheckBox(buildableBounds.center, buildableBounds.extents, buildable.transform.rotation, mask);
         }
     }
 }
