@@ -35,8 +35,7 @@ public class InventoryStartupItemsInfo : ScriptableObject
             foreach (var startupItem in itemContainerStartup.StartupItems)
             {
                 // Each call generates fresh items, so running this twice adds everything twice.
-                var item = startupItem.GenerateItem();
-                container.AddItem(item);
+                container.AddItem(startupItem.GenerateItem());
             }
         }
     }

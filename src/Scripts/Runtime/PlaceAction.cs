@@ -35,13 +35,11 @@ namespace _Project.Scripts.Runtime
             .TryGetBuildableDefinition(itemSlot.Item.Definition, out var definition)) return;
 
       _itemSlot = itemSlot;
-      var inspectionController = character.GetModule<IInventoryInspectManager>();
-      inspectionController.StopInspection();
+      character.GetModule<IInventoryInspectManager>().StopInspection();
 
-      var buildingController = character.GetModule<IBuildingController>();
       // The controller calls back to consume one item per placement and to ask whether placing may
       // go on.
-      buildingController.SetBuildable(definition, OnSubtractStack, CanContinueBuilding);
+      character.GetModule<IBuildingController>().SetBuildable(definition, OnSubtractStack, CanContinueBuilding);
     }
 
 

@@ -34,8 +34,7 @@ namespace _Project.Scripts.Runtime.Audio
         /// </summary>
         private void Awake()
         {
-            var reputationManager = ServiceLocator.Get<IReputationManager>();
-            reputationManager.OnReputationMaxLevelUpdated += OnPlayReputationIncrease;
+            ServiceLocator.Get<IReputationManager>().OnReputationMaxLevelUpdated += OnPlayReputationIncrease;
         }
 
         public void PlayPickUpSound()
@@ -129,8 +128,7 @@ namespace _Project.Scripts.Runtime.Audio
 
         private void OnDestroy()
         {
-            var reputationManager = ServiceLocator.Get<IReputationManager>();
-            reputationManager.OnReputationMaxLevelUpdated -= OnPlayReputationIncrease;
+            ServiceLocator.Get<IReputationManager>().OnReputationMaxLevelUpdated -= OnPlayReputationIncrease;
         }
     }
 }

@@ -6,7 +6,7 @@ namespace _Project.Scripts.Weldable.Utils
     public class DropHolder : CharacterBehaviour
     {
         [SerializeField]
-        private LayerMask _dropObstacleMask = (LayerMask)(-5);
+        private LayerMask _dropObstacleMask = -5;
 
         [SerializeField]
         private ObjectDropper.DropSettings _dropSettings;
@@ -15,7 +15,7 @@ namespace _Project.Scripts.Weldable.Utils
 
         protected override void OnBehaviourEnabled()
         {
-            _dropper = new ObjectDropper(Character, Character.ViewTransform, (int)_dropObstacleMask);
+            _dropper = new ObjectDropper(Character, Character.ViewTransform, _dropObstacleMask);
         }
 
         public void DropObject(GameObject prefab)

@@ -26,7 +26,7 @@ namespace _Project.Scripts.Runtime.Common.TrashCanController
         /// <summary>
         /// If maxAmount is 0 this divides by zero; with max 20 and fill 5 it gives 0.25.
         /// </summary>
-        public float FillAmount => ((float)CurrentFill / (float)maxAmount);
+        public float FillAmount => ((float)CurrentFill / maxAmount);
 
         private TrashCanTrigger _trashCanTrigger;
 

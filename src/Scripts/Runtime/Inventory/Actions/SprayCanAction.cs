@@ -37,11 +37,9 @@ namespace _Project.Scripts.Runtime.Inventory.Actions
             _itemSlot = itemSlot;
             if (ServiceLocator.Get<IItemDataBase>().TryGetBuildableDefinition(itemSlot.Item.Definition, out var definition))
             {
-                var inspetor = character.GetModule<IInventoryInspectManager>();
                 // Inspection is stopped before the wieldable is equipped.
-                inspetor.StopInspection();
-                var sprayWieldeble= character.GetModule<ISprayCanWieldableManager>();
-                sprayWieldeble.Equip(definition, OnSubtractStack, CanContinueBuilding);
+                character.GetModule<IInventoryInspectManager>().StopInspection();
+                character.GetModule<ISprayCanWieldableManager>().Equip(definition, OnSubtractStack, CanContinueBuilding);
             }
         }
         

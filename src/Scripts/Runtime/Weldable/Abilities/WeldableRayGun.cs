@@ -61,8 +61,7 @@ namespace _Project.Scripts.Runtime.Weldable.Abilities
         {
             var ray = UnityEngine.Camera.main.ScreenPointToRay(_screenCenter);
 
-            var result = Physics.Raycast(ray, out var hit, RayDistance, _findableLayers);
-            if (result)
+            if (Physics.Raycast(ray, out var hit, RayDistance, _findableLayers))
             {
                 if (hit.collider.TryGetComponent(out VehicleCollider vehicleCollider))
                 {
