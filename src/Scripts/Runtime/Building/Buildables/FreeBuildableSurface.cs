@@ -46,7 +46,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
         /// <summary>
         /// Allowed only if the piece's definition is in the surface data list.
         /// </summary>
-        public bool CanBuilt(Buildable buildable)
+        public bool CanBuild(Buildable buildable)
         {
             return _surfaceData.BuildableDefinitions.Any(x => x.Def == buildable.Definition);
         }

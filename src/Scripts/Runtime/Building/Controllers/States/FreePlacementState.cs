@@ -35,7 +35,7 @@ namespace _Project.Scripts.Runtime.Building.Controllers.States
             _surface = null;
             if (Physics.Raycast(new Ray(view.position, view.forward), out var hit, m_BuildRange, buildingManager.FreePlacementMask,
                     QueryTriggerInteraction.Ignore) && hit.collider.TryGetComponent(out FreeBuildableSurface surface) &&
-                surface.CanBuilt(_buildable))
+                surface.CanBuild(_buildable))
             {
                 _surface = surface;
             }
