@@ -35,13 +35,11 @@ namespace _Project.Scripts.Runtime
             .TryGetBuildableDefinition(itemSlot.Item.Definition, out var definition)) return;
 
       _itemSlot = itemSlot;
-      var inspectionController = character.GetModule<IInventoryInspectManager>();
-      inspectionController.StopInspection();
+      character.GetModule<IInventoryInspectManager>().StopInspection();
 
-      var buildingController = character.GetModule<IBuildingController>();
       // The controller calls back to consume one item per placement and to ask whether placing may
       // go on.
-      buildingController.SetBuildable(definition, OnSubtractStack, CanContinueBuilding);
+      character.GetModule<IBuildingController>().SetBuildable(definition, OnSubtractStack, CanContinueBuilding);
     }
 
 
@@ -53,9 +51,9 @@ namespace _Project.Scripts.Runtime
     {
       var item = _itemSlot.Item.Definition;
       _itemSlot.Item.StackCount--;
-      if (!_itemSlot.HasItem && _itemSlot.Container.TryGetSlot(item, out var index))
+      if (!_itemSlot.HasItem && _itemSlot.Container.TryGetSlot(item, out var slot))
       {
-        _itemSlot = index;
+        _itemSlot = slot;
       }
     }
 

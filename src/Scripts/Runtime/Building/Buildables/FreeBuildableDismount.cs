@@ -72,10 +72,10 @@ namespace _Project.Scripts.Runtime.Building.Buildables
             
             List<IItem> itemsToPickup = new List<IItem>();
             
-            foreach (BuildableDefinition collectBuildableDefinitionsRecursively in buildableDefinitions)
+            foreach (BuildableDefinition buildableDefinition in buildableDefinitions)
             {
                 // Definitions with no matching item add no weight.
-                if (itemDatabase.TryGetItemDefinition(collectBuildableDefinitionsRecursively, out ItemDefinition itemDefinition))
+                if (itemDatabase.TryGetItemDefinition(buildableDefinition, out ItemDefinition itemDefinition))
                 {
                     itemsToPickup.Add(new Item(itemDefinition));
                 }
@@ -91,9 +91,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 buildable.Definition &&
                 ServiceLocator.Get<IItemDataBase>().TryGetItemDefinition(buildable.Definition, out ItemDefinition itemDefinition))
             {
-                Item itemToPickup = new Item(itemDefinition);
-                
-                character.Inventory.AddItem(itemToPickup);
+                character.Inventory.AddItem(new Item(itemDefinition));
             }
 
             if (buildable.BuildableSurface)

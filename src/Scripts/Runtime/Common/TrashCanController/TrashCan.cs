@@ -26,17 +26,17 @@ namespace _Project.Scripts.Runtime.Common.TrashCanController
         /// <summary>
         /// If maxAmount is 0 this divides by zero; with max 20 and fill 5 it gives 0.25.
         /// </summary>
-        public float FillAmount => ((float)CurrentFill / (float)maxAmount);
+        public float FillAmount => ((float)CurrentFill / maxAmount);
 
         private TrashCanTrigger _trashCanTrigger;
 
         private void Awake()
         {
             _trashCanTrigger = GetComponentInChildren<TrashCanTrigger>();
-            _trashCanTrigger.TriggerEnter += OnenterCharacterInTRigger;
+            _trashCanTrigger.TriggerEnter += OnEnterCharacterInTrigger;
         }
 
-        void OnenterCharacterInTRigger(CharacterElement characterElement)
+        void OnEnterCharacterInTrigger(CharacterElement characterElement)
         {
             AddTrash(characterAmount);
         }
