@@ -81,7 +81,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                 }
             }
 
-            return character.Inventory.CheckWight(itemsToPickup);
+            return character.Inventory.CheckWeight(itemsToPickup);
         }
 
         private void RemoveRecursivelyBuildable(ICharacter character, FreeBuildable buildable)

@@ -81,7 +81,7 @@ namespace _Project.Scripts.Runtime.Building.Buildables
                     inventoryItems.Add(new Item(itemDefinition, 1));
             }
 
-            return character.Inventory.CheckWight(inventoryItems);
+            return character.Inventory.CheckWeight(inventoryItems);
         }
 
         private void RemoveRecursivelyBuildable(ICharacter character, StructureBuildable buildable)

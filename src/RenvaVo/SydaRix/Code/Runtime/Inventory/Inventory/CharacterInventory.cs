@@ -51,7 +51,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.Inventory.Inventory
         /// Checked against the first container with a weight restriction, limit included; with no
         /// such container any weight fits.
         /// </summary>
-        public bool CheckWight(List<IItem> items)
+        public bool CheckWeight(List<IItem> items)
         {
             foreach (IItemContainer container in Containers)
             {

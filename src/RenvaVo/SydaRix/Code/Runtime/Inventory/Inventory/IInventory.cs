@@ -20,7 +20,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.Inventory.Inventory
         /// <summary>
         /// True when the items' total weight still fits the inventory's weight limit.
         /// </summary>
-        bool CheckWight(List<IItem> items);
+        bool CheckWeight(List<IItem> items);
 
         bool ContainsItem(ItemDefinition definition);
 
