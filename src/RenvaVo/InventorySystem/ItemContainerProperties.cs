@@ -40,7 +40,7 @@ namespace RenvaVo.InventorySystem
             return hasAllProperties ? count : 0;
         }
 
-        public override int GetAllowedRemoveAmount(IItem def, int count)
+        public override int GetAllowedRemoveAmount(IItem item, int count)
         {
             return count;
         }

@@ -55,10 +55,10 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Menu
             InitializeLocalization(index);
         }
 
-        private void InitializeLocalization(int number)
+        private void InitializeLocalization(int index)
         {
             // An index outside the list throws.
-            var locData = _languageData[number];
+            var locData = _languageData[index];
             _localizationText.text = locData.Language;
             ServiceLocator.Get<ILocalizationManager>().UpdateLanguage();
         }
@@ -70,9 +70,9 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Menu
             GameSettings.SetResolutionData(resIndex);
         }
 
-        private void InitializeResolution(int number)
+        private void InitializeResolution(int index)
         {
-            var res = _resolutionData[number];
+            var res = _resolutionData[index];
             _resolutionText.text = res.Width + "x" + res.Height;
             // Every entry is applied as a fullscreen window.
             Screen.SetResolution(res.Width, res.Height, FullScreenMode.FullScreenWindow);
@@ -85,10 +85,10 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Menu
             GameSettings.SetQualityData(qualityIndex);
         }
 
-        private void InitializeQuality(int number)
+        private void InitializeQuality(int index)
         {
-            QualitySettings.SetQualityLevel(number);
-            _qualityText.text = QualitySettings.names[number];
+            QualitySettings.SetQualityLevel(index);
+            _qualityText.text = QualitySettings.names[index];
             // Changing the quality level also resets vSyncCount to that level's own value, so the
             // saved vSync choice is applied again afterwards.
             InitializeSync(GameSettings.GetVSyncData());
