@@ -147,8 +147,7 @@ namespace RenvaVo.SaveSystem
             s_Rebuilt = new List<SaveableObject>();
             foreach (ISaveableComponent component in GetComponents<ISaveableComponent>())
             {
-                string name = component.GetType().FullName;
-                if (components.TryGetValue(name, out object[] members))
+                if (components.TryGetValue(component.GetType().FullName, out object[] members))
                     component.LoadMembers(members);
             }
 

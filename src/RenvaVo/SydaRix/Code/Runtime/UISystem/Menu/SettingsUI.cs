@@ -58,8 +58,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Menu
         private void InitializeLocalization(int index)
         {
             // An index outside the list throws.
-            var locData = _languageData[index];
-            _localizationText.text = locData.Language;
+            _localizationText.text = _languageData[index].Language;
             ServiceLocator.Get<ILocalizationManager>().UpdateLanguage();
         }
 

@@ -123,8 +123,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
                     // price times amount: 4 units at 25 add 100. An item with no shop entry is not
                     // sold.
                     if (!ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data)) return;
-                    int sellPrice = data.SellPrice;
-                    ServiceLocator.Get<ICurrencyManager>().AddCurrency(sellPrice * stack);
+                    ServiceLocator.Get<ICurrencyManager>().AddCurrency(data.SellPrice * stack);
                     
                     _selected.Slot.Item.StackCount -= stack;
                     
@@ -159,8 +158,7 @@ namespace RenvaVo.SydaRix.Code.Runtime.UISystem.Storage
                     if(stack == 0) return;
                     
                     if (!ServiceLocator.Get<IItemDataBase>().TryGetPurchasableDefinition(_selected.Slot.Item.Definition, out PurchasableDefinition data)) return;
-                    int sellPrice = data.SellPrice;
-                    ServiceLocator.Get<ICurrencyManager>().AddCurrency(sellPrice * stack);
+                    ServiceLocator.Get<ICurrencyManager>().AddCurrency(data.SellPrice * stack);
                     
                     _selected.Slot.Item.StackCount -= stack;
                     
