@@ -40,18 +40,18 @@ namespace _Project.Scripts.Runtime.Interaction
                     QueryTriggerInteraction.Collide))
             {
                 if (_raycastHit.collider && 
-                    _raycastHit.collider.TryGetComponent<DisplayInfoCollider>(out DisplayInfoCollider temp))
+                    _raycastHit.collider.TryGetComponent<DisplayInfoCollider>(out DisplayInfoCollider displayInfoCollider))
                 {
                     // Raised for a new target, or for the same target when its info has changed.
                     // The flag is reset so each change fires only once.
-                    if (_currentCollider == null || temp != (_currentCollider) || temp.InfoModified)
+                    if (_currentCollider == null || displayInfoCollider != _currentCollider || displayInfoCollider.InfoModified)
                     {
                         _isActive = true;
-                        OnStartInspect?.Invoke(temp.GetData());
-                        temp.InfoModified = false;
+                        OnStartInspect?.Invoke(displayInfoCollider.GetData());
+                        displayInfoCollider.InfoModified = false;
                     }
 
-                    _currentCollider = temp;
+                    _currentCollider = displayInfoCollider;
                     return;
                 }
             }

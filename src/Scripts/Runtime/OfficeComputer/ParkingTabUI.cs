@@ -51,7 +51,7 @@ namespace _Project.Scripts.Runtime.OfficeComputer
             scrollView.onValueChanged.AddListener(OnScrollValueChanged);
         }
 
-        private void OnScrollValueChanged(Vector2 arg0)
+        private void OnScrollValueChanged(Vector2 normalizedPosition)
         {
             CheckScrollPosition();
         }

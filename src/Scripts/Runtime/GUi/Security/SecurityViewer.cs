@@ -53,11 +53,11 @@ namespace _Project.Scripts.Runtime.GUi.Security
             _colorViews.ForEach(x => x.Percentage += totalPercentage);
             Color settingColor = _colorViews.First().EnergyColor;
             
-            foreach (BarColorView energyColorView in _colorViews)
+            foreach (BarColorView colorView in _colorViews)
             {
-                if (currentPercentage <= energyColorView.Percentage)
+                if (currentPercentage <= colorView.Percentage)
                 {
-                    settingColor = energyColorView.EnergyColor;
+                    settingColor = colorView.EnergyColor;
                 }
             }
             _imageFill.color = settingColor;
