@@ -16,7 +16,7 @@ namespace _Project.Scripts.Runtime.QuestSystem.Quests
         /// <summary>
         /// This is a count, not an index: at least 3 matching decor pieces must be placed.
         /// </summary>
-        private const int ConditionIndex = 3;
+        private const int ConditionCount = 3;
 
         [Serializable]
         private class DecorItem
@@ -66,7 +66,7 @@ namespace _Project.Scripts.Runtime.QuestSystem.Quests
                 }
             }
 
-            if (questItemsCount >= ConditionIndex)
+            if (questItemsCount >= ConditionCount)
             {
                 QuestCompleted?.Invoke();
             }
