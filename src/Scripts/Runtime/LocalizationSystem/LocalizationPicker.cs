@@ -15,8 +15,7 @@ namespace _Project.Scripts.Runtime.LocalizationSystem
 
         public string GetText()
         {
-            var local = Localizations.Find(x => x.Language == GameSettings.GetCurrentLocalization());
-            return local?.Text;
+            return Localizations.Find(x => x.Language == GameSettings.GetCurrentLocalization())?.Text;
         }
     }
 }

@@ -144,8 +144,7 @@ namespace _Project.Scripts.Runtime.OfficeComputer
                 if (ServiceLocator.Get<IItemDataBase>().TryGetItemDefinition(item.PurchasableDefinition,
                         out var itemDefinition))
                 {
-                    var newItem = new DeliveryItem(itemDefinition, item.Amount);
-                    deliveryItems.Add(newItem);
+                    deliveryItems.Add(new DeliveryItem(itemDefinition, item.Amount));
                     // Charged per row, so the amount taken is the sum of the resolved rows' costs.
                     _currencyManager.SubtractCurrency(item.Cost);
                 }
@@ -175,8 +174,7 @@ namespace _Project.Scripts.Runtime.OfficeComputer
                 if (ServiceLocator.Get<IItemDataBase>().TryGetItemDefinition(item.PurchasableDefinition,
                         out var itemDefinition))
                 {
-                    var newItem = new Item(itemDefinition, item.Amount);
-                    _weightItems.Add(newItem);
+                    _weightItems.Add(new Item(itemDefinition, item.Amount));
                 }
             }
 

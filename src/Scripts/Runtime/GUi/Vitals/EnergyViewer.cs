@@ -32,8 +32,7 @@ namespace _Project.Scripts.Runtime.GUi.Vitals
         /// </summary>
         private void OnChangeEnergy()
         {
-            float percentage = _energyManager.Energy / _energyManager.MaxEnergy;
-            _imageFill.fillAmount = percentage;
+            _imageFill.fillAmount = _energyManager.Energy / _energyManager.MaxEnergy;
             OnChangeColor(_imageFill.fillAmount);
         }
 
